@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CostumeTab : TabBase
+{
+    public COSTUME_PART_PREVIEW_TYPE currentPreviewType;
+    protected override void OnSelect()
+    {
+        // Listeners receive the button's param as category, plus this tab.
+        EventManager.CallEvent((int)EVENT_MESSAGE.CHANGE_COSTUME_CATEGORY, mButton.param, this);
+    }
+}

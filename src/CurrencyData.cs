@@ -1,0 +1,69 @@
+using UnityEngine;
+
+/// <summary>
+/// Currency values are set from server messages; ChangeGold adjusts gold locally until the next
+/// server update overwrites it.
+/// </summary>
+public class CurrencyData : MObject, IMData
+{
+    private int _gold;
+    private int _skill_page;
+    private int _diamond;
+    private int _stone;
+    public CurrencyData()
+    {
+        RegisterMsg((ushort)Protocal.CurrencyGet, OnCurrencyGet);
+        RegisterMsg((ushort)Protocal.CurrencyGoldUpdate, OnGoldUpdate);
+    }
+
+    public int gold
+    {
+        get { return _gold; }
+    }
+    public int skill_page
+    {
+        get { return _skill_page; }
+    }
+    public int diamond
+    {
+        get { return _diamond; }
+    }
+    public int stone
+    {
+        get { return _stone; }
+    }
+    private void OnCurrencyGet(object p)
+    {
+        MPtCurrencyInit pro = p as MPtCurrencyInit;
+        _gold = pro.gold;
+        _skill_page = pro.skillPage;
+        _diamond = pro.diamond;
+        _stone = pro.stone;
+        // One CurrencyChanged event covers all four values.
+        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+    }
+
+    //金币更新
+    private void OnGoldUpdate(object p)
+    {
+        MptCurrencyGoldUpdate msg = p as MptCurrencyGoldUpdate;
+        _gold = msg.gold;
+        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+    }
+
+    /// <summary>
+    /// Adds g, which may be negative; the sum is not range-checked.
+    /// </summary>
+    public void ChangeGold(int g) {
+        _gold += g;
+        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+    }
+
+    /// <summary> 清空数据(必须把所有数据清空 并且注销事件)
+    /// <para>切换角色 重登账号需要调用</para> 
+    /// </summary> 
+    public void ClearData()
+    {
+        RemoveAllEventAndMsg();
+    }
+}

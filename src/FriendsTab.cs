@@ -1,0 +1,16 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Selecting this tab broadcasts the button param and the tab itself.
+/// </summary>
+public class FriendsTab : TabBase
+{
+    public FriendsTabType tabType;
+
+    protected override void OnSelect()
+    {
+        EventManager.CallEvent(cmd_con.TabSelectFriendsTab, mButton.param, this);
+    }
+}

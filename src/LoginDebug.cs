@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoginDebug : MonoBehaviour
+{
+	public GameObject ServerObject;
+
+	public void ToggleShow()
+	{
+		ServerObject.SetActive(!ServerObject.activeSelf);
+	}
+}

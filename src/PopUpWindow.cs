@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing beyond UIWindowBase.
+/// </summary>
+public class PopUpWindow : UIWindowBase
+{
+
+}

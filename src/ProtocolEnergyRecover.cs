@@ -1,0 +1,50 @@
+/// <summary>
+/// The request and the reply both carry just the 8-byte item key.
+/// </summary>
+public class MPtEnergyRecoverFinish : MPtBase
+{
+    public ulong itemKey;
+    public void Parse(ByteBuffer bb)
+    {
+        itemKey = bb.ReadUlong();
+    }
+
+    public static void Send(FlatBufferBuilder builder, ulong itemKey)
+    {
+        builder.SimpleClear();
+
+        builder.PutUlong(itemKey);
+        builder.PutInt((ushort)ePt.EnergyRecoverFinish);
+        builder.PutInt(builder.GetBufferSize());
+        builder.SimpleFinish();
+
+        MTcpManager.instance.Send(builder.DataBuffer.Data, builder.DataBuffer.Position, builder.GetBufferSize());
+    }
+}
+/// <summary>
+/// The reply is a whole MPsEnergyRecoverItem read through ReadClass, while the request sends only
+/// the item key.
+/// </summary>
+public class MPtEnergyRecoverNew : MPtBase
+{
+    public MPsEnergyRecoverItem item;
+    public void Parse(ByteBuffer bb)
+    {
+        item = bb.ReadClass<MPsEnergyRecoverItem>();
+    }
+
+    /// <summary>
+    /// Same layout as the finish request; only the packet id differs.
+    /// </summary>
+    public static void Send(FlatBufferBuilder builder, ulong itemKey)
+    {
+        builder.SimpleClear();
+
+        builder.PutUlong(itemKey);
+        builder.PutInt((ushort)ePt.EnergyRecoverNew);
+        builder.PutInt(builder.GetBufferSize());
+        builder.SimpleFinish();
+
+        MTcpManager.instance.Send(builder.DataBuffer.Data, builder.DataBuffer.Position, builder.GetBufferSize());
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SmithTab:TabBase
+{
+	public SmithTabType type;
+		
+	/// <summary>
+	/// Tells the tab manager and the window which tab was picked.
+	/// </summary>
+	protected override void OnSelect()
+	{
+		EventManager.CallEvent(101, mButton.param, this);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StorageTab : TabBase
+{
+    public StorageTabType type;
+
+    protected override void OnSelect()
+    {
+        // Event 65 is what StorageWindow listens to in order to switch the filter; param[1] must
+        // be this tab.
+        EventManager.CallEvent(65, mButton.param, this);
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class WeaponWindow : UIWindowBase
+{
+	public MButton btnClose;
+
+	private void Start()
+	{
+		btnClose.onClickUp += OnCloseClick;
+	}
+
+	private void OnCloseClick(GameObject go)
+	{
+        UIMixedManager.CloseUIWindow(this);
+        // WINDOW_CLOSE also closes WeaponEnhanceWindow and restores player movement.
+        EventManager.CallEvent(EventDefine.WINDOW_CLOSE);
+	}
+}
