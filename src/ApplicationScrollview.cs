@@ -24,9 +24,9 @@ public class ApplicationScrollview : ScrollView
 
     public void RegisterAllEventAndMsg()
     {
-        this.RegisterEvent(cmd_con.friendsInit, OnInit);
-        this.RegisterEvent(cmd_con.friendsUpdate, OnUpdate);
-        this.RegisterEvent(cmd_con.friendsDelete, OnDelete);
+        this.RegisterEvent(EventID.FriendsInit, OnInit);
+        this.RegisterEvent(EventID.FriendsUpdate, OnUpdate);
+        this.RegisterEvent(EventID.FriendsDelete, OnDelete);
     }
 
     protected override void OnGetItems()

@@ -25,19 +25,19 @@ public class BagData : MObject, IMData
     public int defaultWeaponID = 11000; //玩家初始武器id
     public BagData()
     {
-        RegisterMsg((ushort)Protocal.BagInit, OnBagInit);
-        RegisterMsg((ushort)Protocal.BagUpdate, OnBagUpdate);
-        RegisterMsg((ushort)Protocal.Pick, OnPick);
-        RegisterMsg((ushort)Protocal.DropInit, OnDropInit);
-        RegisterMsg((ushort)Protocal.DropUpdate, OnDropUpdate);
-        RegisterMsg((ushort)Protocal.EquipUpdate, OnEquipUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_BAG_INIT, OnBagInit);
+        RegisterMsg((ushort)ProtoID.MSG_BAG_UPDATE, OnBagUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_PICK, OnPick);
+        RegisterMsg((ushort)ProtoID.MSG_DROP_INIT, OnDropInit);
+        RegisterMsg((ushort)ProtoID.MSG_DROP_UPDATE, OnDropUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_EQUIP_UPDATE, OnEquipUpdate);
 
-        RegisterMsg((ushort)Protocal.PotionUpdate, OnPotionUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_POTION_UPDATE, OnPotionUpdate);
 
 
-        RegisterMsg((ushort)Protocal.OtherRecordItem, OnOtherRecordItem);
+        RegisterMsg((ushort)ProtoID.MSG_OTHER_RECORD_ITEM, OnOtherRecordItem);
         // Entering a dungeon reuses OnDropInit so drops from the previous map are cleared.
-        RegisterEvent((int)EventConst.DungeonEnter, OnDropInit);
+        RegisterEvent(EventID.DungeonInfo, OnDropInit);
     }
     /// <summary>
     /// Only the bag is cleared here; equipment and drops keep their contents.
@@ -193,13 +193,13 @@ public class BagData : MObject, IMData
         if (flag)
         {
 
-            EventManager.CallEvent((int)EventConst.BattleWeaponUpdateUI);
-            EventManager.CallEvent((int)EventConst.BattleSelectStateUpdateUI);
+            EventManager.CallEvent(EventID.BagWeaponUpdate);
+            EventManager.CallEvent(EventID.BagSelectStateUpdate);
         }
         if (currentEquipSelectedExclusive)
         {
-            EventManager.CallEvent((int)EventConst.BattleExclusiveWeaponUpdateUI);
-            EventManager.CallEvent((int)EventConst.BattleSelectStateUpdateUI);
+            EventManager.CallEvent(EventID.BagExclusiveUpdate);
+            EventManager.CallEvent(EventID.BagSelectStateUpdate);
         }
     }
 
@@ -332,25 +332,25 @@ public class BagData : MObject, IMData
             case EquipType.Weapon:
             case EquipType.Weapon1:
             case EquipType.Weapon2:
-                isSame = itemConfig.type == (ushort)ItemType.EquipWeapon;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_WEAPON;
                 break;
             case EquipType.Exclusive:
             case EquipType.Exclusive1:
             case EquipType.Exclusive2:
-                isSame = itemConfig.type == (ushort)ItemType.EquipExclusive;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_EXCLUSIVE;
                 break;
             case EquipType.Clothes:
-                isSame = itemConfig.type == (ushort)ItemType.EquipClothes || itemConfig.type == (ushort)ItemType.EquipUnderwear || itemConfig.type == (ushort)ItemType.EquipShoes;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_CLOTH_1 || itemConfig.type == (ushort)ItemType.ITEM_TYPE_CLOTH_2 || itemConfig.type == (ushort)ItemType.ITEM_TYPE_CLOTH_3;
                 break;
             case EquipType.Hat:
-                isSame = itemConfig.type == (ushort)ItemType.EquipHat || itemConfig.type == (ushort)ItemType.EquipGlasses || itemConfig.type == (ushort)ItemType.EquipMask;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_HAT_1 || itemConfig.type == (ushort)ItemType.ITEM_TYPE_HAT_2 || itemConfig.type == (ushort)ItemType.ITEM_TYPE_HAT_3;
                 break;
             case EquipType.Ring:
-                isSame = itemConfig.type == (ushort)ItemType.Ring;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_RING;
                 break;
             
             case EquipType.Mantle:
-                isSame = itemConfig.type == (ushort)ItemType.Mantle;
+                isSame = itemConfig.type == (ushort)ItemType.ITEM_TYPE_MANTLE;
                 break;
         }
         if (!isSame)
@@ -405,7 +405,7 @@ public class BagData : MObject, IMData
             int heroId = DataMgr.playerData.roleId;
             // Unlike CanEquip, there is no "0 means everyone" rule, so the weapon's class list
             // must name the role.
-            if (c.type == (ushort)ItemType.EquipWeapon && c.equip_class.Contains(heroId))
+            if (c.type == (ushort)ItemType.ITEM_TYPE_WEAPON && c.equip_class.Contains(heroId))
             {
                 return true;
             }

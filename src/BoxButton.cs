@@ -25,12 +25,12 @@ public class BoxButton : MButton {
 
         txtCost.text = string.Format("{0}", cfg.cost);
 
-        switch ((COST_TYPE)cfg.cost_type)
+        switch (cfg.cost_type)
         {
-            case COST_TYPE.DIAMOND:
+            case CurrencyType.Diamond:
                 imgIcon.sprite = window.spDiamond;
                 break;
-            case COST_TYPE.GOLD:
+            case CurrencyType.Gold:
                 imgIcon.sprite = window.spCoin;
                 break;
             default:
@@ -49,16 +49,16 @@ public class BoxButton : MButton {
         MConfig.conf_black_market cfg = MConfig.Config.black_market[(int)boxType];
         
 
-        switch ( (COST_TYPE)cfg.cost_type)
+        switch ( cfg.cost_type)
         {
-            case COST_TYPE.DIAMOND:
+            case CurrencyType.Diamond:
                 if (DataMgr.currencyData.diamond < cfg.cost)
                 {
                     UIMixedManager.GetUI<BlackMarketWindow>().SetError(BLACK_ERROR_STR.DIAMOND_NOT_ENOUGH);
                     return;
                 }
                 break;
-            case COST_TYPE.GOLD:
+            case CurrencyType.Gold:
                 if (DataMgr.currencyData.gold < cfg.cost)
                 {
                     UIMixedManager.GetUI<BlackMarketWindow>().SetError(BLACK_ERROR_STR.COIN_NOT_ENOUGH);

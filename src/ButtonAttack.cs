@@ -5,8 +5,8 @@ using UnityEngine.UI;
 public class ButtonAttack : MButton {
 
     void Start() {
-        RegisterEvent(EventID.OnSkillUiDisableAll, OnSkillUiDisable);
-        RegisterEvent(EventID.OnSkillEnable, OnSkillEnable);
+        RegisterEvent(EventID.SkillUiDisable, OnSkillUiDisable);
+        RegisterEvent(EventID.SkillUiEnable, OnSkillEnable);
     }
 
     /// <summary>

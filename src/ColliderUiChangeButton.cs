@@ -10,7 +10,7 @@ public class ColliderUiChangeButton : MonoBehaviour
         {
             // On entry this object is passed along with true. On exit, false and the command are
             // sent, but no object.
-            EventManager.CallEvent(EVENT_ID.CHANGE_UI_BUTTON_NORMAL, true, buttonCommand, gameObject);
+            EventManager.CallEvent(EventID.UiButtonCommand, true, buttonCommand, gameObject);
         }
     }
 
@@ -18,7 +18,7 @@ public class ColliderUiChangeButton : MonoBehaviour
     {
         if( col.CompareTag(MTag.LocalPlayer) )
         {
-            EventManager.CallEvent(EVENT_ID.CHANGE_UI_BUTTON_NORMAL, false, buttonCommand);
+            EventManager.CallEvent(EventID.UiButtonCommand, false, buttonCommand);
         }
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using ProtoTable;
 
 /// <summary>
 /// This prefab is only used for showing weapon current info.
@@ -99,7 +98,7 @@ public class CommonItem : ClickItem
         SetEquipMark(uid);
 
         //如果是武器
-        if (data.type == (int)ProtoTable.ItemTable.eType.WEAPON)
+        if (data.type == (int)ItemType.ITEM_TYPE_WEAPON)
         {
 
             starRoot.gameObject.SetActive(true);
@@ -113,7 +112,7 @@ public class CommonItem : ClickItem
 
 
         }
-        else if (data.type == (int)ProtoTable.ItemTable.eType.SKILL)
+        else if (data.type == (int)ItemType.ITEM_TYPE_EXCLUSIVE)
         {
 
             starRoot.gameObject.SetActive(true);
@@ -124,8 +123,8 @@ public class CommonItem : ClickItem
 			SetElementAttribute ();
 
         }
-        else if (data.type >= (int)ProtoTable.ItemTable.eType.AVATAR_BASE && 
-			data.type <= (int)ProtoTable.ItemTable.eType.AVATAR_OTHER_SUIT)
+        else if (data.type >= (int)ItemType.ITEM_TYPE_CLOTH_1 && 
+			data.type <= (int)ItemType.ITEM_TYPE_MANTLE)
         {
             //如果是时装
             txtLv.gameObject.SetActive(true);

@@ -16,11 +16,11 @@ public class CostumeData : MObject, IMData
     public CostumeData()
     {
 
-        RegisterMsg((ushort)Protocal.MPtPlayerInit, OnPlayerInit);
-        RegisterMsg((ushort)Protocal.MPtPlayerCostume, OnPlayerCostumeUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_INIT_PLAYER, OnPlayerInit);
+        RegisterMsg((ushort)ProtoID.MSG_CURRENT_COSTUME_UPDATE, OnPlayerCostumeUpdate);
 
-        EventManager.RegisterEvent((int)EventConst.InitCostumeUnlockList, InitUnlockedList);
-        EventManager.RegisterEvent((int)EventConst.InsertCostumeUnlockList, InsertUnlockedList);
+        EventManager.RegisterEvent(EventID.CostumeUnlockedRefresh, InitUnlockedList);
+        EventManager.RegisterEvent(EventID.CostumeUnlockedInsert, InsertUnlockedList);
     }
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)
     /// <para>切换角色 重登账号需要调用</para> 

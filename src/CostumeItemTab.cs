@@ -14,6 +14,6 @@ public class CostumeItemTab : TabBase
     protected override void OnSelect()
     {
         // Listeners read args[0] as the config id and args[1] as this tab.
-        EventManager.CallEvent(EVENT_TYPE.COSTUME_ITEM_TAB_SELECTED, mButton.param, this);
+        EventManager.CallEvent(EventID.CostumeItemSelected, mButton.param, this);
     }
 }

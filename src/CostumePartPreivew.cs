@@ -36,7 +36,7 @@ public class CostumePartPreivew : CostumeIconBase
         SetIconData(resetID);
         // tab must be a CostumeTab; the event carries the id and that tab's preview type for
         // listeners.
-        EventManager.CallEvent(EVENT_TYPE.COSTUME_PART_RESET, resetID, (tab as CostumeTab).currentPreviewType);
+        EventManager.CallEvent(EventID.CostumePartReset, resetID, (tab as CostumeTab).currentPreviewType);
     }
 
     void OnClearClick(GameObject go)
@@ -48,6 +48,6 @@ public class CostumePartPreivew : CostumeIconBase
         }
 
         gameObject.SetActive(false);
-        EventManager.CallEvent(EVENT_TYPE.COSTUME_PART_CLEAR, (tab as CostumeTab).currentPreviewType);
+        EventManager.CallEvent(EventID.CostumePartClear, (tab as CostumeTab).currentPreviewType);
     }
 }

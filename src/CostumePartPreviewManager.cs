@@ -45,7 +45,7 @@ public class CostumePartPreviewManager : MonoBehaviour
 
     void Awake()
     {
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_TAB_SELECTED, OnTabSelected);
+        EventManager.RegisterEvent(EventID.CostumeTabSelected, OnTabSelected);
     }
 
     public void Clear()

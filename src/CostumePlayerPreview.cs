@@ -12,8 +12,8 @@ public class CostumePlayerPreview : MonoBehaviour
 
     void Awake()
     {
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_PART_CLEAR, OnPartClear);
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_PART_RESET, OnPartReset);
+        EventManager.RegisterEvent(EventID.CostumePartClear, OnPartClear);
+        EventManager.RegisterEvent(EventID.CostumePartReset, OnPartReset);
 
     }
 

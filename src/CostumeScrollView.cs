@@ -49,10 +49,10 @@ public class CostumeScrollView : ScrollView
     {
         currentPreviewType = COSTUME_PART_PREVIEW_TYPE.HAT;
         currentItemList = new List<ClickItem>();
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_TAB_SELECTED, OnTabSelected);
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_ITEM_TAB_SELECTED, OnItemSelected);
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_PART_CLEAR, OnPartClear);
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_PART_RESET, OnPartReset);
+        EventManager.RegisterEvent(EventID.CostumeTabSelected, OnTabSelected);
+        EventManager.RegisterEvent(EventID.CostumeItemSelected, OnItemSelected);
+        EventManager.RegisterEvent(EventID.CostumePartClear, OnPartClear);
+        EventManager.RegisterEvent(EventID.CostumePartReset, OnPartReset);
     }
 
     protected override void OnGetItems()

@@ -6,6 +6,6 @@ public class CostumeTab : TabBase
     protected override void OnSelect()
     {
         // Listeners receive the button's param as category, plus this tab.
-        EventManager.CallEvent((int)EVENT_MESSAGE.CHANGE_COSTUME_CATEGORY, mButton.param, this);
+        EventManager.CallEvent(EventID.CostumeTabSelected, mButton.param, this);
     }
 }

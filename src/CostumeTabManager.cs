@@ -10,6 +10,6 @@ public class CostumeTabManager : TabManager
     {
         List<TabBase> _tabs = tabBaseList.FindAll(tab => tab.mButton.param == 0);
         _tabs.ForEach(item => item.selectedImage.enabled = true);
-        EventManager.RegisterEvent(EVENT_TYPE.COSTUME_TAB_SELECTED, OnSelected);
+        EventManager.RegisterEvent(EventID.CostumeTabSelected, OnSelected);
     }
 }

@@ -12,8 +12,8 @@ public class CurrencyData : MObject, IMData
     private int _stone;
     public CurrencyData()
     {
-        RegisterMsg((ushort)Protocal.CurrencyGet, OnCurrencyGet);
-        RegisterMsg((ushort)Protocal.CurrencyGoldUpdate, OnGoldUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_CURRENCY_INIT, OnCurrencyGet);
+        RegisterMsg((ushort)ProtoID.MSG_CURRENCY_GOLD_UPDATE, OnGoldUpdate);
     }
 
     public int gold
@@ -40,7 +40,7 @@ public class CurrencyData : MObject, IMData
         _diamond = pro.diamond;
         _stone = pro.stone;
         // One CurrencyChanged event covers all four values.
-        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+        EventManager.CallEvent(EventID.CurrencyChange);
     }
 
     //金币更新
@@ -48,7 +48,7 @@ public class CurrencyData : MObject, IMData
     {
         MptCurrencyGoldUpdate msg = p as MptCurrencyGoldUpdate;
         _gold = msg.gold;
-        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+        EventManager.CallEvent(EventID.CurrencyChange);
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class CurrencyData : MObject, IMData
     /// </summary>
     public void ChangeGold(int g) {
         _gold += g;
-        EventManager.CallEvent((int)EventConst.CurrencyChanged);
+        EventManager.CallEvent(EventID.CurrencyChange);
     }
 
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)

@@ -76,11 +76,11 @@ public class DropItem : DropItemBase
         {
             if(info.itemId == (int)ItemType.COIN)   //如果是金币
             {
-                EventManager.CallEvent(EventName.UICoinFly, GetComponent<SpriteRenderer>().sprite, transform.position);
+                EventManager.CallEvent(EventID.MainWindowFlyToCoin, GetComponent<SpriteRenderer>().sprite, transform.position);
             }
             else
             {
-                EventManager.CallEvent(EventName.UIItemFly, GetComponent<SpriteRenderer>().sprite, transform.position);
+                EventManager.CallEvent(EventID.MainWindowFlyToBag, GetComponent<SpriteRenderer>().sprite, transform.position);
             }
         }
         

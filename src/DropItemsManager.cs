@@ -22,7 +22,7 @@ public class DropItemsManager : MMonoBehaviour
         {
             instance = this;
         }
-        EventManager.RegisterEvent(EventKey.s_ShowMessage, new EventCallback(ShowMessage));
+        EventManager.RegisterEvent(EventID.ShowMessage, new EventCallback(ShowMessage));
     }
     public void ShowDropItems()
     {

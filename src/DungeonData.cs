@@ -35,7 +35,7 @@ public class DungeonData : MObject, IMData
     private bool isOtherPlayerDead;
     public DungeonData()
     {
-        RegisterMsg((ushort)Protocal.DungeonInfo, OnDungeonInfo);
+        RegisterMsg((ushort)ProtoID.MSG_DUNGEON_INFO, OnDungeonInfo);
     }
 
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)
@@ -54,7 +54,7 @@ public class DungeonData : MObject, IMData
         dungeonType = m.dungeonType;
         level = m.level;
         isBoss = m.isBoss;
-        EventManager.CallEvent((int)EventConst.DungeonEnter);
+        EventManager.CallEvent(EventID.DungeonInfo);
     }
 
     public void SetLocalPlayerDead(bool state) {

@@ -28,7 +28,7 @@ public class DungeonTimer : MonoSingleton<DungeonTimer>
             // Each tick adds one tenth of a second, so ten ticks add 1.0.
             _time += 0.1f;
             // Every tick also raises DungeonFlow with no arguments.
-            EventManager.CallEvent(EventCode.DungeonFlow, new object[0]);
+            EventManager.CallEvent(EventID.DungeonTimer, new object[0]);
         }); 
     }
 

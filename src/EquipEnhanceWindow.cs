@@ -112,7 +112,7 @@ public class EquipEnhanceWindow : UIWindowBase
 
         // ItemRefresh drives the redraw after the server answers an upgrade or evolve. OnClose
         // removes it, so the handler only runs while the window is open.
-        RegisterEvent(EEvents.ItemRefresh, OnItemRefresh);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
         switch (tabType)
         {
             case EquipManageTabType.Enhance:

@@ -17,8 +17,8 @@ public class EquipManageScrollView : ScrollView
         tabType = EquipManageTabType.Enhance;
         // Both handlers update the cells already built in place, so a refresh or delete event does
         // not rebuild the whole list.
-        this.RegisterEvent(cmd_con.itemRefresh, OnItemRefresh);
-        this.RegisterEvent(cmd_con.OnItemDelete, OnItemDelete);
+        this.RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
+        this.RegisterEvent(EventID.ItemDelete, OnItemDelete);
     }
 
     public void SetTabType(EquipManageTabType type)

@@ -12,6 +12,6 @@ public class EquipManageTab : TabBase
 
     protected override void OnSelect()
     {
-        EventManager.CallEvent(cmd_con.TabSelectEquipmentTab, mButton.param, this);
+        EventManager.CallEvent(EventID.EquipManageTabSelected, mButton.param, this);
     }
 }

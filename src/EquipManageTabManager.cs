@@ -15,6 +15,6 @@ public class EquipManageTabManager : TabManager
         {
             tabBaseList[i].selectedImage.enabled = false;
         }
-        EventManager.RegisterEvent(cmd_con.TabSelectEquipmentTab, OnSelected);
+        EventManager.RegisterEvent(EventID.EquipManageTabSelected, OnSelected);
     }
 }

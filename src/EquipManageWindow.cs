@@ -13,7 +13,7 @@ public class EquipManageWindow : UIWindowBase
     {
         // The tab event is registered before tabManager.Init, so the window is already listening
         // when tabs are set up.
-        EventManager.RegisterEvent(cmd_con.TabSelectEquipmentTab, OnTabSeleted);
+        EventManager.RegisterEvent(EventID.EquipManageTabSelected, OnTabSeleted);
         scrollView.Init();
         scrollView.RefreshDisplay();
         tabManager.Init();

@@ -156,4 +156,26 @@ public static class EventID
     public const int RankingDungeonInfoUpdate = 154;
 
     public const int DungeonInfo = 155;
+
+    public const int BagSelectStateUpdate = 156;
+
+    public const int DungeonEnd = 157;
+    public const int BossFightStop = 158;
+    public const int BossFightStart = 159;
+    public const int BossButtonOpen = 160;
+    public const int BossDoorOpen = 161;
+
+    public const int MatchInfoUpdate = 162;
+
+    public const int SkillClickCharge = 163;
+
+    public const int GameReset = 164;
+    public const int TaskNew = 165;
+    public const int UIFunctionRefresh = 166;
+
+    public const int MainWindowFlyToCoin = 167;
+    public const int MainWindowFloatIcon = 168;
+    public const int SetImageGuidanceState = 169;
+    public const int CircleAreaCountUIHide = 170;
+    public const int SkillIdentifierUnlock = 171;
 }

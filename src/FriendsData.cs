@@ -147,7 +147,7 @@ public class FriendsData : MObject, IMData
         set
         {
             friendsNumber = value;
-            EventManager.CallEvent((int)EventConst.UpdateFriendsNumber, friendsNumber);
+            EventManager.CallEvent(EventID.FriendsNumberChanged, friendsNumber);
         }
     }
 
@@ -161,9 +161,9 @@ public class FriendsData : MObject, IMData
         dicRecentMatched = new Dictionary<int, FriendInfo>();
         friendsNumber = 0;
         friendsMaxNumber = 30;
-        RegisterMsg((ushort)Protocal.FriendsInit, OnInit);
-        RegisterMsg((ushort)Protocal.FriendsUpdate, OnUpdate);
-        RegisterMsg((ushort)Protocal.FriendsDelete, OnDelete);
+        RegisterMsg((ushort)ProtoID.MSG_FRIENDS_INIT, OnInit);
+        RegisterMsg((ushort)ProtoID.MSG_FRIENDS_UPDATE, OnUpdate);
+        RegisterMsg((ushort)ProtoID.MSG_FRIEND_DELETE, OnDelete);
     }
 
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)
@@ -188,7 +188,7 @@ public class FriendsData : MObject, IMData
             Add(info);
         });
 
-        EventManager.CallEvent((int)EventConst.GetFriendsInit);
+        EventManager.CallEvent(EventID.FriendsInit);
     }
 
     private void Add(MPtFriendUnit info)
@@ -229,7 +229,7 @@ public class FriendsData : MObject, IMData
         {
             Update(info);
         });
-        EventManager.CallEvent((int)EventConst.FriendUpdated, msg.listFriend);
+        EventManager.CallEvent(EventID.FriendsUpdate, msg.listFriend);
     }
 
     private void Update(MPtFriendUnit info)
@@ -295,7 +295,7 @@ public class FriendsData : MObject, IMData
         }
 
         // The deleted event fires even when the key was not in the list.
-        EventManager.CallEvent((int)EventConst.FriendDeleted, playerKey, type);
+        EventManager.CallEvent(EventID.FriendsDelete, playerKey, type);
     }
 
     private void Delete(Dictionary<int, FriendInfo> dic, int playerKey)

@@ -17,9 +17,9 @@ public class FriendsScrollView : ScrollView
 
     public void RegisterAllEventAndMsg()
     {
-        this.RegisterEvent(cmd_con.friendsInit, OnInit);
-        this.RegisterEvent(cmd_con.friendsUpdate, OnUpdate);
-        this.RegisterEvent(cmd_con.friendsDelete, OnDelete);
+        this.RegisterEvent(EventID.FriendsInit, OnInit);
+        this.RegisterEvent(EventID.FriendsUpdate, OnUpdate);
+        this.RegisterEvent(EventID.FriendsDelete, OnDelete);
     }
 
     protected override void OnGetItems()
@@ -126,7 +126,7 @@ public class FriendsScrollView : ScrollView
         dataTesters.ForEach(data =>
         {
             data.playerKey = UnityEngine.Random.Range(1000, 2000);
-            if (data.role != ERole.None)
+            if (data.role != (int)RecordByRole.None)
             {
                 // The config is loaded on demand so the test data also works before normal
                 // startup.

@@ -29,7 +29,7 @@ public class FriendsSerach : MMonoBehaviour
 
     public void RegisterAllEventAndMsg()
     {
-        this.RegisterMsg(cmd_con.friendsSearch, OnSearchBack);
+        this.RegisterMsg(ProtoID.MSG_FRIEND_SEARCH, OnSearchBack);
     }
 
     public void OnOpen()

@@ -11,6 +11,6 @@ public class FriendsTab : TabBase
 
     protected override void OnSelect()
     {
-        EventManager.CallEvent(cmd_con.TabSelectFriendsTab, mButton.param, this);
+        EventManager.CallEvent(EventID.FriendsTabSelected, mButton.param, this);
     }
 }

@@ -13,7 +13,7 @@ public class FriendsTabManager : TabManager
         {
             tabBaseList[i].selectedImage.enabled = false;
         }
-        RegisterEvent(cmd_con.TabSelectFriendsTab, OnSelected);
+        RegisterEvent(EventID.FriendsTabSelected, OnSelected);
     }
 
     /// <summary>

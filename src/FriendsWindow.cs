@@ -26,8 +26,8 @@ public class FriendsWindow : UIWindowBase {
 
     public override void OnOpen(params object[] objs) {
 
-        RegisterEvent(EventID.OnFriendsNumberChanged, OnFriendsNumberChanged);
-        RegisterEvent(EventID.OnTabSeleted, OnTabSeleted);
+        RegisterEvent(EventID.FriendsNumberChanged, OnFriendsNumberChanged);
+        RegisterEvent(EventID.FriendsTabSelected, OnTabSeleted);
 
         friendsScrollView.RegisterAllEventAndMsg();
         applicationScrollView.RegisterAllEventAndMsg();

@@ -13,14 +13,14 @@ public class ItemData : MObject, IMData
 
     public ItemData()
     {
-        RegisterMsg((int)MProtocol.MP_ToS_ItemAll, OnItemAll);
-        RegisterMsg((int)MProtocol.MP_ToS_ItemEvolve, OnItemEvolve);
-        RegisterMsg((int)MProtocol.MP_ToS_ItemEnhance, OnItemEnhance);
-        RegisterMsg((int)MProtocol.MP_ToS_ItemNew, OnItemNew);
-        RegisterMsg((int)MProtocol.MP_ToS_ItemDelete, OnItemDelete);
-        RegisterMsg((int)MProtocol.MP_ToS_ItemStorage, OnItemStorage);
+        RegisterMsg((int)ProtoID.MSG_ITEM_ALL, OnItemAll);
+        RegisterMsg((int)ProtoID.MSG_ITEM_EVOLVE, OnItemEvolve);
+        RegisterMsg((int)ProtoID.MSG_ITEM_ENHANCE, OnItemEnhance);
+        RegisterMsg((int)ProtoID.MSG_ITEM_NEW, OnItemNew);
+        RegisterMsg((int)ProtoID.MSG_ITEM_DELETE, OnItemDelete);
+        RegisterMsg((int)ProtoID.MSG_ITEM_STORAGE, OnItemStorage);
 
-        RegisterEvent((int)MEvent.ENERGY_RECOVER_FINISH, OnEnergyRecoverFinish);
+        RegisterEvent(EventID.EnergyRecoveringFinish, OnEnergyRecoverFinish);
     }
 
     private void OnItemAll(object p)
@@ -57,7 +57,7 @@ public class ItemData : MObject, IMData
             // Writing back keeps the dictionary entry current even when MPsItemInfo is a value
             // type; a copy alone would be lost.
             items[msg.itemKey] = item;
-            EventManager.CallEvent((int)MEvent.ItemDataChanged, item);
+            EventManager.CallEvent(EventID.ItemRefresh, item);
         }
     }
 
@@ -69,7 +69,7 @@ public class ItemData : MObject, IMData
         {
             item.lv = msg.newLv;
             items[msg.itemKey] = item;
-            EventManager.CallEvent((int)MEvent.ItemDataChanged, item);
+            EventManager.CallEvent(EventID.ItemRefresh, item);
         }
     }
 
@@ -80,7 +80,7 @@ public class ItemData : MObject, IMData
         if (!items.ContainsKey(msg.item.itemKey))
         {
             items.Add(msg.item.itemKey, msg.item);
-            EventManager.CallEvent((int)MEvent.ItemDataNew, msg.item);
+            EventManager.CallEvent(EventID.ItemAdd, msg.item);
         }
     }
 
@@ -90,7 +90,7 @@ public class ItemData : MObject, IMData
         if (items.ContainsKey(msg.itemKey))
         {
             items.Remove(msg.itemKey);
-            EventManager.CallEvent((int)MEvent.ItemDataRemove, msg.itemKey);
+            EventManager.CallEvent(EventID.ItemDelete, msg.itemKey);
         }
     }
 

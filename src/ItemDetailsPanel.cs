@@ -558,7 +558,7 @@ public class ItemDetailsPanel : MonoBehaviour
                         weaponPanel.SetData(itemServerInfo, itemCfgInfo);
                         if (MGameManager.instance.isInTutorial)
                         {
-                            EventManager.CallEvent(EventManager.EventType.PLAY_CLICK_WEAPON_EQUIP_TIP);
+                            EventManager.CallEvent(EventID.TutorialEquipWeapon);
                         }
                         break;
                     default:
@@ -587,7 +587,7 @@ public class ItemDetailsPanel : MonoBehaviour
                             skillPanel.SetData(itemServerInfo, itemCfgInfo);
                             if (MGameManager.instance.isInTutorial)
                             {
-                                EventManager.CallEvent(EventManager.EventType.PLAY_CLICK_WEAPON_EQUIP_TIP);
+                                EventManager.CallEvent(EventID.TutorialEquipWeapon);
                             }
                         }
                         break;

@@ -29,16 +29,16 @@ public static class ItemHelper
                     switch (star)
                     {
                         case 1:
-                            value = (int)MConstant.GetConstant((int)MConstantId.PRICE_STAR_1);
+                            value = (int)MConstant.GetConstant((int)ConstantID.priceWeaponOneStar);
                             break;
                         case 2:
-                            value = (int)MConstant.GetConstant((int)MConstantId.PRICE_STAR_2);
+                            value = (int)MConstant.GetConstant((int)ConstantID.priceWeaponTwoStar);
                             break;
                         case 3:
-                            value = (int)MConstant.GetConstant((int)MConstantId.PRICE_STAR_3);
+                            value = (int)MConstant.GetConstant((int)ConstantID.priceWeaponThreeStar);
                             break;
                         case 4:
-                            value = (int)MConstant.GetConstant((int)MConstantId.PRICE_STAR_4);
+                            value = (int)MConstant.GetConstant((int)ConstantID.priceWeaponFourStar);
                             break;
                         default:
                             break;
@@ -53,16 +53,16 @@ public static class ItemHelper
                 switch (quality)
                 {
                     case Quality.QUALITY_WHITE:
-                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)MConstantId.PRICE_WHITE));
+                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)ConstantID.priceArmorWhite));
                         break;
                     case Quality.QUALITY_BLUE:
-                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)MConstantId.PRICE_BLUE));
+                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)ConstantID.priceArmorBlue));
                         break;
                     case Quality.QUALITY_PURPLE:
-                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)MConstantId.PRICE_PURPLE));
+                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)ConstantID.priceArmorPurple));
                         break;
                     case Quality.QUALITY_GOLD:
-                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)MConstantId.PRICE_GOLD));
+                        value = Mathf.CeilToInt(value * MConstant.GetConstant((int)ConstantID.priceArmorGold));
                         break;
                     default:
                         break;
@@ -544,16 +544,16 @@ public static class ItemHelper
         switch (quality)
         {
             case 1:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_STAR_DMG_GROWTH_WHITE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.whiteStarDamageGrowth);
                 break;
             case 2:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_STAR_DMG_GROWTH_BLUE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.blueStarDamageGrowth);
                 break;
             case 3:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_STAR_DMG_GROWTH_PURPLE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.purpleStarDamageGrowth);
                 break;
             case 4:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_STAR_DMG_GROWTH_GOLD);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.goldStarDamageGrowth);
                 break;
             default:
                 break;
@@ -567,16 +567,16 @@ public static class ItemHelper
         switch (quality)
         {
             case 1:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_LV_DMG_GROWTH_WHITE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.whiteLvDamageGrowth);
                 break;
             case 2:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_LV_DMG_GROWTH_BLUE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.blueLvDamageGrowth);
                 break;
             case 3:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_LV_DMG_GROWTH_PURPLE);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.purpleLvDamageGrowth);
                 break;
             case 4:
-                damageGrowth = MConstant.GetConstant((int)MConstantId.WEAPON_LV_DMG_GROWTH_GOLD);
+                damageGrowth = MConstant.GetConstant((int)ConstantID.goldLvDamageGrowth);
                 break;
             default:
                 break;
@@ -594,19 +594,19 @@ public static class ItemHelper
         switch (star)
         {
             case 0:
-                recoverTimeUnit = MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_RECOVER_UNIT_0);
+                recoverTimeUnit = MConstant.GetConstant((int)ConstantID.timeWeaponStarZero);
                 break;
             case 1:
-                recoverTimeUnit = MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_RECOVER_UNIT_1);
+                recoverTimeUnit = MConstant.GetConstant((int)ConstantID.timeWeaponStarOne);
                 break;
             case 2:
-                recoverTimeUnit = MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_RECOVER_UNIT_2);
+                recoverTimeUnit = MConstant.GetConstant((int)ConstantID.timeWeaponStarTwo);
                 break;
             case 3:
-                recoverTimeUnit = MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_RECOVER_UNIT_3);
+                recoverTimeUnit = MConstant.GetConstant((int)ConstantID.timeWeaponStarThree);
                 break;
             case 4:
-                recoverTimeUnit = MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_RECOVER_UNIT_4);
+                recoverTimeUnit = MConstant.GetConstant((int)ConstantID.timeWeaponStarFour);
                 break;
             default:
                 break;
@@ -620,16 +620,16 @@ public static class ItemHelper
         switch (star)
         {
             case 1:
-                maxEnergy += (int)MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_DELTA_1);
+                maxEnergy += (int)MConstant.GetConstant((int)ConstantID.maxEnergyAddWeaponStarOne);
                 break;
             case 2:
-                maxEnergy += (int)MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_DELTA_2);
+                maxEnergy += (int)MConstant.GetConstant((int)ConstantID.maxEnergyAddWeaponStarTwo);
                 break;
             case 3:
-                maxEnergy += (int)MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_DELTA_3);
+                maxEnergy += (int)MConstant.GetConstant((int)ConstantID.maxEnergyAddWeaponStarThree);
                 break;
             case 4:
-                maxEnergy += (int)MConstant.GetConstant((int)MConstantId.WEAPON_ENERGY_DELTA_4);
+                maxEnergy += (int)MConstant.GetConstant((int)ConstantID.maxEnergyAddWeaponStarFour);
                 break;
             default:
                 break;

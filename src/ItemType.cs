@@ -18,4 +18,9 @@ public enum ItemType
     ITEM_TYPE_HAT_3 = 108,//披风
     ITEM_TYPE_RING = 109,//戒指
     ITEM_TYPE_MANTLE = 110,//称号
+    /// <summary>
+    /// Not a type code: the item id of a gold drop (MMonsterManager.OnDropUpdate spawns gold for
+    /// itemId 2), compared with a drop's itemId.
+    /// </summary>
+    COIN = 2, //金币的物品id
 }

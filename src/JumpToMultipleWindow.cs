@@ -61,7 +61,7 @@ public class JumpToMultipleWindow : UIWindowBase
             if (ceilCountTime <= 0)
             {
                 MatchManager.instance.isMatching = false;
-                EventManager.CallEvent((int)eProcName.eShowOnMatchingUI, false);
+                EventManager.CallEvent(EventID.SetMatchUIState, false);
                 MPtMatchCancel.Send(matchKey);
                 UIMixedManager.CloseUIWindow(this);
                 return true;
@@ -75,7 +75,7 @@ public class JumpToMultipleWindow : UIWindowBase
     {
         MatchManager.instance.isMatching = false;
         MPtMatchReady.Send(matchKey);
-        EventManager.CallEvent((int)eProcName.eShowOnMatchingUI, false);
+        EventManager.CallEvent(EventID.SetMatchUIState, false);
         btnAgree.gameObject.SetActive(false);
     }
 

@@ -1,5 +1,4 @@
 using MConfig;
-using MKing.Knight;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using MKing.Knight;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,7 +60,7 @@ public class LevelUpWindow: UIWindowBase
 
         this.state = WindowState.PlayingAnimation;
 
-        MKing.Knight.MPlayerManager.instance.localPlayer.DisableMoving();
+        MPlayerManager.instance.localPlayer.DisableMoving();
 
         picNumber.SetData(lv, false);
 
@@ -241,7 +240,7 @@ public class LevelUpWindow: UIWindowBase
                 DataMgr.playerData.lvBeforeBattle = DataMgr.playerData.lv;
                 DataMgr.playerData.expBeforeBattle = DataMgr.playerData.exp;
 				UIMixedManager.CloseUIWindow(this, true);
-                MKing.Knight.MPlayerManager.instance.localPlayer.EnableMoving();
+                MPlayerManager.instance.localPlayer.EnableMoving();
                 break;
         }
     }

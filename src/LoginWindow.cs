@@ -1,7 +1,5 @@
-using Lx.Protocols;
-using MKing.Knight;
-using MProtocol;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -50,8 +48,17 @@ public class LoginWindow : UIWindowBase
 		inputName.text = PlayerPrefs.GetString("account", string.Empty);
 		inputPassword.text = PlayerPrefs.GetString("password", string.Empty);
 
-		RegisterMsg((int)ProtocolType.LOGIN, OnLoginSuccess);
-		RegisterMsg((int)ProtocolType.ERROR, OnError);
+		List<Dropdown.OptionData> servers = new List<Dropdown.OptionData>();
+		for (int i = 0; i < serverList.Length; i++)
+		{
+			Dropdown.OptionData option = new Dropdown.OptionData();
+			option.text = serverList[i];
+			servers.Add(option);
+		}
+		serverDrop.AddOptions(servers);
+
+		RegisterMsg((int)ProtoID.MSG_LOGIN, OnLoginSuccess);
+		RegisterMsg((int)ProtoID.MSG_ERROR, OnError);
 
         hasConnected = false;
 	}
@@ -88,8 +95,10 @@ public class LoginWindow : UIWindowBase
 			return;
 		}
 
-        string ip = "203.0.113.20";
-        int port = 6001;
+        // serverList entries read "ip:port(label)".
+        string[] server = serverList[serverDrop.value].Split(':', '(');
+        string ip = server[0];
+        int port = int.Parse(server[1]);
 
         if (!hasConnected || this.ip != ip || this.port != port)
         {

@@ -1,5 +1,6 @@
 using DarkTonic.MasterAudio;
 using UnityEngine;
+using PathologicalGames;
 
 /// <summary>
 /// 音效管理类

@@ -44,10 +44,10 @@ public class MGameManager : MMonoBehaviour
         Application.targetFrameRate = 60;
         // Survives scene loads, so Restart can reload StartScene and keep this object.
         DontDestroyOnLoad(gameObject);
-        RegisterMsg(PROTOCAL.ptPlayerDead, new ProtocalHander(OnPlayerDead));
-        RegisterMsg(PROTOCAL.ptDungeonLevel, new ProtocalHander(OnDungeonLevel));
-        RegisterMsg(PROTOCAL.ptSingleDungeon, new ProtocalHander(OnEnterDungeon));
-        RegisterMsg(PROTOCAL.ptAllGameOver, new ProtocalHander(OnAllGameOver));
+        RegisterMsg(ProtoID.MSG_PLAYER_DEAD, new ProtocalHander(OnPlayerDead));
+        RegisterMsg(ProtoID.MSG_DUNGEON_LEVEL, new ProtocalHander(OnDungeonLevel));
+        RegisterMsg(ProtoID.MSG_DUNGEON_SINGLE, new ProtocalHander(OnEnterDungeon));
+        RegisterMsg(ProtoID.MSG_PLAYER_GAMEOVER, new ProtocalHander(OnAllGameOver));
         UIMixedManager.OpenUIWindow<LoginWindow>();
         if (!bShowPing)
         {
@@ -74,9 +74,9 @@ public class MGameManager : MMonoBehaviour
         UIMixedManager.OpenUIWindow<LoginWindow>();
         // Despawns every pooled object in the "gold" pool.
         PoolManager.Pools["gold"].DespawnAll();
-        EventManager.CallEvent(EventType.RESET_GAME);
-        EventManager.CallEvent(EventType.NewTask);
-        EventManager.CallEvent(EventType.RefreshUIFunctin);
+        EventManager.CallEvent(EventID.GameReset);
+        EventManager.CallEvent(EventID.TaskNew);
+        EventManager.CallEvent(EventID.UIFunctionRefresh);
     }
 
     void OnPlayerDead(object proto)
@@ -123,7 +123,7 @@ public class MGameManager : MMonoBehaviour
         // Build index 0 sends no ping but still resets lastPingTime.
         if (SceneManager.GetActiveScene().buildIndex != 0)
         {
-            MProtocolManager.Send(PROTOCAL.ptPing);
+            MProtocolManager.Send(ProtoID.MSG_PING);
         }
     }
 

@@ -27,7 +27,7 @@ public class MMagicCircle : MMonoBehaviour
     {
         miniMap = GetComponentInChildren<MagicCircleMiniMap>();
         mapGenerator = GameObject.Find("Grid").GetComponent<MapGenerator>();
-        RegisterMsg(PROTOCAL.ptCircleTrigger, new ProtocalHander(OnTrigger));
+        RegisterMsg(ProtoID.MSG_MAGIC_CIRCLE_TRIGGER, new ProtocalHander(OnTrigger));
     }
 
     public void InitID(int circleID,int monsterAreaID)

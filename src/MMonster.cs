@@ -1,6 +1,4 @@
 using DragonBones;
-using ObviLia;
-using FB.PB;
 using PathologicalGames;
 using System;
 using System.Collections.Generic;
@@ -34,7 +32,7 @@ public class MMonster : MCharactar
     {
         base.Start();
 
-        RegisterEvent(EventDefine.GMMonsterAttr, OnGMMonsterAttr);
+        RegisterEvent(EventID.GM_SHOW_MONSTER_ATTR, OnGMMonsterAttr);
     }
 
     private void OnGMMonsterAttr(object[] args)
@@ -149,12 +147,12 @@ public class MMonster : MCharactar
         // a small element icon next to their own hp bar.
         if (cfgMonster.type == 2)
         {
-            EventManager.CallEvent(EventDefine.ShowBossDialoag);
+            EventManager.CallEvent(EventID.ShowBossHP);
 
             // The boss bar is looked up once and reused if Init runs again.
             bossHp = bossHp ?? UIMixedManager.GetUI<MainWindow>().BossHPOject.GetComponent<BossHP>();
-            RegisterEvent(EventDefine.Invincible, OnInvincible);
-            RegisterEvent(EventDefine.UpdateHp, bossHp.UpdateHP);
+            RegisterEvent(EventID.Invincible, OnInvincible);
+            RegisterEvent(EventID.BossHPChanged, bossHp.UpdateHP);
             // The first callback freezes the fight and focuses the camera on the boss, making it
             // invincible; the second undoes each of these steps and resumes the fight.
             bossHp.Init(hp, maxHp, () =>
@@ -162,7 +160,7 @@ public class MMonster : MCharactar
                 isInvincible = true;
                 MPlayerManager.instance.localPlayer.monsterDetection.pause = true;
                 MPlayerManager.instance.localPlayer.DisableMoving();
-                EventManager.CallEvent(EventDefine.StopFight);
+                EventManager.CallEvent(EventID.BossFightStop);
                 MCamera.instance.Focus(transform.position);
             }, () =>
             {
@@ -171,8 +169,8 @@ public class MMonster : MCharactar
                 MPlayerManager.instance.localPlayer.EnableMoving();
                 MCamera.instance.CancelFocus();
 
-                EventManager.CallEvent(EventDefine.Fight);
-                EventManager.CallEvent(EventDefine.OpenBossButton);
+                EventManager.CallEvent(EventID.BossFightStart);
+                EventManager.CallEvent(EventID.BossButtonOpen);
             });
             bossHp.elementTransform.gameObject.SetActive(true);
             // Index 1 is the second Image in the hierarchy (the first may be the component on the
@@ -584,10 +582,10 @@ public class MMonster : MCharactar
                         UbhObjectPool.instance.DeactiveAllBullet();
 
                         Destroy(gameObject);
-                        EventManager.CallEvent(EventDefine.OpenBossDoor, true);
+                        EventManager.CallEvent(EventID.BossDoorOpen, true);
                     });
                     if (DataMgr.dungeonData.dungeonType == DungeonType.Rank || DataMgr.dungeonData.dungeonType == DungeonType.RankMul)
-                        EventManager.CallEvent(EventDefine.DungeonDead);
+                        EventManager.CallEvent(EventID.DungeonEnd);
 
                     MMonsterManager.instance.StopMonsters();
                     var others = GameObject.FindGameObjectsWithTag(MTag.Monster);
@@ -633,7 +631,7 @@ public class MMonster : MCharactar
         {
             if (isInit) return;
 
-            EventManager.CallEvent(EventDefine.UpdateHp, hp, maxHp);
+            EventManager.CallEvent(EventID.BossHPChanged, hp, maxHp);
         }
     }
 

@@ -1,4 +1,3 @@
-using FB.PB;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

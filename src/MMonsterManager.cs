@@ -1,7 +1,6 @@
 using System;
 using MConfig;
 using System.Collections.Generic;
-using Assets.Script.Common;
 using PathologicalGames;
 using UnityEngine;
 
@@ -212,16 +211,16 @@ public class MMonsterManager : MMonoBehaviour
             {
                 Sprite icon = ResourceManager.LoadPngFromBundle("icon_currency", 6, null) as Sprite;
                 // Spawns no object; it only raises a floating icon at the drop's screen position.
-                EventManager.CallEvent((int)Msg.FloatArea_Smal, new object[] { icon, MCamera.instance.ca.WorldToScreenPoint(new Vector3(dropUpdate.list[index].x, dropUpdate.list[index].y)) });
+                EventManager.CallEvent(EventID.MainWindowFloatIcon, new object[] { icon, MCamera.instance.ca.WorldToScreenPoint(new Vector3(dropUpdate.list[index].x, dropUpdate.list[index].y)) });
             }
             else if (type >= 1000 && type <= 2000)
             {
                 TreasureBox box = GameObject.Instantiate(prefabTreasureBox, Vector3.zero, Quaternion.identity).GetComponent<TreasureBox>();
                 box.HideMinimap();
                 conf_item conf = Config.item[type];
-                // Only SpecialBox items with a non-zero first param set treasureId. Other boxes
+                // Only treasure-box items with a non-zero first param set treasureId. Other boxes
                 // keep the prefab's value.
-                if (conf.type == (int)ItemType.SpecialBox && conf.param.Count > 0 && conf.param[0] != 0)
+                if (conf.type == (int)ItemType.ITEM_TYPE_TREASURE_BOX && conf.param.Count > 0 && conf.param[0] != 0)
                 {
                     if (DataMgr.dungeonData.dungeonType == DungeonType.Rank || DataMgr.dungeonData.dungeonType == DungeonType.RankMul)
                     {
@@ -306,12 +305,12 @@ public class MMonsterManager : MMonoBehaviour
         // Key 0 uses text and id 100, the same id given to cola drops.
         if (pick.itemKey == 0)
         {
-            EventManager.CallEvent((int)Msg.ShowPickItemSmal, new object[] { Singleton<LanguageHelper>.Instance.GetText(100), pick.itemKey, 100 });
+            EventManager.CallEvent(EventID.ShowMessage, new object[] { Singleton<LanguageHelper>.Instance.GetText(100), pick.itemKey, 100 });
         }
         else
         {
             // A non-zero itemKey must exist in DataMgr.itemData.items, or the indexer throws.
-            EventManager.CallEvent((int)Msg.ShowPickItemSmal, new object[] { Singleton<LanguageHelper>.Instance.GetText(DataMgr.itemData.items[pick.itemKey].itemId), pick.itemKey, DataMgr.itemData.items[pick.itemKey].itemId });
+            EventManager.CallEvent(EventID.ShowMessage, new object[] { Singleton<LanguageHelper>.Instance.GetText(DataMgr.itemData.items[pick.itemKey].itemId), pick.itemKey, DataMgr.itemData.items[pick.itemKey].itemId });
         }
     }
 
@@ -342,9 +341,9 @@ public class MMonsterManager : MMonoBehaviour
     /// </summary>
     public void StopMonsters()
     {
-        this.RemoveMsg(Protocol.Monster_MonsterInit, this.OnMonsterInit);
-        this.RemoveMsg(Protocol.Monster_SyncMonsterInfo, this.SyncPosition);
-        this.RemoveMsg(Protocol.Monster_SyncMonsterShootInfo, this.OnSyncShoot);
+        this.RemoveMsg(ProtoID.MSG_MONSTER_INFO, this.OnMonsterInit);
+        this.RemoveMsg(ProtoID.MSG_SYNC_MONSTER_POSITION, this.SyncPosition);
+        this.RemoveMsg(ProtoID.MSG_MONSTER_SHOOT, this.OnSyncShoot);
     }
 
     public void LeaveDungeon()
@@ -368,18 +367,18 @@ public class MMonsterManager : MMonoBehaviour
 
     public void EnterDungeon()
     {
-        this.RegisterMsg(Protocol.Monster_MonsterInit, this.OnMonsterInit);
-        this.RegisterMsg(Protocol.Monster_SyncMonsterInfo, this.SyncPosition);
-        this.RegisterMsg(Protocol.Monster_SyncMonsterShootInfo, this.OnSyncShoot);
+        this.RegisterMsg(ProtoID.MSG_MONSTER_INFO, this.OnMonsterInit);
+        this.RegisterMsg(ProtoID.MSG_SYNC_MONSTER_POSITION, this.SyncPosition);
+        this.RegisterMsg(ProtoID.MSG_MONSTER_SHOOT, this.OnSyncShoot);
 
-        this.RegisterMsg(Protocol.Monster_MonsterDead, this.OnMonsterDead);
-        this.RegisterMsg(Protocol.Monster_MonsterKilled, this.OnMonsterKilled);
-        this.RegisterMsg(Protocol.Drop_DropAttrUpdate, this.OnDropUpdate);
-        this.RegisterMsg(Protocol.Drop_Pick, this.OnPick);
-        this.RegisterMsg(Protocol.Monster_DeleteMonster, this.OnDeleteMonster);
-        this.RegisterMsg(Protocol.Monster_BuffSync, this.OnMonsterBuff);
-        this.RegisterMsg(Protocol.Drop_DropGoldBatch, this.OnDropGold);
-        this.RegisterMsg(Protocol.Drop_DropColaBatch, this.OnDropCola);
+        this.RegisterMsg(ProtoID.MSG_MONSTER_DEAD, this.OnMonsterDead);
+        this.RegisterMsg(ProtoID.MSG_MONSTER_KILLED, this.OnMonsterKilled);
+        this.RegisterMsg(ProtoID.MSG_DROP_UPDATE, this.OnDropUpdate);
+        this.RegisterMsg(ProtoID.MSG_PICK, this.OnPick);
+        this.RegisterMsg(ProtoID.MSG_DELETE_MONSTER, this.OnDeleteMonster);
+        this.RegisterMsg(ProtoID.MSG_MONSTER_BUFF, this.OnMonsterBuff);
+        this.RegisterMsg(ProtoID.MSG_DROP_GOLD, this.OnDropGold);
+        this.RegisterMsg(ProtoID.MSG_DROP_COLA, this.OnDropCola);
 
     }
 }

@@ -5,7 +5,7 @@ public class MProgressSystem : MonoBehaviour{
     public Slider progress;
     // Use this for initialization
     void Start () {
-        MProtocolManager.Register(MProtocol.MPtBossProgressID, Callback);
+        MProtocolManager.Register(ProtoID.MSG_BOSS_PROGRESS, Callback);
     }
 
     void Callback(object proto)

@@ -115,280 +115,280 @@ public class MProtocolManager {
         // returnValue null, so no registered handler runs for them. Most other cases return a new
         // message object. A few return the unread ByteBuffer, and their handler parses it itself.
         switch (protoId) {
-            case MProtocol.MPtMonsterShootID:
+            case ProtoID.MSG_MONSTER_SHOOT:
                 MPtMonsterShoot.StaticParse(bb);
                 MMonsterManager.instance.SyncShoot();
                 break;
-            case MProtocol.MPtPlayerSyncPosition:
+            case ProtoID.MSG_SYNC_POSITION:
                 MPtPlayerSyncPosition.StaticParse(bb);
                 MPlayerManager.instance.SyncPosition();
                 break;
-            case MProtocol.MPtMonsterSyncPositionID:
+            case ProtoID.MSG_SYNC_MONSTER_POSITION:
                 MPtMonsterSyncPosition.StaticParse(bb);
                 MMonsterManager.instance.SyncPosition();
                 break;
-            case MProtocol.MPtSyncPlayerShootID:
+            case ProtoID.MSG_SYNC_PLAYER_SHOOT:
                 MPtSyncPlayerShoot.StaticParse(bb);
                 MPlayerManager.instance.SyncShoot();
                 break;
-            case MProtocol.MPtMonsterInfosID:
+            case ProtoID.MSG_MONSTER_INFO:
                 MPtMonsterInfos.StaticParse(bb);
                 MMonsterManager.instance.InitMonster();
                 break;
-            case MProtocol.MPtPlayerInit:
+            case ProtoID.MSG_INIT_PLAYER:
                 returnValue = ParseProtocal<MPtPlayerInit>(bb);
                 break;
-            case MProtocol.MPtPlayerShotID:
+            case ProtoID.MSG_SHOOT:
                 returnValue = ParseProtocal<MPtPlayerShot>(bb);
                 break;
-            case MProtocol.MPtPlayerChangeDungeonID:
+            case ProtoID.MSG_CHANGE_DUNGEON:
                 returnValue = ParseProtocal<MPtPlayerChangeDungeon>(bb);
                 break;
-            case MProtocol.MPtMonsterTargetDistanceID:
+            case ProtoID.MSG_MONSTER_TARGET_DISTANCE:
                 returnValue = ParseProtocal<MPtMonsterTargetDistance>(bb);
                 break;
-            case MProtocol.MPtDeletePlayerID:
+            case ProtoID.MSG_DELETE_PLAYER:
                 returnValue = ParseProtocal<MPtDeletePlayer>(bb);
                 break;
-            case MProtocol.MPtMonsterDeadID:
+            case ProtoID.MSG_MONSTER_DEAD:
                 returnValue = ParseProtocal<MPtMonsterDead>(bb);
                 break;
-            case MProtocol.MPtMonsterKilledID:
+            case ProtoID.MSG_MONSTER_KILLED:
                 returnValue = ParseProtocal<MPtMonsterKilled>(bb);
                 break;
-            case MProtocol.MPtPlayerInfosID:
+            case ProtoID.MSG_PLAYER_INFO:
                 returnValue = ParseProtocal<MPtPlayerInfos>(bb);
                 break;
-            case MProtocol.MPtLoginID:
+            case ProtoID.MSG_LOGIN:
                 returnValue = ParseProtocal<MPtLogin>(bb);
                 break;
-            case MProtocol.MPtBossProgressID:
+            case ProtoID.MSG_BOSS_PROGRESS:
                 returnValue = ParseProtocal<MPtBossProgress>(bb);
                 break;
-            case MProtocol.MPtExpChangeID:
+            case ProtoID.MSG_EXP_CHANGE:
                 returnValue = ParseProtocal<MptExpChange>(bb);
                 break;
-            case MProtocol.MPtCreateRecordID:
+            case ProtoID.MSG_CREATE_RECORD:
                 returnValue = ParseProtocal<MPtCreateRecord>(bb);
                 break;
-            case MProtocol.MPtRecordID:
+            case ProtoID.MSG_RECORD:
                 returnValue = ParseProtocal<MPtRecord>(bb);
                 break;
-            case MProtocol.MPtAttrUpdateID:
+            case ProtoID.MSG_ATTR_UPDATE:
                 returnValue = ParseProtocal<MPtAttrUpdate>(bb);
                 break;
-            case MProtocol.MPtPlayerDead:
+            case ProtoID.MSG_PLAYER_DEAD:
                 returnValue = ParseProtocal<MPtPlayerDead>(bb);
                 break;
-            case MProtocol.MPtPick:
+            case ProtoID.MSG_PICK:
                 returnValue = ParseProtocal<MPtPick>(bb);
                 break;
-            case MProtocol.MPtBagInit:
+            case ProtoID.MSG_BAG_INIT:
                 returnValue = ParseProtocal<MPtBagInit>(bb);
                 break;
-            case MProtocol.MPtBagUpdate:
+            case ProtoID.MSG_BAG_UPDATE:
                 returnValue = ParseProtocal<MPtBagUpdate>(bb);
                 break;
-            case MProtocol.MPtDropUpdate:
+            case ProtoID.MSG_DROP_UPDATE:
                 returnValue = ParseProtocal<MPtDropUpdate>(bb);
                 break;
-            case MProtocol.MPtBagDelete:
+            case ProtoID.MSG_BAG_DELETE:
                 returnValue = ParseProtocal<MPtBagDelete>(bb);
                 break;
-            case MProtocol.MPtDeleteMonsterID:
+            case ProtoID.MSG_DELETE_MONSTER:
                 returnValue = ParseProtocal<MPtDeleteMonster>(bb);
                 break;
-            case MProtocol.MPtUsePotion:
+            case ProtoID.MSG_USE_POTION:
                 returnValue = ParseProtocal<MPtUsePotion>(bb);
                 break;
-            case MProtocol.MPtEquipUpdate:
+            case ProtoID.MSG_EQUIP_UPDATE:
                 returnValue = ParseProtocal<MPtEquipUpdate>(bb);
                 break;
-            case MProtocol.MPtPotionUpdate:
+            case ProtoID.MSG_POTION_UPDATE:
                 returnValue = ParseProtocal<MPtPotionUpdate>(bb);
                 break;
-            case MProtocol.MPtHpChangeID:
+            case ProtoID.MSG_HP_CHANGE:
                 returnValue = ParseProtocal<MPtHpChange>(bb);
                 break;
-            case MProtocol.MPtTransport:
+            case ProtoID.MSG_TRANSPORT:
                 returnValue = ParseProtocal<MPtTransport>(bb);
                 break;
-            case MProtocol.MPtPlayerInfoUpdateID:
+            case ProtoID.MSG_PLAYER_INFO_UPDATE:
                 returnValue = ParseProtocal<MPtPlayerInfoUpdate>(bb);
                 break;
-            case MProtocol.MPtBuffUpdateID:
+            case ProtoID.MSG_BUFF_UPDATE:
                 returnValue = ParseProtocal<MPtBuffUpdate>(bb);
                 break;
-            case MProtocol.MPtSkillBeginID:
+            case ProtoID.MSG_SKILL_BEGIN:
                 returnValue = ParseProtocal<MPtSkillBegin>(bb);
                 break;
-             case MProtocol.MPtSkillChargeBeginID:
+             case ProtoID.MSG_SKILL_CHARGE_BEGIN:
                 returnValue = ParseProtocal<MPtSkillChargeBegin>(bb);
                 break;
-            case MProtocol.MPtSummonToDungeonID:
+            case ProtoID.MSG_SUMMON_TO_DUNGEON:
                 returnValue = ParseProtocal<MPtSummonToDungeon>(bb);
                 break;
-            case MProtocol.MPtIsCircleTriggered:
+            case ProtoID.MSG_IS_CIRCLE_TRIGGERRED:
                 returnValue = ParseProtocal<MPtIsCircleTriggered>(bb);
                 break;
-            case MProtocol.MPtMagicCircleTriggerID:
+            case ProtoID.MSG_MAGIC_CIRCLE_TRIGGER:
                 returnValue = ParseProtocal<MPtMagicCircleTrigger>(bb);
                 break;
-            case MProtocol.MPtBossSkillEveryPlayerPositionID:
+            case ProtoID.MSG_BOSS_SKILL_EVERY_PLAYER_POSITION:
                 returnValue = ParseProtocal<MPtBossSkillEveryPlayerPosition>(bb);
                 break;
-            case MProtocol.MPtMonsterEveryoneKeyID:
+            case ProtoID.MSG_BOSS_SKILL_EVERY_PLAYER_KEY:
                 returnValue = ParseProtocal<MPtMonsterEveryoneKey>(bb);
                 break;
-            case MProtocol.MPtMonsterAnimationID:
+            case ProtoID.MSG_MONSTER_ANIMATION:
                 returnValue = ParseProtocal<MPtMonsterAnimation>(bb);
                 break;
-            case MProtocol.MPtMonsterAnimationRunID:
+            case ProtoID.MSG_MONSTER_ANIMATION_RUN:
                 returnValue = ParseProtocal<MPtMonsterAnimationRun>(bb);
                 break;
-            case MProtocol.MPtMonsterSkillInvincibleID:
+            case ProtoID.MSG_MONSTER_SKILL_INVINCIBLE:
                 returnValue = ParseProtocal<MPtMonsterSkillInvincible>(bb);
                 break;
-            case MProtocol.MPtDungeonInfo:
+            case ProtoID.MSG_DUNGEON_INFO:
                 returnValue = ParseProtocal<MPtDungeonInfo>(bb);
                 break;
-            case MProtocol.MPtMonsterBuffID:
+            case ProtoID.MSG_MONSTER_BUFF:
                 returnValue = ParseProtocal<MPtMonsterBuff>(bb);
                 break;
-            case MProtocol.MPtItemAll:
+            case ProtoID.MSG_ITEM_ALL:
                 returnValue = ParseProtocal<MPtItemAll>(bb);
                 break;
-            case MProtocol.MPtItemEnhance:
+            case ProtoID.MSG_ITEM_ENHANCE:
                 returnValue = ParseProtocal<MPtItemEnhance>(bb);
                 break;
-            case MProtocol.MPtItemEvolve:
+            case ProtoID.MSG_ITEM_EVOLVE:
                 returnValue = ParseProtocal<MPtItemEvolve>(bb);
                 break;
-            case MProtocol.MPtItemNew:
+            case ProtoID.MSG_ITEM_NEW:
                 returnValue = ParseProtocal<MPtItemNew>(bb);
                 break;
-            case MProtocol.MPtItemDelete:
+            case ProtoID.MSG_ITEM_DELETE:
                 returnValue = ParseProtocal<MPtItemDelete>(bb);
                 break;
-            case MProtocol.MPtItemStorage:
+            case ProtoID.MSG_ITEM_STORAGE:
                 returnValue = ParseProtocal<MPtItemStorage>(bb);
                 break;
-            case MProtocol.MPtItemUnstorage:
+            case ProtoID.MSG_ITEM_UNSTORAGE:
                 returnValue = ParseProtocal<MPtItemUnstorage>(bb);
                 break;
-            case MProtocol.MPtEnergyRecoverAll:
+            case ProtoID.MSG_ENERGY_RECOVER_ALL:
                 returnValue = ParseProtocal<MPtEnergyRecoverAll>(bb);
                 break;
-            case MProtocol.MPtEnergyRecoverNew:
+            case ProtoID.MSG_ENERGY_RECOVER_NEW:
                 returnValue = ParseProtocal<MPtEnergyRecoverNew>(bb);
                 break;
-            case MProtocol.MPtEnergyRecoverFinish:
+            case ProtoID.MSG_ENERGY_RECOVER_FINISH:
                 returnValue = ParseProtocal<MPtEnergyRecoverFinish>(bb);
                 break;
-            case MProtocol.MPtOtherRecordItem:
+            case ProtoID.MSG_OTHER_RECORD_ITEM:
                 returnValue = ParseProtocal<MPtOtherRecordItem>(bb);
                 break;
-            case MProtocol.MPtCurrencyInit:
+            case ProtoID.MSG_CURRENCY_INIT:
                 returnValue = ParseProtocal<MPtCurrencyInit>(bb);
                 break;
-            case MProtocol.MptCurrencyGoldUpdate:
+            case ProtoID.MSG_CURRENCY_GOLD_UPDATE:
                 returnValue = ParseProtocal<MptCurrencyGoldUpdate>(bb);
                 break;
-            case MProtocol.MPtDungeonStatistic:
+            case ProtoID.MSG_DUNGEON_STATISTIC:
                 returnValue = ParseProtocal<MPtDungeonStatistic>(bb);
                 break;
-            case MProtocol.MPtRoleFallDmg:
+            case ProtoID.MSG_ROLE_FALL_DMG:
                 // The handler receives the raw buffer and must read it on its own.
                 returnValue = bb;
                 break;
-            case MProtocol.MPtFallSoundDemage:
+            case ProtoID.MSG_FALL_SOUND_DEMAGE:
                 returnValue = bb;
                 break;
-            case MProtocol.MPtEnergyCharge:
+            case ProtoID.MSG_WEAPON_ENERGY_CHARGE:
                 returnValue = ParseProtocal<MPtEnergyCharge>(bb);
                 break;
-            case MProtocol.MPtDefaultWeapon:
+            case ProtoID.MSG_WEAPON_DEFAULT:
                 returnValue = ParseProtocal<MPtDefaultWeapon>(bb);
                 break;
-            case MProtocol.MPtMianWeaponReset:
+            case ProtoID.MSG_WEAPON_MAIN_RESET:
                 returnValue = ParseProtocal<MPtMianWeaponReset>(bb);
                 break;
-            case MProtocol.MPtActiveMagicalCircle:
+            case ProtoID.MSG_ACTIVE_MAGICAL_CIRCLE:
                 returnValue = ParseProtocal<MPtActiveMagicalCircle>(bb);
                 break;
-            case MProtocol.MPtDungeonLevel:
+            case ProtoID.MSG_DUNGEON_LEVEL:
                 returnValue = ParseProtocal<MPtDungeonLevel>(bb);
                 break;
-            case MProtocol.MPtSingleDungeon:
+            case ProtoID.MSG_DUNGEON_SINGLE:
                 returnValue = ParseProtocal<MPtSingleDungeon>(bb);
                 break;
-            case MProtocol.MPtPlayerCostume:
+            case ProtoID.MSG_CURRENT_COSTUME_UPDATE:
                 returnValue = ParseProtocal<MPtPlayerCostume>(bb);
                 break;
-            case MProtocol.MPtBlackMarketDraw:
+            case ProtoID.MSG_BLACK_MARKET_DRAW:
                 returnValue = ParseProtocal<MPtBlackMarketDraw>(bb);
                 break;
-            case MProtocol.MPtMatchRoomPlayerInfos:
+            case ProtoID.MSG_MATCH_ROOM_PLAYER_INFO:
                 returnValue = ParseProtocal<MPtMatchRoomPlayerInfos>(bb);
                 break;
-            case MProtocol.MPtMatchRoomRemovePlayer:
+            case ProtoID.MSG_MATCH_ROOM_REMOVE_PLAYER:
                 returnValue = ParseProtocal<MPtMatchRoomRemovePlayer>(bb);
                 break;
-            case MProtocol.MPtMatchStart:
+            case ProtoID.MSG_MATCH_START:
                 returnValue = ParseProtocal<MPtMatchStart>(bb);
                 break;
-            case MProtocol.MPtTaskInit:
+            case ProtoID.MSG_TASK_INIT:
                 returnValue = ParseProtocal<MPtTaskInit>(bb);
                 break;
-            case MProtocol.MPtRankGet:
+            case ProtoID.MSG_RANK_GET:
                 returnValue = ParseProtocal<MPtRankGet>(bb);
                 break;
-            case MProtocol.MPtRankDoubleGet:
+            case ProtoID.MSG_RANK_DOUBLE_GET:
                 returnValue = ParseProtocal<MPtRankDoubleGet>(bb);
                 break;
-            case MProtocol.MPtTime:
+            case ProtoID.MSG_TIME:
                 returnValue = ParseProtocal<MPtTime>(bb);
                 break;
-            case MProtocol.MPtRoleUnlock:
+            case ProtoID.MSG_ROLE_UNLOCK:
                 returnValue = ParseProtocal<MPtRoleUnlock>(bb);
                 break;
-            case MProtocol.MPtError:
+            case ProtoID.MSG_ERROR:
                 returnValue = ParseProtocal<MPtError>(bb);
                 break;
-            case MProtocol.MPtPing:
+            case ProtoID.MSG_PING:
                 returnValue = ParseProtocal<MPtPing>(bb);
                 break;
-            case MProtocol.MPtChatReceive:
+            case ProtoID.MSG_CHAT_RECEIVE:
                 returnValue = ParseProtocal<MPtChatReceive>(bb);
                 break;
-            case MProtocol.MPtDungeonControl:
+            case ProtoID.MSG_DUNGEON_CONTROL:
                 returnValue = bb;
                 break;
-            case MProtocol.MPtMatchSuccess:
+            case ProtoID.MSG_MATCH_SUCCEED:
                 returnValue = ParseProtocal<MPtMatchSuccess>(bb);
                 break;
-            case MProtocol.MPtMatchReady:
+            case ProtoID.MSG_MATCH_READY:
                 returnValue = ParseProtocal<MPtMatchReady>(bb);
                 break;
-            case MProtocol.MPtFriendsInit:
+            case ProtoID.MSG_FRIENDS_INIT:
                 returnValue = ParseProtocal<MPtFriendsInit>(bb);
                 break;
-            case MProtocol.MPtFriendsUpdate:
+            case ProtoID.MSG_FRIENDS_UPDATE:
                 returnValue = ParseProtocal<MPtFriendsUpdate>(bb);
                 break;
-            case MProtocol.MPtMatchFriendAsk:
+            case ProtoID.MSG_MATCH_FRIEND_ASK:
                 returnValue = ParseProtocal<MPtMatchFriendAsk>(bb);
                 break;
-            case MProtocol.MPtFriendSearch:
+            case ProtoID.MSG_FRIEND_SEARCH:
                 returnValue = ParseProtocal<MPtFriendSearch>(bb);
                 break;
-            case MProtocol.MPtDropGold:
+            case ProtoID.MSG_DROP_GOLD:
                 returnValue = ParseProtocal<MPtDropGold>(bb);
                 break;
-            case MProtocol.MPtDropCola:
+            case ProtoID.MSG_DROP_COLA:
                 returnValue = ParseProtocal<MPtDropCola>(bb);
                 break;
-            case MProtocol.MPtRankBestLevel:
+            case ProtoID.MSG_RANK_BEST_LEVEL:
                 returnValue = ParseProtocal<MPtRankBestLevel>(bb);
                 break;
             // Unknown ids return null, so HandleProtocol does not call any handler for them.

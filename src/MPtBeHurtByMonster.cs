@@ -11,7 +11,7 @@ public class MPtBeHurtByMonster
 
         builder.PutUshort(bulletIndex);
         builder.PutInt(monsterId);
-        builder.PutInt((int)ePt.BeHurtByMonster);
+        builder.PutInt((int)ProtoID.MSG_BE_HURT_BY_MONSTER);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

@@ -24,7 +24,7 @@ public class MPtBlackMarketDraw : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt((int)index);
-        builder.PutInt((int)ePt.BlackMarketDraw);
+        builder.PutInt((int)ProtoID.MSG_BLACK_MARKET_DRAW);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data, builder.DataBuffer.Position, builder.GetBufferSize());

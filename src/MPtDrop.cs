@@ -15,6 +15,6 @@ public class MPtDrop : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(location);
-        MTcpManager.instance.Send((ushort)FunctionID.ITEM_DROP, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_DROP, builder);
     }
 }

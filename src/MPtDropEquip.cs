@@ -11,6 +11,6 @@ class MPtDropEquip
     {
         builder.SimpleClear();
         builder.PutInt(equipType);
-        MTcpManager.instance.Send((ushort)FunctionID.EQUIP_ALL_DROP, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_DROP_EQUIP, builder);
     }
 }

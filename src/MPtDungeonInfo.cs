@@ -24,7 +24,7 @@ public class MPtDungeonInfo : MPtBase
     public static void Send(FlatBufferBuilder builder)
     {
         builder.SimpleClear();
-        builder.PutInt((int)MessageId.RDungeonSync);
+        builder.PutInt((int)ProtoID.MSG_DUNGEON_INFO);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -22,7 +22,7 @@ public class MPtDungeonLevel : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(level);
-        builder.PutInt((int)MessageId.RDungeonLevel);
+        builder.PutInt((int)ProtoID.MSG_DUNGEON_LEVEL);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

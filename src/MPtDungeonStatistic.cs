@@ -33,6 +33,6 @@ public class MPtDungeonStatistic : MPtBase
     /// </summary>
     public static void Send()
     {
-        MProtocolManager.Send((int)MessageId.RDungeonDamageDealing);
+        MProtocolManager.Send((int)ProtoID.MSG_DUNGEON_STATISTIC);
     }
 }

@@ -12,6 +12,6 @@ public class MPtEquipReplace
         builder.SimpleClear();
         builder.PutInt(location);
         builder.PutInt(equipType);
-        MTcpManager.instance.Send((ushort)FunctionID.BATTLE_CLASH_REPLACE_EQUIP_ITEM, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_EQUIP_REPLACE, builder);
     }
 }

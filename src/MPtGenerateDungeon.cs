@@ -35,7 +35,7 @@ public class MPtGenerateDungeon : MPtBase
         builder.PutInt(areas.Count);
         builder.PutUshort((ushort)difficulty);
         builder.PutBool(isTest);
-        builder.PutInt((int)MessageId.GameGmaeDungeonInitReq);
+        builder.PutInt((int)ProtoID.MSG_GENERATE_DUNGEON);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -9,7 +9,7 @@ public class MPtHurtMonster
     {
         builder.SimpleClear();
         builder.PutInt(monsterKey);
-        builder.PutInt((int)MessageId.RMonsterInjured);
+        builder.PutInt((int)ProtoID.MSG_HURT_MONSTER);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -22,7 +22,7 @@ public class MPtIsCircleTriggered : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(id);
-        builder.PutInt((int)MessageId.RMagicCircleIsTriggered);
+        builder.PutInt((int)ProtoID.MSG_IS_CIRCLE_TRIGGERRED);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -22,7 +22,7 @@ public class MPtMagicCircleTrigger : MPtBase
         builder.PutFloat(x);
         builder.PutInt(circleId);
         builder.PutInt(id);
-        builder.PutInt((int)MessageId.RMagicCircleTrigger);
+        builder.PutInt((int)ProtoID.MSG_MAGIC_CIRCLE_TRIGGER);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

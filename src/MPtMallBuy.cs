@@ -9,7 +9,7 @@ public class MPtMallBuy
         builder.SimpleClear();
 
         builder.PutInt(id);
-        builder.PutInt((int)ePt.MallBuy);
+        builder.PutInt((int)ProtoID.MSG_MALL_BUY);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

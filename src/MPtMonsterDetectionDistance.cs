@@ -26,7 +26,7 @@ public class MPtMonsterDetectionDistance
             }
         }
         builder.PutInt(count);
-        builder.PutInt((int)MessageId.RMonsterDeltaDistanceSync);
+        builder.PutInt((int)ProtoID.MSG_MONSTER_DETECTION_DISTANCE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -62,7 +62,7 @@ public class MPtMonsterInfos : MPtBase
     public static void Send(FlatBufferBuilder builder)
     {
         builder.SimpleClear();
-        builder.PutInt((int)MessageId.RMonsterSync);
+        builder.PutInt((int)ProtoID.MSG_MONSTER_INFO);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

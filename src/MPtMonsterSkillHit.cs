@@ -14,7 +14,7 @@ public class MPtMonsterSkillHit
         builder.SimpleClear();
         builder.PutInt(monsterKey);
         builder.PutInt(monsterSkillId);
-        builder.PutInt((int)MessageId.RMonsterSkillHit);
+        builder.PutInt((int)ProtoID.MSG_MONSTER_SKILL_HIT);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

@@ -23,6 +23,6 @@ class MPtPick : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(itemId);
-        MTcpManager.instance.Send((ushort)FunctionID.ITEM_GET, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_PICK, builder);
     }
 }

@@ -36,7 +36,7 @@ public class MPtPlayerChangeDungeon : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(dungeonKey);
-        builder.PutInt((int)MessageId.RPlayerChangeDungeon);
+        builder.PutInt((int)ProtoID.MSG_CHANGE_DUNGEON);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
         MTcpManager.instance.Send(builder.DataBuffer.Data,

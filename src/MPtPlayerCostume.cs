@@ -31,7 +31,7 @@ public class MPtPlayerCostume : MPtBase
             builder.PutInt(id);
         }
         );
-        builder.PutInt((int)ePt.PlayerCostume);
+        builder.PutInt((int)ProtoID.MSG_CURRENT_COSTUME_UPDATE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

@@ -51,11 +51,13 @@ public class MPtPlayerSyncPosition : MPtBase
     public static void Send(FlatBufferBuilder builder, Vector3 p)
     {
         builder.SimpleClear();
-        // Position goes as floats, y before x, ahead of the two message ids.
+        // Position goes as floats, y before x, ahead of the message id and size.
         builder.PutFloat(p.y);
         builder.PutFloat(p.x);
-        builder.PutInt((int)MessageId.RPlayerSync);
-        builder.PutInt((int)MessageId.RPlayerSyncReq);
-        MTcpManager.instance.Send(builder.DataBuffer.Data);
+        builder.PutInt((int)ProtoID.MSG_SYNC_POSITION);
+        builder.PutInt(builder.GetBufferSize());
+        builder.SimpleFinish();
+        MTcpManager.instance.Send(builder.DataBuffer.Data,
+            builder.DataBuffer.Position, builder.GetBufferSize());
     }
 }

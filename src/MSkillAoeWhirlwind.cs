@@ -39,7 +39,7 @@ public class MSkillAoeWhirlwind : MSkillAoe
         if (isLocal)
         {
             // The state event is given the duration in seconds, matching End's timer.
-            EventManager.CallEvent(EventSystem.EventKey.CharacterState, MConfig.Config.player_skill[skillId].time / 1000.0f);
+            EventManager.CallEvent(EventID.SkillUiDisable, MConfig.Config.player_skill[skillId].time / 1000.0f);
             btnShot.enabled = false;
         }
         Collider2D[] cols = Physics2D.OverlapCircleAll(col.transform.position, col.radius * transform.localScale.x, LayerMask.GetMask("Monster"));

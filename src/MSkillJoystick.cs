@@ -51,10 +51,10 @@ public class MSkillJoystick : MMonoBehaviour, IPointerEnterHandler, IDragHandler
 		// Radius has to be read after cachedRectTransform is set, because GetRadius uses it.
 		radius = GetRadius ();
 
-		RegisterEvent(EventID.LevelChanged, OnLevelChanged);
-		RegisterEvent(EventID.OnSkillUiDisableAll, OnSkillUiDisable);
-		RegisterEvent(EventID.OnSkillEnable, OnSkillEnable);
-		RegisterEvent(EventID.SKillPowerChanged, OnSkillPowerChanged);
+		RegisterEvent(EventID.SkillGaugeChanged, OnLevelChanged);
+		RegisterEvent(EventID.SkillUiDisable, OnSkillUiDisable);
+		RegisterEvent(EventID.SkillUiEnable, OnSkillEnable);
+		RegisterEvent(EventID.SkillPowerUpdate, OnSkillPowerChanged);
 	}
 
 	public void AttachAllEvents(){
@@ -124,7 +124,7 @@ public class MSkillJoystick : MMonoBehaviour, IPointerEnterHandler, IDragHandler
         switch (buttonType) {
 			case SKILL_BUTTON_TYPE.JOYSTICK_DIR_CHARGE:
 			case SKILL_BUTTON_TYPE.JOYSTICK_POS_CHARGE:
-				EventManager.CallEvent (EventID.OnSkillBeginCharge, buttonID);
+				EventManager.CallEvent (EventID.SkillStartCharge, buttonID);
 				break;
 			default:
 				break;
@@ -138,7 +138,7 @@ public class MSkillJoystick : MMonoBehaviour, IPointerEnterHandler, IDragHandler
 		switch (buttonType) {
 		case SKILL_BUTTON_TYPE.JOYSTICK_DIR_CHARGE:
 		case SKILL_BUTTON_TYPE.JOYSTICK_POS_CHARGE:
-			EventManager.CallEvent (EventID.OnSkillClickCharge, buttonID);
+			EventManager.CallEvent (EventID.SkillClickCharge, buttonID);
 			break;
 		default:
 			break;
@@ -173,7 +173,7 @@ public class MSkillJoystick : MMonoBehaviour, IPointerEnterHandler, IDragHandler
 		// seconds.
 		if (skillState == SKILL_STATE.ACTIVE) {
 			float time = MPlayerManager.instance.localPlayer.skillBase [index].GetCDTimeSeconds ();
-			EventManager.CallEvent (EventID.OnSkillUiDisable, buttonID, time);
+			EventManager.CallEvent (EventID.ActiveSkillCD, buttonID, time);
 		}
 
 		// State goes back to NONE before charging ends, so the next press starts fresh.
@@ -184,7 +184,7 @@ public class MSkillJoystick : MMonoBehaviour, IPointerEnterHandler, IDragHandler
 		switch (buttonType) {
 		case SKILL_BUTTON_TYPE.JOYSTICK_DIR_CHARGE:
 		case SKILL_BUTTON_TYPE.JOYSTICK_POS_CHARGE:
-			EventManager.CallEvent (EventID.OnSkillEndCharge, buttonID);
+			EventManager.CallEvent (EventID.SkillEndCharge, buttonID);
 			break;
 		default:
 			break;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MKing.Knight;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -58,7 +57,7 @@ public class MainWeaponManager : MMonoBehaviour
 
         if (oldEnergy <= 0 && currentEnergy > 0)
         {
-            EventManager.CallEvent((int)MEventType.SkillCanChange, true);
+            EventManager.CallEvent(EventID.WeaponEnergyStateChanged, true);
         }
     }
 

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using CosmosTable;
 using UnityEngine;
 using UnityEngine.UI;
 
-enum ButtonCommand
+public enum ButtonCommand
 {
     None,
     Storage,
@@ -124,22 +123,22 @@ public class MainWindow : UIWindowBase
 
         textCircleAreaCount = circleAreaCountObject.GetComponentInChildren<Text>();
 
-        RegisterEvent(EventName.BossHpShow, ShowBossHP);
-        RegisterEvent(EventName.DungeonEnd, HideBossHP);
-        RegisterEvent(EventName.SetTeamCount, SetTeamCount);
-        RegisterEvent(EventName.SetRankingButton,SetRankingButton);
-        RegisterEvent(EventName.ResetSkillSticks,ResetskillSticks);
-        RegisterEvent(EventName.SetBtnBarrageActive, SetBtnBarrageActive);
-        RegisterEvent(EventName.FightDungeonUIShow, OnFightDungeonUIShow);
-        RegisterEvent(EventName.FightDungeonUIHide, OnFightDungeonUIHide);
+        RegisterEvent(EventID.ShowBossHP, ShowBossHP);
+        RegisterEvent(EventID.DungeonEnd, HideBossHP);
+        RegisterEvent(EventID.SetTeamCount, SetTeamCount);
+        RegisterEvent(EventID.SetRankingButton,SetRankingButton);
+        RegisterEvent(EventID.ResetskillSticks,ResetskillSticks);
+        RegisterEvent(EventID.SetBtnBarrageActive, SetBtnBarrageActive);
+        RegisterEvent(EventID.FightDungeonUIShow, OnFightDungeonUIShow);
+        RegisterEvent(EventID.FightDungeonUIHide, OnFightDungeonUIHide);
         btnStatistic.gameObject.SetActive(false);
         StartSub();
     }
 
     protected override void OnUIDestroy()
     {
-        RemoveEvent(EventName.BossHpShow, ShowBossHP);
-        RemoveEvent(EventName.DungeonEnd, HideBossHP);
+        RemoveEvent(EventID.ShowBossHP, ShowBossHP);
+        RemoveEvent(EventID.DungeonEnd, HideBossHP);
     }
 
     // 显示Boss血条
@@ -332,8 +331,8 @@ public class MainWindow : UIWindowBase
     void StartSub()
     {
         UpdateAttr();
-        RegisterEvent(EventName.AttrChange, OnAttrUpdate);
-        RegisterEvent(EventName.HandleCommand, OnUiButtonCommand);
+        RegisterEvent(EventID.AttrUpdate, OnAttrUpdate);
+        RegisterEvent(EventID.UiButtonCommand, OnUiButtonCommand);
 
         btnPick.onClickUp += OnPickClick;
         btnBag.onClickUp += OnBagClick;
@@ -360,24 +359,24 @@ public class MainWindow : UIWindowBase
         RegisterMsg(1, OnInitPlayer);
         RegisterMsg(52, OnPotionUpdate);
         RegisterMsg(175, OnMatchSucceed);
-        RegisterEvent(EventName.ExpChange, OnExpChange);
-        RegisterEvent(EventName.PickChange, OnPickChange);
-        RegisterEvent(EventName.SkillChange, OnChangeSkillUI);
-        RegisterEvent(EventName.CurrencyChange, OnCurrencyChange);
-        RegisterEvent(EventName.CircleAreaChange, OnCircleAreaChange);
-        RegisterEvent(EventName.FlyToBag, OnFlyToBag);
-        RegisterEvent(EventName.FlyToHpPotion, OnFlyToHpPotion);
-        RegisterEvent(EventName.FlyToSkillStone, OnFlyToSkillStone);
-        RegisterEvent(EventName.DungeonTimerHide, OnDungeonTimerHide);
-        RegisterEvent(EventName.ShowTeamUI, OnShowTeamUI);
-        RegisterEvent(EventName.HideTeamUI, OnHideTeamUI);
-        RegisterEvent(EventName.UpdateTeamUIInfo, OnUpdateTeamUIInfo);
-        RegisterEvent(EventName.LocalPlayerSkillButtonEnable, OnLocalSkillButtonEnable);
-        RegisterEvent(EventName.LocalPlayerSkillButtonDisable, OnLocalSkillButtonDisable);
-        RegisterEvent(EventName.SetMatchUIState, OnSetMatchUIState);
-        RegisterEvent(EventName.WeaponSkillChangeElement,OnWeaponSkillChangeElement);
-        RegisterEvent(EventName.SetImageGuidanceState, SetImageGuidanceState);
-        RegisterEvent(EventName.HideCircleAreaCountUI, OnHideCircleAreaCountUI);
+        RegisterEvent(EventID.ExpChange, OnExpChange);
+        RegisterEvent(EventID.PickChange, OnPickChange);
+        RegisterEvent(EventID.SkillUI, OnChangeSkillUI);
+        RegisterEvent(EventID.CurrencyChange, OnCurrencyChange);
+        RegisterEvent(EventID.CircleAreaChange, OnCircleAreaChange);
+        RegisterEvent(EventID.MainWindowFlyToBag, OnFlyToBag);
+        RegisterEvent(EventID.MainWindowFlyToHpPotion, OnFlyToHpPotion);
+        RegisterEvent(EventID.MainWindowFlyToSkillStone, OnFlyToSkillStone);
+        RegisterEvent(EventID.DungeonTimerHide, OnDungeonTimerHide);
+        RegisterEvent(EventID.TeamUIShow, OnShowTeamUI);
+        RegisterEvent(EventID.TeamUIHide, OnHideTeamUI);
+        RegisterEvent(EventID.TeamUIInfoUpdate, OnUpdateTeamUIInfo);
+        RegisterEvent(EventID.LocalSkillButtonEnable, OnLocalSkillButtonEnable);
+        RegisterEvent(EventID.LocalSkillButtonDisable, OnLocalSkillButtonDisable);
+        RegisterEvent(EventID.SetMatchUIState, OnSetMatchUIState);
+        RegisterEvent(EventID.WeaponSkillChangeElement,OnWeaponSkillChangeElement);
+        RegisterEvent(EventID.SetImageGuidanceState, SetImageGuidanceState);
+        RegisterEvent(EventID.CircleAreaCountUIHide, OnHideCircleAreaCountUI);
         // The element icons are drawn from the current equipment before any change event arrives.
         OnWeaponSkillChangeElement();
         // The first pass calls every slot with a null type, so each slot starts from the item the
@@ -430,7 +429,7 @@ public class MainWindow : UIWindowBase
 
             // The ranking button is hidden on every open with arguments, and stays hidden until a
             // SetRankingButton event turns it on.
-            EventManager.CallEvent(EventName.SetRankingButton, false);
+            EventManager.CallEvent(EventID.SetRankingButton, false);
 
             // 选择英雄场景打开MainWindow
             if (sceneType == 1)
@@ -526,7 +525,7 @@ public class MainWindow : UIWindowBase
 
     void ResetInputButtons()
     {
-        EventManager.CallEvent(EventName.PlayerAttackButtonEnable);
+        EventManager.CallEvent(EventID.SkillUiEnable);
 
         btnChangeWeapon.enabled = true;
         btnChangeWeapon.GetComponent<Image>().color = Color.white;
@@ -612,7 +611,7 @@ public class MainWindow : UIWindowBase
             {
                 SKILL_BUTTON_TYPE buttonType = SKILL_BUTTON_TYPE.BUTTON;
                 int index = (int) args[1];
-                EventManager.CallEvent(EventName.UnlockSkillIdentifier, index);
+                EventManager.CallEvent(EventID.SkillIdentifierUnlock, index);
 
                 if (args[0] == null)
                 {
@@ -690,7 +689,7 @@ public class MainWindow : UIWindowBase
     /// </summary>
     private void ShowSkillJoystick(SKILL_BUTTON_TYPE buttonType, int index,int skillID)
     {
-        EventManager.CallEvent(EventName.UnlockSkillIdentifier, index);
+        EventManager.CallEvent(EventID.SkillIdentifierUnlock, index);
         // 显示控制摇杆
         skillStick[index].transform.gameObject.SetActive(true);
         skillStick[index].buttonType = buttonType;
@@ -715,7 +714,7 @@ public class MainWindow : UIWindowBase
     /// </summary>
     private void ShowSkillBtn(SKILL_BUTTON_TYPE buttonType, int index,int skillID)
     {
-        EventManager.CallEvent(EventName.UnlockSkillIdentifier, index);
+        EventManager.CallEvent(EventID.SkillIdentifierUnlock, index);
         // 显示技能按钮
         btnSkill[index].transform.gameObject.SetActive(true);
         btnSkill[index].buttonType = buttonType;
@@ -736,7 +735,7 @@ public class MainWindow : UIWindowBase
     /// </summary>
     private void HideSkillButtonAndJoystick(int index)
     {
-        EventManager.CallEvent(EventName.UnlockSkillIdentifier, index);
+        EventManager.CallEvent(EventID.SkillIdentifierUnlock, index);
         btnSkill[index].transform.gameObject.SetActive(false);
         skillStick[index].transform.gameObject.SetActive(false);
     }
@@ -1156,7 +1155,7 @@ public class MainWindow : UIWindowBase
         }
         else
         {
-            MProtocolManager.Send(MProtoTCId.CancelMatch);
+            MProtocolManager.Send(ProtoID.MSG_MATCH_CANCEL);
         }
     }
 
@@ -1167,7 +1166,7 @@ public class MainWindow : UIWindowBase
         int matchKey = proto.matchKey;
         // Forcing the team count to 2 before the success banner makes the status line read "(2/2)"
         // when the match completes.
-        EventManager.CallEvent(EventName.SetTeamCount, 2);
+        EventManager.CallEvent(EventID.SetTeamCount, 2);
 
         imageMatchSucceed.gameObject.SetActive(true);
         var status = $"<color=#2ae89e>{"匹配完毕！准备倒计时"}</color>";
@@ -1194,7 +1193,7 @@ public class MainWindow : UIWindowBase
             var weaponId = DataMgr.bagData.GetEquipInfo(EquipType.Weapon).cfgId;
             var eleType = MConfig.Config.item_weapon[weaponId].element;
             attackButton.sprite = ResourceManager.LoadPngFromBundle("icon_weapon_type", eleType) as Sprite;
-            if (eleType != (int) EElement.Normal)
+            if (eleType != (int) WeaponElementType.ELEMENT_NONE)
             {
                 attButtonElement.sprite =
                     ResourceManager.LoadPngFromBundle("icon_skill_weapon_element", eleType) as Sprite;
@@ -1218,7 +1217,7 @@ public class MainWindow : UIWindowBase
 
             var weaponId = DataMgr.bagData.GetEquipInfo(EquipType.Exclusive).cfgId;
             var eleType = MConfig.Config.item_weapon[weaponId].element;
-            if (eleType != (int) EElement.Normal)
+            if (eleType != (int) WeaponElementType.ELEMENT_NONE)
             {
                 skillElements[0].sprite =
                     ResourceManager.LoadPngFromBundle("icon_skill_weapon_element", eleType) as Sprite;
@@ -1242,7 +1241,7 @@ public class MainWindow : UIWindowBase
 
             int weaponId = DataMgr.bagData.GetEquipInfo(EquipType.Exclusive1).cfgId;
             int eleType = MConfig.Config.item_weapon[weaponId].element;
-            if (eleType != (int) EElement.Normal)
+            if (eleType != (int) WeaponElementType.ELEMENT_NONE)
             {
                 skillElements[1].sprite =
                     ResourceManager.LoadPngFromBundle("icon_skill_weapon_element", eleType) as Sprite;
@@ -1266,7 +1265,7 @@ public class MainWindow : UIWindowBase
             
             var weaponId = DataMgr.bagData.GetEquipInfo(EquipType.Exclusive2).cfgId;
             var eleType = MConfig.Config.item_weapon[weaponId].element;
-            if (eleType != (int) EElement.Normal)
+            if (eleType != (int) WeaponElementType.ELEMENT_NONE)
             {
                 skillElements[2].sprite =
                     ResourceManager.LoadPngFromBundle("icon_skill_weapon_element", eleType) as Sprite;

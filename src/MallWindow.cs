@@ -30,7 +30,7 @@ public class MallWindow : UIWindowBase {
             item.SetDate(textTitle, iconID, content, sellType, price);
         }
 
-        RegisterEvent((int)eProcName.eGoldChange, OnGoldChange);
+        RegisterEvent(EventID.CurrencyChange, OnGoldChange);
         // Called once directly so the labels show current balances before the first change event
         // arrives.
         OnGoldChange(null);

@@ -51,16 +51,16 @@ public class MatchManager : MMonoBehaviour
 
         otherPlayers = new Dictionary<ushort, Player>();
 
-        RegisterMsg(ProtoCode.MatchStart, OnMatchStart);
-        RegisterMsg(ProtoCode.MatchRoomPlayerInfo, OnPlayerInfo);
-        RegisterMsg(ProtoCode.MatchRoomPlayerRemove, OnPlayerRemove);
-        RegisterMsg(ProtoCode.DungeonLevel, OnDungeonLevel);
-        RegisterMsg(ProtoCode.MatchReady, OnMatchReady);
-        RegisterMsg(ProtoCode.MatchFriendAsk, OnFriendMatchAsk);
-        RegisterEvent(EventDefine.StartRandomMatch, OnStartRandomMatch);
-        RegisterEvent(EventDefine.StartFriendMatch, OnStartFriendMatch);
-        RegisterEvent(EventDefine.StartFriendRankMatch, OnStartFriendRankMatch);
-        RegisterEvent(EventDefine.MatchMessageGot, OnMatchInfoUpdate);
+        RegisterMsg(ProtoID.MSG_MATCH_START, OnMatchStart);
+        RegisterMsg(ProtoID.MSG_MATCH_ROOM_PLAYER_INFO, OnPlayerInfo);
+        RegisterMsg(ProtoID.MSG_MATCH_ROOM_REMOVE_PLAYER, OnPlayerRemove);
+        RegisterMsg(ProtoID.MSG_DUNGEON_LEVEL, OnDungeonLevel);
+        RegisterMsg(ProtoID.MSG_MATCH_READY, OnMatchReady);
+        RegisterMsg(ProtoID.MSG_MATCH_FRIEND_ASK, OnFriendMatchAsk);
+        RegisterEvent(EventID.RandomMatch, OnStartRandomMatch);
+        RegisterEvent(EventID.FriendMatch, OnStartFriendMatch);
+        RegisterEvent(EventID.FriendRankMatch, OnStartFriendRankMatch);
+        RegisterEvent(EventID.MatchInfoUpdate, OnMatchInfoUpdate);
     }
 
     public void Reset()
@@ -86,7 +86,7 @@ public class MatchManager : MMonoBehaviour
             if (info.playerKey == (ushort)localPlayer.key || otherPlayers.ContainsKey(info.playerKey))
                 continue;
             playerCount++;
-            EventManager.CallEvent(EventDefine.OnMatchMessageGet, playerCount);
+            EventManager.CallEvent(EventID.SetTeamCount, playerCount);
         }
     }
 
@@ -141,8 +141,8 @@ public class MatchManager : MMonoBehaviour
         isMatching = true;
         playerCount = 1;
         isFriendMatching = false;
-        EventManager.CallEvent(EventDefine.MatchTypeInfo, true);
-        EventManager.CallEvent(EventDefine.OnMatchMessageGet, playerCount, level);
+        EventManager.CallEvent(EventID.SetMatchUIState, true);
+        EventManager.CallEvent(EventID.SetTeamCount, playerCount, level);
         MPtMatchStart.Send(MProtocolManager.SendByteBuffer, level);
 
     }
@@ -154,8 +154,8 @@ public class MatchManager : MMonoBehaviour
         isMatching = true;
         playerCount = 1;
         isFriendMatching = true;
-        EventManager.CallEvent(EventDefine.MatchTypeInfo, true);
-        EventManager.CallEvent(EventDefine.OnMatchMessageGet, playerCount, level, friendKey);
+        EventManager.CallEvent(EventID.SetMatchUIState, true);
+        EventManager.CallEvent(EventID.SetTeamCount, playerCount, level, friendKey);
         // The final flag is false here and true for the ranked friend match below.
         MPtMatchFriendAsk.Send(friendKey, level, false);
 
@@ -168,8 +168,8 @@ public class MatchManager : MMonoBehaviour
         isMatching = true;
         playerCount = 1;
         isFriendMatching = true;
-        EventManager.CallEvent(EventDefine.MatchTypeInfo, true);
-        EventManager.CallEvent(EventDefine.OnMatchMessageGet, playerCount, level, friendKey);
+        EventManager.CallEvent(EventID.SetMatchUIState, true);
+        EventManager.CallEvent(EventID.SetTeamCount, playerCount, level, friendKey);
         MPtMatchFriendAsk.Send(friendKey, level, true);
     }
 

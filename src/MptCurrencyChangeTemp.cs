@@ -21,7 +21,7 @@ public class MptCurrencyChangeTemp : MPtBase
         var builder = MProtocolManager.SendByteBuffer;
         builder.SimpleClear();
 
-        builder.PutInt((int)ePt.CurrencyChangeTemp);
+        builder.PutInt((int)ProtoID.MSG_CURRENCY_CHANGE_TEMP);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

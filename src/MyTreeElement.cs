@@ -1,4 +1,3 @@
-using Commons;
 using System;
 using UnityEngine;
 

@@ -11,9 +11,9 @@ public class ObStorageScrollView : ScrollView
 
     public override void Init()
     {
-        RegisterEvent((int)MEventDef.CharacterElm.ItemChanged, OnItemRefresh);
-        RegisterEvent((int)MEventDef.CharacterElm.ItemAdded, OnItemAdd);
-        RegisterEvent((int)MEventDef.CharacterElm.ItemDeleted, OnItemDelete);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
+        RegisterEvent(EventID.ItemAdd, OnItemAdd);
+        RegisterEvent(EventID.ItemDelete, OnItemDelete);
     }
 
     protected override void OnGetItems()

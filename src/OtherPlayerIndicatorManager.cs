@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TW.Utility.DesignPattern;
 
 /// <summary>
 /// Shows an edge-of-screen arrow toward each off-screen teammate, keyed by a ushort player key,
@@ -36,7 +35,7 @@ public class OtherPlayerIndicatorManager : MMonoBehaviour
         // null dictionary.
         otherPlayerIndicatorDic = new Dictionary<ushort, OtherPlayerIndicator>();
 
-        RegisterEvent(EventDefine.PtPlayerDead, OnDead);
+        RegisterEvent(EventID.PlayerDieEnd, OnDead);
 
     }
 

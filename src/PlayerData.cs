@@ -167,13 +167,13 @@ public class PlayerData : MObject,IMData
 
     public PlayerData()
     {
-        RegisterMsg((ushort)MsgID.MST_PLAYER_INIT, new ProtocalHander(OnPlayerInit));
-        RegisterMsg((ushort)MsgID.MST_EXP_CHANGE, new ProtocalHander(OnExpChange));
-        RegisterMsg((ushort)MsgID.MST_RECORD_ALL, new ProtocalHander(OnRecordList));
-        RegisterMsg((ushort)MsgID.MST_ATTR_UPDATE, new ProtocalHander(OnAttrUpdate));
-        RegisterMsg((ushort)MsgID.MST_ERROR, new ProtocalHander(OnError));
-        RegisterMsg((ushort)MsgID.MST_HP_CHANGE, new ProtocalHander(OnHpChange));
-        RegisterMsg((ushort)MsgID.MST_ROLE_UNLOCK, new ProtocalHander(OnRoleUnlock));
+        RegisterMsg((ushort)ProtoID.MSG_INIT_PLAYER, new ProtocalHander(OnPlayerInit));
+        RegisterMsg((ushort)ProtoID.MSG_EXP_CHANGE, new ProtocalHander(OnExpChange));
+        RegisterMsg((ushort)ProtoID.MSG_RECORD, new ProtocalHander(OnRecordList));
+        RegisterMsg((ushort)ProtoID.MSG_ATTR_UPDATE, new ProtocalHander(OnAttrUpdate));
+        RegisterMsg((ushort)ProtoID.MSG_ERROR, new ProtocalHander(OnError));
+        RegisterMsg((ushort)ProtoID.MSG_HP_CHANGE, new ProtocalHander(OnHpChange));
+        RegisterMsg((ushort)ProtoID.MSG_ROLE_UNLOCK, new ProtocalHander(OnRoleUnlock));
     }
 
     public void ClearData()
@@ -194,7 +194,7 @@ public class PlayerData : MObject,IMData
         skillPowerRecoverTime = 0;
         skillPowerRecoverHitValue = (int)MConfig.Config.constant[SKILL_POWER_RECOVER_HIT].value;
         skillPowerRecoverGotDamageValue = (int)MConfig.Config.constant[SKILL_POWER_RECOVER_GOT_DAMAGE].value;
-        EventManager.CallEvent(EventName.OnSkillPowerChange, skillPower,0);
+        EventManager.CallEvent(EventID.SkillPowerUpdate, skillPower,0);
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class PlayerData : MObject,IMData
         skillPower = Mathf.Clamp(skillPower, 0, (int)MConfig.Config.constant[SKILL_POWER_MAX].value);
         if(temp != skillPower)
         {
-            EventManager.CallEvent(EventName.OnSkillPowerChange, skillPower, offset);
+            EventManager.CallEvent(EventID.SkillPowerUpdate, skillPower, offset);
         }
        
     }
@@ -295,7 +295,7 @@ public class PlayerData : MObject,IMData
 
         SetAttr(msg.listAttr);
 
-        EventManager.CallEvent(EventName.OnAttrChange);
+        EventManager.CallEvent(EventID.AttrUpdate);
     }
 
     /// <summary>
@@ -357,8 +357,8 @@ public class PlayerData : MObject,IMData
         SetAttr(msg.listAttr);
 
         // Attributes are merged before the event so listeners read the new values.
-        EventManager.CallEvent(EventName.OnAttrChange);
-        EventManager.CallEvent(EventName.OnCostumeChange, msg.listCostumeUnlockedIds);
+        EventManager.CallEvent(EventID.AttrUpdate);
+        EventManager.CallEvent(EventID.CostumeUnlockedRefresh, msg.listCostumeUnlockedIds);
     }
 
     private void OnExpChange(object proto)
@@ -367,6 +367,6 @@ public class PlayerData : MObject,IMData
         // The level arrives as a delta while experience arrives as an absolute value.
         lv = lv + msg.lvChange;
         exp = msg.exp;
-        EventManager.CallEvent(EventName.OnExpChange, msg.expChange, msg.lvChange);
+        EventManager.CallEvent(EventID.ExpChange, msg.expChange, msg.lvChange);
     }
 }

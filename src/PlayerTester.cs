@@ -9,6 +9,6 @@ public class PlayerTester : MonoBehaviour {
     {
         int key = 9999;
         int i = 1;
-        EventManager.CallEvent(EventManager.EventType.PLAYER_LEVEL_UP, key, i);
+        EventManager.CallEvent(EventID.LocalPlayerLevelUp, key, i);
     }
 }

@@ -38,7 +38,7 @@ public class MPtChatSend
         builderSend.SimpleClear();
 
         builderSend.PutInt(id);
-        builderSend.PutInt((int)ePt.ChatSend);
+        builderSend.PutInt((int)ProtoID.MSG_CHAT_SEND);
         builderSend.PutInt(builderSend.GetBufferSize());
         builderSend.SimpleFinish();
 

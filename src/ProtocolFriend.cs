@@ -11,7 +11,7 @@ public class MPtFriendAskAgree
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendAskAgree);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_ASK_AGREE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -26,7 +26,7 @@ public class MPtFriendAskDecline
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendAskDecline);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_ASK_DECLINE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -41,7 +41,7 @@ public class MPtFriendAskSend
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendAskSend);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_ASK_SEND);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -67,7 +67,7 @@ public class MPtFriendDelete
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendDelete);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_DELETE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -89,7 +89,7 @@ public class MptFriendRecentMatchDelete : MPtBase
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendRecentMatchDelete);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_RECENT_MATCH_DELETE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -120,7 +120,7 @@ public class MPtFriendSearch : MPtBase
         builder.SimpleClear();
 
         builder.PutInt(key);
-        builder.PutInt((int)ePt.FriendSearch);
+        builder.PutInt((int)ProtoID.MSG_FRIEND_SEARCH);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -143,7 +143,7 @@ public class MPtFriendsInit : MPtBase
         var builder = MProtocolManager.SendByteBuffer;
         builder.SimpleClear();
 
-        builder.PutInt((int)ePt.FriendsInit);
+        builder.PutInt((int)ProtoID.MSG_FRIENDS_INIT);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

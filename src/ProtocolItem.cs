@@ -62,7 +62,7 @@ public class MPtItemBagSell
 
         builder.PutInt(location);
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ePt.ItemBagSell, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_BAG_SELL, builder);
     }
 }
 public class MPtItemDelete : MPtBase
@@ -79,7 +79,7 @@ public class MPtItemDelete : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((int)ePt.ItemDelete);
+        builder.PutInt((int)ProtoID.MSG_ITEM_DELETE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -113,7 +113,7 @@ public class MPtItemEnhance : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((int)ePt.ItemEnhance);
+        builder.PutInt((int)ProtoID.MSG_ITEM_ENHANCE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -143,7 +143,7 @@ public class MPtItemEvolve : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((int)ePt.ItemEvolve);
+        builder.PutInt((int)ProtoID.MSG_ITEM_EVOLVE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -160,7 +160,7 @@ public class MPtItemSell
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ePt.ItemSell, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_SELL, builder);
     }
 }
 public class MPtItemStorage : MPtBase
@@ -182,7 +182,7 @@ public class MPtItemStorage : MPtBase
         builder.PutUlong(itemKey);
         builder.PutUshort((ushort)location);
         builder.PutBool(isBag);
-        MTcpManager.instance.Send((ushort)ePt.ItemStorage, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_STORAGE, builder);
     }
 }
 public class MPtItemUnstorage : MPtBase
@@ -201,6 +201,6 @@ public class MPtItemUnstorage : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ePt.ItemUnstorage, builder);
+        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_UNSTORAGE, builder);
     }
 }

@@ -17,7 +17,7 @@ public class MPtMatchCancel
         builder.SimpleClear();
 
         builder.PutInt(matchKey);
-        builder.PutInt((int)ePt.MatchCancel);
+        builder.PutInt((int)ProtoID.MSG_MATCH_CANCEL);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -67,7 +67,7 @@ public class MPtMatchFriendAsk : MPtBase
         }
         builder.PutInt(level);
         builder.PutInt(friendKey);
-        builder.PutInt((int)ePt.MatchFriendAsk);
+        builder.PutInt((int)ProtoID.MSG_MATCH_FRIEND_ASK);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -94,7 +94,7 @@ public class MPtMatchFriendAskAgree
         }
         builder.PutInt(level);
         builder.PutInt(friendKey);
-        builder.PutInt((int)ePt.MatchFriendAskAgree);
+        builder.PutInt((int)ProtoID.MSG_MATCH_FRIEND_ASK_AGREE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -118,7 +118,7 @@ public class MPtMatchFriendAskDisagree : MPtBase
         builder.SimpleClear();
 
         builder.PutInt(friendKey);
-        builder.PutInt((int)ePt.MatchFriendAskDisagree);
+        builder.PutInt((int)ProtoID.MSG_MATCH_FRIEND_ASK_DISAGREE);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -144,7 +144,7 @@ public class MPtMatchReady : MPtBase
         builder.SimpleClear();
 
         builder.PutInt(matchKey);
-        builder.PutInt((int)ePt.MatchReady);
+        builder.PutInt((int)ProtoID.MSG_MATCH_READY);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -206,7 +206,7 @@ public class MPtMatchStart : MPtBase
 
         // Narrowed to ushort, so a level above 65535 wraps.
         builder.PutUshort((ushort)dungeonLevel);
-        builder.PutInt((int)ePt.MatchStart);
+        builder.PutInt((int)ProtoID.MSG_MATCH_START);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

@@ -45,7 +45,7 @@ public class RankDungeonBar : MonoBehaviour
         // event instead of entering directly.
         if (friendKey != 0)
         {
-            EventManager.CallEvent((int)eProcName.eInvitationFriends, dungeonLv, friendKey);
+            EventManager.CallEvent(EventID.FriendRankMatch, dungeonLv, friendKey);
         }
         else
         {

@@ -51,8 +51,8 @@ public class RankDungeonWindow : UIWindowBase
 
     private void Start()
     {
-        RegisterEvent((int)eProcName.eRankDungeonSettleScores, OnDungeonSettleScores);
-        RegisterMsg(MPacketName.S_BOSS_PGROGRESS, RankDungeonBossProgress);
+        RegisterEvent(EventID.RankDungeonSettleScores, OnDungeonSettleScores);
+        RegisterMsg(ProtoID.MSG_BOSS_PROGRESS, RankDungeonBossProgress);
         animSettleScores = GetComponent<Animator>();
         countDownMAX = DataMgr.RankingData.countDownMax;
         sliderCountDown.maxValue = countDownMAX;

@@ -10,16 +10,16 @@ public class RankingData : MObject , IMData
 {
     public RankingData()
     {
-        RegisterMsg((ushort)MsgID.MST_RANK_GET,new ProtocalHander(OnRanking));
-        RegisterMsg((ushort)MsgID.MST_RANK_BEST_LEVEL, new ProtocalHander(OnBestLevel));
-        RegisterMsg((ushort)MsgID.MST_RANK_DOUBLE_GET, new ProtocalHander(OnRankDoubleGet));
+        RegisterMsg((ushort)ProtoID.MSG_RANK_GET,new ProtocalHander(OnRanking));
+        RegisterMsg((ushort)ProtoID.MSG_RANK_BEST_LEVEL, new ProtocalHander(OnBestLevel));
+        RegisterMsg((ushort)ProtoID.MSG_RANK_DOUBLE_GET, new ProtocalHander(OnRankDoubleGet));
         //初始化旋转时间
-        countDownMax = MConfig.Config.constant.dic[(int)ConstantName.SpinTime].value;
+        countDownMax = MConfig.Config.constant.dic[(int)ConstantID.rankDungeonTimeMax].value;
         // Config holds each grade's cut as a fraction; storing 1 minus it makes it the fraction of
         // countdownMax the remaining time must exceed.
-        sPercent = 1 - MConfig.Config.constant.dic[(int)ConstantName.SSScore].value;
-        aPercent = 1 - MConfig.Config.constant.dic[(int) ConstantName.AScore].value;
-        bPercent = 1 - MConfig.Config.constant.dic[(int) ConstantName.BScore].value;
+        sPercent = 1 - MConfig.Config.constant.dic[(int)ConstantID.sScorePercent].value;
+        aPercent = 1 - MConfig.Config.constant.dic[(int) ConstantID.aScorePercent].value;
+        bPercent = 1 - MConfig.Config.constant.dic[(int) ConstantID.bScorePercent].value;
         rankDungeonListInfo = new List<int>();
         // Dungeon levels 1 to 50 offered in the ranking view.
         for (int i = 1; i < 51; i++)
@@ -57,7 +57,7 @@ public class RankingData : MObject , IMData
 
         doubleLastAskTime = GetlastAskTime();
         RecordByRole recordByRole = RecordByRole.Double;
-        EventManager.CallEvent(EventName.OnRankLoad, recordByRole);
+        EventManager.CallEvent(EventID.RankingInfoUpdate, recordByRole);
     }
     private void OnBestLevel(object p)
     {
@@ -103,7 +103,7 @@ public class RankingData : MObject , IMData
                     break;
             }
         }
-        EventManager.CallEvent(EventName.OnRankLoad, recordByRole);
+        EventManager.CallEvent(EventID.RankingInfoUpdate, recordByRole);
     }
 
     /// <summary>

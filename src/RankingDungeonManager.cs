@@ -13,7 +13,7 @@ public class RankingDungeonManager : MMonoBehaviour
     {
         // Assigned in Start, so the static is null during other objects' Awake.
         instance = this;
-        RegisterEvent(MConst.Event.LocalUpdateRankInfo, OnRankingDungeonInfoUpdate);
+        RegisterEvent(EventID.RankingDungeonInfoUpdate, OnRankingDungeonInfoUpdate);
     }
     void OnRankingDungeonInfoUpdate(params object[] args)
     {

@@ -16,7 +16,7 @@ public class RankingScrollView : ScrollView {
     }
     public void RegisterAllEventAndMsg()
     {
-        RegisterEvent(MConst.Event.LoadPanelingInfo, UpdateRankingInfo);
+        RegisterEvent(EventID.RankingInfoUpdate, UpdateRankingInfo);
     }
     /// <summary>
     /// args[0] is the class filter and args[1] the area; an empty args array throws on args[0].

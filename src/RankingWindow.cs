@@ -87,7 +87,7 @@ public class RankingWindow : UIWindowBase
     void SwitchRecordByArea(int index)
     {
         recordByArea = (RecordByArea)index;
-        EventManager.CallEvent((int)eProcName.eShowRankInfo, currentSelectRole, recordByArea);
+        EventManager.CallEvent(EventID.RankingInfoUpdate, currentSelectRole, recordByArea);
     }
 
     void SwtichRecordByRole(int roleId)
@@ -96,7 +96,7 @@ public class RankingWindow : UIWindowBase
         switch (role)
         {
             case RecordByRole.None:
-                EventManager.CallEvent((int)eProcName.eShowRankInfo, RecordByRole.None);
+                EventManager.CallEvent(EventID.RankingInfoUpdate, RecordByRole.None);
                 break;
             case RecordByRole.warrior:
                 long warriorTimes = DataMgr.RankingData.warriorLastAskTime;
@@ -150,7 +150,7 @@ public class RankingWindow : UIWindowBase
         }
         else
         {
-            EventManager.CallEvent((int)eProcName.eShowRankInfo, roleId, recordByArea);
+            EventManager.CallEvent(EventID.RankingInfoUpdate, roleId, recordByArea);
         }
     }
 

@@ -9,9 +9,9 @@ public class RecentMatchScrollview : ScrollView {
     public GameObject recentMatchUIPrefab;
     public List<FriendInfo> dataTesters;
     public void RegisterAllEventAndMsg() {
-        RegisterEvent(EventID.OnFriendInitialized, OnInit);
-        RegisterEvent(EventID.OnDeleteBlacklist, OnDelete);
-        RegisterEvent(EventID.OnFriendInfoUpdateToUI, OnUpdate);
+        RegisterEvent(EventID.FriendsInit, OnInit);
+        RegisterEvent(EventID.FriendsDelete, OnDelete);
+        RegisterEvent(EventID.FriendsUpdate, OnUpdate);
     }
 
     protected override void OnGetItems() {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using ProtoTable;
 
 public class RecoverItem : ClickItem
 {

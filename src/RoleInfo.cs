@@ -1,5 +1,4 @@
 using MConfig;
-using MKing.Knight;
 using System;
 using System.Linq;
 using UnityEngine;

@@ -44,7 +44,7 @@ public class SettingsWindow : UIWindowBase
         // equipment; this window itself is not closed here.
         MSceneManager.instance.EnterDungeon(1);
         PoolManager.Pools["gold"].DespawnAll();
-        EventManager.CallEvent((int)eProcName.eResetEquipment);
+        EventManager.CallEvent(EventID.LeaveDungeon);
     }
 
     public void SetToggleBarrageActive(bool active)

@@ -18,10 +18,10 @@ public class SkillButton : MButton, IPointerExitHandler{
 
 
     void Start() {
-        RegisterEvent(EventID.LevelChanged, OnLevelChanged);
-        RegisterEvent(EventID.OnSkillUiDisableAll, OnSkillUiDisable);
-        RegisterEvent(EventID.OnSkillEnable, OnSkillEnable);
-        RegisterEvent(EventID.SKillPowerChanged, OnSkillPowerChanged);
+        RegisterEvent(EventID.SkillGaugeChanged, OnLevelChanged);
+        RegisterEvent(EventID.SkillUiDisable, OnSkillUiDisable);
+        RegisterEvent(EventID.SkillUiEnable, OnSkillEnable);
+        RegisterEvent(EventID.SkillPowerUpdate, OnSkillPowerChanged);
     }
 
     public void OnPointerExit(PointerEventData eventData) {
@@ -89,7 +89,7 @@ public class SkillButton : MButton, IPointerExitHandler{
             case SKILL_BUTTON_TYPE.BUTTON_CHARGE:
                 skillState = SKILL_STATE.ACTIVE;
                 cancelObject.SetActive(true);
-                EventManager.CallEvent(EventID.OnSkillBeginCharge, buttonID);
+                EventManager.CallEvent(EventID.SkillStartCharge, buttonID);
                 break;
             default:
                 break;
@@ -107,7 +107,7 @@ public class SkillButton : MButton, IPointerExitHandler{
                     skillState = SKILL_STATE.NONE;
                 } else {
                     float time = MPlayerManager.instance.localPlayer.skillBase[index].GetCDTimeSeconds();
-                    EventManager.CallEvent(EventID.OnSkillUiDisable, buttonID, time);
+                    EventManager.CallEvent(EventID.ActiveSkillCD, buttonID, time);
 
                     skillState = SKILL_STATE.NONE;
                 }
@@ -116,13 +116,13 @@ public class SkillButton : MButton, IPointerExitHandler{
             case SKILL_BUTTON_TYPE.BUTTON_CHARGE:
                 // Charging ends before firing, so listeners see the charge stop before the skill
                 // begins.
-                EventManager.CallEvent(EventID.OnSkillEndCharge, buttonID);
+                EventManager.CallEvent(EventID.SkillEndCharge, buttonID);
                 BeginSkill();
                 // Cooldown starts only if the skill is still active, meaning it was not cancelled
                 // while charging.
                 if (skillState == SKILL_STATE.ACTIVE) {
                     float time = MPlayerManager.instance.localPlayer.skillBase[index].GetCDTimeSeconds();
-                    EventManager.CallEvent(EventID.OnSkillUiDisable, buttonID, time);
+                    EventManager.CallEvent(EventID.ActiveSkillCD, buttonID, time);
                 }
 
                 skillState = SKILL_STATE.NONE;

@@ -20,15 +20,15 @@ public class SkillCDController : MonoBehaviour {
         bg.enabled = false;
         timeText.enabled = false;
 
-        EventManager.RegisterEvent(EventID.OnSkillUiDisable, ActiveCD);
-        EventManager.RegisterEvent(EventID.SkillUiReset, ResetSkillCD);
+        EventManager.RegisterEvent(EventID.ActiveSkillCD, ActiveCD);
+        EventManager.RegisterEvent(EventID.ResetSkillCD, ResetSkillCD);
         // Changing scene stops any countdown so no overlay carries into the new scene.
         SceneManager.activeSceneChanged += Reset;
     }
 
     private void OnDestroy() {
-        EventManager.RemoveEvent(EventID.OnSkillUiDisable, ActiveCD);
-        EventManager.RemoveEvent(EventID.SkillUiReset, ResetSkillCD);
+        EventManager.RemoveEvent(EventID.ActiveSkillCD, ActiveCD);
+        EventManager.RemoveEvent(EventID.ResetSkillCD, ResetSkillCD);
         SceneManager.activeSceneChanged -= Reset;
     }
 

@@ -1,4 +1,3 @@
-using EventSystem;
 using UnityEngine;
 
 /// <summary>
@@ -19,7 +18,7 @@ public class SkillChargeBullet : MSkillBase
     UbhBaseShot[] shot = new UbhBaseShot[maxLevel];
     protected override void Start()
     {
-        EventManager.RegisterEvent(EventKey.ChargeLevelUp, OnLevel);
+        EventManager.RegisterEvent(EventID.SkillGaugeChanged, OnLevel);
     }
 
     public override void Init(Player player)

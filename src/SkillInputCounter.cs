@@ -31,17 +31,17 @@ public class SkillInputCounter : MonoBehaviour
 
 	void Start(){
 		hasArrivedLevel=new bool[levelTimeSeconds.Length];
-		EventManager.RegisterEvent((int)MEventDef.ESkillButton.Down,StartCharge);
-		EventManager.RegisterEvent((int)MEventDef.ESkillButton.Up,EndCharge);
-		EventManager.RegisterEvent((int)MEventDef.ESkillButton.Out,EndCharge);
-		EventManager.RegisterEvent((int)MEventDef.ESkillButton.LevelChanged,OnLevelChanged);
+		EventManager.RegisterEvent(EventID.SkillStartCharge,StartCharge);
+		EventManager.RegisterEvent(EventID.SkillEndCharge,EndCharge);
+		EventManager.RegisterEvent(EventID.SkillButtonPointerExit,EndCharge);
+		EventManager.RegisterEvent(EventID.SkillGaugeChanged,OnLevelChanged);
 	}
 
 	void OnDestroy(){
-		EventManager.RemoveEvent((int)MEventDef.ESkillButton.Down,StartCharge);
-		EventManager.RemoveEvent((int)MEventDef.ESkillButton.Up,EndCharge);
-		EventManager.RemoveEvent((int)MEventDef.ESkillButton.Out,EndCharge);
-		EventManager.RemoveEvent((int)MEventDef.ESkillButton.LevelChanged,OnLevelChanged);
+		EventManager.RemoveEvent(EventID.SkillStartCharge,StartCharge);
+		EventManager.RemoveEvent(EventID.SkillEndCharge,EndCharge);
+		EventManager.RemoveEvent(EventID.SkillButtonPointerExit,EndCharge);
+		EventManager.RemoveEvent(EventID.SkillGaugeChanged,OnLevelChanged);
 	}
 
 	/// <summary>
@@ -106,7 +106,7 @@ public class SkillInputCounter : MonoBehaviour
 		// OnLevelChanged after everything was hidden.
 		Clear ();
 		EventManager.CallEvent (
-			(int)MEventDef.ESkillButton.LevelChanged, 
+			EventID.SkillGaugeChanged, 
 			this.buttonID,
 			0
 		);
@@ -119,7 +119,7 @@ public class SkillInputCounter : MonoBehaviour
 				if(!hasArrivedLevel[i] && timeCountSeconds>=levelTimeSeconds[i]){
 					hasArrivedLevel[i] = true;
 					EventManager.CallEvent (
-						(int)MEventDef.ESkillButton.LevelChanged, 
+						EventID.SkillGaugeChanged, 
 						this.buttonID,
 						i+1
 					);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoTable;
 
 /// <summary>
 /// Holds per-character energy keyed by character uid; it is emptied on Start.

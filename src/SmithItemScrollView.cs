@@ -16,8 +16,8 @@ public class SmithItemScrollView : ScrollView
     {
         tabType = SmithTabType.Weapon;
 
-        RegisterEvent(MConst.Event.SmithItemRefresh, OnItemRefresh);
-        RegisterEvent(MConst.Event.SmithItemDelete, OnItemDelete);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
+        RegisterEvent(EventID.ItemDelete, OnItemDelete);
     }
 
     public void SetTabType(SmithTabType type)
@@ -221,6 +221,6 @@ public class SmithItemScrollView : ScrollView
     void OnItemSingleClick(GameObject go)
     {
         selectedItem = go.GetComponent<CommonItem>();
-        EventManager.CallEvent(MConst.Event.OnSmithSelect, selectedItem);
+        EventManager.CallEvent(EventID.SmithItemSelect, selectedItem);
     }
 }

@@ -36,7 +36,7 @@ public class TaskItemChooseWindow : UIWindowBase
         }
 
         // TaskWindow listens for this to redraw cells and toggle the finish button.
-        EventManager.CallEvent((short)EInGameEvent.TaskItemChoose, data.task);
+        EventManager.CallEvent(EventID.TaskItemChooseChanged, data.task);
         UIMixedManager.CloseUIWindow(this);
     }
 

@@ -15,8 +15,8 @@ public class TaskLobbyController : MMonoBehaviour
 
     void Awake()
     {
-        RegisterEvent(GameEventType.TaskInit, OnTaskInit);
-        RegisterEvent(GameEventType.TaskFinished, OnTaskFinish);
+        RegisterEvent(EventID.TaskInit, OnTaskInit);
+        RegisterEvent(EventID.TaskFinish, OnTaskFinish);
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ public class TaskLobbyController : MMonoBehaviour
     /// </summary>
     void Start()
     {
-        MProtocolManager.Send(MProtocol.Task);
+        MProtocolManager.Send(ProtoID.MSG_TASK_INIT);
     }
 
     void OnTaskInit(object[] param)

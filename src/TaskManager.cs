@@ -23,14 +23,14 @@ public class TaskManager : MonoSingleton<TaskManager>
         set
         {
             _totalFinishedCount = value;
-            EventManager.CallEvent(EventManager.EventType.TASK_FINISHED_COUNT_CHANGED);
+            EventManager.CallEvent(EventID.TaskProgressChanged);
         }
     }
 
     void Awake()
     {
-        RegisterMsg(Protocal.MsgTaskInit, OnTaskInit);
-        RegisterMsg(Protocal.MsgTaskInit, OnTaskFinished);
+        RegisterMsg(ProtoID.MSG_TASK_INIT, OnTaskInit);
+        RegisterMsg(ProtoID.MSG_TASK_INIT, OnTaskFinished);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class TaskManager : MonoSingleton<TaskManager>
             }
             // TASK_INIT fires only after the tasks and finished ids are filled. A failure before
             // this logs a warning, and the event does not fire.
-            EventManager.CallEvent(EventManager.EventType.TASK_INIT);
+            EventManager.CallEvent(EventID.TaskInit);
         }
         catch(System.Exception e)
         {
@@ -110,7 +110,7 @@ public class TaskManager : MonoSingleton<TaskManager>
             foreach (var kvp in tasks)
             {
                 //击杀怪物
-                if (!kvp.Value.isFinished && kvp.Value.type == (int)GameSystem.MTaskType.MonsterKilling)
+                if (!kvp.Value.isFinished && kvp.Value.type == (int)TaskItemType.Monster)
                 {
                     kvp.Value.HandleKillingMonster(monsterId);
                 }

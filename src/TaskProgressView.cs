@@ -19,7 +19,7 @@ public class TaskProgressView : MMonoBehaviour
 
     public void Init()
     {
-        RegisterEvent((short)EInGameEvent.ChapterProgressChanged, OnProgressChanged);
+        RegisterEvent(EventID.TaskProgressChanged, OnProgressChanged);
         Refresh();
     }
 

@@ -7,6 +7,6 @@ public class TaskTab : TabBase
     protected override void OnSelect()
     {
         // Carries this tab so listeners can read its taskId.
-        EventManager.CallEvent((short)EInGameEvent.ChapterTabSeleceted, mButton.param, this);
+        EventManager.CallEvent(EventID.TaskTabSelected, mButton.param, this);
     }
 }

@@ -15,7 +15,7 @@ public class TaskTabManager : TabManager
             tabBaseList[i].selectedImage.enabled = false;
         }
 
-        RegisterEvent((short)EInGameEvent.ChapterTabSeleceted, OnSelected);
+        RegisterEvent(EventID.TaskTabSelected, OnSelected);
     }
 
     public void Reset()

@@ -48,7 +48,7 @@ public class TaskWindow : UIWindowBase
 
                 // Raised after ShowTask but before the event, so listeners see the new total.
                 TaskManager.instance.totalFinishedCount++;
-                EventManager.CallEvent((short)EInGameEvent.ChapterTaskAwarded, currentTask.taskId);
+                EventManager.CallEvent(EventID.TaskFinish, currentTask.taskId);
                 
                 // Once every task is claimed the window returns to the main window.
                 if (TaskManager.instance.isAllRewarded())
@@ -69,7 +69,7 @@ public class TaskWindow : UIWindowBase
                 ShowTask(currentTask);
                 finishBtn.gameObject.SetActive(false);
 
-                EventManager.CallEvent((short)EInGameEvent.ChapterTaskAwarded, currentTask.taskId);
+                EventManager.CallEvent(EventID.TaskFinish, currentTask.taskId);
                 if (TaskManager.instance.isAllRewarded())
                 {
                     UIMixedManager.CloseUIWindow(this);
@@ -108,8 +108,8 @@ public class TaskWindow : UIWindowBase
 
         ShowTask(task);
 
-        RegisterEvent((short)EInGameEvent.ChapterTabSeleceted, OnTabSeleted);
-        RegisterEvent((short)EInGameEvent.TaskItemChoose, OnItemChooseChanged);
+        RegisterEvent(EventID.TaskTabSelected, OnTabSeleted);
+        RegisterEvent(EventID.TaskItemChooseChanged, OnItemChooseChanged);
     }
 
     public override void OnClose()

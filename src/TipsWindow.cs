@@ -26,7 +26,7 @@ public class TipsWindow : UIWindowBase
 
         // Any drag-and-drop anywhere closes the tips, so a dragged item never leaves a stale
         // tooltip.
-        EventManager.RegisterEvent(EventDefine.WINDOW_DROP, OnDrop);            
+        EventManager.RegisterEvent(EventID.DropBagItem, OnDrop);            
     }
 
     public override void OnOpen(params object[] objs)

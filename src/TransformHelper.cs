@@ -18,4 +18,32 @@ public static class TransformHelper {
                 GameObject.DestroyImmediate(child.gameObject);
         }
     }
+
+    /// <summary>
+    /// Depth-first search of every descendant by name; the first match wins, null if none.
+    /// </summary>
+    public static Transform FindInChildren(this Transform trans, string name)
+    {
+        foreach (Transform child in trans)
+        {
+            if (child.name == name)
+                return child;
+            Transform found = child.FindInChildren(name);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    public static void SetLocalPositionY(this Transform trans, float y)
+    {
+        Vector3 pos = trans.localPosition;
+        pos.y = y;
+        trans.localPosition = pos;
+    }
+
+    public static void SetLocalScale(this Transform trans, float x, float y, float z)
+    {
+        trans.localScale = new Vector3(x, y, z);
+    }
 }

@@ -26,22 +26,22 @@ public class TutorialController : MMonoBehaviour
         // the guide window at once and adds the weapon swap step.
         if (!isBossRoom)
         {
-            RegisterMsg(Protocal.MsgPickupEquip, OnPickEquip);
-            RegisterMsg(Protocal.MsgEquipItem, OnEquipItem);
-            RegisterEvent(EventManager.EventType.TUTORIAL_BAG_OPEN, OnBagOpen);
-            RegisterEvent(EventManager.EventType.TUTORIAL_ITEM_CLICK, OnItemClick);
-            RegisterEvent(EventManager.EventType.TUTORIAL_BAG_CLOSE, OnBagClose);
+            RegisterMsg(ProtoID.MSG_PICK, OnPickEquip);
+            RegisterMsg(ProtoID.MSG_EQUIP_UPDATE, OnEquipItem);
+            RegisterEvent(EventID.TutorialBagOpen, OnBagOpen);
+            RegisterEvent(EventID.TutorialItemClick, OnItemClick);
+            RegisterEvent(EventID.TutorialBagClose, OnBagClose);
             MMonsterManager.instance.onMonsterDead += OnMonsterDead;
-            RegisterEvent(EventManager.EventType.TUTORIAL_STATIC_DUNGEON_CONTROL_GENERATED, OnStaticDungeonGenerated);
+            RegisterEvent(EventID.StaticDungeonGenerated, OnStaticDungeonGenerated);
         }
         else
         {
-            RegisterMsg(Protocal.MsgPickupEquip, OnPickEquip);
-            RegisterMsg(Protocal.MsgEquipItem, OnEquipItem);
-            RegisterEvent(EventManager.EventType.TUTORIAL_BAG_OPEN, OnBagOpen);
-            RegisterEvent(EventManager.EventType.TUTORIAL_ITEM_CLICK, OnItemClick);
-            RegisterEvent(EventManager.EventType.TUTORIAL_BAG_CLOSE, OnBagClose);
-            RegisterEvent(EventManager.EventType.TUTORIAL_SUBSTITUTE_WEAPON, OnEquipWeapon);
+            RegisterMsg(ProtoID.MSG_PICK, OnPickEquip);
+            RegisterMsg(ProtoID.MSG_EQUIP_UPDATE, OnEquipItem);
+            RegisterEvent(EventID.TutorialBagOpen, OnBagOpen);
+            RegisterEvent(EventID.TutorialItemClick, OnItemClick);
+            RegisterEvent(EventID.TutorialBagClose, OnBagClose);
+            RegisterEvent(EventID.TutorialEquipWeapon, OnEquipWeapon);
             tutorialWindow = UIMixedManager.OpenUIWindow<TutorialWindow>();
 
             //装备武器，提示可以换武器
@@ -115,7 +115,7 @@ public class TutorialController : MMonoBehaviour
 
     void OnPickEquip(object proto)
     {
-        RemoveMsg(Protocal.MsgPickupEquip, OnPickEquip);
+        RemoveMsg(ProtoID.MSG_PICK, OnPickEquip);
         tutorialWindow.HideTreasureBox();
         tutorialWindow.ShowBag();
         Delay(4, () =>
@@ -131,7 +131,7 @@ public class TutorialController : MMonoBehaviour
         // it.
         int location = (int)param[0];
         tutorialWindow.HideBag();
-        RemoveEvent(EventManager.EventType.TUTORIAL_BAG_OPEN, OnBagOpen);
+        RemoveEvent(EventID.TutorialBagOpen, OnBagOpen);
         // The bag hint is hidden again after 0.5 s, in case a pending delay showed it once more.
         Delay(0.5f, () =>
         {
@@ -160,13 +160,13 @@ public class TutorialController : MMonoBehaviour
         {
             tutorialWindow.HidePressEquip();
         }
-        RemoveMsg(Protocal.MsgEquipItem, OnEquipItem);
+        RemoveMsg(ProtoID.MSG_EQUIP_UPDATE, OnEquipItem);
     }
 
     void OnItemClick(params object[] param)
     {
 
-        RemoveEvent(EventManager.EventType.TUTORIAL_ITEM_CLICK, OnItemClick);
+        RemoveEvent(EventID.TutorialItemClick, OnItemClick);
         tutorialWindow.HideClickItem();
         Delay(0.5f, () =>
         {
@@ -186,7 +186,7 @@ public class TutorialController : MMonoBehaviour
     {
         if (isBossRoom)
         {
-            RemoveEvent(EventManager.EventType.TUTORIAL_BAG_CLOSE, OnBagClose);
+            RemoveEvent(EventID.TutorialBagClose, OnBagClose);
             tutorialWindow.ShowChangeWeapon();
             Delay(4, () =>
             {
@@ -195,7 +195,7 @@ public class TutorialController : MMonoBehaviour
         }
         else
         {
-            RemoveEvent(EventManager.EventType.TUTORIAL_BAG_CLOSE, OnBagClose);
+            RemoveEvent(EventID.TutorialBagClose, OnBagClose);
             tutorialWindow.HideClickItem();
             tutorialWindow.HidePressEquip();
         }
@@ -207,7 +207,7 @@ public class TutorialController : MMonoBehaviour
     void OnEquipWeapon(params object[] param)
     {
         tutorialWindow.HidePressEquip();
-        RemoveEvent(EventManager.EventType.TUTORIAL_SUBSTITUTE_WEAPON, OnEquipWeapon);
+        RemoveEvent(EventID.TutorialEquipWeapon, OnEquipWeapon);
         tutorialWindow.ShowEquipWeapon();
         Delay(4, () =>
         {

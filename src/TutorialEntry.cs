@@ -8,7 +8,7 @@ public class TutorialEntry : MMonoBehaviour
 {
     void Start()
     {
-        RegisterMsg(Protocal.MsgSingleDungeon, OnSingleDungeon);
+        RegisterMsg(ProtoID.MSG_DUNGEON_SINGLE, OnSingleDungeon);
     }
 
     void Destroy()
@@ -22,7 +22,7 @@ public class TutorialEntry : MMonoBehaviour
         {
             col.GetComponent<Player>().StopSyncPosition();
             col.GetComponent<Player>().Reset();
-            MProtocolManager.Send(Protocal.MsgExitSingleDungeon);
+            MProtocolManager.Send(ProtoID.MSG_EXIT_SINGLE_DUNGEON);
         }
     }
 

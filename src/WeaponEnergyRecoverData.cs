@@ -8,9 +8,9 @@ public class WeaponEnergyRecoverData : MObject, IMData
     public Dictionary<ulong, MPsEnergyRecoverItem> items = new Dictionary<ulong, MPsEnergyRecoverItem>();
     public WeaponEnergyRecoverData()
     {
-        RegisterMsg((ushort)MsgID.MST_ENERGY_RECOVER_ALL , new ProtocalHander(OnItemAll));
-        RegisterMsg((ushort)MsgID.MST_ENERGY_RECOVER_NEW , new ProtocalHander(OnItemNew));
-        RegisterMsg((ushort)MsgID.MST_ENERGY_RECOVER_FINISH , new ProtocalHander(OnItemFinishRecover));
+        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_ALL , new ProtocalHander(OnItemAll));
+        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_NEW , new ProtocalHander(OnItemNew));
+        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_FINISH , new ProtocalHander(OnItemFinishRecover));
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ public class WeaponEnergyRecoverData : MObject, IMData
         if(items.ContainsKey(msg.item.itemKey) == false)
         {
             items.Add(msg.item.itemKey, msg.item);
-            EventManager.CallEvent(EventName.OnEnergyRecoverItemStart, msg.item);
+            EventManager.CallEvent(EventID.EnergyRecoveringNew, msg.item);
         }
     }
 
@@ -46,7 +46,7 @@ public class WeaponEnergyRecoverData : MObject, IMData
         if(items.ContainsKey(msg.itemKey))
         {
             items.Remove(msg.itemKey);
-            EventManager.CallEvent(EventName.OnEnergyRecoverItemFinish, msg.itemKey);
+            EventManager.CallEvent(EventID.EnergyRecoveringFinish, msg.itemKey);
         }
     }
 

@@ -13,19 +13,19 @@ public class WeaponEnergyRecoveringView : MMonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        RegisterEvent((short) EInGameEvent.EquipEnergyItemAll, OnEnergyItemAll);
-        RegisterEvent((short) EInGameEvent.EquipEnergyItemNew, OnEnergyItemNew);
+        RegisterEvent(EventID.EnergyRecoveringAll, OnEnergyItemAll);
+        RegisterEvent(EventID.EnergyRecoveringNew, OnEnergyItemNew);
 
-        RegisterMsg((ushort) EMsgType.L2C_Time, OnTime);
+        RegisterMsg((ushort) ProtoID.MSG_TIME, OnTime);
 
-        RegisterMsg((ushort)EMsgType.L2C_EnergyRecoverFinish, OnItemFinish);
+        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_FINISH, OnItemFinish);
         Refresh();
     }
 
     public void Refresh()
     {
         // Asks the server for its time; the countdown starts only when OnTime replies.
-        MProtocolManager.Send((ushort)EMsgType.C2L_Time);
+        MProtocolManager.Send((ushort)ProtoID.MSG_TIME);
         OnEnergyItemAll(null);
     } 
 

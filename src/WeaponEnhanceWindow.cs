@@ -39,9 +39,9 @@ public class WeaponEnhanceWindow : UIWindowBase
 	public override void OnOpen(params object[] objs)
 	{
 		// These are registered on every open and all removed in OnClose.
-		RegisterEvent(EventDefine.WEAPON_SELECTED_CHANGED, OnWeaponSelected);
-		RegisterEvent(EventDefine.WINDOW_CLOSE, OnCloseWindow);
-        RegisterEvent(EventDefine.ITEM_REFRESH, OnItemRefresh);
+		RegisterEvent(EventID.ItemSingleClicked, OnWeaponSelected);
+		RegisterEvent(EventID.CloseWindow, OnCloseWindow);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
 
         // Movement is restored only in OnCloseClick and OnCloseWindow, not in OnClose.
         MPlayerManager.instance.localPlayer.DisableMoving();
@@ -78,7 +78,7 @@ public class WeaponEnhanceWindow : UIWindowBase
         {
             selectedItem.data = itemInfo;
             selectedItem.Refresh();
-            if(itemInfo.type == ItemType.ItemType_Skill)
+            if(itemInfo.type == (int)ItemType.ITEM_TYPE_EXCLUSIVE)
             {
                 // A changed skill item makes the local player re-apply its skills.
                 MPlayerManager.instance.localPlayer.SetSkills();
@@ -133,7 +133,7 @@ public class WeaponEnhanceWindow : UIWindowBase
 
             MPtItemBagSell.Send(MProtocolManager.SendByteBuffer, selectedItem.data.itemKey, itemLocation);
 
-            if (selectedItem.data.type > ItemType.ItemType_Skill)
+            if (selectedItem.data.type > (int)ItemType.ITEM_TYPE_EXCLUSIVE)
                 return;
 
             int price = 0;
@@ -235,7 +235,7 @@ public class WeaponEnhanceWindow : UIWindowBase
     {
         cost = 0;
         stone = 0;
-        if (selectedItem.data.type == ItemType.ItemType_Weapon)
+        if (selectedItem.data.type == (int)ItemType.ITEM_TYPE_WEAPON)
         {
             // The cost table row is quality * 5 + star, so each quality has five star rows;
             // quality 2 at star 1 reads row 11. At the cap, star_cost holds gold then stone. Below
@@ -257,7 +257,7 @@ public class WeaponEnhanceWindow : UIWindowBase
             textGold.text = cost.ToString();
             textStone.text = stone.ToString();
         }
-        else if(selectedItem.data.type == ItemType.ItemType_Skill)
+        else if(selectedItem.data.type == (int)ItemType.ITEM_TYPE_EXCLUSIVE)
         {
             if (selectedItem.data.star != 4)
             {
@@ -287,7 +287,7 @@ public class WeaponEnhanceWindow : UIWindowBase
             {
                 // Types above skill have a flat price of 500. A quality outside the four cases
                 // below shows 0.
-                if (selectedItem.data.type > ItemType.ItemType_Skill)
+                if (selectedItem.data.type > (int)ItemType.ITEM_TYPE_EXCLUSIVE)
                 {
                     textSellPrice.text = "500";
                     return;

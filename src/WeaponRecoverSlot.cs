@@ -66,14 +66,14 @@ public class WeaponRecoverSlot : BuildingButton
     {
         if (data.itemKey == 0)
         {
-            EventManager.CallEvent(EventDefine.AddEnergyRecoverItem, this);
+            EventManager.CallEvent(EventID.EnergyRecoveringLockedSlot, this);
             UIMixedManager.OpenUIWindow<WeaponEnergyRecoverWindow>();
         }
         else if (isFinished)
         {
             if (DataMgr.bagData.HasEmptyLocation())
             {
-                EventManager.CallEvent(EventDefine.AddEnergyRecoverItem, this);
+                EventManager.CallEvent(EventID.EnergyRecoveringLockedSlot, this);
                 MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, data.itemKey);
             }
         }

@@ -20,10 +20,10 @@ public class WeaponRecoverSlotManager : MMonoBehaviour
     void Awake()
     {
         instance = this;
-        RegisterEvent(EventDefine.OnSlotsInfoGet, OnEnergyItemNew);
-        RegisterEvent(EventDefine.AddEnergyRecoverItem, OnLockedSlot);
-        RegisterMsg(ProtoCode.EnergyRecoverFinish, OnItemFinish);
-        RegisterMsg(ProtoCode.Time, OnTime);
+        RegisterEvent(EventID.EnergyRecoveringNew, OnEnergyItemNew);
+        RegisterEvent(EventID.EnergyRecoveringLockedSlot, OnLockedSlot);
+        RegisterMsg(ProtoID.MSG_ENERGY_RECOVER_FINISH, OnItemFinish);
+        RegisterMsg(ProtoID.MSG_TIME, OnTime);
     }
 
     void Start()
@@ -44,7 +44,7 @@ public class WeaponRecoverSlotManager : MMonoBehaviour
             index++;
         }
         itemCount = index;
-        MProtocolManager.Send(ProtoCode.Time);
+        MProtocolManager.Send(ProtoID.MSG_TIME);
     }
 
     void OnLockedSlot(params object[] param)

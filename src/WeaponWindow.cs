@@ -13,6 +13,6 @@ public class WeaponWindow : UIWindowBase
 	{
         UIMixedManager.CloseUIWindow(this);
         // WINDOW_CLOSE also closes WeaponEnhanceWindow and restores player movement.
-        EventManager.CallEvent(EventDefine.WINDOW_CLOSE);
+        EventManager.CallEvent(EventID.CloseWindow);
 	}
 }

@@ -47,7 +47,7 @@ namespace Bag
                 // Slot index i maps to equip location i + 1, since location 0 is not used. Root 0
                 // shows EquipType 1.
                 int location = i + 1;
-                MPsBagItemInfo bagItemInfo = DataMgr.bagData.GetEquipInfo((Bag.EquipType)location);
+                MPsBagItemInfo bagItemInfo = DataMgr.bagData.GetEquipInfo((EquipType)location);
                 // A missing record and an itemKey of 0 both mean the slot is empty, and the slot
                 // is then hidden.
                 if (bagItemInfo == null || bagItemInfo.itemKey == 0)
@@ -72,7 +72,7 @@ namespace Bag
             // During the tutorial a click also moves the guide on to its next step.
             if(MGameManager.instance.isInTutorial)
             {
-                EventManager.CallEvent(EventManager.EventType.TUTORIAL_ITEM_CLICK);
+                EventManager.CallEvent(EventID.TutorialItemClick);
             }
         }
     }

@@ -81,7 +81,7 @@ namespace Bag
 
             if(MGameManager.instance.isInTutorial)
             {
-                EventManager.CallEvent(EventManager.EventType.TUTORIAL_ITEM_CLICK);
+                EventManager.CallEvent(EventID.TutorialItemClick);
             }
         }
 

@@ -299,6 +299,9 @@ public static class ProtoID
     public const ushort MSG_SYNC_PLAYER_HURT = 12;
     public const ushort MSG_BE_HURT_BY_MONSTER = 13;
     public const ushort MSG_SYNC_MONSTER_BULLET = 14;
+    public const ushort MSG_ROLE_FALL_DMG = 15;
+    public const ushort MSG_FALL_SOUND_DEMAGE = 16;
+    public const ushort MSG_DUNGEON_CONTROL = 17;
 
     public const ushort MSG_DUNGEON_INFO = 18;
     public const ushort MSG_GENERATE_DUNGEON = 19;
@@ -405,6 +408,7 @@ public static class ProtoID
     public const ushort MSG_DUNGEON_LEVEL = 160;
     public const ushort MSG_DUNGEON_SINGLE = 161;
     public const ushort MSG_SINGLE_DUNGEON_KEY = 162;
+    public const ushort MSG_EXIT_SINGLE_DUNGEON = 163;
 
     // 组队
     public const ushort MSG_MATCH_ROOM_PLAYER_INFO = 170;

@@ -6,7 +6,6 @@ namespace Dungeon {
     using System.Linq;
     using System;
     using UnityEngine.SceneManagement;
-    using MConfig.Type;
     using MConfig;
 
     /// <summary>
@@ -81,8 +80,8 @@ namespace Dungeon {
 		void Start() {
             // Handlers are registered before the request is sent, so the reply always has a
             // handler.
-            RegisterMsg((int)MsgNo.CgDungeonInfo, OnDungeonInfo);
-            RegisterMsg((int)MsgNo.CgActiveMagicalCircle, OnActiveMagicalCircle);
+            RegisterMsg((int)ProtoID.MSG_DUNGEON_INFO, OnDungeonInfo);
+            RegisterMsg((int)ProtoID.MSG_ACTIVE_MAGICAL_CIRCLE, OnActiveMagicalCircle);
 			
 			MPtDungeonInfo.Send(MProtocolManager.SendByteBuffer);
 		}
@@ -182,7 +181,7 @@ namespace Dungeon {
                 desiredCloseAreaNumber.normalCloseAreaNumber = MConfig.Config.dungeon[buildIndex]._event_count[pt.level - 1];
                 isAlwaysBigClose = false;
             }
-            EventManager.CallEvent(EventNo.UiStart, 0, desiredCloseAreaNumber.normalCloseAreaNumber);
+            EventManager.CallEvent(EventID.CircleAreaChange, 0, desiredCloseAreaNumber.normalCloseAreaNumber);
 
 			// Init rebuilds the prefab lists and creates the empty containers. Clear then destroys
 			// the previous pieces and resets the counters.
@@ -193,7 +192,7 @@ namespace Dungeon {
 
         void OnActiveMagicalCircle(object p) {
             circleAreaCount ++;
-            EventManager.CallEvent(EventNo.UiStart, circleAreaCount, desiredCloseAreaNumber.normalCloseAreaNumber);
+            EventManager.CallEvent(EventID.CircleAreaChange, circleAreaCount, desiredCloseAreaNumber.normalCloseAreaNumber);
         }
 		# endregion
 

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using Dungeon;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    /// <summary>
+    /// The scenes as the editor would have built them. Scene files do not exist here: when a scene is
+    /// loaded (SceneManager.sceneLoaded) its objects are built from the lists below, each object as a
+    /// blank prefab (Resources.Load of an asset that has no file), so the object fields the editor
+    /// would have set get blank objects of their type.
+    /// </summary>
+    static class Scenes
+    {
+        class Node
+        {
+            public readonly string name;
+            public readonly Type[] components;
+            public readonly Node[] children;
+
+            public Node(string name, Type[] components, params Node[] children)
+            {
+                this.name = name;
+                this.components = components;
+                this.children = children;
+            }
+        }
+
+        // Build index = dungeon id (MSceneManager loads the scene of a dungeon by its id); 0 is the
+        // start scene that MGameManager.Restart reloads by name, 1 the town, 19 the match room.
+        const int SceneCount = 20;
+        const int TownScene = 1;
+        const int MatchRoomScene = 19;
+
+        // The start scene: everything under "Managers". MGameManager keeps its root alive across
+        // scene loads (DontDestroyOnLoad), so what later scenes read through X.instance hangs here.
+        //  - Managers: MonoSingleton<T> finds it by name; TaskManager sits there in advance so its
+        //    Awake registers the task-init reply before anyone asks for tasks. MGameManager (dungeonObj,
+        //    textPing) boots everything; UnityMainThreadDispatcher carries the socket thread's work
+        //    (LoginWindow's login send) to the main thread.
+        //  - MPlayerManager: localPlayer (LoginWindow, MainWindow, Player's town entry);
+        //    otherIndicatorManager also sets OtherPlayerIndicatorManager.instance (MMonsterManager.LeaveDungeon).
+        //  - MatchManager, MMonsterManager, PrefabManager, Main Camera (MCamera): read by the dungeon
+        //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
+        static readonly Node StartScene = new Node("Managers",
+            new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
+            new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
+            new Node("MatchManager", new[] { typeof(MatchManager) }),
+            new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
+            new Node("PrefabManager", new[] { typeof(PrefabManager) }),
+            new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
+
+        // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator.
+        static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) });
+
+        public static void Init()
+        {
+            for (int i = 0; i < SceneCount; i++)
+            {
+                SceneManager.BuildScenes.Add(SceneName(i));
+            }
+            SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        static string SceneName(int buildIndex)
+        {
+            switch (buildIndex)
+            {
+                case 0: return "StartScene";
+                case TownScene: return "Town";
+                case MatchRoomScene: return "MatchRoom";
+                default: return "Dungeon" + buildIndex;
+            }
+        }
+
+        static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            if (scene.buildIndex == 0)
+            {
+                Build(StartScene);
+            }
+            else if (scene.buildIndex != TownScene && scene.buildIndex != MatchRoomScene)
+            {
+                Build(FightDungeon);
+            }
+        }
+
+        static void Build(Node node)
+        {
+            // On a reload of the start scene its root is still there (DontDestroyOnLoad); it is not
+            // built a second time.
+            if (GameObject.Find(node.name) != null)
+            {
+                return;
+            }
+            var assets = new List<GameObject>();
+            GameObject prefab = MakePrefab(node, assets);
+            SetEditorValues(assets);
+            // Instantiate points the references inside the prefab at the copies, then Awake/OnEnable
+            // run on the whole tree, as on a scene load.
+            GameObject go = Object.Instantiate(prefab);
+            go.name = node.name;
+            foreach (GameObject asset in assets)
+            {
+                Resources.UnloadAsset(asset);
+            }
+            Object.DestroyImmediate(prefab);
+        }
+
+        static GameObject MakePrefab(Node node, List<GameObject> assets)
+        {
+            GameObject go = Resources.Load<GameObject>("scene/" + node.name);
+            assets.Add(go);
+            foreach (Type t in node.components)
+            {
+                if (go.GetComponent(t) == null)
+                {
+                    go.AddComponent(t);
+                }
+            }
+            foreach (Node child in node.children)
+            {
+                MakePrefab(child, assets).transform.SetParent(go.transform, false);
+            }
+            return go;
+        }
+
+        // The values the scene sets that are not blank objects.
+        static void SetEditorValues(List<GameObject> assets)
+        {
+            MGameManager game = Get<MGameManager>(assets);
+            if (game != null)
+            {
+                game.bShowPing = true;
+                game.dungeonDifficulty = 1;
+                game.bossDifficulty = 1;
+                game.skipAnimationSpeed = 10f;
+            }
+
+            MPlayerManager players = Get<MPlayerManager>(assets);
+            if (players != null)
+            {
+                Player local = players.localPlayer;
+                local.isLocal = true;
+                local.gameObject.tag = "LocalPlayer";
+                local.gameObject.layer = LayerMask.NameToLayer("LocalPlayer");
+                local.gameObject.AddComponent<CircleCollider2D>();
+                local.gameObject.AddComponent<Rigidbody2D>();
+                players.playerPrefab = Resources.Load<GameObject>("Player");
+
+                // The match room shows the same local player.
+                MatchManager match = Get<MatchManager>(assets);
+                Object.DestroyImmediate(match.localPlayer.gameObject);
+                match.localPlayer = local;
+                match.playerPrefab = players.playerPrefab;
+            }
+        }
+
+        static T Get<T>(List<GameObject> assets) where T : Component
+        {
+            foreach (GameObject go in assets)
+            {
+                T c = go.GetComponent<T>();
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Result of a friend search shown by ConfirmSearch.
+/// </summary>
+public enum ConfirmSearchState
+{
+    NewName,
+    FriendName,
+    Self,
+    NotFound,
+}

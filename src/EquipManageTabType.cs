@@ -1,0 +1,8 @@
+/// <summary>
+/// Tabs of EquipManageWindow.
+/// </summary>
+public enum EquipManageTabType
+{
+    Enhance,
+    Sell,
+}

@@ -1,0 +1,51 @@
+// Stands in for UniBulletHell's UbhOverTakeNwayShot (the base of UbhOverTakeNwayLockOnShot). It is in the
+// game assembly because its base, UbhBaseShot, is.
+using System.Collections;
+using UnityEngine;
+
+[AddComponentMenu("UniBulletHell/Shot Pattern/Over Take nWay Shot")]
+/// <summary>
+/// 超车N方向弹幕
+/// </summary>
+/// <seealso cref="UbhBaseShot" />
+public class UbhOverTakeNwayShot : UbhBaseShot {
+  [Header("===== OverTakeNwayShot Settings =====")]
+  public int m_wayNum = 8;
+  public float m_centerAngle = 180f;
+  public float m_betweenAngle = 10f;
+  public float m_diffAngle = 5f;
+  public float m_nextLineDelay = 0.1f;
+
+  public override void Shot() {
+    StartCoroutine(ShotCoroutine());
+  }
+
+  /// <summary>
+  /// Like the nWay shot, but each line is turned m_diffAngle further than the line before it.
+  /// </summary>
+  IEnumerator ShotCoroutine() {
+    if (m_bulletNum <= 0 || m_bulletSpeed <= 0f || m_wayNum <= 0) {
+      Debug.LogWarning("Cannot shot because BulletNum or BulletSpeed or WayNum is not set.");
+      yield break;
+    }
+    int wayIndex  = 0;
+    int lineIndex = 0;
+    for (int i = 0; i < m_bulletNum; i++) {
+      if (m_wayNum <= wayIndex) {
+        wayIndex = 0;
+        lineIndex++;
+        if (0f < m_nextLineDelay) {
+          yield return UbhUtil.WaitForSeconds(m_nextLineDelay);
+        }
+      }
+      UbhBullet bullet = GetBullet(transform.position, transform.rotation);
+      if (bullet == null) {
+        break;
+      }
+      float angle = m_centerAngle + m_diffAngle * lineIndex + (wayIndex - (m_wayNum - 1) / 2f) * m_betweenAngle;
+      ShotBullet(bullet, m_bulletSpeed, angle);
+      AutoReleaseBullet(bullet);
+      wayIndex++;
+    }
+  }
+}

@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine (UI): UnityEngine.Events — UnityAction delegates and UnityEvent, the
+// listener lists behind Button.onClick, Dropdown.onValueChanged and SceneManager.activeSceneChanged.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public abstract class UnityEventBase
+    {
+    }
+
+    // Listeners added from code are runtime calls, which Unity does not serialize: they are kept
+    // outside the event object, so a copy made by Instantiate starts without them.
+    public class UnityEvent : UnityEventBase
+    {
+        private static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> s_Calls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
+
+        public void AddListener(UnityAction call)
+        {
+            s_Calls.GetOrCreateValue(this).Add(call);
+        }
+
+        // Runs the listeners added so far; one added while invoking waits for the next Invoke.
+        public void Invoke()
+        {
+            foreach (UnityAction call in s_Calls.GetOrCreateValue(this).ToArray())
+                call();
+        }
+    }
+
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        private static readonly ConditionalWeakTable<UnityEvent<T0>, List<UnityAction<T0>>> s_Calls = new ConditionalWeakTable<UnityEvent<T0>, List<UnityAction<T0>>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            s_Calls.GetOrCreateValue(this).Add(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in s_Calls.GetOrCreateValue(this).ToArray())
+                call(arg0);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using MConfig;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class ConfigTests
+{
+    [Fact]
+    public void TablesParseFromResourcesAndLookUpByKey()
+    {
+        UnityEngine.EngineLoop.Reset();
+        Config.InitConfig();
+        ConfigBase.ParseConfig();
+
+        Assert.Equal(5f, Config.constant[ConstantID.HpPotionMax].value);
+        Assert.True(Config.hero.ContansKey(1));
+        Assert.False(Config.hero.ContansKey(-1));
+        Assert.Throws<KeyNotFoundException>(() => Config.hero[-1]);
+    }
+}
