@@ -33,6 +33,10 @@ namespace Host
             EngineLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
             Scenes.Init();
             SceneManager.LoadScene(0);
+            // The start scene is loaded at the end of the first frame; its Start calls (MGameManager
+            // opens the login window) run in the second.
+            EngineLoop.Step(FrameTime);
+            EngineLoop.Step(FrameTime);
             Console.WriteLine(Help);
 
             var lines = new BlockingCollection<string>();

@@ -151,11 +151,13 @@ namespace Host
                 local.gameObject.AddComponent<Rigidbody2D>();
                 players.playerPrefab = Resources.Load<GameObject>("Player");
 
-                // The match room shows the same local player.
+                // The other holders of the local player point at the same one.
                 MatchManager match = Get<MatchManager>(assets);
                 Object.DestroyImmediate(match.localPlayer.gameObject);
                 match.localPlayer = local;
                 match.playerPrefab = players.playerPrefab;
+                Object.DestroyImmediate(players.otherIndicatorManager.localPlayer.gameObject);
+                players.otherIndicatorManager.localPlayer = local;
             }
         }
 

@@ -10,7 +10,11 @@ public class ConfigTests
     public void TablesParseFromResourcesAndLookUpByKey()
     {
         UnityEngine.EngineLoop.Reset();
-        Config.InitConfig();
+        // InitConfig registers each table once per process; another test may have run it already.
+        if (Config.constant == null)
+        {
+            Config.InitConfig();
+        }
         ConfigBase.ParseConfig();
 
         Assert.Equal(5f, Config.constant[ConstantID.HpPotionMax].value);

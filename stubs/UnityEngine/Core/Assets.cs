@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources (Resources/<path>.json|.txt|.bytes under
-// EngineLoop.ResourcesRoot as a TextAsset, blank placeholders for the rest), AssetBundle (blank
-// placeholders), the async requests (done at once) and the asset types themselves.
+// EngineLoop.ResourcesRoot as a TextAsset, blank placeholders for the rest, a .json at a prefab's path
+// listing parts of that prefab), AssetBundle (blank placeholders), the async requests (done at once)
+// and the asset types themselves.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,15 +25,17 @@ namespace UnityEngine
             Object cached;
             if (s_Cache.TryGetValue(key, out cached) && cached != null) return cached;
             Object result = null;
+            string layout = null;
             foreach (string ext in s_Extensions)
             {
                 string file = Path.Combine(EngineLoop.ResourcesRoot, path + ext);
                 if (!File.Exists(file)) continue;
                 if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) result = new TextAsset(File.ReadAllBytes(file), Path.GetFileName(path));
+                else if (ext == ".json") layout = file;
                 break;
             }
             if (result == null && systemTypeInstance != typeof(Object))
-                result = Placeholders.MakeAsset(systemTypeInstance, Path.GetFileName(path));
+                result = Placeholders.MakeAsset(systemTypeInstance, Path.GetFileName(path), layout != null ? File.ReadAllText(layout) : null);
             if (result != null) s_Cache[key] = result;
             return result;
         }

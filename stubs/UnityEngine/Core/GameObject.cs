@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool m_Asset;          // a prefab/template: not in the scene, never active
         internal bool m_Persistent;     // DontDestroyOnLoad
         internal int m_PlaceholderDepth = -1; // >= 0: part of a blank placeholder prefab (fields get filled)
+        internal bool m_LayoutPart;     // a part a placeholder prefab's file lists (Placeholders.cs)
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";

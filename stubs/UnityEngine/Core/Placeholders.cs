@@ -1,34 +1,97 @@
 // Stand-in for the Unity engine: blank placeholders for assets the repo does not have (prefabs, sprites,
 // clips). A placeholder prefab carries the project MonoBehaviour named like it; its serialized fields of
 // UnityEngine.Object types are filled with blank objects so window code runs.
+// Serialized arrays on a placeholder:
+//  - an array the code sizes itself (a field initializer such as `new T[6]`) keeps its size; each null
+//    slot gets a blank of the element type (a Component or GameObject element: a child GameObject named
+//    "<field>[<index>]" carrying it);
+//  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
+//    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
+//    for strings.
+// Lists are left empty, as Unity deserializes a list the prefab does not fill. A field of a
+// [Serializable] project class gets an instance whose fields are filled the same way.
+// A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
+// the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
+// root), with the listed components (project MonoBehaviours or engine components, by class name). The
+// parts are made first; a field is then set to the listed part under its owner named like it (an
+// array element: "<field>[<index>]") before a new blank is made. These are the parts of the editor's
+// prefab that the code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     static class Placeholders
     {
-        const int MaxDepth = 2;
+        const int MaxDepth = 3;
+        const int BlankArrayLength = 4;
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
 
-        internal static GameObject MakePrefab(string name)
+        internal static GameObject MakePrefab(string name, string layout = null)
         {
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
+            List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
             Type t = FindBehaviour(name);
             if (t != null) go.AddComponent(t);
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                    {
+                        Type ct = FindComponent(c.GetString());
+                        if (ct == null) throw new ArgumentException("no component type " + c.GetString() + " for a part of " + name);
+                        if (part.Key.GetComponent(ct) == null) part.Key.AddComponent(ct);
+                    }
             return go;
         }
 
-        internal static Object MakeAsset(Type type, string name)
+        internal static Object MakeAsset(Type type, string name, string layout = null)
         {
             if (type.IsAbstract || type.ContainsGenericParameters) return null;
-            if (type == typeof(GameObject)) return MakePrefab(name);
-            if (typeof(Component).IsAssignableFrom(type)) { GameObject go = MakePrefab(name); return go.GetComponent(type) ?? go.AddComponent(type); }
+            if (type == typeof(GameObject)) return MakePrefab(name, layout);
+            if (typeof(Component).IsAssignableFrom(type)) { GameObject go = MakePrefab(name, layout); return go.GetComponent(type) ?? go.AddComponent(type); }
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = name;
             return o;
+        }
+
+        // The listed parts of a prefab's hierarchy, each with its list of component names.
+        static List<KeyValuePair<GameObject, JsonElement>> MakeParts(GameObject root, string layout)
+        {
+            var parts = new List<KeyValuePair<GameObject, JsonElement>>();
+            foreach (JsonProperty part in JsonDocument.Parse(layout).RootElement.EnumerateObject())
+            {
+                GameObject go = root;
+                foreach (string step in part.Name.Split('/', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    Transform child = go.m_Transform.Find(step);
+                    if (child == null)
+                    {
+                        GameObject made = new GameObject(step, true);
+                        made.m_Transform.SetParent(go.m_Transform, false);
+                        made.m_Asset = false;
+                        child = made.m_Transform;
+                    }
+                    go = child.m_GameObject;
+                    // A listed part (and each part on its path) is filled like a prefab's root.
+                    go.m_PlaceholderDepth = 0;
+                    go.m_LayoutPart = true;
+                }
+                parts.Add(new KeyValuePair<GameObject, JsonElement>(go, part.Value));
+            }
+            return parts;
+        }
+
+        // A project MonoBehaviour, else an engine component, of that class name.
+        static Type FindComponent(string name)
+        {
+            Type t = FindBehaviour(name);
+            if (t != null) return t;
+            foreach (Type e in typeof(Object).Assembly.GetTypes())
+                if (e.Name == name && typeof(Component).IsAssignableFrom(e) && !e.IsAbstract) return e;
+            return null;
         }
 
         static Type FindBehaviour(string name)
@@ -49,25 +112,52 @@ namespace UnityEngine
             return found;
         }
 
-        // Fills the null serialized UnityEngine.Object, array and list fields of a project component added to
-        // a placeholder.
+        // Fills the null serialized UnityEngine.Object, array, list and [Serializable] class fields of a
+        // project component added to a placeholder.
         internal static void FillFields(Component c, int depth)
         {
             if (depth >= MaxDepth) return;
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                FillFields(c, t, c.m_GameObject, depth, 0);
+        }
+
+        static void FillFields(object target, Type t, GameObject owner, int depth, int nesting)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                Type ft = f.FieldType;
+                if (!Cloner.IsSerializedField(f)) continue;
+                if (ft.IsArray) { f.SetValue(target, FillArray((Array)f.GetValue(target), ft.GetElementType(), f.Name, owner, depth)); continue; }
+                object value = f.GetValue(target);
+                if (value == null)
                 {
-                    Type ft = f.FieldType;
-                    if (!Cloner.IsSerializedField(f) || f.GetValue(c) != null) continue;
-                    // As after Unity's deserialization, a serialized array or list is empty, not null.
-                    if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
-                    if (ft.IsGenericType) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
-                    if (!typeof(Object).IsAssignableFrom(ft)) continue;
-                    Object blank = MakeBlank(ft, f.Name, c.m_GameObject, depth);
-                    if (blank != null) f.SetValue(c, blank);
+                    // As after Unity's deserialization, a serialized list is empty, not null.
+                    if (ft.IsGenericType) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                    if (typeof(Object).IsAssignableFrom(ft))
+                    {
+                        Object blank = MakeBlank(ft, f.Name, owner, depth);
+                        if (blank != null) f.SetValue(target, blank);
+                        continue;
+                    }
+                    if (ft.IsValueType || ft == typeof(string) || ft.IsAbstract || ft.GetConstructor(Type.EmptyTypes) == null) continue;
+                    f.SetValue(target, value = Activator.CreateInstance(ft));
                 }
+                if (!ft.IsValueType && ft.Assembly != typeof(Object).Assembly && !(value is string) && !(value is Object) && !(value is System.Collections.IList) && nesting < MaxDepth)
+                    for (Type bt = ft; bt != null && bt != typeof(object); bt = bt.BaseType)
+                        FillFields(value, bt, owner, depth, nesting + 1);
             }
+        }
+
+        static Array FillArray(Array arr, Type et, string name, GameObject owner, int depth)
+        {
+            if (arr == null) arr = Array.CreateInstance(et, BlankArrayLength);
+            for (int i = 0; i < arr.Length; i++)
+            {
+                if (arr.GetValue(i) != null) continue;
+                if (et == typeof(string)) arr.SetValue("", i);
+                else if (typeof(Object).IsAssignableFrom(et)) arr.SetValue(MakeBlank(et, name + "[" + i + "]", owner, depth), i);
+            }
+            return arr;
         }
 
         static Object MakeBlank(Type ft, string name, GameObject owner, int depth)
@@ -80,13 +170,29 @@ namespace UnityEngine
                 o.name = name;
                 return o;
             }
-            GameObject child = new GameObject(name, true);
-            child.m_PlaceholderDepth = depth + 1;
-            child.m_Transform.SetParent(owner.m_Transform, false);
-            child.m_Asset = false;
+            GameObject child = FindPart(owner.m_Transform, name);
+            if (child == null)
+            {
+                child = new GameObject(name, true);
+                child.m_PlaceholderDepth = depth + 1;
+                child.m_Transform.SetParent(owner.m_Transform, false);
+                child.m_Asset = false;
+            }
             if (ft == typeof(GameObject)) return child;
             if (ft == typeof(Transform)) return child.m_Transform;
-            return child.AddComponent(ft);
+            return child.GetComponent(ft) ?? child.AddComponent(ft);
+        }
+
+        // A part listed in the prefab's file, under t and named so.
+        static GameObject FindPart(Transform t, string name)
+        {
+            foreach (Transform child in t.m_Children)
+            {
+                if (child.m_GameObject.m_LayoutPart && child.m_GameObject.name == name) return child.m_GameObject;
+                GameObject found = FindPart(child, name);
+                if (found != null) return found;
+            }
+            return null;
         }
     }
 }

@@ -65,8 +65,11 @@ namespace UnityEngine.SceneManagement
             }
             Scene previous = s_Active;
             if (mode == LoadSceneMode.Single) s_Active = scene;
-            if (sceneLoaded != null) sceneLoaded(scene, mode);
-            if (mode == LoadSceneMode.Single && activeSceneChanged != null) activeSceneChanged(previous, scene);
+            // As in Unity, an exception in a handler is logged and the frame goes on.
+            try { if (sceneLoaded != null) sceneLoaded(scene, mode); }
+            catch (System.Exception e) { Debug.LogException(e); }
+            try { if (mode == LoadSceneMode.Single && activeSceneChanged != null) activeSceneChanged(previous, scene); }
+            catch (System.Exception e) { Debug.LogException(e); }
         }
 
         internal static void ResetScenes()

@@ -12,6 +12,7 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent

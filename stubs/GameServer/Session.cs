@@ -1,0 +1,313 @@
+// Part of the game-server stand-in: one client connection. Reads client frames (int length, int
+// id, body; the length counts id and body) and answers with server frames (int length, ushort id,
+// body). Each answer's fields are in the order the client's MPt*.Parse reads them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+
+namespace GameServer
+{
+    public class Session
+    {
+        private readonly TcpClient client;
+        private readonly World world;
+        private NetworkStream stream;
+        private readonly Random random = new Random();
+
+        private string accountName;
+        private Account account;
+        private Record record;
+        // The dungeon the player was last moved to, with the level and seed it was entered with.
+        private int dungeonId;
+        private int dungeonLevel;
+        private int seed;
+
+        // Fight levels and the dungeon each is played in (Resources/conf/level.json).
+        private static readonly Dictionary<int, int> LevelDungeon = new Dictionary<int, int> { { 1, 3 }, { 2, 3 } };
+        private const int TownId = 1;
+        private const int BossId = 2;
+
+        public Session(TcpClient client, World world)
+        {
+            this.client = client;
+            this.world = world;
+        }
+
+        public void Run()
+        {
+            stream = client.GetStream();
+            byte[] header = new byte[8];
+            try
+            {
+                while (true)
+                {
+                    stream.ReadExactly(header, 0, header.Length);
+                    int length = BitConverter.ToInt32(header, 0);
+                    int id = BitConverter.ToInt32(header, 4);
+                    byte[] body = new byte[length - 4];
+                    stream.ReadExactly(body, 0, body.Length);
+                    lock (world.sync)
+                    {
+                        Handle(id, new Reader(body));
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // The client closed the connection (or sent what cannot be read); this connection ends.
+                if (!(e is EndOfStreamException || e is IOException))
+                {
+                    Console.WriteLine("connection closed: " + e.Message);
+                }
+            }
+            client.Close();
+        }
+
+        private void Send(ushort id, Writer body)
+        {
+            byte[] frame = body.Frame(id);
+            stream.Write(frame, 0, frame.Length);
+        }
+
+        private void Handle(int id, Reader r)
+        {
+            switch (id)
+            {
+                case 29: Login(r.String(), r.String()); break;
+                case 32: CreateRecord(r.Int(), r.Int()); break;
+                case 33: DeleteRecord(r.Int()); break;
+                case 34: StartRecord(r.Int()); break;
+                case 161: SingleDungeon(r.Int()); break;
+                case 20: ChangeDungeon(r.Int()); break;
+                case 18: DungeonInfo(); break;
+                case 310: TaskInit(); break;
+                case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
+                case 999: Send(999, new Writer()); break;
+                default: Console.WriteLine("no answer for message " + id); break;
+            }
+        }
+
+        /// <summary>
+        /// Known name with another password: 998 with the reason. Otherwise the role high levels
+        /// and the record list go first, because the client's 29 handler reads them at once.
+        /// </summary>
+        private void Login(string name, string password)
+        {
+            Account found = world.Login(name, password);
+            if (found == null)
+            {
+                Send(998, new Writer().String("密码错误"));
+                return;
+            }
+            accountName = name;
+            account = found;
+            record = null;
+            SendRoleUnlock();
+            SendRecords();
+            Send(29, new Writer().Short(account.key));
+        }
+
+        /// <summary>
+        /// The client closes its windows after asking, so the new record is started at once.
+        /// </summary>
+        private void CreateRecord(int recordId, int roleId)
+        {
+            if (account == null)
+            {
+                return;
+            }
+            Record created = world.CreateRecord(account, recordId, roleId);
+            Send(32, new Writer());
+            SendRecords();
+            Start(created);
+        }
+
+        private void DeleteRecord(int recordId)
+        {
+            if (account == null)
+            {
+                return;
+            }
+            account.records.Remove(recordId);
+            SendRecords();
+        }
+
+        private void StartRecord(int recordId)
+        {
+            Record found;
+            if (account != null && account.records.TryGetValue(recordId, out found))
+            {
+                Start(found);
+            }
+        }
+
+        /// <summary>
+        /// The init messages (player, items, bag, equipment, currency, role high levels), then
+        /// 161 with the town, which the client enters through MSceneManager.EnterDungeon.
+        /// </summary>
+        private void Start(Record started)
+        {
+            record = started;
+            SendPlayerInit();
+            SendItems();
+            SendBagItems(46, record.bag);
+            SendBagItems(51, record.equip);
+            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
+            SendRoleUnlock();
+            Send(161, new Writer().Int(TownId).Int(TownId));
+        }
+
+        private void SendRecords()
+        {
+            Writer w = new Writer().Int(account.records.Count);
+            foreach (Record rec in account.records.Values)
+            {
+                w.Int(rec.recordId).Int(rec.roleId).Int(rec.lv).Int(rec.exp).Int(rec.costumes.Count);
+                foreach (int c in rec.costumes)
+                {
+                    w.Int(c);
+                }
+            }
+            Send(35, w);
+        }
+
+        private void SendRoleUnlock()
+        {
+            Writer w = new Writer();
+            for (int role = 1; role <= 5; role++)
+            {
+                w.UShort(account.highLevels[role]);
+            }
+            Send(351, w);
+        }
+
+        /// <summary>
+        /// Attributes by level as Resources/conf/attr.json rows 901.. give them, damage from the
+        /// role's weapon row. Keys are the client's HeroAttr numbers.
+        /// </summary>
+        private void SendPlayerInit()
+        {
+            int lv = record.lv;
+            int[,] attrs =
+            {
+                { 1, 100 + 10 * lv }, { 3, 10 + lv }, { 4, 10 + lv }, { 5, 10 + lv }, { 6, 10 + lv },
+                { 7, 10 + lv }, { 8, lv }, { 9, 5 }, { 10, 10 },
+            };
+            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)attrs[0, 1]).Short(0).Short(0)
+                .Int(record.lv).Int(record.exp).Int(record.roleId).Int(attrs.GetLength(0));
+            for (int i = 0; i < attrs.GetLength(0); i++)
+            {
+                w.Int(attrs[i, 0]).Int(attrs[i, 1]);
+            }
+            WriteInts(w, record.costumes);
+            WriteInts(w, record.costumes);
+            w.String(accountName).Int(TownId);
+            Send(1, w);
+        }
+
+        private static void WriteInts(Writer w, List<int> list)
+        {
+            w.Int(list.Count);
+            foreach (int v in list)
+            {
+                w.Int(v);
+            }
+        }
+
+        private void SendItems()
+        {
+            Writer w = new Writer().Int(record.items.Count);
+            foreach (Item item in record.items)
+            {
+                w.ULong(item.key).Int(item.itemId).UShort(item.type).UShort(0).UShort(item.quality)
+                    .UShort(item.star).UShort(item.lv).UShort(0).UShort(item.energy);
+            }
+            Send(101, w);
+        }
+
+        /// <summary>
+        /// 46 (bag, by location) and 51 (equipment, by EquipType) share MPsBagItemInfo: location, key, item id.
+        /// </summary>
+        private void SendBagItems(ushort id, SortedDictionary<int, ulong> slots)
+        {
+            Writer w = new Writer().Int(slots.Count);
+            foreach (KeyValuePair<int, ulong> slot in slots)
+            {
+                w.Int(slot.Key).ULong(slot.Value).Int(record.Find(slot.Value).itemId);
+            }
+            Send(id, w);
+        }
+
+        /// <summary>
+        /// A fight level chosen in the town: 161 with the dungeon it is played in (key and id alike).
+        /// </summary>
+        private void SingleDungeon(int level)
+        {
+            int dungeon;
+            if (record == null || !LevelDungeon.TryGetValue(level, out dungeon))
+            {
+                return;
+            }
+            dungeonLevel = level;
+            Send(161, new Writer().Int(dungeon).Int(dungeon));
+        }
+
+        /// <summary>
+        /// 20: key, id, type (0 town, 1 fight, 2 boss), level, position, seed.
+        /// </summary>
+        private void ChangeDungeon(int dungeon)
+        {
+            if (record == null)
+            {
+                return;
+            }
+            dungeonId = dungeon;
+            ushort type = (ushort)(dungeon == TownId ? 0 : dungeon == BossId ? 2 : 1);
+            if (type == 0)
+            {
+                dungeonLevel = 0;
+            }
+            else if (dungeonLevel == 0)
+            {
+                dungeonLevel = 1;
+            }
+            seed = random.Next();
+            Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(type).UShort((ushort)dungeonLevel)
+                .Float(0f).Float(0f).Int(seed));
+        }
+
+        /// <summary>
+        /// 18: seed, level, type, isBoss of the dungeon the player is in.
+        /// </summary>
+        private void DungeonInfo()
+        {
+            int type = dungeonId == TownId ? 0 : dungeonId == BossId ? 2 : 1;
+            Send(18, new Writer().Int(seed).Int(dungeonLevel).Int(type).UShort((ushort)(type == 2 ? 1 : 0)));
+        }
+
+        /// <summary>
+        /// 310: finished count, the three task ids, special id (none), isSpecial, then each task
+        /// with one progress entry (index, count, isSpecial).
+        /// </summary>
+        private void TaskInit()
+        {
+            if (record == null)
+            {
+                return;
+            }
+            List<int> ids = new List<int>(record.tasks.Keys);
+            Writer w = new Writer().UShort((ushort)record.finishedTasks);
+            for (int i = 0; i < 3; i++)
+            {
+                w.Int(i < ids.Count ? ids[i] : 0);
+            }
+            w.Int(0).UShort(0).Int(record.tasks.Count);
+            foreach (KeyValuePair<int, int> task in record.tasks)
+            {
+                w.Int(task.Key).Int(1).Int(0).Int(task.Value).UShort(0);
+            }
+            Send(310, w);
+        }
+    }
+}
