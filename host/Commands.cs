@@ -12,7 +12,7 @@ namespace Host
     /// under the pointer: pointer down to the first object up the hierarchy that handles it, then
     /// pointer up to that object, then the click if the same object handles the click.
     /// </summary>
-    static class Commands
+    public static class Commands
     {
         // Runs one line; returns the number of frames to run before the next line.
         public static int Run(string line, float frameTime)

@@ -14,9 +14,9 @@ namespace Host
     /// standard input into taps, text input and dropdown choices. One command runs per frame; at the
     /// end of input the program ends once the commands before it have run.
     /// </summary>
-    static class Program
+    public static class Program
     {
-        const float FrameTime = 1f / 60f;
+        public const float FrameTime = 1f / 60f;
 
         const string Help =
             "commands (one per line):\n" +
@@ -29,14 +29,7 @@ namespace Host
 
         static int Main(string[] args)
         {
-            // Game.csproj copies the repo's Resources/ next to the build output.
-            EngineLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            Scenes.Init();
-            SceneManager.LoadScene(0);
-            // The start scene is loaded at the end of the first frame; its Start calls (MGameManager
-            // opens the login window) run in the second.
-            EngineLoop.Step(FrameTime);
-            EngineLoop.Step(FrameTime);
+            Start();
             Console.WriteLine(Help);
 
             var lines = new BlockingCollection<string>();
@@ -94,6 +87,21 @@ namespace Host
             // The socket's receive thread would keep the process alive.
             Environment.Exit(0);
             return 0;
+        }
+
+        /// <summary>
+        /// Loads the start scene and runs the frames up to the open login window.
+        /// </summary>
+        public static void Start()
+        {
+            // Game.csproj copies the repo's Resources/ next to the build output.
+            EngineLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+            Scenes.Init();
+            SceneManager.LoadScene(0);
+            // The start scene is loaded at the end of the first frame; its Start calls (MGameManager
+            // opens the login window) run in the second.
+            EngineLoop.Step(FrameTime);
+            EngineLoop.Step(FrameTime);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Host
     /// blank prefab (Resources.Load of an asset that has no file), so the object fields the editor
     /// would have set get blank objects of their type.
     /// </summary>
-    static class Scenes
+    public static class Scenes
     {
         class Node
         {
@@ -58,11 +58,21 @@ namespace Host
 
         public static void Init()
         {
+            Quit();
             for (int i = 0; i < SceneCount; i++)
             {
                 SceneManager.BuildScenes.Add(SceneName(i));
             }
             SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        /// <summary>
+        /// Forgets the scene list, so that a later start in the same process (tests) begins anew.
+        /// </summary>
+        public static void Quit()
+        {
+            SceneManager.BuildScenes.Clear();
+            SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
         static string SceneName(int buildIndex)

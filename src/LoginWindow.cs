@@ -188,5 +188,6 @@ public class LoginWindow : UIWindowBase
 		mask.SetActive(true);
 		MTcpManager.instance.Dispose();
 		MTcpManager.instance.Init();
+		hasConnected = false;
 	}
 }

@@ -10,21 +10,57 @@ namespace GameServer
 {
     public static class Program
     {
+        private static TcpListener listener;
+
         public static void Main(string[] args)
         {
             string setting = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
             int port = string.IsNullOrEmpty(setting) ? 6001 : int.Parse(setting);
-            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
+            Start(port);
             Console.WriteLine("game server stand-in listening on 127.0.0.1:" + port);
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// Listens on 127.0.0.1:port with a new, empty state; each connection is served on its own thread.
+        /// </summary>
+        public static void Start(int port)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
             World world = new World();
-            while (true)
+            Thread accept = new Thread(() => Accept(listener, world));
+            accept.IsBackground = true;
+            accept.Start();
+        }
+
+        /// <summary>
+        /// Stops listening; the open connections end when their clients close them.
+        /// </summary>
+        public static void Stop()
+        {
+            listener.Stop();
+        }
+
+        private static void Accept(TcpListener from, World world)
+        {
+            try
             {
-                TcpClient client = listener.AcceptTcpClient();
-                client.NoDelay = true;
-                Thread thread = new Thread(new Session(client, world).Run);
-                thread.IsBackground = true;
-                thread.Start();
+                while (true)
+                {
+                    TcpClient client = from.AcceptTcpClient();
+                    client.NoDelay = true;
+                    Thread thread = new Thread(new Session(client, world).Run);
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+            catch (SocketException)
+            {
+                // Stop ended the listening.
+            }
+            catch (ObjectDisposedException)
+            {
             }
         }
     }

@@ -12,10 +12,12 @@
 // [Serializable] project class gets an instance whose fields are filled the same way.
 // A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
-// root), with the listed components (project MonoBehaviours or engine components, by class name). The
-// parts are made first; a field is then set to the listed part under its owner named like it (an
-// array element: "<field>[<index>]") before a new blank is made. These are the parts of the editor's
-// prefab that the code finds by name or reaches through a GameObject field, and a blank cannot guess.
+// root), with the listed components (project MonoBehaviours or engine components, by class name; an
+// entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
+// component in the prefab, as the editor does). The parts are made first; a field is then set to the
+// listed part under its owner named like it (an array element: "<field>[<index>]") before a new blank
+// is made. These are the parts of the editor's prefab that the code finds by name or reaches through a
+// GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -40,9 +42,18 @@ namespace UnityEngine
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
-                        Type ct = FindComponent(c.GetString());
-                        if (ct == null) throw new ArgumentException("no component type " + c.GetString() + " for a part of " + name);
-                        if (part.Key.GetComponent(ct) == null) part.Key.AddComponent(ct);
+                        // "Component" or "Component.event=Target.Method" (an editor-wired call).
+                        string[] wiring = c.GetString().Split('=');
+                        string[] comp = wiring[0].Split('.');
+                        Type ct = FindComponent(comp[0]);
+                        if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
+                        Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
+                        if (wiring.Length < 2) continue;
+                        string[] call = wiring[1].Split('.');
+                        Object target = FindIn(go, call[0]);
+                        PropertyInfo p = ct.GetProperty(comp[1]);
+                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
+                        ev.AddPersistentCall(target, call[1]);
                     }
             return go;
         }
@@ -181,6 +192,19 @@ namespace UnityEngine
             if (ft == typeof(GameObject)) return child;
             if (ft == typeof(Transform)) return child.m_Transform;
             return child.GetComponent(ft) ?? child.AddComponent(ft);
+        }
+
+        // The component of that class name on go or under it, active or not.
+        static Component FindIn(GameObject go, string typeName)
+        {
+            foreach (Component c in go.m_Components)
+                if (c.GetType().Name == typeName) return c;
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                Component found = FindIn(child.m_GameObject, typeName);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         // A part listed in the prefab's file, under t and named so.

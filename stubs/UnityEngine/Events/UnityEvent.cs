@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UI): UnityEngine.Events — UnityAction delegates and UnityEvent, the
 // listener lists behind Button.onClick, Dropdown.onValueChanged and SceneManager.activeSceneChanged.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
@@ -14,22 +16,40 @@ namespace UnityEngine.Events
     }
 
     // Listeners added from code are runtime calls, which Unity does not serialize: they are kept
-    // outside the event object, so a copy made by Instantiate starts without them.
+    // outside the event object, so a copy made by Instantiate starts without them. Persistent calls
+    // (a public method of an object, wired in the editor; here from a prefab's file, see
+    // Placeholders.cs) are part of the event and a copy calls the copied object.
     public class UnityEvent : UnityEventBase
     {
         private static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> s_Calls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
         public void AddListener(UnityAction call)
         {
             s_Calls.GetOrCreateValue(this).Add(call);
         }
 
-        // Runs the listeners added so far; one added while invoking waits for the next Invoke.
+        internal void AddPersistentCall(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        // Runs the persistent calls, then the listeners added so far; one added while invoking waits
+        // for the next Invoke.
         public void Invoke()
         {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+                if (call.target != null)
+                    call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.target, null);
             foreach (UnityAction call in s_Calls.GetOrCreateValue(this).ToArray())
                 call();
         }
+    }
+
+    class PersistentCall
+    {
+        public Object target;
+        public string methodName;
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
