@@ -141,15 +141,6 @@ namespace Host
         // The values the scene sets that are not blank objects.
         static void SetEditorValues(List<GameObject> assets)
         {
-            MGameManager game = Get<MGameManager>(assets);
-            if (game != null)
-            {
-                game.bShowPing = true;
-                game.dungeonDifficulty = 1;
-                game.bossDifficulty = 1;
-                game.skipAnimationSpeed = 10f;
-            }
-
             MPlayerManager players = Get<MPlayerManager>(assets);
             if (players != null)
             {

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The (original clip, override clip) pairs of an AnimatorOverrideController, as GetOverrides fills
-/// them and ApplyOverrides reads them back. The string indexer finds a pair by the original clip's
-/// name; setting a name that is not in the list changes nothing.
+/// them and ApplyOverrides reads them back. The string indexer sets the override clip of the pair
+/// whose original clip has that name; a name that is not in the list changes nothing.
 /// </summary>
 public class AnimationClipOverrides : List<KeyValuePair<AnimationClip, AnimationClip>>
 {
@@ -14,10 +14,6 @@ public class AnimationClipOverrides : List<KeyValuePair<AnimationClip, Animation
 
     public AnimationClip this[string name]
     {
-        get
-        {
-            return this.Find(x => x.Key.name.Equals(name)).Value;
-        }
         set
         {
             int index = this.FindIndex(x => x.Key.name.Equals(name));

@@ -39,7 +39,7 @@ public class CurrencyData : MObject, IMData
         _skill_page = pro.skillPage;
         _diamond = pro.diamond;
         _stone = pro.stone;
-        // One CurrencyChanged event covers all four values.
+        // One CurrencyChange event covers all four values.
         EventManager.CallEvent(EventID.CurrencyChange);
     }
 

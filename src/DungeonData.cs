@@ -20,7 +20,7 @@ public class DungeonRate {
 }
 
 /// <summary>
-/// State of the current dungeon; each DungeonInfo message overwrites it and raises DungeonEnter,
+/// State of the current dungeon; each DungeonInfo message overwrites it and raises DungeonInfo,
 /// which also clears BagData's drops.
 /// </summary>
 public class DungeonData : MObject, IMData

@@ -27,7 +27,7 @@ public class DungeonTimer : MonoSingleton<DungeonTimer>
         DelayRepeat(0, 0.1f, ()=> {
             // Each tick adds one tenth of a second, so ten ticks add 1.0.
             _time += 0.1f;
-            // Every tick also raises DungeonFlow with no arguments.
+            // Every tick also raises DungeonTimer with no arguments.
             EventManager.CallEvent(EventID.DungeonTimer, new object[0]);
         }); 
     }

@@ -178,4 +178,5 @@ public static class EventID
     public const int SetImageGuidanceState = 169;
     public const int CircleAreaCountUIHide = 170;
     public const int SkillIdentifierUnlock = 171;
+    public const int ResetEquipment = 172;
 }

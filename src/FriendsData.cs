@@ -127,7 +127,7 @@ public class FriendInfo : IComparable<FriendInfo>
 
 /// <summary>
 /// Friend lists split by relation type, each keyed by playerKey. FriendsNumber tracks the count of
-/// dicFriends and raises UpdateFriendsNumber whenever it is set.
+/// dicFriends and raises FriendsNumberChanged whenever it is set.
 /// </summary>
 public class FriendsData : MObject, IMData
 {

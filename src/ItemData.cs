@@ -76,7 +76,7 @@ public class ItemData : MObject, IMData
     private void OnItemNew(object p)
     {
         MPtItemNew msg = p as MPtItemNew;
-        // A key already present is ignored and raises no ItemDataNew event.
+        // A key already present is ignored and raises no ItemAdd event.
         if (!items.ContainsKey(msg.item.itemKey))
         {
             items.Add(msg.item.itemKey, msg.item);
@@ -101,7 +101,7 @@ public class ItemData : MObject, IMData
         if (items.TryGetValue(msg.itemKey, out item))
         {
             // Unlike the other handlers this neither writes the entry back nor raises
-            // ItemDataChanged.
+            // ItemRefresh.
             item.isStoraged = true;
         }
     }

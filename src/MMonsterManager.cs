@@ -152,7 +152,7 @@ public class MMonsterManager : MMonoBehaviour
     }
 
     /// <summary>
-    /// Monster_MonsterKilled and Monster_MonsterDead both run Die and untrack the monster. Only
+    /// MSG_MONSTER_KILLED and MSG_MONSTER_DEAD both run Die and untrack the monster. Only
     /// this path raises onMonsterDead.
     /// </summary>
     private void OnMonsterKilled(object proto)

@@ -33,12 +33,7 @@ public class MPlayerDetectionArea : MonoBehaviour
         float len = 0;
         foreach (Transform monster in nearbyMonsters)
         {
-            if (monster == null)
-            {
-                continue;
-            }
-            MMonster mMonster = monster.GetComponent<MMonster>();
-            if (mMonster != null && mMonster.isDying)
+            if (monster == null || monster.GetComponent<MMonster>().isDying)
             {
                 continue;
             }

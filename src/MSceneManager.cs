@@ -6,8 +6,8 @@ using UnityEngine.SceneManagement;
 /// Moves the player between dungeons. EnterDungeon asks the server for the change; the server's
 /// MPtPlayerChangeDungeon answer says where the player goes. The scene of a dungeon is the scene
 /// whose build index is the dungeon id (dungeon 1, the home town, is scene 1; MapGenerator reads
-/// Config.dungeon with the same number). After every scene load MainWindow is opened with the
-/// scene's build index and name.
+/// Config.dungeon with the same number). After every scene load through LoadScene MainWindow is
+/// opened with the scene's build index and name.
 /// </summary>
 public class MSceneManager : MonoSingleton<MSceneManager>
 {

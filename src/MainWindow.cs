@@ -463,7 +463,7 @@ public class MainWindow : UIWindowBase
                 btnFriends.gameObject.SetActive(false);
             }
 
-            // The action and pick buttons start hidden on every scene change. Later HandleCommand
+            // The action and pick buttons start hidden on every scene change. Later UiButtonCommand
             // and PickChange events show them again.
             btnAction.transform.parent.gameObject.SetActive(false);
             btnPick.gameObject.SetActive(false);

@@ -1,6 +1,6 @@
 /// <summary>
-/// Keys of the cost dictionary from ItemHelper.GetCost: the currency codes of gold and of the
-/// second cost (stone or skill page), see CurrencyType.
+/// Keys of the cost dictionary from ItemHelper.GetCost, as SmithCostView reads them: 1 the gold
+/// cost, 2 the second cost (stone for a weapon, skill pages for a skill).
 /// </summary>
 public enum PriceType
 {

@@ -44,7 +44,7 @@ public class SettingsWindow : UIWindowBase
         // equipment; this window itself is not closed here.
         MSceneManager.instance.EnterDungeon(1);
         PoolManager.Pools["gold"].DespawnAll();
-        EventManager.CallEvent(EventID.LeaveDungeon);
+        EventManager.CallEvent(EventID.ResetEquipment);
     }
 
     public void SetToggleBarrageActive(bool active)

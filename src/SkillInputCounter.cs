@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shows a charge gauge for one skill button: while the button is held, each threshold in
-/// levelTimeSeconds that elapses raises LevelChanged with a level counted from 1.
+/// levelTimeSeconds that elapses raises SkillGaugeChanged with a level counted from 1.
 /// </summary>
 public class SkillInputCounter : MonoBehaviour
 {
@@ -81,7 +81,7 @@ public class SkillInputCounter : MonoBehaviour
 			return;
 		}
 
-		// Stopping first keeps a repeated Down event from running two counters at once.
+		// Stopping first keeps a repeated SkillStartCharge event from running two counters at once.
 		StopAllCoroutines ();
 		StartCoroutine (TimeCount());
 	}

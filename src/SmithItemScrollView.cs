@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Lists bag items for the blacksmith tabs and raises OnSmithSelect when one is clicked.
+/// Lists bag items for the blacksmith tabs and raises SmithItemSelect when one is clicked.
 /// </summary>
 public class SmithItemScrollView : ScrollView
 {

@@ -15,7 +15,7 @@ public class TaskManager : MonoSingleton<TaskManager>
     public bool isSpecial;
     private int _totalFinishedCount;
     /// <summary>
-    /// Every assignment fires TASK_FINISHED_COUNT_CHANGED, even when the value is the same.
+    /// Every assignment fires TaskProgressChanged, even when the value is the same.
     /// </summary>
     public int totalFinishedCount
     {
@@ -71,7 +71,7 @@ public class TaskManager : MonoSingleton<TaskManager>
                     finishedTask.Add(kvp.Value.taskId);
                 }
             }
-            // TASK_INIT fires only after the tasks and finished ids are filled. A failure before
+            // TaskInit fires only after the tasks and finished ids are filled. A failure before
             // this logs a warning, and the event does not fire.
             EventManager.CallEvent(EventID.TaskInit);
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tooltip for a bag, storage or skill item. It closes on a background tap, on a WINDOW_DROP event
+/// Tooltip for a bag, storage or skill item. It closes on a background tap, on a DropBagItem event
 /// or through Close.
 /// </summary>
 public class TipsWindow : UIWindowBase

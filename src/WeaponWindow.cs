@@ -12,7 +12,7 @@ public class WeaponWindow : UIWindowBase
 	private void OnCloseClick(GameObject go)
 	{
         UIMixedManager.CloseUIWindow(this);
-        // WINDOW_CLOSE also closes WeaponEnhanceWindow and restores player movement.
+        // CloseWindow also closes WeaponEnhanceWindow and restores player movement.
         EventManager.CallEvent(EventID.CloseWindow);
 	}
 }

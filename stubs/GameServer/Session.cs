@@ -18,15 +18,8 @@ namespace GameServer
         private string accountName;
         private Account account;
         private Record record;
-        // The dungeon the player was last moved to, with the level and seed it was entered with.
-        private int dungeonId;
-        private int dungeonLevel;
-        private int seed;
 
-        // Fight levels and the dungeon each is played in (Resources/conf/level.json).
-        private static readonly Dictionary<int, int> LevelDungeon = new Dictionary<int, int> { { 1, 3 }, { 2, 3 } };
         private const int TownId = 1;
-        private const int BossId = 2;
 
         public Session(TcpClient client, World world)
         {
@@ -78,9 +71,7 @@ namespace GameServer
                 case 32: CreateRecord(r.Int(), r.Int()); break;
                 case 33: DeleteRecord(r.Int()); break;
                 case 34: StartRecord(r.Int()); break;
-                case 161: SingleDungeon(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
-                case 18: DungeonInfo(); break;
                 case 310: TaskInit(); break;
                 case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
                 case 999: Send(999, new Writer()); break;
@@ -240,50 +231,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A fight level chosen in the town: 161 with the dungeon it is played in (key and id alike).
-        /// </summary>
-        private void SingleDungeon(int level)
-        {
-            int dungeon;
-            if (record == null || !LevelDungeon.TryGetValue(level, out dungeon))
-            {
-                return;
-            }
-            dungeonLevel = level;
-            Send(161, new Writer().Int(dungeon).Int(dungeon));
-        }
-
-        /// <summary>
-        /// 20: key, id, type (0 town, 1 fight, 2 boss), level, position, seed.
+        /// 20: key, id, type (0 town), level, position, seed. Only the town is reached from the start.
         /// </summary>
         private void ChangeDungeon(int dungeon)
         {
-            if (record == null)
+            if (record == null || dungeon != TownId)
             {
                 return;
             }
-            dungeonId = dungeon;
-            ushort type = (ushort)(dungeon == TownId ? 0 : dungeon == BossId ? 2 : 1);
-            if (type == 0)
-            {
-                dungeonLevel = 0;
-            }
-            else if (dungeonLevel == 0)
-            {
-                dungeonLevel = 1;
-            }
-            seed = random.Next();
-            Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(type).UShort((ushort)dungeonLevel)
-                .Float(0f).Float(0f).Int(seed));
-        }
-
-        /// <summary>
-        /// 18: seed, level, type, isBoss of the dungeon the player is in.
-        /// </summary>
-        private void DungeonInfo()
-        {
-            int type = dungeonId == TownId ? 0 : dungeonId == BossId ? 2 : 1;
-            Send(18, new Writer().Int(seed).Int(dungeonLevel).Int(type).UShort((ushort)(type == 2 ? 1 : 0)));
+            Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
         }
 
         /// <summary>

@@ -59,7 +59,6 @@ namespace UnityEngine
         TextAsset() : this(new byte[0], "") { }
 
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-        public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
     }
 
@@ -147,14 +146,11 @@ namespace UnityEngine
 
         public AnimatorOverrideController(RuntimeAnimatorController controller)
         {
-            runtimeAnimatorController = controller;
             AnimatorOverrideController baseOverride = controller as AnimatorOverrideController;
             if (baseOverride != null)
                 foreach (var pair in baseOverride.m_Overrides)
                     m_Overrides.Add(new KeyValuePair<AnimationClip, AnimationClip>(pair.Key, null));
         }
-
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public int overridesCount { get { return m_Overrides.Count; } }
 
@@ -174,12 +170,11 @@ namespace UnityEngine
         }
     }
 
-    // The copy-to-clipboard idiom: Copy keeps the text in Clipboard.
+    // The copy-to-clipboard idiom; there is no clipboard here, so Copy keeps nothing.
     public class TextEditor
     {
-        public static string Clipboard { get; private set; }
         public string text { get; set; }
         public void SelectAll() { }
-        public void Copy() { Clipboard = text; }
+        public void Copy() { }
     }
 }

@@ -18,16 +18,16 @@ namespace UnityEngine
         public SpriteMaskInteraction maskInteraction { get; set; }
     }
 
+    // Nothing draws the line: SetPositions has nothing to keep.
     public sealed class LineRenderer : Renderer
     {
-        public Vector3[] positions { get; private set; } = new Vector3[0];
         public float widthMultiplier { get; set; } = 1f;
-        public void SetPositions(Vector3[] positions) { this.positions = (Vector3[])positions.Clone(); }
+        public void SetPositions(Vector3[] positions) { }
     }
 
     public sealed class MeshRenderer : Renderer { }
 
-    public enum SpriteMaskInteraction { None = 0, VisibleInsideMask = 1, VisibleOutsideMask = 2 }
+    public enum SpriteMaskInteraction { None = 0, VisibleInsideMask = 1 }
 
     public sealed class TextMesh : Component
     {

@@ -10,15 +10,7 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public Bounds bounds
-        {
-            get
-            {
-                CircleCollider2D c = this as CircleCollider2D;
-                if (c != null) { float r = c.WorldRadius; return new Bounds(c.WorldCenter, new Vector3(2f * r, 2f * r, 0f)); }
-                return new Bounds(transform.position, Vector3.zero);
-            }
-        }
+        public Bounds bounds { get { return new Bounds { center = transform.position }; } }
 
         internal bool Usable { get { return !m_Destroyed && m_Enabled && m_GameObject.activeInHierarchy; } }
 

@@ -129,7 +129,7 @@ namespace UnityEngine
 
         public Rect rect
         {
-            get { Vector2 s = sizeDelta; return new Rect(-0.5f * s.x, -0.5f * s.y, s.x, s.y); }
+            get { Vector2 s = sizeDelta; return new Rect { width = s.x, height = s.y }; }
         }
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
@@ -23,26 +23,22 @@ namespace UnityEngine.SceneManagement
         public static readonly List<string> BuildScenes = new List<string>();
 
         static Scene s_Active = new Scene("", -1);
-        static readonly List<KeyValuePair<Scene, LoadSceneMode>> s_Pending = new List<KeyValuePair<Scene, LoadSceneMode>>();
+        static readonly List<Scene> s_Pending = new List<Scene>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         public static Scene GetActiveScene() { return s_Active; }
 
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
+        public static void LoadScene(string sceneName)
         {
-            string name = sceneBuildIndex >= 0 && sceneBuildIndex < BuildScenes.Count ? BuildScenes[sceneBuildIndex] : "";
-            s_Pending.Add(new KeyValuePair<Scene, LoadSceneMode>(new Scene(name, sceneBuildIndex), mode));
+            s_Pending.Add(new Scene(sceneName, BuildScenes.IndexOf(sceneName)));
         }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        public static void LoadScene(int sceneBuildIndex)
         {
-            s_Pending.Add(new KeyValuePair<Scene, LoadSceneMode>(new Scene(sceneName, BuildScenes.IndexOf(sceneName)), mode));
+            string name = sceneBuildIndex >= 0 && sceneBuildIndex < BuildScenes.Count ? BuildScenes[sceneBuildIndex] : "";
+            s_Pending.Add(new Scene(name, sceneBuildIndex));
         }
 
         // Called by EngineLoop.Step at the end of the frame.
@@ -50,25 +46,22 @@ namespace UnityEngine.SceneManagement
         {
             while (s_Pending.Count > 0)
             {
-                var next = s_Pending[0];
+                Scene next = s_Pending[0];
                 s_Pending.RemoveAt(0);
-                Load(next.Key, next.Value);
+                Load(next);
             }
         }
 
-        static void Load(Scene scene, LoadSceneMode mode)
+        static void Load(Scene scene)
         {
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (GameObject go in EngineLoop.SceneObjects())
-                    if (go.transform.parent == null && !go.m_Persistent) Object.DestroyImmediate(go);
-            }
+            foreach (GameObject go in EngineLoop.SceneObjects())
+                if (go.transform.parent == null && !go.m_Persistent) Object.DestroyImmediate(go);
             Scene previous = s_Active;
-            if (mode == LoadSceneMode.Single) s_Active = scene;
+            s_Active = scene;
             // As in Unity, an exception in a handler is logged and the frame goes on.
-            try { if (sceneLoaded != null) sceneLoaded(scene, mode); }
+            try { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
             catch (System.Exception e) { Debug.LogException(e); }
-            try { if (mode == LoadSceneMode.Single && activeSceneChanged != null) activeSceneChanged(previous, scene); }
+            try { if (activeSceneChanged != null) activeSceneChanged(previous, scene); }
             catch (System.Exception e) { Debug.LogException(e); }
         }
 

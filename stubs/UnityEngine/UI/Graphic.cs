@@ -59,14 +59,10 @@ namespace UnityEngine.UI
     {
     }
 
-    public class VertexHelper : System.IDisposable
+    public class VertexHelper
     {
-        // No vertices are ever added (nothing draws), so there is nothing to clear or free.
+        // No vertices are ever added (nothing draws), so there is nothing to clear.
         public void Clear()
-        {
-        }
-
-        public void Dispose()
         {
         }
     }

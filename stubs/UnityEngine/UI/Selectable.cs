@@ -99,14 +99,15 @@ namespace UnityEngine.UI
 
         public DropdownEvent onValueChanged { get; } = new DropdownEvent();
 
-        // As in Unity: clamped to the options, and onValueChanged fires only when the value changes.
+        // As in Unity: clamped to the options, kept while there are none, and onValueChanged fires
+        // only when the value changes.
         public int value
         {
             get { return m_Value; }
             set
             {
                 int v = Mathf.Clamp(value, 0, options.Count - 1);
-                if (v == m_Value)
+                if (v == m_Value || options.Count == 0)
                     return;
                 m_Value = v;
                 onValueChanged.Invoke(m_Value);
