@@ -81,11 +81,7 @@ public class DungeonTests
     public void ServerSeedBuildsTheSameConnectedDungeonWithTheLevelsMagicCircles()
     {
         EngineLoop.Reset();
-        if (Config.constant == null)
-        {
-            Config.InitConfig();
-            ConfigBase.ParseConfig();
-        }
+        TestSetup.LoadConfig();
         SceneManager.BuildScenes.Clear();
         SceneManager.BuildScenes.AddRange(new[] { "StartScene", "Town", "Dungeon2", "Dungeon3" });
         SceneManager.LoadScene(3);

@@ -12,19 +12,6 @@ using Xunit;
 
 public class NetworkTests
 {
-    // Connects MTcpManager.instance to a listener on 127.0.0.1 and returns the server's end.
-    static TcpClient ConnectToListener(TcpListener listener)
-    {
-        listener.Start();
-        bool connected = false;
-        var done = new ManualResetEventSlim();
-        MTcpManager.instance.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, ok => { connected = ok; done.Set(); });
-        TcpClient server = listener.AcceptTcpClient();
-        server.ReceiveTimeout = 5000;
-        Assert.True(done.Wait(5000) && connected);
-        return server;
-    }
-
     // The server side reads a string as a ushort byte count and UTF-8 bytes.
     static string ReadString(BinaryReader r)
     {
@@ -39,7 +26,7 @@ public class NetworkTests
         TcpClient server = null;
         try
         {
-            server = ConnectToListener(listener);
+            server = TestSetup.ConnectToListener(listener);
             var r = new BinaryReader(server.GetStream());
 
             // Built by hand as LoginWindow does; the server reads account, then password. "密码" is
@@ -77,7 +64,7 @@ public class NetworkTests
         TcpClient server = null;
         try
         {
-            server = ConnectToListener(listener);
+            server = TestSetup.ConnectToListener(listener);
             // Two frames (int length, ushort id, body) in one write: the receive loop splits them by length.
             var frames = new MemoryStream();
             var w = new BinaryWriter(frames);
@@ -111,11 +98,7 @@ public class NetworkTests
     public void StaticParseIdsReachTheirManagerOnlyWhileAHandlerIsRegistered()
     {
         EngineLoop.Reset();
-        if (Config.constant == null)
-        {
-            Config.InitConfig();
-            ConfigBase.ParseConfig();
-        }
+        TestSetup.LoadConfig();
         new GameObject("Managers").AddComponent<MMonsterManager>();
         EngineLoop.Step(0.02f);
         MMonster monster = new GameObject("monster").AddComponent<MMonster>();

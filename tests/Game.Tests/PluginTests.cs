@@ -17,18 +17,9 @@ public class PluginTests
     public void DroppedGoldFliesToThePlayerAndReturnsToThePool()
     {
         EngineLoop.Reset();
-        if (Config.constant == null)
-        {
-            Config.InitConfig();
-            ConfigBase.ParseConfig();
-        }
+        TestSetup.LoadConfig();
         var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        bool connected = false;
-        var done = new ManualResetEventSlim();
-        MTcpManager.instance.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, ok => { connected = ok; done.Set(); });
-        TcpClient server = listener.AcceptTcpClient();
-        server.ReceiveTimeout = 5000;
+        TcpClient server = TestSetup.ConnectToListener(listener);
 
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<OtherPlayerIndicatorManager>();
@@ -59,7 +50,6 @@ public class PluginTests
         Transform pool = PoolManager.Pools["gold"].transform;
         try
         {
-            Assert.True(done.Wait(5000) && connected);
             MMonsterManager.instance.EnterDungeon();
             MProtocolManager.HandleProtocol(ProtoID.MSG_DROP_GOLD, dropGold(20));
             Assert.Equal(20, pool.childCount);

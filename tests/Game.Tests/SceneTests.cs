@@ -12,11 +12,7 @@ public class SceneTests
     public void EnteringADungeonLoadsItsSceneAndOpensMainWindowForIt()
     {
         EngineLoop.Reset();
-        if (Config.constant == null)
-        {
-            Config.InitConfig();
-            ConfigBase.ParseConfig();
-        }
+        TestSetup.LoadConfig();
         DataMgr.InitData();
         UIMixedManager.Init();
         SceneManager.BuildScenes.Clear();

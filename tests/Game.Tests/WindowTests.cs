@@ -10,12 +10,7 @@ public class WindowTests
     public void WindowInitsOnceOpensWithItsArgsAndClosesAndDestroysThroughItsHooks()
     {
         EngineLoop.Reset();
-        // The tables register once per process, as MGameManager.Start does.
-        if (Config.constant == null)
-        {
-            Config.InitConfig();
-            ConfigBase.ParseConfig();
-        }
+        TestSetup.LoadConfig();
         DataMgr.InitData();
         UIMixedManager.Init();
 
