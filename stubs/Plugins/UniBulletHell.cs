@@ -1,6 +1,6 @@
 // Stand-in for the UniBulletHell asset, the part that touches no game type: the singleton base, the timer,
 // the angle/wait helpers and the Transform extension. The shot and bullet bases, which this game changed to
-// use its own MBullet and WeaponElementType, are in the game assembly (src/UbhBaseShot.cs, UbhBullet.cs,
+// use its own MBullet and WeaponElementType, are in the game assembly (GameAssembly/UbhBaseShot.cs, UbhBullet.cs,
 // UbhObjectPool.cs and the four shot patterns the game derives from).
 using System;
 using System.Collections;
