@@ -8,7 +8,7 @@ using System.Net.Sockets;
 
 namespace GameServer
 {
-    public class Session
+    public partial class Session
     {
         private readonly TcpClient client;
         private readonly World world;

@@ -15,7 +15,7 @@ namespace GameServer
         public ushort energy;
     }
 
-    public class Record
+    public partial class Record
     {
         public int recordId;
         public int roleId;
@@ -38,7 +38,7 @@ namespace GameServer
         }
     }
 
-    public class Account
+    public partial class Account
     {
         public string password;
         public short key;
@@ -49,7 +49,7 @@ namespace GameServer
         public ushort[] highLevels = new ushort[6];
     }
 
-    public class World
+    public partial class World
     {
         public readonly object sync = new object();
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();

@@ -1,111 +1,11 @@
-using System;
-using System.Collections;
-using System.Diagnostics;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
-using MConfig;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The jobs from the start (ref/jobs.md C 1-6), as a user runs them: the server stand-in on
-/// 127.0.0.1:6001, the start scene built by host/, and the lines host/ reads typed in.
+/// The jobs from the start (ref/jobs.md C 1-6).
 /// </summary>
-public class StartTests : IDisposable
+public class StartTests : HostTests
 {
-    const float Frame = Host.Program.FrameTime;
-
-    public StartTests()
-    {
-        EngineLoop.Reset();
-        // Another run's server may hold the port for a moment.
-        var clock = Stopwatch.StartNew();
-        while (true)
-        {
-            try
-            {
-                GameServer.Program.Start(6001);
-                break;
-            }
-            catch (SocketException) when (clock.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(100);
-            }
-        }
-        Launch();
-    }
-
-    // host/'s start as in a new process: the config tables an earlier start in this process
-    // registered (a static registry that throws on a second registration) are forgotten first.
-    static void Launch()
-    {
-        var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        tables.Clear();
-        Host.Program.Start();
-    }
-
-    public void Dispose()
-    {
-        MTcpManager.instance.Dispose();
-        GameServer.Program.Stop();
-        Host.Scenes.Quit();
-        EngineLoop.Reset();
-    }
-
-    // The start again, against the same server (a new run of host/).
-    static void Restart()
-    {
-        MTcpManager.instance.Dispose();
-        EngineLoop.Reset();
-        Launch();
-    }
-
-    // Each line as host/ runs it: the command, then its frames.
-    static void Type(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            int frames = Host.Commands.Run(line, Frame);
-            for (int i = 0; i <= frames; i++)
-            {
-                EngineLoop.Step(Frame);
-            }
-        }
-    }
-
-    // Runs frames until the window is open and has had its first frame (Start), for at most 5 seconds.
-    static T Open<T>() where T : UIWindowBase
-    {
-        var clock = Stopwatch.StartNew();
-        while (clock.ElapsedMilliseconds < 5000)
-        {
-            T window = UIMixedManager.GetUI<T>();
-            if (window != null && window.gameObject.activeSelf)
-            {
-                EngineLoop.Step(Frame);
-                return window;
-            }
-            EngineLoop.Step(Frame);
-            Thread.Sleep(2);
-        }
-        throw new TimeoutException(typeof(T).Name + " did not open");
-    }
-
-    static void LogIn(string name, string password)
-    {
-        Type("choose serverDrop 2", "type inputName " + name, "type inputPassword " + password, "tap loginButton");
-    }
-
-    static void CreateRecord(string role)
-    {
-        LogIn("ann", "pw");
-        Open<RecordRoleWindow>();
-        Type("tap " + role, "tap okButton");
-        Open<MainWindow>();
-    }
-
     [Fact]
     public void LogInChecksItsInputRejectsAWrongPasswordAndTakesTheRightOneAfterAChangeOfAccount()
     {
@@ -176,12 +76,6 @@ public class StartTests : IDisposable
         Open<ConfirmWindow>();
         Assert.True(DataMgr.playerData.dicRecord.ContainsKey(1));
         Type("tap btnOK");
-        var clock = Stopwatch.StartNew();
-        while (DataMgr.playerData.dicRecord.ContainsKey(1) && clock.ElapsedMilliseconds < 5000)
-        {
-            EngineLoop.Step(Frame);
-            Thread.Sleep(2);
-        }
-        Assert.False(DataMgr.playerData.dicRecord.ContainsKey(1));
+        WaitUntil(() => !DataMgr.playerData.dicRecord.ContainsKey(1));
     }
 }
