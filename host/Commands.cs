@@ -10,10 +10,42 @@ namespace Host
     /// <summary>
     /// The typed commands. A tap is delivered the way Unity's EventSystem delivers one to the object
     /// under the pointer: pointer down to the first object up the hierarchy that handles it, then
-    /// pointer up to that object, then the click if the same object handles the click.
+    /// pointer up to that object, then the click if the same object handles the click. An object in
+    /// the world (no pointer handler) is pressed on the screen at its place instead, through Input,
+    /// for the scripts that read the mouse themselves. A hold or drag lasts for frames; its end is
+    /// delivered by BeforeFrame, which the frame loop calls before each frame.
     /// </summary>
     public static class Commands
     {
+        // The end of a press or drag, and the frames it waits for.
+        static Action s_Release;
+        static int s_ReleaseFrames;
+
+        // Delivers a due release; called before each frame.
+        public static void BeforeFrame()
+        {
+            if (s_Release == null)
+            {
+                return;
+            }
+            if (s_ReleaseFrames > 0)
+            {
+                s_ReleaseFrames--;
+                return;
+            }
+            Action release = s_Release;
+            s_Release = null;
+            release();
+        }
+
+        static int Later(float seconds, float frameTime, Action release)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / frameTime));
+            s_Release = release;
+            s_ReleaseFrames = frames;
+            return frames;
+        }
+
         // Runs one line; returns the number of frames to run before the next line.
         public static int Run(string line, float frameTime)
         {
@@ -24,8 +56,29 @@ namespace Host
                 switch (word)
                 {
                     case "tap":
-                        Tap(rest);
-                        break;
+                        return Press(rest, 0f, frameTime);
+                    case "hold":
+                        {
+                            int space = rest.LastIndexOf(' ');
+                            float seconds;
+                            if (space < 0 || !float.TryParse(rest.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                            {
+                                Console.WriteLine("hold <name> <seconds>");
+                                break;
+                            }
+                            return Press(rest.Substring(0, space).Trim(), seconds, frameTime);
+                        }
+                    case "drag":
+                        {
+                            string[] parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                            float dx = 0f, dy = 0f, seconds = 0f;
+                            if (parts.Length != 4 || !TryFloat(parts[1], out dx) || !TryFloat(parts[2], out dy) || !TryFloat(parts[3], out seconds))
+                            {
+                                Console.WriteLine("drag <name> <dx> <dy> <seconds>");
+                                break;
+                            }
+                            return Drag(parts[0], new Vector2(dx, dy), seconds, frameTime);
+                        }
                     case "type":
                         {
                             string text;
@@ -98,20 +151,31 @@ namespace Host
             return s.Substring(0, space);
         }
 
-        static void Tap(string name)
+        static bool TryFloat(string s, out float value)
         {
-            GameObject target = Find(name);
-            if (target == null)
-            {
-                Console.WriteLine("no active object " + name);
-                return;
-            }
+            return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        }
+
+        static PointerEventData Pointer(GameObject target)
+        {
             var data = new PointerEventData();
             data.button = PointerEventData.InputButton.Left;
             data.clickCount = 1;
             data.position = target.transform.position;
             data.pressPosition = data.position;
+            return data;
+        }
 
+        // A tap (seconds 0) or a press held for seconds; returns the frames it lasts.
+        static int Press(string name, float seconds, float frameTime)
+        {
+            GameObject target = Find(name);
+            if (target == null)
+            {
+                Console.WriteLine("no active object " + name);
+                return 0;
+            }
+            PointerEventData data = Pointer(target);
             GameObject pressed = Handler<IPointerDownHandler>(target);
             if (pressed != null)
             {
@@ -123,15 +187,63 @@ namespace Host
             }
             if (pressed == null)
             {
-                Console.WriteLine("nothing on " + name + " takes a tap");
-                return;
+                return PressOnScreen(target, seconds, frameTime);
             }
             data.pointerPress = pressed;
-            Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
-            if (Handler<IPointerClickHandler>(target) == pressed)
+            Action release = () =>
             {
-                Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
+                Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+                if (Handler<IPointerClickHandler>(target) == pressed)
+                {
+                    Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
+                }
+            };
+            if (seconds <= 0f)
+            {
+                release();
+                return 0;
             }
+            return Later(seconds, frameTime, release);
+        }
+
+        // The mouse button goes down over the object's place on the screen (the main camera's view)
+        // for at least one frame, then up.
+        static int PressOnScreen(GameObject target, float seconds, float frameTime)
+        {
+            GameObject cameraObject = GameObject.FindWithTag("MainCamera");
+            Collider2D collider = target.GetComponent<Collider2D>();
+            if (cameraObject == null || collider == null)
+            {
+                Console.WriteLine("nothing on " + target.name + " takes a tap");
+                return 0;
+            }
+            Input.mousePosition = cameraObject.GetComponent<Camera>().WorldToScreenPoint(target.transform.position);
+            Input.MouseButtonsDown.Add(0);
+            Input.MouseButtonsHeld.Add(0);
+            return Later(seconds, frameTime, () =>
+            {
+                Input.MouseButtonsHeld.Remove(0);
+                Input.MouseButtonsUp.Add(0);
+            });
+        }
+
+        // Begins a drag on the object, moves the pointer by offset at once and ends the drag after
+        // the seconds.
+        static int Drag(string name, Vector2 offset, float seconds, float frameTime)
+        {
+            GameObject target = Find(name);
+            GameObject dragged = target != null ? Handler<IBeginDragHandler>(target) : null;
+            if (dragged == null)
+            {
+                Console.WriteLine("nothing to drag: " + name);
+                return 0;
+            }
+            PointerEventData data = Pointer(target);
+            data.pointerDrag = dragged;
+            Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
+            data.position += offset;
+            Execute<IDragHandler>(dragged, h => h.OnDrag(data));
+            return Later(seconds, frameTime, () => Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data)));
         }
 
         // The first object from go up to the root with an enabled handler of T.

@@ -21,6 +21,9 @@ namespace Host
         const string Help =
             "commands (one per line):\n" +
             "  tap <name or path>       tap an active object (the topmost window first)\n" +
+            "  hold <name> <seconds>    press an active object for that long\n" +
+            "  drag <name> <dx> <dy> <seconds>\n" +
+            "                           drag from an object by (dx, dy) and let go after that long\n" +
             "  type <name> <text>       set the text of an InputField\n" +
             "  choose <name> <index>    choose a Dropdown entry\n" +
             "  wait <seconds>           let the game run\n" +
@@ -75,6 +78,7 @@ namespace Host
                     }
                 }
 
+                Commands.BeforeFrame();
                 EngineLoop.Step(FrameTime);
                 frame++;
                 long ahead = (long)(frame * FrameTime * 1000) - clock.ElapsedMilliseconds;

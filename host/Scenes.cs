@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Dungeon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -20,6 +22,9 @@ namespace Host
             public readonly string name;
             public readonly Type[] components;
             public readonly Node[] children;
+            // The values the editor sets on this object (position, layer, fields), applied to the
+            // prefab before it is instantiated.
+            public Action<GameObject> setup;
 
             public Node(string name, Type[] components, params Node[] children)
             {
@@ -51,7 +56,33 @@ namespace Host
             new Node("MatchManager", new[] { typeof(MatchManager) }),
             new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
+            new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
+
+        // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.
+        //  - Buildings (BuildingButton, tapped; hit test on the Default layer) along the top; the
+        //    four task NPCs, which TaskLobbyController spawns for the server's tasks, along the bottom.
+        //  - Portal: walking in opens the dungeon selection (ColliderUiBase); the GM table below the
+        //    start opens GMWindow the same way.
+        //  - Storage chest and enhance anvil left and right of the start switch MainWindow's action
+        //    button while the player stands by them (ColliderUiChangeButton).
+        //  - The repair dock (WeaponRecoverSlotManager and its nine slots) at the left wall.
+        static readonly Node[] Town =
+        {
+            new Node("Walls", new[] { typeof(Tilemap), typeof(TilemapCollider2D) }) { setup = BuildWalls },
+            Building("Forging", BuildingType.Forging, -7f, 4f),
+            Building("Storage", BuildingType.Storage, -5f, 4f),
+            Building("Costume", BuildingType.Costume, -3f, 4f),
+            Building("BlackMarket", BuildingType.BlackMarket, 3f, 4f),
+            Building("MailBox", BuildingType.MailBox, 5f, 4f),
+            Building("Ranking", BuildingType.Ranking, 7f, 4f),
+            Opener("Portal", "DungeonSelectionMainWindow", 0f, 3.5f),
+            Opener("GMTable", "GMWindow", 0f, -3.5f),
+            Action("StorageChest", ButtonCommand.Storage, -3.5f, 0f),
+            Action("EnhanceAnvil", ButtonCommand.WeaponEnhance, 3.5f, 0f),
+            new Node("RepairDock", new[] { typeof(WeaponRecoverSlotManager) }) { setup = BuildDock },
+            new Node("TaskLobby", new[] { typeof(TaskLobbyController) }) { setup = BuildTaskLobby },
+        };
 
         // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator.
         static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) });
@@ -91,6 +122,13 @@ namespace Host
             if (scene.buildIndex == 0)
             {
                 Build(StartScene);
+            }
+            else if (scene.buildIndex == TownScene)
+            {
+                foreach (Node node in Town)
+                {
+                    Build(node);
+                }
             }
             else if (scene.buildIndex != TownScene && scene.buildIndex != MatchRoomScene)
             {
@@ -135,17 +173,129 @@ namespace Host
             {
                 MakePrefab(child, assets).transform.SetParent(go.transform, false);
             }
+            if (node.setup != null)
+            {
+                node.setup(go);
+            }
             return go;
+        }
+
+        static Node Building(string name, BuildingType type, float x, float y)
+        {
+            return new Node(name, new[] { typeof(BuildingButton), typeof(CircleCollider2D) })
+            {
+                setup = go => SetBuilding(go, go.GetComponent<BuildingButton>(), type, new Vector3(x, y))
+            };
+        }
+
+        // A tap target in the world: its collider on the layer its hit test looks at.
+        static void SetBuilding(GameObject go, BuildingButton button, BuildingType type, Vector3 position)
+        {
+            go.transform.position = position;
+            go.GetComponent<CircleCollider2D>().radius = 0.8f;
+            button.hitLayer = LayerMask.GetMask("Default");
+            button.butonType = type;
+        }
+
+        static Node Opener(string name, string window, float x, float y)
+        {
+            return new Node(name, new[] { typeof(ColliderUiBase), typeof(CircleCollider2D) })
+            {
+                setup = go =>
+                {
+                    go.transform.position = new Vector3(x, y);
+                    go.GetComponent<ColliderUiBase>().windowName = window;
+                }
+            };
+        }
+
+        static Node Action(string name, ButtonCommand command, float x, float y)
+        {
+            return new Node(name, new[] { typeof(ColliderUiChangeButton), typeof(CircleCollider2D) })
+            {
+                setup = go =>
+                {
+                    go.transform.position = new Vector3(x, y);
+                    go.GetComponent<ColliderUiChangeButton>().buttonCommand = command;
+                }
+            };
+        }
+
+        static void BuildWalls(GameObject go)
+        {
+            go.layer = LayerMask.NameToLayer("Wall");
+            Tilemap map = go.GetComponent<Tilemap>();
+            var tile = new TileBase();
+            for (int x = -9; x <= 8; x++)
+            {
+                map.SetTile(new Vector3Int(x, -6, 0), tile);
+                map.SetTile(new Vector3Int(x, 5, 0), tile);
+            }
+            for (int y = -5; y <= 4; y++)
+            {
+                map.SetTile(new Vector3Int(-9, y, 0), tile);
+                map.SetTile(new Vector3Int(8, y, 0), tile);
+            }
+        }
+
+        // Nine slots in three rows by the left wall; each shows its count-down on a TextMesh child.
+        static void BuildDock(GameObject go)
+        {
+            WeaponRecoverSlot[] slots = go.GetComponent<WeaponRecoverSlotManager>().slots;
+            for (int i = 0; i < slots.Length; i++)
+            {
+                GameObject slot = slots[i].gameObject;
+                slot.AddComponent<CircleCollider2D>();
+                slot.AddComponent<Animator>();
+                new GameObject("time", typeof(MeshRenderer), typeof(TextMesh)).transform.SetParent(slot.transform, false);
+                slots[i].index = i;
+                SetBuilding(slot, slots[i], BuildingType.Forging, new Vector3(-7.5f + i % 3, 1f - i / 3));
+                slot.GetComponent<CircleCollider2D>().radius = 0.4f;
+            }
+        }
+
+        // The NPC prefabs (a TaskNpc that is a building tapped for its task window) and their places.
+        static void BuildTaskLobby(GameObject go)
+        {
+            TaskLobbyController lobby = go.GetComponent<TaskLobbyController>();
+            BuildingType[] types = { BuildingType.NpcTask1, BuildingType.NpcTask2, BuildingType.NpcTask3, BuildingType.NpcTaskSpecial };
+            float[] xs = { -6f, -4f, 4f, 6f };
+            lobby.root = go.transform;
+            lobby.positions = new Transform[types.Length];
+            lobby.prefabNpc = new GameObject[types.Length];
+            for (int i = 0; i < types.Length; i++)
+            {
+                var place = new GameObject("position" + i);
+                place.transform.SetParent(go.transform, false);
+                place.transform.position = new Vector3(xs[i], -4f);
+                lobby.positions[i] = place.transform;
+
+                GameObject npc = Resources.Load<GameObject>("scene/" + types[i]);
+                npc.AddComponent<TaskNpc>();
+                npc.AddComponent<CircleCollider2D>();
+                SetBuilding(npc, npc.AddComponent<BuildingButton>(), types[i], Vector3.zero);
+                lobby.prefabNpc[i] = npc;
+                // The prefab outlives the scene's build; a later load of the town makes its own.
+                Resources.UnloadAsset(npc);
+            }
         }
 
         // The values the scene sets that are not blank objects.
         static void SetEditorValues(List<GameObject> assets)
         {
+            Camera camera = Get<Camera>(assets);
+            if (camera != null)
+            {
+                camera.gameObject.tag = "MainCamera";
+                typeof(MCamera).GetField("wallLayer", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(camera.GetComponent<MCamera>(), (LayerMask)LayerMask.GetMask("Wall"));
+            }
             MPlayerManager players = Get<MPlayerManager>(assets);
             if (players != null)
             {
                 Player local = players.localPlayer;
                 local.isLocal = true;
+                local.obstacalLayer = LayerMask.GetMask("Wall", "Obstacle");
                 local.gameObject.tag = "LocalPlayer";
                 local.gameObject.layer = LayerMask.NameToLayer("LocalPlayer");
                 local.gameObject.AddComponent<CircleCollider2D>();

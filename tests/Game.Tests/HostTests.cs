@@ -69,6 +69,7 @@ public abstract class HostTests : IDisposable
             int frames = Host.Commands.Run(line, Frame);
             for (int i = 0; i <= frames; i++)
             {
+                Host.Commands.BeforeFrame();
                 EngineLoop.Step(Frame);
             }
         }

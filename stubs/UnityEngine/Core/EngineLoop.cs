@@ -38,6 +38,7 @@ namespace UnityEngine
                 if (b.isActiveAndEnabled && !b.m_Destroyed) Send(b, "LateUpdate");
             RunCoroutines(true);
             FlushDestroy();
+            Input.EndFrame();
             SceneManagement.SceneManager.LoadPending();
         }
 

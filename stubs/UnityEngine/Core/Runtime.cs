@@ -137,6 +137,13 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return MouseButtonsDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return MouseButtonsUp.Contains(button); }
 
+        // Down and up hold for the frame they happen in; EngineLoop.Step clears them at its end.
+        internal static void EndFrame()
+        {
+            KeysDown.Clear(); KeysUp.Clear();
+            MouseButtonsDown.Clear(); MouseButtonsUp.Clear();
+        }
+
         internal static void ResetInput()
         {
             mousePosition = Vector3.zero;
