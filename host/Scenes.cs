@@ -84,8 +84,12 @@ namespace Host
             new Node("TaskLobby", new[] { typeof(TaskLobbyController) }) { setup = BuildTaskLobby },
         };
 
-        // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator.
-        static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) });
+        // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator, which builds
+        // the map from the area prefabs the editor lists on it.
+        static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) }) { setup = BuildGrid };
+
+        // Half the side of a dungeon area: areas are 8x8 cells, centred on their place.
+        const float HalfArea = 4f;
 
         public static void Init()
         {
@@ -219,6 +223,64 @@ namespace Host
                     go.GetComponent<ColliderUiChangeButton>().buttonCommand = command;
                 }
             };
+        }
+
+        // The area prefabs: one open area for every set of two or more exits (bit d-1 of the mask is
+        // exit direction d), and a normal and a big closed area for each single exit; the big one holds
+        // the magic circle. Each has the "MiniMap" child AreaObject shows on entry.
+        static void BuildGrid(GameObject go)
+        {
+            MapGenerator generator = go.GetComponent<MapGenerator>();
+            generator.tileLeftBottom = new Vector2(-HalfArea, -HalfArea);
+            generator.tileRightTop = new Vector2(HalfArea, HalfArea);
+            for (int mask = 1; mask < 16; mask++)
+            {
+                var exits = new List<AREA_DIRECTION>();
+                for (int d = 1; d <= 4; d++)
+                {
+                    if ((mask & (1 << (d - 1))) != 0)
+                    {
+                        exits.Add((AREA_DIRECTION)d);
+                    }
+                }
+                AREA_TYPE[] types = exits.Count > 1 ? new[] { AREA_TYPE.OPEN_NORMAL } : new[] { AREA_TYPE.CLOSE_NORMAL, AREA_TYPE.CLOSE_BIG };
+                foreach (AREA_TYPE type in types)
+                {
+                    generator.allAreaPrefabList.Add(Area(type + "_" + mask, type, exits, generator.allAreaPrefabList.Count + 1));
+                }
+            }
+        }
+
+        static AreaObject Area(string name, AREA_TYPE type, List<AREA_DIRECTION> exits, int id)
+        {
+            GameObject go = Resources.Load<GameObject>("scene/" + name);
+            // The prefab outlives the scene's build, as the town's NPC prefabs do.
+            Resources.UnloadAsset(go);
+            AreaObject area = go.AddComponent<AreaObject>();
+            area.areaId = id;
+            area.areaType = type;
+            area.jointDataList = exits.ConvertAll(d => new JointData(d, null));
+            area.localLeftBottom = new Vector2(-HalfArea, -HalfArea);
+            area.localRightTop = new Vector2(HalfArea, HalfArea);
+            area.cellHalfNumberWidth = area.cellHalfNumberHeight = HalfArea;
+            Child(go, "MiniMap");
+            if (type == AREA_TYPE.CLOSE_BIG)
+            {
+                GameObject circle = Child(go, "MagicCircle", typeof(CircleCollider2D), typeof(MMagicCircle));
+                Child(circle, "CircleMiniMap", typeof(SpriteRenderer), typeof(MagicCircleMiniMap));
+            }
+            return area;
+        }
+
+        static GameObject Child(GameObject parent, string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            foreach (Type t in components)
+            {
+                go.AddComponent(t);
+            }
+            return go;
         }
 
         static void BuildWalls(GameObject go)

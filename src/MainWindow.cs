@@ -121,7 +121,7 @@ public class MainWindow : UIWindowBase
             skillStick[i].index = i;
         }
 
-        textCircleAreaCount = circleAreaCountObject.GetComponentInChildren<Text>();
+        textCircleAreaCount = circleAreaCountObject.GetComponentInChildren<Text>(true);
 
         RegisterEvent(EventID.ShowBossHP, ShowBossHP);
         RegisterEvent(EventID.DungeonEnd, HideBossHP);

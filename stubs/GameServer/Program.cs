@@ -11,6 +11,7 @@ namespace GameServer
     public static class Program
     {
         private static TcpListener listener;
+        private static World world;
 
         public static void Main(string[] args)
         {
@@ -28,18 +29,21 @@ namespace GameServer
         {
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            World world = new World();
-            Thread accept = new Thread(() => Accept(listener, world));
+            world = new World();
+            world.StartTimer();
+            World started = world;
+            Thread accept = new Thread(() => Accept(listener, started));
             accept.IsBackground = true;
             accept.Start();
         }
 
         /// <summary>
-        /// Stops listening; the open connections end when their clients close them.
+        /// Stops listening and the monsters' timer; the open connections end when their clients close them.
         /// </summary>
         public static void Stop()
         {
             listener.Stop();
+            world.StopTimer();
         }
 
         private static void Accept(TcpListener from, World world)

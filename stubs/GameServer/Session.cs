@@ -54,6 +54,10 @@ namespace GameServer
                     Console.WriteLine("connection closed: " + e.Message);
                 }
             }
+            lock (world.sync)
+            {
+                LeaveRun();
+            }
             client.Close();
         }
 
@@ -72,6 +76,18 @@ namespace GameServer
                 case 33: DeleteRecord(r.Int()); break;
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
+                case 161: EnterLevel(r.Int()); break;
+                case 18: SendDungeonInfo(); break;
+                case 19: Generated(r); break;
+                case 26: SendMonsters(); break;
+                case 27: SendPlayers(); break;
+                case 2: Moved(r.Float(), r.Float()); break;
+                case 4: HurtMonster(r.Int()); break;
+                case 13: Hurt(r.Int(), r.UShort()); break;
+                case 21: Spotted(r.Int()); break;
+                case 28: for (int n = r.Int(); n > 0; n--) { Spotted(r.Int()); r.Float(); } break;
+                case 74: CircleTouched(r.Int(), r.Int(), r.Float(), r.Float()); break;
+                case 76: CircleState(r.Int()); break;
                 case 310: TaskInit(); break;
                 case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
                 case 999: Send(999, new Writer()); break;
@@ -177,14 +193,32 @@ namespace GameServer
         /// Attributes by level as Resources/conf/attr.json rows 901.. give them, damage from the
         /// role's weapon row. Keys are the client's HeroAttr numbers.
         /// </summary>
-        private void SendPlayerInit()
+        private int[,] Attrs()
         {
             int lv = record.lv;
-            int[,] attrs =
+            return new int[,]
             {
                 { 1, 100 + 10 * lv }, { 3, 10 + lv }, { 4, 10 + lv }, { 5, 10 + lv }, { 6, 10 + lv },
                 { 7, 10 + lv }, { 8, lv }, { 9, 5 }, { 10, 10 },
             };
+        }
+
+        private int Attr(int id)
+        {
+            int[,] attrs = Attrs();
+            for (int i = 0; i < attrs.GetLength(0); i++)
+            {
+                if (attrs[i, 0] == id)
+                {
+                    return attrs[i, 1];
+                }
+            }
+            return 0;
+        }
+
+        private void SendPlayerInit()
+        {
+            int[,] attrs = Attrs();
             Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)attrs[0, 1]).Short(0).Short(0)
                 .Int(record.lv).Int(record.exp).Int(record.roleId).Int(attrs.GetLength(0));
             for (int i = 0; i < attrs.GetLength(0); i++)
@@ -235,10 +269,16 @@ namespace GameServer
         /// </summary>
         private void ChangeDungeon(int dungeon)
         {
-            if (record == null || dungeon != TownId)
+            if (record == null)
             {
                 return;
             }
+            if (dungeon != TownId)
+            {
+                EnterRun(dungeon);
+                return;
+            }
+            LeaveRun();
             Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
         }
 

@@ -15,6 +15,9 @@ namespace GameServer
         }
 
         public int Int() { return r.ReadInt32(); }
+        public ushort UShort() { return r.ReadUInt16(); }
+        public float Float() { return r.ReadSingle(); }
+        public bool Bool() { return r.ReadByte() != 0; }
 
         public string String()
         {
@@ -36,6 +39,7 @@ namespace GameServer
         public Writer Int(int v) { w.Write(v); return this; }
         public Writer UInt(uint v) { w.Write(v); return this; }
         public Writer Short(short v) { w.Write(v); return this; }
+        public Writer Byte(byte v) { w.Write(v); return this; }
         public Writer UShort(ushort v) { w.Write(v); return this; }
         public Writer ULong(ulong v) { w.Write(v); return this; }
         public Writer Float(float v) { w.Write(v); return this; }

@@ -83,7 +83,8 @@ namespace UnityEngine
     }
 
     // Every bundle is blank: LoadAsset gives a placeholder named after the asset (a Texture2D for an
-    // untyped .png/.jpg, as in Unity; a prefab placeholder for other untyped names).
+    // untyped .png/.jpg, as in Unity; a prefab placeholder for other untyped names), with the parts
+    // that Resources/<bundle>/<asset name>.json lists, as for a prefab under Resources.
     public class AssetBundle : Object
     {
         readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
@@ -103,7 +104,11 @@ namespace UnityEngine
             string key = type.FullName + ":" + name;
             Object o;
             if (!m_Assets.TryGetValue(key, out o))
-                m_Assets[key] = o = Placeholders.MakeAsset(type, Path.GetFileNameWithoutExtension(name));
+            {
+                string asset = Path.GetFileNameWithoutExtension(name);
+                string layout = Path.Combine(EngineLoop.ResourcesRoot, this.name, asset + ".json");
+                m_Assets[key] = o = Placeholders.MakeAsset(type, asset, File.Exists(layout) ? File.ReadAllText(layout) : null);
+            }
             return o;
         }
 

@@ -97,27 +97,27 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] all = GetComponentsInChildren<T>();
+            T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
 
         // Active objects only, as Unity does without includeInactive.
-        internal T[] GetComponentsInChildren<T>()
+        internal T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, list);
+            Collect(this, list, includeInactive);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> list)
+        static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
         {
-            if (!go.activeInHierarchy) return;
+            if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components)
                 if (!c.m_Destroyed && c is T) list.Add((T)(object)c);
             foreach (Transform child in go.m_Transform.m_Children)
-                Collect(child.m_GameObject, list);
+                Collect(child.m_GameObject, list, includeInactive);
         }
 
         internal T GetComponentInParent<T>()

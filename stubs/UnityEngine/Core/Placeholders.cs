@@ -14,10 +14,13 @@
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does). The parts are made first; a field is then set to the
-// listed part under its owner named like it (an array element: "<field>[<index>]") before a new blank
-// is made. These are the parts of the editor's prefab that the code finds by name or reaches through a
-// GameObject field, and a blank cannot guess.
+// component in the prefab, as the editor does; "Component.member=value" sets a value, an array as
+// comma-separated items, an object as the path of a part); "tag=T" and "layer=L" set the part's tag and layer, and
+// "prefab" makes the part a prefab asset of its own that the field of its name refers to (taken out of
+// the hierarchy once the prefab is made, as a template the code instantiates). The parts are made
+// first; a field is then set to the listed part under its owner named like it (an array element:
+// "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
+// code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -38,24 +41,63 @@ namespace UnityEngine
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
             Type t = FindBehaviour(name);
             if (t != null) go.AddComponent(t);
+            var templates = new List<GameObject>();
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
                         // "Component" or "Component.event=Target.Method" (an editor-wired call).
                         string[] wiring = c.GetString().Split('=');
+                        if (wiring[0] == "tag") { part.Key.tag = wiring[1]; continue; }
+                        if (wiring[0] == "layer") { part.Key.layer = LayerMask.NameToLayer(wiring[1]); continue; }
+                        if (wiring[0] == "prefab") { templates.Add(part.Key); continue; }
                         string[] comp = wiring[0].Split('.');
                         Type ct = FindComponent(comp[0]);
                         if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
                         Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
                         if (wiring.Length < 2) continue;
+                        PropertyInfo p = ct.GetProperty(comp[1]);
+                        FieldInfo f = p == null ? ct.GetField(comp[1]) : null;
+                        Type mt = p != null ? p.PropertyType : f.FieldType;
+                        if (!typeof(Events.UnityEvent).IsAssignableFrom(mt))
+                        {
+                            // "Component.member=value": a value the editor set; for an object, the
+                            // part at that path under the prefab's root (or its component).
+                            object v = typeof(Object).IsAssignableFrom(mt) ? Part(go, wiring[1], mt) : Value(mt, wiring[1]);
+                            if (p != null) p.SetValue(added, v); else f.SetValue(added, v);
+                            continue;
+                        }
                         string[] call = wiring[1].Split('.');
                         Object target = FindIn(go, call[0]);
-                        PropertyInfo p = ct.GetProperty(comp[1]);
-                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
+                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : f.GetValue(added));
                         ev.AddPersistentCall(target, call[1]);
                     }
+            foreach (GameObject template in templates)
+            {
+                template.m_Transform.SetParent(null, false);
+                template.SetAsset(true);
+            }
             return go;
+        }
+
+        static Object Part(GameObject root, string path, Type type)
+        {
+            Transform t = path.Length > 0 ? root.m_Transform.Find(path) : root.m_Transform;
+            return type == typeof(GameObject) ? t.m_GameObject : (Object)t.m_GameObject.GetComponent(type);
+        }
+
+        // A number, bool, enum or string as written, or a comma-separated array of them.
+        static object Value(Type type, string text)
+        {
+            if (type.IsArray)
+            {
+                string[] items = text.Split(',');
+                Array arr = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) arr.SetValue(Value(type.GetElementType(), items[i]), i);
+                return arr;
+            }
+            if (type.IsEnum) return Enum.Parse(type, text);
+            return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         internal static Object MakeAsset(Type type, string name, string layout = null)
