@@ -23,7 +23,7 @@ namespace GameServer
         // How near the player's last place must be for a circle it touched, and for a monster that
         // spotted it (any collider may set off the client's triggers).
         private const float CircleReach = 2.5f;
-        private const float SpotRange = 10f;
+        private const float SpotRange = 12f;
 
         private DungeonRun run;
         private int hp;
@@ -291,7 +291,7 @@ namespace GameServer
 
         /// <summary>
         /// 13: a bullet of that monster (config id, 1-based bullet) hit the player: 53 with the
-        /// bullet's damage, 58 for each of its buffs, 37 to the run when the hp is gone.
+        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run when the hp is gone.
         /// </summary>
         private void Hurt(int monsterId, int bulletIndex)
         {
@@ -305,7 +305,10 @@ namespace GameServer
             Send(53, new Writer().Int(-damage));
             foreach (JsonElement buff in row.GetProperty("bullet_buff")[bulletIndex - 1].EnumerateArray())
             {
-                Send(58, new Writer().Int(account.key).Int(nextBuffIndex++).Int(buff.GetInt32()).Int(0));
+                if (random.Next(100) < buff.Int("pr"))
+                {
+                    Send(58, new Writer().Int(account.key).Int(nextBuffIndex++).Int(buff.Int("prize_id")).Int(0));
+                }
             }
             if (!Alive)
             {

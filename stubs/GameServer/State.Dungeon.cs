@@ -51,7 +51,7 @@ namespace GameServer
     {
         // Monster movement and fire, per second and per shot.
         public const float TickSeconds = 0.2f;
-        private const float MonsterSpeed = 1.5f;
+        private const float MonsterSpeed = 2.5f;
         private const float KeepDistance = 3f;
         private const float ShootRange = 6f;
         private const float ReloadSeconds = 2f;

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
+using Dungeon;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -28,5 +31,104 @@ public class FightTests : HostTests
         WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon3" && MSceneManager.instance.isInDungeon);
         Assert.True(Open<MainWindow>().fightDungeonUI.activeSelf);
         Assert.False(selection.gameObject.activeSelf);
+    }
+
+    // Level 1 (dungeon 3) from the selection, up to the server's monsters.
+    static Dictionary<int, MMonster> EnterDungeon()
+    {
+        SingleDungeons();
+        Type("tap btnEntry");
+        Dictionary<int, MMonster> monsters = null;
+        WaitUntil(() => (monsters = MMonsterManager.instance.GetDicMonster()).Count > 0);
+        return monsters;
+    }
+
+    static Player Hero
+    {
+        get { return MPlayerManager.instance.localPlayer; }
+    }
+
+    // The monster nearest to the hero once it has come that near (the monsters that spotted the
+    // hero walk up to it); 5 is the hero's aim.
+    static MMonster NearMonster(float distance = 5f)
+    {
+        MMonster near = null;
+        WaitUntil(() => Vector3.Distance((near = MMonsterManager.instance.GetDicMonster().Values
+            .OrderBy(m => Vector3.Distance(m.transform.position, Hero.transform.position)).First())
+            .transform.position, Hero.transform.position) < distance);
+        return near;
+    }
+
+    [Fact]
+    public void TheMapIsBuiltFromTheServersSeedAndTheServerFillsItsAreasWithMonsters()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        MapGenerator map = GameObject.Find("Grid").GetComponent<MapGenerator>();
+        // The server's seed, or a next one where that gave too few closed areas.
+        Assert.InRange((long)map.Seed - DataMgr.dungeonData.seed, 0, 100);
+        // Dungeon 3 at level 1: one magic circle area and two normal closed areas.
+        List<AreaObject> areas = map.GetComponentsInChildren<AreaObject>().ToList();
+        Assert.Single(areas, a => a.areaType == AREA_TYPE.CLOSE_BIG);
+        Assert.True(areas.Count(a => a.areaType == AREA_TYPE.CLOSE_NORMAL) >= 2);
+        // One monster in each area but the start, where the client built it.
+        Assert.Equal(areas.Count - 1, monsters.Count);
+        Assert.All(monsters.Values, m => Assert.Contains(areas, a =>
+            Vector2.Distance(a.transform.position, m.transform.position) < 1.5f && a.transform.position != Vector3.zero));
+    }
+
+    [Fact]
+    public void HoldingAttackAimsAtTheNearestMonsterWhoseHitsTheServerCounts()
+    {
+        EnterDungeon();
+        MMonster target = NearMonster();
+        Type("hold btnAttack 1");
+        WaitUntil(() => target.hp < target.maxHp);
+    }
+
+    [Fact]
+    public void MonstersComeAndDieOfHitsForExperienceAndGold()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        NearMonster();
+        List<MMonster> before = monsters.Values.ToList();
+        Type("hold btnAttack 6");
+        WaitUntil(() => monsters.Count < before.Count);
+        Assert.All(before.Where(m => !monsters.ContainsValue(m)), m => Assert.True(m.isDying));
+        // 10 experience a monster of the level 1 (new_monster), out of 100 for level 2.
+        WaitUntil(() => DataMgr.playerData.exp == 10 * (before.Count - monsters.Count));
+        Assert.Equal("经验:" + DataMgr.playerData.exp + "/100", UIMixedManager.GetUI<MainWindow>().textExp.text);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag(MTag.Gold));
+    }
+
+    // Frames at the host's pace, for the seconds or until done: the server's monsters keep real time.
+    static void AtHostPace(float seconds, System.Func<bool> done = null)
+    {
+        for (float t = 0; t < seconds && (done == null || !done()); t += Frame)
+        {
+            EngineLoop.Step(Frame);
+            System.Threading.Thread.Sleep(16);
+        }
+    }
+
+    [Fact]
+    public void AMonstersHitHurtsAndBlindsForASecondAndBulletsInTheInvincibleSecondAfterDoNothing()
+    {
+        EnterDungeon();
+        MMonster near = NearMonster(3.5f);
+        GameObject blind = Hero.transform.Find("blind").gameObject;
+        // From here at the host's pace, once the replies to hits in the faster frames are in.
+        AtHostPace(0.2f);
+        int before = Hero.hp;
+        AtHostPace(5f, () => Hero.hp < before);
+        int hit = Hero.hp;
+        // One bullet's damage (new_monster: 5) and its buff (buff 2: blind for 1000 ms).
+        Assert.Equal(before - 5, hit);
+        AtHostPace(0.2f, () => blind.activeSelf);
+        Assert.True(blind.activeSelf);
+        // A volley as a shoot message (25) fires it reaches the hero within the second.
+        near.Shoot(near.transform.position, Hero.transform.position, 1);
+        AtHostPace(0.9f);
+        Assert.Equal(hit, Hero.hp);
+        WaitUntil(() => !blind.activeSelf);
     }
 }

@@ -37,11 +37,16 @@ public abstract class HostTests : IDisposable
     }
 
     // host/'s start as in a new process: the config tables an earlier start in this process
-    // registered (a static registry that throws on a second registration) are forgotten first.
+    // registered (a static registry that throws on a second registration) and the assets
+    // ResourceManager keeps (destroyed with the earlier start's objects) are forgotten first.
     static void Launch()
     {
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         tables.Clear();
+        foreach (string cache in new[] { "dicResource", "dicBundle", "dicBundleObject" })
+        {
+            ((IDictionary)typeof(ResourceManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        }
         Host.Program.Start();
     }
 

@@ -1,6 +1,7 @@
 // Stands in for the bl_HUDText asset (floating text over a character: damage, heals, gold, exp). It is in
 // the game assembly because NewText takes the game's bl_Guidance. Nothing is drawn here, so size, speed,
-// acceleration and direction have no use: each text is kept in texts until textLife seconds have passed.
+// acceleration and direction have no use: each text goes to the log and is kept in texts until textLife
+// seconds have passed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -47,6 +48,8 @@ public class bl_HUDText : MonoBehaviour
     public void NewText(string text, Transform trans, Color color, int size, float speed, float yAcceleration, float yAccelerationScaleFactor, bl_Guidance guidance)
     {
         texts.Add(new HUDText { text = text, target = trans, color = color, life = textLife });
+        // With no screen, the text shows in the log.
+        Debug.Log(trans.name + " \"" + text + "\"");
     }
 
     /// <summary>
