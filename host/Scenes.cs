@@ -35,10 +35,12 @@ namespace Host
         }
 
         // Build index = dungeon id (MSceneManager loads the scene of a dungeon by its id); 0 is the
-        // start scene that MGameManager.Restart reloads by name, 1 the town, 19 the match room.
+        // start scene that MGameManager.Restart reloads by name, 1 the town, 2 the boss dungeon, 19
+        // the match room.
         const int SceneCount = 20;
         const int TownScene = 1;
         const int MatchRoomScene = 19;
+        const int BossDungeon = 2;
 
         // The start scene: everything under "Managers". MGameManager keeps its root alive across
         // scene loads (DontDestroyOnLoad), so what later scenes read through X.instance hangs here.
@@ -87,6 +89,12 @@ namespace Host
         // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator, which builds
         // the map from the area prefabs the editor lists on it.
         static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) }) { setup = BuildGrid };
+
+        // The boss dungeon's way out to the town, below the start.
+        static readonly Node BossExit = new Node("ExitPortal", new[] { typeof(MDungeonEntry), typeof(CircleCollider2D) })
+        {
+            setup = go => go.transform.position = new Vector3(0f, -3f)
+        };
 
         // Half the side of a dungeon area: areas are 8x8 cells, centred on their place.
         const float HalfArea = 4f;
@@ -137,6 +145,10 @@ namespace Host
             else if (scene.buildIndex != TownScene && scene.buildIndex != MatchRoomScene)
             {
                 Build(FightDungeon);
+                if (scene.buildIndex == BossDungeon)
+                {
+                    Build(BossExit);
+                }
             }
         }
 
@@ -267,7 +279,8 @@ namespace Host
             if (type == AREA_TYPE.CLOSE_BIG)
             {
                 GameObject circle = Child(go, "MagicCircle", typeof(CircleCollider2D), typeof(MMagicCircle));
-                Child(circle, "CircleMiniMap", typeof(SpriteRenderer), typeof(MagicCircleMiniMap));
+                GameObject miniMap = Child(circle, "CircleMiniMap", typeof(SpriteRenderer), typeof(MagicCircleMiniMap));
+                miniMap.GetComponent<MagicCircleMiniMap>().triggerCircle = Resources.Load<Sprite>("scene/triggerCircle");
             }
             return area;
         }

@@ -18,7 +18,8 @@ namespace GameServer
         // Fixed point of positions in sync messages (MPt*: short / 16).
         private const float Fixed = 16f;
         private const int ProgressConstant = 12;
-        // Monsters a magic circle calls.
+        // Monsters in each area, and those a magic circle calls.
+        private const int MonstersPerArea = 2;
         private const int WaveSize = 2;
         // How near the player's last place must be for a circle it touched, and for a monster that
         // spotted it (any collider may set off the client's triggers).
@@ -96,7 +97,7 @@ namespace GameServer
 
         /// <summary>
         /// 19: isTest, difficulty, then each area's id and position. The first report of a run spawns
-        /// a monster in every area but the start (at 0, 0); a boss dungeon gets its boss by the start.
+        /// monsters in every area but the start (at 0, 0); a boss dungeon gets its boss by the start.
         /// </summary>
         private void Generated(Reader r)
         {
@@ -117,7 +118,7 @@ namespace GameServer
             {
                 r.Int();
                 float x = r.Float(), y = r.Float();
-                if (run.type != 2 && (x != 0 || y != 0))
+                for (int n = 0; n < MonstersPerArea && run.type != 2 && (x != 0 || y != 0); n++)
                 {
                     spawned.Add(world.Spawn(run, World.MonsterOfType(1), x + world.Spread(), y + world.Spread()));
                 }
@@ -253,7 +254,7 @@ namespace GameServer
 
         /// <summary>
         /// Experience of the record's level counts toward the next one (exp table); 31 with the new
-        /// experience, the gain and the levels gained.
+        /// experience, the gain and the levels gained, and 36 with the new level's attributes.
         /// </summary>
         private void GainExp(int gain)
         {
@@ -271,6 +272,12 @@ namespace GameServer
                 account.highLevels[record.roleId] = (ushort)record.lv;
             }
             Send(31, new Writer().Int(record.exp).Int(gain).Int(levels));
+            if (levels > 0)
+            {
+                Writer w = new Writer();
+                WriteAttrs(w);
+                Send(36, w);
+            }
         }
 
         /// <summary>

@@ -218,17 +218,26 @@ namespace GameServer
 
         private void SendPlayerInit()
         {
-            int[,] attrs = Attrs();
-            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)attrs[0, 1]).Short(0).Short(0)
-                .Int(record.lv).Int(record.exp).Int(record.roleId).Int(attrs.GetLength(0));
-            for (int i = 0; i < attrs.GetLength(0); i++)
-            {
-                w.Int(attrs[i, 0]).Int(attrs[i, 1]);
-            }
+            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)Attr(1)).Short(0).Short(0)
+                .Int(record.lv).Int(record.exp).Int(record.roleId);
+            WriteAttrs(w);
             WriteInts(w, record.costumes);
             WriteInts(w, record.costumes);
             w.String(accountName).Int(TownId);
             Send(1, w);
+        }
+
+        /// <summary>
+        /// The attribute list: count, then each key and value.
+        /// </summary>
+        private void WriteAttrs(Writer w)
+        {
+            int[,] attrs = Attrs();
+            w.Int(attrs.GetLength(0));
+            for (int i = 0; i < attrs.GetLength(0); i++)
+            {
+                w.Int(attrs[i, 0]).Int(attrs[i, 1]);
+            }
         }
 
         private static void WriteInts(Writer w, List<int> list)

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Dungeon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -70,8 +72,8 @@ public class FightTests : HostTests
         List<AreaObject> areas = map.GetComponentsInChildren<AreaObject>().ToList();
         Assert.Single(areas, a => a.areaType == AREA_TYPE.CLOSE_BIG);
         Assert.True(areas.Count(a => a.areaType == AREA_TYPE.CLOSE_NORMAL) >= 2);
-        // One monster in each area but the start, where the client built it.
-        Assert.Equal(areas.Count - 1, monsters.Count);
+        // Two monsters in each area but the start, where the client built it.
+        Assert.Equal(2 * (areas.Count - 1), monsters.Count);
         Assert.All(monsters.Values, m => Assert.Contains(areas, a =>
             Vector2.Distance(a.transform.position, m.transform.position) < 1.5f && a.transform.position != Vector3.zero));
     }
@@ -94,9 +96,9 @@ public class FightTests : HostTests
         Type("hold btnAttack 6");
         WaitUntil(() => monsters.Count < before.Count);
         Assert.All(before.Where(m => !monsters.ContainsValue(m)), m => Assert.True(m.isDying));
-        // 10 experience a monster of the level 1 (new_monster), out of 100 for level 2.
+        // 10 experience a monster of the level 1 (new_monster), out of 50 for level 2.
         WaitUntil(() => DataMgr.playerData.exp == 10 * (before.Count - monsters.Count));
-        Assert.Equal("经验:" + DataMgr.playerData.exp + "/100", UIMixedManager.GetUI<MainWindow>().textExp.text);
+        Assert.Equal("经验:" + DataMgr.playerData.exp + "/50", UIMixedManager.GetUI<MainWindow>().textExp.text);
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag(MTag.Gold));
     }
 
@@ -130,5 +132,86 @@ public class FightTests : HostTests
         AtHostPace(0.9f);
         Assert.Equal(hit, Hero.hp);
         WaitUntil(() => !blind.activeSelf);
+    }
+
+    // The hero walks with the joystick toward the place until it is that near.
+    static void WalkTo(Vector3 place, float near)
+    {
+        for (int step = 0; step < 80 && Vector3.Distance(Hero.transform.position, place) > near; step++)
+        {
+            Vector3 d = place - Hero.transform.position;
+            Type(string.Format(CultureInfo.InvariantCulture, "drag moveJoystick {0} {1} 0.2", d.x, d.y));
+        }
+    }
+
+    // Hits as the hero's bullets report them (4): ten kill a monster of hp 50 (damage 5 to 10).
+    static void Kill(IEnumerable<int> keys)
+    {
+        foreach (int key in keys.ToList())
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, key);
+            }
+        }
+    }
+
+    [Fact]
+    public void WalkingIntoTheMagicCircleUnlocksItOnceAndCallsAWaveOfMonsters()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        MMagicCircle circle = GameObject.Find("Grid").GetComponentInChildren<MMagicCircle>();
+        MagicCircleMiniMap miniMap = circle.GetComponentInChildren<MagicCircleMiniMap>();
+        Text count = UIMixedManager.GetUI<MainWindow>().circleAreaCountObject.GetComponentInChildren<Text>();
+        // Unlocked circles of the two normal closed areas of the level.
+        Assert.Equal("0/2", count.text);
+        int before = monsters.Count;
+        WalkTo(circle.transform.position, 1f);
+        WaitUntil(() => count.text == "1/2");
+        Assert.Same(miniMap.triggerCircle, miniMap.GetComponent<SpriteRenderer>().sprite);
+        Assert.False(circle.GetComponent<CircleCollider2D>().enabled);
+        WaitUntil(() => monsters.Count == before + 2);
+    }
+
+    [Fact]
+    public void KillingTheDungeonsMonstersFillsTheBossProgressWhoseTopSummonsToTheBoss()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        MainWindow main = UIMixedManager.GetUI<MainWindow>();
+        Slider progress = main.GetComponentInChildren<MProgressSystem>().progress;
+        int total = monsters.Count;
+        Kill(monsters.Keys.Take(1));
+        // Out of constant 12 (100).
+        WaitUntil(() => progress.value > 0);
+        Assert.Equal(100 / total / 100f, progress.value, 3);
+
+        Kill(monsters.Keys);
+        WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon2");
+        Assert.Equal(1f, progress.value);
+        // The boss's bar, four bars of its hp, fills as it shows.
+        WaitUntil(() => main.BossHPOject.activeSelf && main.BossHPOject.GetComponent<BossHP>().txtCount.text == "X4");
+    }
+
+    [Fact]
+    public void DeathEndsTheRunInGameOverWhoseConfirmGoesHomeWhereTheLevelGainedShows()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        // Five monsters of 10 experience: level 2.
+        Kill(monsters.Keys.Take(5));
+        WaitUntil(() => DataMgr.playerData.lv == 2);
+        // Bullets of new_monster 1 (5 each) as the hero reports them (13), more than its hp.
+        for (int i = 0; i < 30; i++)
+        {
+            MPtBeHurtByMonster.Send(MProtocolManager.SendByteBuffer, 1, 1);
+        }
+        Open<GameoverWindow>();
+        Type("tap btnConfirm");
+        LevelUpWindow levelUp = Open<LevelUpWindow>();
+        Assert.Equal("Town", SceneManager.GetActiveScene().name);
+        Assert.Equal(Hero.maxHp, Hero.hp);
+        Assert.Equal("+ 1", levelUp.leveUpInfo.txtLv.text);
+        // A tap closes the window once its animation is over.
+        Type("wait 3", "tap btnBg");
+        Assert.False(levelUp.gameObject.activeSelf);
     }
 }

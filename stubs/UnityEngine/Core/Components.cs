@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: the built-in components that only hold state here (no rendering, no
-// audio output, no animation playback): Renderer family, TextMesh, Animator, AudioSource, Camera,
-// Canvas, CanvasGroup, ParticleSystem, Rigidbody2D, Grid/GridLayout, RectTransformUtility.
+// audio output, no animation playback but the events at the end of a triggered state): Renderer family,
+// TextMesh, Animator, AudioSource, Camera, Canvas, CanvasGroup, ParticleSystem, Rigidbody2D,
+// Grid/GridLayout, RectTransformUtility.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -47,7 +49,20 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
 
-        public void SetTrigger(string name) { m_Triggers.Add(name); }
+        // Animation events the editor put at the end of the state a trigger starts ("animationEnd=
+        // trigger:Method" in a prefab's layout): with no playback, the state ends at once and the
+        // event is sent in the next frame to the behaviours that have the method.
+        internal readonly Dictionary<string, string> m_EndEvents = new Dictionary<string, string>();
+
+        public void SetTrigger(string name)
+        {
+            m_Triggers.Add(name);
+            string method;
+            if (!m_EndEvents.TryGetValue(name, out method)) return;
+            foreach (Component c in m_GameObject.m_Components)
+                if (c is MonoBehaviour && c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                    EngineLoop.AddInvoke((MonoBehaviour)c, method, 0f, -1f);
+        }
         public void ResetTrigger(string name) { m_Triggers.Remove(name); }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }

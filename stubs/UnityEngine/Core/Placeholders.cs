@@ -15,12 +15,15 @@
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, as the editor does; "Component.member=value" sets a value, an array as
-// comma-separated items, an object as the path of a part); "tag=T" and "layer=L" set the part's tag and layer, and
-// "prefab" makes the part a prefab asset of its own that the field of its name refers to (taken out of
-// the hierarchy once the prefab is made, as a template the code instantiates). The parts are made
+// comma-separated items, an object as the path of a part); "tag=T" and "layer=L" set the part's tag and
+// layer, "animationEnd=trigger:Method" the animation event at the end of the state that trigger starts
+// on the part's Animator, and "prefab" makes the part a prefab asset of its own that the field of its
+// name refers to (taken out of the hierarchy once the prefab is made, as a template the code
+// instantiates). The parts are made
 // first; a field is then set to the listed part under its owner named like it (an array element:
 // "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
-// code finds by name or reaches through a GameObject field, and a blank cannot guess.
+// code finds by name or reaches through a GameObject field, and a blank cannot guess. The components of
+// deeper parts are added first.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -51,6 +54,7 @@ namespace UnityEngine
                         if (wiring[0] == "tag") { part.Key.tag = wiring[1]; continue; }
                         if (wiring[0] == "layer") { part.Key.layer = LayerMask.NameToLayer(wiring[1]); continue; }
                         if (wiring[0] == "prefab") { templates.Add(part.Key); continue; }
+                        if (wiring[0] == "animationEnd") { string[] end = wiring[1].Split(':'); part.Key.GetComponent<Animator>().m_EndEvents[end[0]] = end[1]; continue; }
                         string[] comp = wiring[0].Split('.');
                         Type ct = FindComponent(comp[0]);
                         if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
@@ -134,7 +138,16 @@ namespace UnityEngine
                 }
                 parts.Add(new KeyValuePair<GameObject, JsonElement>(go, part.Value));
             }
-            return parts;
+            // Deeper parts first, so that a part's own components (a UI graphic turns its Transform
+            // into a RectTransform) are there before a component above it refers to it.
+            var depths = new Dictionary<GameObject, int>();
+            foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+            {
+                int depth = 0;
+                for (Transform t = part.Key.m_Transform; t != root.m_Transform; t = t.m_Parent) depth++;
+                depths[part.Key] = depth;
+            }
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderByDescending(parts, p => depths[p.Key]));
         }
 
         // A project MonoBehaviour, else an engine component, of that class name.
