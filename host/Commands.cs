@@ -171,20 +171,25 @@ namespace Host
             return list;
         }
 
-        // The open windows: the active windows under the UI root, the last one drawn on top.
+        // The open windows: the active windows the scenes hold (nothing opens them), then those under the
+        // UI root, the last one drawn on top.
         static List<GameObject> Windows()
         {
             var list = new List<GameObject>();
-            GameObject root = UIMixedManager.s_UIManagerGo;
-            if (root == null)
+            var roots = new List<GameObject>(Scenes.Roots);
+            roots.Add(UIMixedManager.s_UIManagerGo);
+            foreach (GameObject root in roots)
             {
-                return list;
-            }
-            foreach (Transform t in root.transform)
-            {
-                if (t.gameObject.activeInHierarchy && t.GetComponent<UIWindowBase>() != null)
+                if (root == null)
                 {
-                    list.Add(t.gameObject);
+                    continue;
+                }
+                foreach (Transform t in root.transform)
+                {
+                    if (t.gameObject.activeInHierarchy && t.GetComponent<UIWindowBase>() != null)
+                    {
+                        list.Add(t.gameObject);
+                    }
                 }
             }
             return list;

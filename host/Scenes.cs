@@ -45,16 +45,25 @@ namespace Host
         //    otherIndicatorManager also sets OtherPlayerIndicatorManager.instance (MMonsterManager.LeaveDungeon).
         //  - MatchManager, MMonsterManager, PrefabManager, Main Camera (MCamera): read by the dungeon
         //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
+        //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
+        //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
         static readonly Node StartScene = new Node("Managers",
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
             new Node("MatchManager", new[] { typeof(MatchManager) }),
             new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
-            new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
+            new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }),
+            new Node("BarrageManager", new[] { typeof(BarrageManager) }),
+            new Node("BarrageItemWindow", new[] { typeof(BarrageItemWindow) }));
 
         // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator.
         static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) });
+
+        /// <summary>
+        /// The root object of each scene part built so far.
+        /// </summary>
+        public static readonly List<GameObject> Roots = new List<GameObject>();
 
         public static void Init()
         {
@@ -72,6 +81,7 @@ namespace Host
         public static void Quit()
         {
             SceneManager.BuildScenes.Clear();
+            Roots.Clear();
             SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
@@ -113,6 +123,7 @@ namespace Host
             // run on the whole tree, as on a scene load.
             GameObject go = Object.Instantiate(prefab);
             go.name = node.name;
+            Roots.Add(go);
             foreach (GameObject asset in assets)
             {
                 Resources.UnloadAsset(asset);

@@ -39,6 +39,7 @@ public class BarrageManager : MMonoBehaviour {
 
     void Init()
     {
+        RegisterEvent(EventID.EnterDungeon, BarrageUpdate);
     }
 
     /// <summary>

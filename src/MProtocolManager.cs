@@ -379,6 +379,9 @@ public class MProtocolManager {
             case ProtoID.MSG_MATCH_FRIEND_ASK:
                 returnValue = ParseProtocal<MPtMatchFriendAsk>(bb);
                 break;
+            case ProtoID.MSG_FRIEND_DELETE:
+                returnValue = ParseProtocal<MPtFriendDelete>(bb);
+                break;
             case ProtoID.MSG_FRIEND_SEARCH:
                 returnValue = ParseProtocal<MPtFriendSearch>(bb);
                 break;

@@ -51,7 +51,7 @@ public class MPtFriendAskSend
 /// <summary>
 /// Parse expects a player key followed by a FriendType, but Send writes only the key.
 /// </summary>
-public class MPtFriendDelete
+public class MPtFriendDelete : MPtBase
 {
     public int playerKey;
     public FriendType type;

@@ -30,6 +30,10 @@ namespace GameServer
         public void Run()
         {
             stream = client.GetStream();
+            lock (world.sync)
+            {
+                world.sessions.Add(this);
+            }
             byte[] header = new byte[8];
             try
             {
@@ -54,6 +58,10 @@ namespace GameServer
                     Console.WriteLine("connection closed: " + e.Message);
                 }
             }
+            lock (world.sync)
+            {
+                world.sessions.Remove(this);
+            }
             client.Close();
         }
 
@@ -73,6 +81,16 @@ namespace GameServer
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
                 case 310: TaskInit(); break;
+                case 330: chatOn = true; break;
+                case 331: chatOn = false; break;
+                case 332: ChatSend(r.Int()); break;
+                case 360: FriendsInit(); break;
+                case 361: FriendDelete(r.Int()); break;
+                case 363: FriendAgree(r.Int()); break;
+                case 364: FriendDecline(r.Int()); break;
+                case 365: FriendAsk(r.Int()); break;
+                case 366: FriendSearch(r.Int()); break;
+                case 368: RecentMatchDelete(r.Int()); break;
                 case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;
@@ -239,6 +257,7 @@ namespace GameServer
             {
                 return;
             }
+            dungeonId = dungeon;
             Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
         }
 

@@ -8,18 +8,22 @@
 //  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
-// Lists are left empty, as Unity deserializes a list the prefab does not fill. A field of a
+// Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
+// lists parts named "<field>[<index>]" (below): those fill the list from index 0 on. A field of a
 // [Serializable] project class gets an instance whose fields are filled the same way.
 // A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does). The parts are made first; a field is then set to the
-// listed part under its owner named like it (an array element: "<field>[<index>]") before a new blank
-// is made. These are the parts of the editor's prefab that the code finds by name or reaches through a
-// GameObject field, and a blank cannot guess.
+// component in the prefab, as the editor does; "FriendsTab.tabType=Search" sets a value the editor
+// set; "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy). The
+// parts are made first and get their components deepest first, before the root's behaviour; a field
+// is then set to the listed part under its owner named like it (an array element: "<field>[<index>]")
+// before a new blank is made. These are the parts of the editor's prefab that the code finds by name
+// or reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -29,6 +33,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         const int BlankArrayLength = 4;
+        const string PrefabMark = "Prefab";
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
 
         internal static GameObject MakePrefab(string name, string layout = null)
@@ -36,24 +41,49 @@ namespace UnityEngine
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
+            // The deepest parts get their components first, the root's behaviour last, so that a field
+            // reaching a part finds the listed component there (also one of a subclass of its type).
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts.OrderByDescending(p => Depth(p.Key.m_Transform)))
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                    {
+                        string comp = c.GetString().Split('.')[0];
+                        if (comp == PrefabMark) continue;
+                        Type ct = FindComponent(comp);
+                        if (ct == null) throw new ArgumentException("no component type " + comp + " for a part of " + name);
+                        if (part.Key.GetComponent(ct) == null) part.Key.AddComponent(ct);
+                    }
             Type t = FindBehaviour(name);
             if (t != null) go.AddComponent(t);
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
-                        // "Component" or "Component.event=Target.Method" (an editor-wired call).
+                        // "Component", "Component.event=Target.Method" (an editor-wired call) or
+                        // "Component.field=value" (a value the editor set).
                         string[] wiring = c.GetString().Split('=');
-                        string[] comp = wiring[0].Split('.');
-                        Type ct = FindComponent(comp[0]);
-                        if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
-                        Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
                         if (wiring.Length < 2) continue;
-                        string[] call = wiring[1].Split('.');
-                        Object target = FindIn(go, call[0]);
-                        PropertyInfo p = ct.GetProperty(comp[1]);
-                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
-                        ev.AddPersistentCall(target, call[1]);
+                        string[] comp = wiring[0].Split('.');
+                        Component added = part.Key.GetComponent(FindComponent(comp[0]));
+                        PropertyInfo p = added.GetType().GetProperty(comp[1]);
+                        FieldInfo f = p == null ? added.GetType().GetField(comp[1]) : null;
+                        Type mt = p != null ? p.PropertyType : f.FieldType;
+                        if (typeof(Events.UnityEvent).IsAssignableFrom(mt))
+                        {
+                            string[] call = wiring[1].Split('.');
+                            ((Events.UnityEvent)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(FindIn(go, call[0]), call[1]);
+                            continue;
+                        }
+                        object value = mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, System.Globalization.CultureInfo.InvariantCulture);
+                        if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
+                    }
+            // A part marked "Prefab" is a prefab asset that a field refers to, not a child.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    if (part.Value.EnumerateArray().Any(c => c.GetString() == PrefabMark))
+                    {
+                        part.Key.m_Asset = true;
+                        part.Key.m_Transform.SetParent(null, false);
                     }
             return go;
         }
@@ -142,8 +172,9 @@ namespace UnityEngine
                 object value = f.GetValue(target);
                 if (value == null)
                 {
-                    // As after Unity's deserialization, a serialized list is empty, not null.
-                    if (ft.IsGenericType) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                    // As after Unity's deserialization, a serialized list is empty, not null; it holds the
+                    // listed parts named "<field>[<index>]" from index 0 on.
+                    if (ft.IsGenericType) { f.SetValue(target, FillList((System.Collections.IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Object blank = MakeBlank(ft, f.Name, owner, depth);
@@ -169,6 +200,21 @@ namespace UnityEngine
                 else if (typeof(Object).IsAssignableFrom(et)) arr.SetValue(MakeBlank(et, name + "[" + i + "]", owner, depth), i);
             }
             return arr;
+        }
+
+        static int Depth(Transform t)
+        {
+            int depth = 0;
+            for (; t.m_Parent != null; t = t.m_Parent) depth++;
+            return depth;
+        }
+
+        static System.Collections.IList FillList(System.Collections.IList list, Type et, string name, GameObject owner)
+        {
+            GameObject part;
+            while (typeof(Object).IsAssignableFrom(et) && (part = FindPart(owner.m_Transform, name + "[" + list.Count + "]")) != null)
+                list.Add(et == typeof(GameObject) ? part : (object)(part.GetComponent(et) ?? part.AddComponent(et)));
+            return list;
         }
 
         static Object MakeBlank(Type ft, string name, GameObject owner, int depth)
