@@ -12,7 +12,8 @@ public class ScrollView : MMonoBehaviour
 
     protected virtual void Start()
     {
-        itemList = new List<ClickItem>();
+        // Items an event listed while the view was still hidden stay listed.
+        if (itemList == null) itemList = new List<ClickItem>();
         Init();
     }
     /// <summary>

@@ -12,6 +12,11 @@ namespace GameServer
     {
         private static TcpListener listener;
 
+        /// <summary>
+        /// The state of the last Start.
+        /// </summary>
+        public static World World { get; private set; }
+
         public static void Main(string[] args)
         {
             string setting = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
@@ -28,7 +33,7 @@ namespace GameServer
         {
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            World world = new World();
+            World world = World = new World();
             Thread accept = new Thread(() => Accept(listener, world));
             accept.IsBackground = true;
             accept.Start();

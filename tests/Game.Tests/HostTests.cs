@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -115,5 +116,52 @@ public abstract class HostTests : IDisposable
             Thread.Sleep(2);
         }
         Assert.True(done());
+    }
+
+    // A second player: a raw client of the server that logs in, plays a record of role 1 in the town
+    // with the barrage on, sends client frames and reads the server's.
+    protected sealed class OtherPlayer : IDisposable
+    {
+        readonly TcpClient client = new TcpClient("127.0.0.1", 6001);
+
+        public OtherPlayer(string name)
+        {
+            client.ReceiveTimeout = 5000;
+            Send(29, new GameServer.Writer().String(name).String("pw"));
+            Send(32, new GameServer.Writer().Int(1).Int(1));
+            Send(330, new GameServer.Writer());
+            Send(20, new GameServer.Writer().Int(1));
+            Read(20);
+        }
+
+        public void Send(int id, GameServer.Writer body)
+        {
+            byte[] frame = body.Frame(0);
+            var w = new BinaryWriter(client.GetStream());
+            w.Write(frame.Length - 2);
+            w.Write(id);
+            w.Write(frame, 6, frame.Length - 6);
+        }
+
+        // The body of the next message of that id; the ones before it are skipped.
+        public BinaryReader Read(ushort id)
+        {
+            var r = new BinaryReader(client.GetStream());
+            while (true)
+            {
+                int length = r.ReadInt32();
+                ushort got = r.ReadUInt16();
+                byte[] body = r.ReadBytes(length - 2);
+                if (got == id)
+                {
+                    return new BinaryReader(new MemoryStream(body));
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            client.Close();
+        }
     }
 }

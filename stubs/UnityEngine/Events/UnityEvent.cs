@@ -40,7 +40,12 @@ namespace UnityEngine.Events
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
                 if (call.target != null)
-                    call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.target, null);
+                {
+                    // A method with no parameter, or one taking a GameObject that the editor left empty.
+                    MethodInfo m = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+                    if (m != null) m.Invoke(call.target, null);
+                    else call.target.GetType().GetMethod(call.methodName, new[] { typeof(GameObject) }).Invoke(call.target, new object[1]);
+                }
             foreach (UnityAction call in s_Calls.GetOrCreateValue(this).ToArray())
                 call();
         }
