@@ -1,0 +1,34 @@
+using System.Linq;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The barrage chat (ref/jobs.md C 46): ann plays in host/, bob is a raw client in the town.
+/// </summary>
+public class BarrageTests : HostTests
+{
+    static bool Shown(string text)
+    {
+        return BarrageItemWindow.instance.GetComponentsInChildren<Text>().Any(t => t.text == text);
+    }
+
+    [Fact]
+    public void APresetPhraseFliesOverTheScreenOfEachPlayerInTheTown()
+    {
+        CreateRecord("roleObjects[2]");
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            Type("tap btnBarrage");
+            Open<BarrageWindow>();
+            Type("tap itemPrefab(Clone)");
+            var received = bob.Read(333);
+            Assert.Equal(1, received.ReadInt32());
+            Assert.Equal(1, received.ReadUInt16());
+            WaitUntil(() => Shown("大家好"));
+            Assert.False(UIMixedManager.GetUI<BarrageWindow>().gameObject.activeSelf);
+
+            bob.Send(332, new GameServer.Writer().Int(2));
+            WaitUntil(() => Shown("一起组队吧"));
+        }
+    }
+}
