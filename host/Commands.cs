@@ -406,8 +406,13 @@ namespace Host
                 string option = drop.value < drop.options.Count ? drop.options[drop.value].text : "";
                 s += " [dropdown " + drop.value + ": " + option + "]";
             }
+            Toggle toggle = go.GetComponent<Toggle>();
             Button button = go.GetComponent<Button>();
-            if (button != null)
+            if (toggle != null)
+            {
+                s += toggle.isOn ? " [toggle, on]" : " [toggle, off]";
+            }
+            else if (button != null)
             {
                 s += button.interactable ? " [button]" : " [button, off]";
             }

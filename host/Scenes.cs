@@ -57,6 +57,7 @@ namespace Host
             new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
             new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),
+            new Node("BarrageManager", new[] { typeof(BarrageManager) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
 
         // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.

@@ -14,7 +14,8 @@
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does). The parts are made first; a field is then set to the
+// component in the prefab, or of a scene object, as the editor does; the entry "inactive" makes the
+// part start switched off, as a template row does). The parts are made first; a field is then set to the
 // listed part under its owner named like it (an array element: "<field>[<index>]") before a new blank
 // is made. These are the parts of the editor's prefab that the code finds by name or reaches through a
 // GameObject field, and a blank cannot guess.
@@ -42,6 +43,11 @@ namespace UnityEngine
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
+                        if (c.GetString() == "inactive")
+                        {
+                            part.Key.m_ActiveSelf = false;
+                            continue;
+                        }
                         // "Component" or "Component.event=Target.Method" (an editor-wired call).
                         string[] wiring = c.GetString().Split('=');
                         string[] comp = wiring[0].Split('.');
@@ -50,9 +56,9 @@ namespace UnityEngine
                         Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
                         if (wiring.Length < 2) continue;
                         string[] call = wiring[1].Split('.');
-                        Object target = FindIn(go, call[0]);
+                        Object target = FindIn(go, call[0]) ?? FindInScene(call[0]);
                         PropertyInfo p = ct.GetProperty(comp[1]);
-                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
+                        var ev = (Events.UnityEventBase)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
                         ev.AddPersistentCall(target, call[1]);
                     }
             return go;
@@ -195,6 +201,15 @@ namespace UnityEngine
         }
 
         // The component of that class name on go or under it, active or not.
+        // A scene object's component of that class name (a manager the window's controls call).
+        static Component FindInScene(string typeName)
+        {
+            foreach (GameObject go in EngineLoop.SceneObjects())
+                foreach (Component c in go.m_Components)
+                    if (c.GetType().Name == typeName) return c;
+            return null;
+        }
+
         static Component FindIn(GameObject go, string typeName)
         {
             foreach (Component c in go.m_Components)

@@ -13,6 +13,32 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        internal void AddPersistentCall(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        // A persistent call takes the event's argument when its method has a parameter (Unity's
+        // dynamic call), and none otherwise.
+        internal void InvokePersistent(object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.target == null)
+                    continue;
+                foreach (MethodInfo m in call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    int count = m.GetParameters().Length;
+                    if (m.Name == call.methodName && (count == 0 || count == args.Length))
+                    {
+                        m.Invoke(call.target, count == 0 ? null : args);
+                        break;
+                    }
+                }
+            }
+        }
     }
 
     // Listeners added from code are runtime calls, which Unity does not serialize: they are kept
@@ -22,25 +48,17 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         private static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> s_Calls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
-        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
         public void AddListener(UnityAction call)
         {
             s_Calls.GetOrCreateValue(this).Add(call);
         }
 
-        internal void AddPersistentCall(Object target, string methodName)
-        {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
-        }
-
         // Runs the persistent calls, then the listeners added so far; one added while invoking waits
         // for the next Invoke.
         public void Invoke()
         {
-            foreach (PersistentCall call in m_PersistentCalls.ToArray())
-                if (call.target != null)
-                    call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.target, null);
+            InvokePersistent(new object[0]);
             foreach (UnityAction call in s_Calls.GetOrCreateValue(this).ToArray())
                 call();
         }
@@ -63,6 +81,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> call in s_Calls.GetOrCreateValue(this).ToArray())
                 call(arg0);
         }

@@ -33,8 +33,26 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        public bool isOn { get; set; } = true;
+
+        public ToggleEvent onValueChanged { get; } = new ToggleEvent();
+
+        // As in Unity: a left click on an active, interactable toggle flips it and tells the listeners.
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            if (!enabled || !gameObject.activeInHierarchy || !interactable)
+                return;
+            isOn = !isOn;
+            onValueChanged.Invoke(isOn);
+        }
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -1,0 +1,111 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The town (ref/jobs.md C 2, 8-11, 48 and the action objects), from the start.
+/// </summary>
+public class TownTests : HostTests
+{
+    static Player LocalPlayer
+    {
+        get { return MPlayerManager.instance.localPlayer; }
+    }
+
+    [Fact]
+    public void TheJoystickWalksThePlayerUntilAWallStopsIt()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("drag moveJoystick 1 0 0.5");
+        Assert.InRange(LocalPlayer.transform.position.x, 1f, 2f);
+        // The wall row starts at y 5; the upward ray reaches 0.24 from the player's centre.
+        Type("drag moveJoystick 0 -1 4");
+        Assert.InRange(LocalPlayer.transform.position.y, -5f, -4.7f);
+    }
+
+    [Fact]
+    public void ATapOnABuildingOpensItsWindowOnlyWhenMainWindowIsOnTopAndThePressIsShort()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("hold Ranking 1");
+        Assert.Null(UIMixedManager.GetUI<RankingWindow>());
+        Type("tap NpcTask1(Clone)");
+        Assert.True(Open<TaskWindow>().gameObject.activeSelf);
+        // TaskWindow closed MainWindow, so no building takes a tap now.
+        Type("tap Ranking");
+        Assert.Null(UIMixedManager.GetUI<RankingWindow>());
+        UIMixedManager.CloseUIWindow<TaskWindow>();
+        UIMixedManager.OpenUIWindow<MainWindow>();
+        Type("tap Ranking");
+        Assert.True(Open<RankingWindow>().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThePortalOpensTheDungeonSelectionWithTheRankDungeonLockedBelowItsLevel()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("drag moveJoystick 0 1 1");
+        DungeonSelectionMainWindow selection = Open<DungeonSelectionMainWindow>();
+        Assert.Equal("秘境副本(等级5解锁)", selection.txtLock.text);
+        Type("tap btnLock");
+        Assert.Null(UIMixedManager.GetUI<RankDungeonSelectionWindow>());
+        Type("tap btnSingle");
+        Assert.Equal("单人关卡", Open<DungeonSelectionWindow>().txtTitle.text);
+    }
+
+    [Fact]
+    public void StandingByTheStorageChestShowsTheActionButtonThatOpensTheStorage()
+    {
+        CreateRecord("roleObjects[0]");
+        MainWindow main = UIMixedManager.GetUI<MainWindow>();
+        Type("drag moveJoystick -1 0 1");
+        Assert.True(main.btnAction.gameObject.activeInHierarchy);
+        Type("tap btnAction");
+        Open<StorageWindow>();
+        Type("tap btnClose", "drag moveJoystick 1 0 1");
+        Assert.False(main.btnAction.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void SettingsSwitchTheBarrageOffAndGoHomeToTheTown()
+    {
+        CreateRecord("roleObjects[0]");
+        MainWindow main = UIMixedManager.GetUI<MainWindow>();
+        Type("drag moveJoystick 1 0 0.5", "tap btnHome");
+        Open<SettingsWindow>();
+        Type("tap toggleBarrage");
+        Assert.False(main.btnBarrage.gameObject.activeSelf);
+        Type("tap btnHome");
+        WaitUntil(() => LocalPlayer.transform.position == Vector3.zero);
+    }
+
+    [Fact]
+    public void RestartReturnsToTheRememberedAccountAndAnotherAccountLogsInAfterTheChange()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("tap btnHome", "tap btnRestart");
+        LoginWindow login = Open<LoginWindow>();
+        Assert.Equal("ann", login.inputName.text);
+        Assert.False(UIMixedManager.GetUI<MainWindow>().gameObject.activeSelf);
+        Type("choose serverDrop 2", "tap changeAccountButton", "type inputName bob", "type inputPassword pw", "tap loginButton");
+        Open<RecordRoleWindow>();
+        Assert.Equal(0, DataMgr.playerData.dicRecord.Count);
+    }
+
+    [Fact]
+    public void AudioSwitchesAreKeptInPlayerPrefsAcrossARestart()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("tap btnHome", "tap btnEffectOff", "tap btnBgmOff", "tap btnRestart");
+        Open<LoginWindow>();
+        Assert.Equal(-1, PlayerPrefs.GetInt("effect", 1));
+        Assert.Equal(-1, PlayerPrefs.GetInt("bgm", 1));
+        Assert.False(MAudioManager.instance.isEffectOn);
+        LogIn("ann", "pw");
+        Open<RecordWindow>();
+        Type("tap arrItems[0]/recordBg/play");
+        Open<MainWindow>();
+        Type("tap btnHome", "tap btnBgmOn");
+        Assert.True(MAudioManager.instance.isBgmOn);
+        Assert.Equal(1, PlayerPrefs.GetInt("bgm", -1));
+    }
+}
