@@ -15,12 +15,13 @@
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does; "FriendsTab.tabType=Search" sets a value the editor
-// set; "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy). The
-// parts are made first and get their components deepest first, before the root's behaviour; a field
-// is then set to the listed part under its owner named like it (an array element: "<field>[<index>]")
-// before a new blank is made. These are the parts of the editor's prefab that the code finds by name
-// or reaches through a GameObject field, and a blank cannot guess.
+// component in the prefab, or of a scene object, as the editor does; "FriendsTab.tabType=Search" sets a
+// value the editor set; "inactive" makes the part start switched off, as a template row does;
+// "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy). The parts
+// are made first and get their components deepest first, before the root's behaviour; a field is then
+// set to the listed part under its owner named like it (an array element: "<field>[<index>]") before
+// a new blank is made. These are the parts of the editor's prefab that the code finds by name or
+// reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +35,7 @@ namespace UnityEngine
         const int MaxDepth = 3;
         const int BlankArrayLength = 4;
         const string PrefabMark = "Prefab";
+        const string Inactive = "inactive";
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
 
         internal static GameObject MakePrefab(string name, string layout = null)
@@ -48,7 +50,7 @@ namespace UnityEngine
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
                         string comp = c.GetString().Split('.')[0];
-                        if (comp == PrefabMark) continue;
+                        if (comp == PrefabMark || comp == Inactive) continue;
                         Type ct = FindComponent(comp);
                         if (ct == null) throw new ArgumentException("no component type " + comp + " for a part of " + name);
                         if (part.Key.GetComponent(ct) == null) part.Key.AddComponent(ct);
@@ -59,6 +61,11 @@ namespace UnityEngine
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
+                        if (c.GetString() == Inactive)
+                        {
+                            part.Key.m_ActiveSelf = false;
+                            continue;
+                        }
                         // "Component", "Component.event=Target.Method" (an editor-wired call) or
                         // "Component.field=value" (a value the editor set).
                         string[] wiring = c.GetString().Split('=');
@@ -68,10 +75,11 @@ namespace UnityEngine
                         PropertyInfo p = added.GetType().GetProperty(comp[1]);
                         FieldInfo f = p == null ? added.GetType().GetField(comp[1]) : null;
                         Type mt = p != null ? p.PropertyType : f.FieldType;
-                        if (typeof(Events.UnityEvent).IsAssignableFrom(mt))
+                        if (typeof(Events.UnityEventBase).IsAssignableFrom(mt))
                         {
                             string[] call = wiring[1].Split('.');
-                            ((Events.UnityEvent)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(FindIn(go, call[0]), call[1]);
+                            Object target = FindIn(go, call[0]) ?? FindInScene(call[0]);
+                            ((Events.UnityEventBase)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(target, call[1]);
                             continue;
                         }
                         object value = mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, System.Globalization.CultureInfo.InvariantCulture);
@@ -241,6 +249,15 @@ namespace UnityEngine
         }
 
         // The component of that class name on go or under it, active or not.
+        // A scene object's component of that class name (a manager the window's controls call).
+        static Component FindInScene(string typeName)
+        {
+            foreach (GameObject go in EngineLoop.SceneObjects())
+                foreach (Component c in go.m_Components)
+                    if (c.GetType().Name == typeName) return c;
+            return null;
+        }
+
         static Component FindIn(GameObject go, string typeName)
         {
             foreach (Component c in go.m_Components)

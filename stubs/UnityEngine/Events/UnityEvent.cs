@@ -13,6 +13,34 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        internal void AddPersistentCall(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        // A persistent call takes the event's argument when its method has a parameter (Unity's
+        // dynamic call), and none otherwise; an event without one passes an empty GameObject argument
+        // (one the editor left empty) to a method that takes it.
+        internal void InvokePersistent(object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.target == null)
+                    continue;
+                foreach (MethodInfo m in call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    bool emptyObject = args.Length == 0 && ps.Length == 1 && ps[0].ParameterType == typeof(GameObject);
+                    if (m.Name == call.methodName && (ps.Length == 0 || ps.Length == args.Length || emptyObject))
+                    {
+                        m.Invoke(call.target, ps.Length == 0 ? null : emptyObject ? new object[1] : args);
+                        break;
+                    }
+                }
+            }
+        }
     }
 
     // Listeners added from code are runtime calls, which Unity does not serialize: they are kept
@@ -22,30 +50,17 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         private static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> s_Calls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
-        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
         public void AddListener(UnityAction call)
         {
             s_Calls.GetOrCreateValue(this).Add(call);
         }
 
-        internal void AddPersistentCall(Object target, string methodName)
-        {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
-        }
-
         // Runs the persistent calls, then the listeners added so far; one added while invoking waits
         // for the next Invoke.
         public void Invoke()
         {
-            foreach (PersistentCall call in m_PersistentCalls.ToArray())
-                if (call.target != null)
-                {
-                    // A method with no parameter, or one taking a GameObject that the editor left empty.
-                    MethodInfo m = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
-                    if (m != null) m.Invoke(call.target, null);
-                    else call.target.GetType().GetMethod(call.methodName, new[] { typeof(GameObject) }).Invoke(call.target, new object[1]);
-                }
+            InvokePersistent(new object[0]);
             foreach (UnityAction call in s_Calls.GetOrCreateValue(this).ToArray())
                 call();
         }
@@ -68,6 +83,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> call in s_Calls.GetOrCreateValue(this).ToArray())
                 call(arg0);
         }
