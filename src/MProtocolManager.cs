@@ -340,6 +340,9 @@ public class MProtocolManager {
             case ProtoID.MSG_TASK_INIT:
                 returnValue = ParseProtocal<MPtTaskInit>(bb);
                 break;
+            case ProtoID.MSG_TASK_FINISH:
+                returnValue = ParseProtocal<MPtTaskFinish>(bb);
+                break;
             case ProtoID.MSG_RANK_GET:
                 returnValue = ParseProtocal<MPtRankGet>(bb);
                 break;

@@ -30,7 +30,7 @@ public class TaskManager : MonoSingleton<TaskManager>
     void Awake()
     {
         RegisterMsg(ProtoID.MSG_TASK_INIT, OnTaskInit);
-        RegisterMsg(ProtoID.MSG_TASK_INIT, OnTaskFinished);
+        RegisterMsg(ProtoID.MSG_TASK_FINISH, OnTaskFinished);
     }
 
     /// <summary>

@@ -81,6 +81,9 @@ namespace GameServer
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
                 case 310: TaskInit(); break;
+                case 311: TaskUpdate(r.Int(), r.Int()); break;
+                case 312: TaskFinish(r.Int()); break;
+                case 313: TaskItemFinish(r); break;
                 case 330: chatOn = true; break;
                 case 331: chatOn = false; break;
                 case 332: ChatSend(r.Int()); break;
@@ -259,30 +262,6 @@ namespace GameServer
             }
             dungeonId = dungeon;
             Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
-        }
-
-        /// <summary>
-        /// 310: finished count, the three task ids, special id (none), isSpecial, then each task
-        /// with one progress entry (index, count, isSpecial).
-        /// </summary>
-        private void TaskInit()
-        {
-            if (record == null)
-            {
-                return;
-            }
-            List<int> ids = new List<int>(record.tasks.Keys);
-            Writer w = new Writer().UShort((ushort)record.finishedTasks);
-            for (int i = 0; i < 3; i++)
-            {
-                w.Int(i < ids.Count ? ids[i] : 0);
-            }
-            w.Int(0).UShort(0).Int(record.tasks.Count);
-            foreach (KeyValuePair<int, int> task in record.tasks)
-            {
-                w.Int(task.Key).Int(1).Int(0).Int(task.Value).UShort(0);
-            }
-            Send(310, w);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace GameServer
         public List<Item> items = new List<Item>();
         public SortedDictionary<int, ulong> bag = new SortedDictionary<int, ulong>();   // location -> item key
         public SortedDictionary<int, ulong> equip = new SortedDictionary<int, ulong>(); // EquipType -> item key
-        public SortedDictionary<int, int> tasks = new SortedDictionary<int, int>();     // task id -> kills so far
+        public SortedDictionary<int, int[]> tasks = new SortedDictionary<int, int[]>(); // task id -> count so far per requirement
         public int finishedTasks;
 
         public Item Find(ulong key)
@@ -95,7 +95,7 @@ namespace GameServer
             record.bag[1] = NewItem(record, SpareWeaponId, TypeWeapon).key;
             for (int t = 1; t <= 3; t++)
             {
-                record.tasks[t] = 0;
+                record.tasks[t] = new int[Tasks[t].counts.Length];
             }
             account.records[recordId] = record;
             if (roleId > 0 && roleId < account.highLevels.Length && account.highLevels[roleId] < record.lv)

@@ -15,6 +15,8 @@ namespace GameServer
         }
 
         public int Int() { return r.ReadInt32(); }
+        public ushort UShort() { return r.ReadUInt16(); }
+        public float Float() { return r.ReadSingle(); }
 
         public string String()
         {

@@ -5,7 +5,8 @@
 //  - an array the code sizes itself (a field initializer such as `new T[6]`) keeps its size; each null
 //    slot gets a blank of the element type (a Component or GameObject element: a child GameObject named
 //    "<field>[<index>]" carrying it);
-//  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
+//  - an array the code leaves null gets as many entries as the prefab's file lists parts
+//    "<field>[<index>]" for (below), else BlankArrayLength blank entries, as if the prefab had set that
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
 // Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
@@ -16,7 +17,8 @@
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, or of a scene object, as the editor does; "FriendsTab.tabType=Search" sets a
-// value the editor set; "inactive" makes the part start switched off, as a template row does;
+// value the editor set, "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that
+// component of the prefab; "inactive" makes the part start switched off, as a template row does;
 // "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy). The parts
 // are made first and get their components deepest first, before the root's behaviour; a field is then
 // set to the listed part under its owner named like it (an array element: "<field>[<index>]") before
@@ -37,12 +39,19 @@ namespace UnityEngine
         const string PrefabMark = "Prefab";
         const string Inactive = "inactive";
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
+        static readonly List<KeyValuePair<GameObject, string>> s_LayoutReferences = new List<KeyValuePair<GameObject, string>>();
 
         internal static GameObject MakePrefab(string name, string layout = null)
         {
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
+            // An object reference the file sets gets no blank first.
+            s_LayoutReferences.Clear();
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                        if (c.GetString().Contains('=')) s_LayoutReferences.Add(new KeyValuePair<GameObject, string>(part.Key, c.GetString().Split('=')[0].Split('.')[1]));
             // The deepest parts get their components first, the root's behaviour last, so that a field
             // reaching a part finds the listed component there (also one of a subclass of its type).
             if (parts != null)
@@ -82,7 +91,8 @@ namespace UnityEngine
                             ((Events.UnityEventBase)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(target, call[1]);
                             continue;
                         }
-                        object value = mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, System.Globalization.CultureInfo.InvariantCulture);
+                        object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(go, wiring[1])
+                            : mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, System.Globalization.CultureInfo.InvariantCulture);
                         if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
                     }
             // A part marked "Prefab" is a prefab asset that a field refers to, not a child.
@@ -93,6 +103,7 @@ namespace UnityEngine
                         part.Key.m_Asset = true;
                         part.Key.m_Transform.SetParent(null, false);
                     }
+            s_LayoutReferences.Clear();
             return go;
         }
 
@@ -185,6 +196,7 @@ namespace UnityEngine
                     if (ft.IsGenericType) { f.SetValue(target, FillList((System.Collections.IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
+                        if (s_LayoutReferences.Exists(r => ReferenceEquals(r.Key, owner) && r.Value == f.Name)) continue;
                         Object blank = MakeBlank(ft, f.Name, owner, depth);
                         if (blank != null) f.SetValue(target, blank);
                         continue;
@@ -200,7 +212,13 @@ namespace UnityEngine
 
         static Array FillArray(Array arr, Type et, string name, GameObject owner, int depth)
         {
-            if (arr == null) arr = Array.CreateInstance(et, BlankArrayLength);
+            if (arr == null)
+            {
+                // As many as the listed parts "<field>[<index>]", else BlankArrayLength.
+                int listed = 0;
+                while (FindPart(owner.m_Transform, name + "[" + listed + "]") != null) listed++;
+                arr = Array.CreateInstance(et, listed > 0 ? listed : BlankArrayLength);
+            }
             for (int i = 0; i < arr.Length; i++)
             {
                 if (arr.GetValue(i) != null) continue;
