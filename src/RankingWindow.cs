@@ -107,8 +107,7 @@ public class RankingWindow : UIWindowBase
                 ExecuteSwitchRole(role, rangerTimes);
                 break;
             case RecordByRole.Magician:
-                // Magician reads the warrior timestamp, so it follows the warrior's throttle.
-                long magicianTimes = DataMgr.RankingData.warriorLastAskTime;
+                long magicianTimes = DataMgr.RankingData.magicianLastAskTime;
                 ExecuteSwitchRole(role, magicianTimes);
                 break;
             case RecordByRole.Minister:

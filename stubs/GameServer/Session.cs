@@ -87,6 +87,10 @@ namespace GameServer
                 case 330: chatOn = true; break;
                 case 331: chatOn = false; break;
                 case 332: ChatSend(r.Int()); break;
+                case 341: RankGet(r.Int()); break;
+                case 342: RankTime(r.Int(), r.Float()); break;
+                case 345: RankPairGet(); break;
+                case 346: RankPairTime(r); break;
                 case 360: FriendsInit(); break;
                 case 361: FriendDelete(r.Int()); break;
                 case 363: FriendAgree(r.Int()); break;
@@ -155,8 +159,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The init messages (player, items, bag, equipment, currency, role high levels), then
-        /// 161 with the town, which the client enters through MSceneManager.EnterDungeon.
+        /// The init messages (player, items, bag, equipment, currency, role high levels, best rank
+        /// dungeon level), then 161 with the town, which the client enters through
+        /// MSceneManager.EnterDungeon.
         /// </summary>
         private void Start(Record started)
         {
@@ -167,6 +172,7 @@ namespace GameServer
             SendBagItems(51, record.equip);
             Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
             SendRoleUnlock();
+            SendRankBest();
             Send(161, new Writer().Int(TownId).Int(TownId));
         }
 

@@ -31,4 +31,23 @@ public class BarrageTests : HostTests
             WaitUntil(() => Shown("一起组队吧"));
         }
     }
+
+    [Fact]
+    public void SwitchedOffInTheSettingsTheBarrageClearsAndShowsNoMorePhrases()
+    {
+        CreateRecord("roleObjects[2]");
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(332, new GameServer.Writer().Int(1));
+            WaitUntil(() => Shown("大家好"));
+            Type("tap btnHome", "tap toggleBarrage");
+            Assert.False(Shown("大家好"));
+
+            bob.Send(332, new GameServer.Writer().Int(2));
+            bob.Read(333);
+            bob.Read(333);
+            Type("wait 0.5");
+            Assert.False(Shown("一起组队吧"));
+        }
+    }
 }

@@ -119,17 +119,17 @@ public abstract class HostTests : IDisposable
         Assert.True(done());
     }
 
-    // A second player: a raw client of the server that logs in, plays a record of role 1 in the town
-    // with the barrage on, sends client frames and reads the server's.
+    // A second player: a raw client of the server that logs in, plays a record of the role (1 warrior
+    // unless told) in the town with the barrage on, sends client frames and reads the server's.
     protected sealed class OtherPlayer : IDisposable
     {
         readonly TcpClient client = new TcpClient("127.0.0.1", 6001);
 
-        public OtherPlayer(string name)
+        public OtherPlayer(string name, int role = 1)
         {
             client.ReceiveTimeout = 5000;
             Send(29, new GameServer.Writer().String(name).String("pw"));
-            Send(32, new GameServer.Writer().Int(1).Int(1));
+            Send(32, new GameServer.Writer().Int(1).Int(role));
             Send(330, new GameServer.Writer());
             Send(20, new GameServer.Writer().Int(1));
             Read(20);
