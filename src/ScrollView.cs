@@ -13,7 +13,10 @@ public class ScrollView : MMonoBehaviour
     protected virtual void Start()
     {
         // Items an event listed while the view was still hidden stay listed.
-        if (itemList == null) itemList = new List<ClickItem>();
+        if (itemList == null)
+        {
+            itemList = new List<ClickItem>();
+        }
         Init();
     }
     /// <summary>
