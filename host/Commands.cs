@@ -190,14 +190,24 @@ namespace Host
             return list;
         }
 
-        // By name or by a path ending ("a/b"): in the open windows from the top one down, then in the
-        // whole scene.
+        // By name or by a path ending ("a/b"), with "#n" after it the n-th such object (from 0, in the
+        // order show lists them): in the open windows from the top one down, then in the whole scene.
         static GameObject Find(string name)
         {
+            int skip;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out skip))
+            {
+                name = name.Substring(0, hash);
+            }
+            else
+            {
+                skip = 0;
+            }
             List<GameObject> windows = Windows();
             for (int i = windows.Count - 1; i >= 0; i--)
             {
-                GameObject found = FindUnder(windows[i].transform, name.Split('/'));
+                GameObject found = FindUnder(windows[i].transform, name.Split('/'), ref skip);
                 if (found != null)
                 {
                     return found;
@@ -206,19 +216,19 @@ namespace Host
             return GameObject.Find(name);
         }
 
-        static GameObject FindUnder(Transform t, string[] path)
+        static GameObject FindUnder(Transform t, string[] path, ref int skip)
         {
             if (!t.gameObject.activeInHierarchy)
             {
                 return null;
             }
-            if (PathEndsWith(t, path))
+            if (PathEndsWith(t, path) && skip-- == 0)
             {
                 return t.gameObject;
             }
             foreach (Transform child in t)
             {
-                GameObject found = FindUnder(child, path);
+                GameObject found = FindUnder(child, path, ref skip);
                 if (found != null)
                 {
                     return found;

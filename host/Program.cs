@@ -20,7 +20,7 @@ namespace Host
 
         const string Help =
             "commands (one per line):\n" +
-            "  tap <name or path>       tap an active object (the topmost window first)\n" +
+            "  tap <name or path>[#n]   tap an active object (the topmost window first; #n: the n-th match)\n" +
             "  type <name> <text>       set the text of an InputField\n" +
             "  choose <name> <index>    choose a Dropdown entry\n" +
             "  wait <seconds>           let the game run\n" +

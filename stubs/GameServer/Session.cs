@@ -73,6 +73,14 @@ namespace GameServer
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
                 case 310: TaskInit(); break;
+                case 40: Equip(r.Int(), r.Int()); break;
+                case 54: ReplaceWeapon(r.Int(), r.Int()); break;
+                case 39: Drop(false, r.Int()); break;
+                case 42: Drop(true, r.Int()); break;
+                case 105: Delete(r.ULong()); break;
+                case 106: case 109: case 110: Sell(r.ULong()); break;
+                case 107: Store(r.Bool(), r.UShort(), r.ULong()); break;
+                case 108: Unstore(r.ULong()); break;
                 case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;
@@ -173,24 +181,11 @@ namespace GameServer
             Send(351, w);
         }
 
-        /// <summary>
-        /// Attributes by level as Resources/conf/attr.json rows 901.. give them, damage from the
-        /// role's weapon row. Keys are the client's HeroAttr numbers.
-        /// </summary>
         private void SendPlayerInit()
         {
-            int lv = record.lv;
-            int[,] attrs =
-            {
-                { 1, 100 + 10 * lv }, { 3, 10 + lv }, { 4, 10 + lv }, { 5, 10 + lv }, { 6, 10 + lv },
-                { 7, 10 + lv }, { 8, lv }, { 9, 5 }, { 10, 10 },
-            };
-            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)attrs[0, 1]).Short(0).Short(0)
-                .Int(record.lv).Int(record.exp).Int(record.roleId).Int(attrs.GetLength(0));
-            for (int i = 0; i < attrs.GetLength(0); i++)
-            {
-                w.Int(attrs[i, 0]).Int(attrs[i, 1]);
-            }
+            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)Attrs()[0, 1]).Short(0).Short(0)
+                .Int(record.lv).Int(record.exp).Int(record.roleId);
+            WriteAttrs(w);
             WriteInts(w, record.costumes);
             WriteInts(w, record.costumes);
             w.String(accountName).Int(TownId);

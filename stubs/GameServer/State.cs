@@ -56,13 +56,12 @@ namespace GameServer
         private short nextKey = 1;
         private ulong nextItemKey = 1;
 
-        // Item types as the client's ItemType numbers them.
-        private const ushort TypeWeapon = 101;
-        private const ushort TypeExclusive = 102;
-        // Equipment slots as the client's EquipType numbers them.
-        private static readonly int[] ExclusiveSlots = { 2, 7, 8 };
+        // The equipment slots (the client's EquipType) of a class's first items, and the fields of its
+        // Resources/conf/hero.json row that name them.
+        private static readonly int[] StartSlots = { 1, 2, 7, 8 };
+        private static readonly string[] StartFields = { "weapon", "exclusive", "exclusive1", "exclusive2" };
         // The weapon every role may carry; it starts in bag slot 1.
-        private const int SpareWeaponId = 11000;
+        public const int SpareWeaponId = 11000;
 
         /// <summary>
         /// A new name makes a new account; a known name needs its password. Null means a wrong password.
@@ -80,19 +79,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A record of the role in the slot, replacing what the slot held. It starts with the
-        /// role's weapon and three skills equipped (ids as in Resources/conf: weapon 11000+role,
-        /// skills 12000+role*10+1..3), the spare weapon in the bag and tasks 1-3 open.
+        /// A record of the role in the slot, replacing what the slot held. It starts with the items
+        /// its class's hero row names equipped (the weapon and three skills), the spare weapon in
+        /// the bag and tasks 1-3 open.
         /// </summary>
         public Record CreateRecord(Account account, int recordId, int roleId)
         {
             Record record = new Record { recordId = recordId, roleId = roleId };
-            record.equip[1] = NewItem(record, 11000 + roleId, TypeWeapon).key;
-            for (int k = 0; k < ExclusiveSlots.Length; k++)
+            for (int k = 0; k < StartSlots.Length; k++)
             {
-                record.equip[ExclusiveSlots[k]] = NewItem(record, 12000 + roleId * 10 + k + 1, TypeExclusive).key;
+                record.equip[StartSlots[k]] = NewItem(record, Conf.Int("hero", roleId, StartFields[k])).key;
             }
-            record.bag[1] = NewItem(record, SpareWeaponId, TypeWeapon).key;
+            record.bag[1] = NewItem(record, SpareWeaponId).key;
             for (int t = 1; t <= 3; t++)
             {
                 record.tasks[t] = 0;
@@ -105,12 +103,16 @@ namespace GameServer
             return record;
         }
 
-        private Item NewItem(Record record, int itemId, ushort type)
+        /// <summary>
+        /// A new item of the record, of the type Resources/conf/item.json gives it, a weapon with its
+        /// full energy. It is in storage until a slot holds it.
+        /// </summary>
+        public Item NewItem(Record record, int itemId)
         {
-            Item item = new Item { key = nextItemKey++, itemId = itemId, type = type };
-            if (type == TypeWeapon)
+            Item item = new Item { key = nextItemKey++, itemId = itemId, type = (ushort)Conf.Int("item", itemId, "type") };
+            if (item.type == Record.TypeWeapon)
             {
-                item.energy = 100;
+                item.energy = (ushort)Conf.Int("item_weapon", itemId, "energy");
             }
             record.items.Add(item);
             return item;

@@ -15,6 +15,9 @@ namespace GameServer
         }
 
         public int Int() { return r.ReadInt32(); }
+        public ushort UShort() { return r.ReadUInt16(); }
+        public ulong ULong() { return r.ReadUInt64(); }
+        public bool Bool() { return r.ReadByte() != 0; }
 
         public string String()
         {

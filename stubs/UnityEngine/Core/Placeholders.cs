@@ -14,12 +14,13 @@
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does). The parts are made first; a field is then set to the
-// listed part under its owner named like it (an array element: "<field>[<index>]") before a new blank
-// is made. These are the parts of the editor's prefab that the code finds by name or reaches through a
-// GameObject field, and a blank cannot guess.
+// component in the prefab, as the editor does; "MButton.param=2" sets a number field). The parts are
+// made first; a field is then set to the listed part under its owner named like it (an array element:
+// "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
+// code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 
@@ -49,6 +50,12 @@ namespace UnityEngine
                         if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
                         Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
                         if (wiring.Length < 2) continue;
+                        FieldInfo number = ct.GetField(comp[1]);
+                        if (number != null && number.FieldType.IsPrimitive)
+                        {
+                            number.SetValue(added, Convert.ChangeType(wiring[1], number.FieldType, CultureInfo.InvariantCulture));
+                            continue;
+                        }
                         string[] call = wiring[1].Split('.');
                         Object target = FindIn(go, call[0]);
                         PropertyInfo p = ct.GetProperty(comp[1]);
