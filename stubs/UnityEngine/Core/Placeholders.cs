@@ -8,18 +8,21 @@
 //  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
-// Lists are left empty, as Unity deserializes a list the prefab does not fill. A field of a
-// [Serializable] project class gets an instance whose fields are filled the same way.
+// Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
+// lists parts for them (below). A field of a [Serializable] project class gets an instance whose fields
+// are filled the same way.
 // A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number
-// field; the entry "inactive" makes the part start switched off, as a template row does). The parts
-// are made first; a field is then set to the listed part under its owner named like it (an array
-// element: "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab
-// that the code finds by name or reaches through a GameObject field, and a blank cannot guess.
+// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number or
+// enum field; the entry "inactive" makes the part start switched off, as a template row does). The
+// parts and their components are made first; a field is then set to the listed part under its owner
+// named like it (an array or list element: "<field>[<index>]") before a new blank is made. These are the
+// parts of the editor's prefab that the code finds by name or reaches through a GameObject field, and a
+// blank cannot guess.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
@@ -38,6 +41,12 @@ namespace UnityEngine
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
+            // The listed components first, so that a field of the root set to a part finds its
+            // component there; the wiring and values last, as they may name the root's behaviour.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                        if (c.GetString() != "inactive") PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
             if (t != null) go.AddComponent(t);
             if (parts != null)
@@ -49,17 +58,18 @@ namespace UnityEngine
                             part.Key.m_ActiveSelf = false;
                             continue;
                         }
-                        // "Component" or "Component.event=Target.Method" (an editor-wired call).
+                        // "Component", "Component.event=Target.Method" (an editor-wired call) or
+                        // "Component.field=value".
                         string[] wiring = c.GetString().Split('=');
                         string[] comp = wiring[0].Split('.');
-                        Type ct = FindComponent(comp[0]);
-                        if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
-                        Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
+                        Component added = PartComponent(part.Key, c.GetString(), name);
+                        Type ct = added.GetType();
                         if (wiring.Length < 2) continue;
-                        FieldInfo number = ct.GetField(comp[1]);
-                        if (number != null && number.FieldType.IsPrimitive)
+                        FieldInfo value = ct.GetField(comp[1]);
+                        if (value != null && (value.FieldType.IsPrimitive || value.FieldType.IsEnum))
                         {
-                            number.SetValue(added, Convert.ChangeType(wiring[1], number.FieldType, CultureInfo.InvariantCulture));
+                            value.SetValue(added, value.FieldType.IsEnum ? Enum.Parse(value.FieldType, wiring[1])
+                                : Convert.ChangeType(wiring[1], value.FieldType, CultureInfo.InvariantCulture));
                             continue;
                         }
                         string[] call = wiring[1].Split('.');
@@ -69,6 +79,15 @@ namespace UnityEngine
                         ev.AddPersistentCall(target, call[1]);
                     }
             return go;
+        }
+
+        // The component an entry names, on the part (added if it is not there yet).
+        static Component PartComponent(GameObject part, string entry, string prefab)
+        {
+            string type = entry.Split('=')[0].Split('.')[0];
+            Type ct = FindComponent(type);
+            if (ct == null) throw new ArgumentException("no component type " + type + " for a part of " + prefab);
+            return part.GetComponent(ct) ?? part.AddComponent(ct);
         }
 
         internal static Object MakeAsset(Type type, string name, string layout = null)
@@ -156,7 +175,7 @@ namespace UnityEngine
                 if (value == null)
                 {
                     // As after Unity's deserialization, a serialized list is empty, not null.
-                    if (ft.IsGenericType) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                    if (ft.IsGenericType) { f.SetValue(target, FillList((IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Object blank = MakeBlank(ft, f.Name, owner, depth);
@@ -182,6 +201,16 @@ namespace UnityEngine
                 else if (typeof(Object).IsAssignableFrom(et)) arr.SetValue(MakeBlank(et, name + "[" + i + "]", owner, depth), i);
             }
             return arr;
+        }
+
+        // A list of objects holds the listed parts "<field>[0]", "<field>[1]", ... under its owner, as far
+        // as they go.
+        static IList FillList(IList list, Type et, string name, GameObject owner)
+        {
+            if (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) return list;
+            for (GameObject part; (part = FindPart(owner.m_Transform, name + "[" + list.Count + "]")) != null; )
+                list.Add(et == typeof(GameObject) ? part : (object)(part.GetComponent(et) ?? part.AddComponent(et)));
+            return list;
         }
 
         static Object MakeBlank(Type ft, string name, GameObject owner, int depth)
