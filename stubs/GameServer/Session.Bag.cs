@@ -125,11 +125,11 @@ namespace GameServer
         private void Unstore(ulong key)
         {
             Item item = record != null ? record.Find(key) : null;
-            if (item == null || !record.InStorage(item) || record.FreeBagSlot() == 0)
+            int location = item != null && record.InStorage(item) ? record.FreeBagSlot() : 0;
+            if (location == 0)
             {
                 return;
             }
-            int location = record.FreeBagSlot();
             record.bag[location] = key;
             SendSlots(47, record.bag, location);
             Send(108, new Writer().ULong(key));

@@ -64,16 +64,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The item leaves the record, and the slot that held it.
-        /// </summary>
-        public void Remove(Item item)
-        {
-            items.Remove(item);
-            Vacate(bag, item.key);
-            Vacate(equip, item.key);
-        }
-
-        /// <summary>
         /// Empties the slot that holds the key; returns that slot, or 0.
         /// </summary>
         public static int Vacate(SortedDictionary<int, ulong> slots, ulong key)
