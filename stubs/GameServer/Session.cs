@@ -181,6 +181,10 @@ namespace GameServer
             Send(351, w);
         }
 
+        /// <summary>
+        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), unlocked and
+        /// current costumes, name and the town.
+        /// </summary>
         private void SendPlayerInit()
         {
             Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)Attrs()[0, 1]).Short(0).Short(0)
