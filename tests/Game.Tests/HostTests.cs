@@ -37,11 +37,14 @@ public abstract class HostTests : IDisposable
     }
 
     // host/'s start as in a new process: the config tables an earlier start in this process
-    // registered (a static registry that throws on a second registration) are forgotten first.
+    // registered (a static registry that throws on a second registration) and the event callbacks
+    // of its objects (which are gone) are forgotten first.
     static void Launch()
     {
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         tables.Clear();
+        var events = (IDictionary)typeof(EventManager).GetField("dicEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        events.Clear();
         Host.Program.Start();
     }
 
