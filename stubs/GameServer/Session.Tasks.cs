@@ -1,56 +1,20 @@
 // Part of the game-server stand-in: the chapter tasks (310-313) from the client's task table
-// (Resources/conf/task.json). A record keeps its open tasks with a count per requirement; a claimed
-// task pays its reward and is closed.
-using System;
+// (Resources/conf/task.json, through Conf). A record keeps its open tasks with a count per
+// requirement; a claimed task pays its reward and is closed.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 
 namespace GameServer
 {
-    public class TaskRow
-    {
-        public int type; // TaskItemType: 0 kill monsters, 1 hand in items
-        public int[] counts;
-        public int[][] ids;
-        public int gold, diamond, stone, skillPage;
-    }
-
     public partial class World
     {
-        private static Dictionary<int, TaskRow> tasks;
-
         /// <summary>
-        /// The task table by id, read once.
+        /// The requirements of a task's row: count and ids of each.
         /// </summary>
-        public static Dictionary<int, TaskRow> Tasks
+        public static JsonElement[] TaskItems(int taskId)
         {
-            get
-            {
-                if (tasks == null)
-                {
-                    var read = new Dictionary<int, TaskRow>();
-                    string path = Path.Combine(AppContext.BaseDirectory, "Resources", "conf", "task.json");
-                    foreach (JsonProperty row in JsonDocument.Parse(File.ReadAllText(path)).RootElement.EnumerateObject())
-                    {
-                        JsonElement r = row.Value;
-                        JsonElement[] items = r.GetProperty("items").EnumerateArray().ToArray();
-                        read[int.Parse(row.Name)] = new TaskRow
-                        {
-                            type = r.GetProperty("type").GetInt32(),
-                            counts = items.Select(i => i.GetProperty("count").GetInt32()).ToArray(),
-                            ids = items.Select(i => i.GetProperty("ids").EnumerateArray().Select(id => id.GetInt32()).ToArray()).ToArray(),
-                            gold = r.GetProperty("gold").GetInt32(),
-                            diamond = r.GetProperty("diamond").GetInt32(),
-                            stone = r.GetProperty("stone").GetInt32(),
-                            skillPage = r.GetProperty("skill_page").GetInt32(),
-                        };
-                    }
-                    tasks = read;
-                }
-                return tasks;
-            }
+            return Conf.Row("task", taskId).GetProperty("items").EnumerateArray().ToArray();
         }
     }
 
@@ -92,11 +56,16 @@ namespace GameServer
         private void TaskUpdate(int taskId, int index)
         {
             int[] counts;
-            if (record != null && record.tasks.TryGetValue(taskId, out counts) && World.Tasks[taskId].type != TaskHandIn
-                && index >= 0 && index < counts.Length && counts[index] < World.Tasks[taskId].counts[index])
+            if (record != null && record.tasks.TryGetValue(taskId, out counts) && Conf.Int("task", taskId, "type") != TaskHandIn
+                && index >= 0 && index < counts.Length && counts[index] < Need(taskId, index))
             {
                 counts[index]++;
             }
+        }
+
+        private static int Need(int taskId, int index)
+        {
+            return World.TaskItems(taskId)[index].GetProperty("count").GetInt32();
         }
 
         /// <summary>
@@ -105,8 +74,8 @@ namespace GameServer
         private void TaskFinish(int taskId)
         {
             int[] counts;
-            if (record != null && record.tasks.TryGetValue(taskId, out counts) && World.Tasks[taskId].type != TaskHandIn
-                && counts.Select((c, i) => c >= World.Tasks[taskId].counts[i]).All(met => met))
+            if (record != null && record.tasks.TryGetValue(taskId, out counts) && Conf.Int("task", taskId, "type") != TaskHandIn
+                && counts.Select((c, i) => c >= Need(taskId, i)).All(met => met))
             {
                 Reward(taskId);
             }
@@ -114,7 +83,7 @@ namespace GameServer
 
         /// <summary>
         /// 313: the items in the chosen bag slots are handed in when they cover every requirement;
-        /// they leave the bag (47 clears each slot, 105 drops the item) and the reward is paid.
+        /// they leave the record (Discard) and the reward is paid.
         /// </summary>
         private void TaskItemFinish(Reader r)
         {
@@ -124,31 +93,24 @@ namespace GameServer
             {
                 locations.Add(r.UShort());
             }
-            TaskRow row;
-            if (record == null || !record.tasks.ContainsKey(taskId) || !World.Tasks.TryGetValue(taskId, out row) || row.type != TaskHandIn
+            if (record == null || !record.tasks.ContainsKey(taskId) || Conf.Int("task", taskId, "type") != TaskHandIn
                 || locations.Distinct().Count() != locations.Count || !locations.All(l => record.bag.ContainsKey(l)))
             {
                 return;
             }
             List<Item> given = locations.Select(l => record.Find(record.bag[l])).ToList();
-            for (int i = 0; i < row.counts.Length; i++)
+            JsonElement[] items = World.TaskItems(taskId);
+            for (int i = 0; i < items.Length; i++)
             {
-                if (given.Count(item => row.ids[i].Contains(item.itemId)) < row.counts[i])
+                List<int> ids = items[i].GetProperty("ids").EnumerateArray().Select(id => id.GetInt32()).ToList();
+                if (given.Count(item => ids.Contains(item.itemId)) < Need(taskId, i))
                 {
                     return;
                 }
             }
-            Writer cleared = new Writer().Int(locations.Count);
-            foreach (int l in locations)
-            {
-                cleared.Int(l).ULong(0).Int(0);
-                record.bag.Remove(l);
-            }
-            Send(47, cleared);
             foreach (Item item in given)
             {
-                record.items.Remove(item);
-                Send(105, new Writer().ULong(item.key));
+                Discard(item);
             }
             Reward(taskId);
         }
@@ -156,11 +118,10 @@ namespace GameServer
         // The task's currency goes to the record (150 with the new amounts) and the task closes (312).
         private void Reward(int taskId)
         {
-            TaskRow row = World.Tasks[taskId];
-            record.gold += row.gold;
-            record.diamond += row.diamond;
-            record.stone += row.stone;
-            record.skillPage += row.skillPage;
+            record.gold += Conf.Int("task", taskId, "gold");
+            record.diamond += Conf.Int("task", taskId, "diamond");
+            record.stone += Conf.Int("task", taskId, "stone");
+            record.skillPage += Conf.Int("task", taskId, "skill_page");
             record.tasks.Remove(taskId);
             record.finishedTasks++;
             Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));

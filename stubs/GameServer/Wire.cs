@@ -17,6 +17,8 @@ namespace GameServer
         public int Int() { return r.ReadInt32(); }
         public ushort UShort() { return r.ReadUInt16(); }
         public float Float() { return r.ReadSingle(); }
+        public ulong ULong() { return r.ReadUInt64(); }
+        public bool Bool() { return r.ReadByte() != 0; }
 
         public string String()
         {

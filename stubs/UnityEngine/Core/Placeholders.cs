@@ -10,22 +10,24 @@
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
 // Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
-// lists parts named "<field>[<index>]" (below): those fill the list from index 0 on. A field of a
-// [Serializable] project class gets an instance whose fields are filled the same way.
+// lists parts for them (below). A field of a [Serializable] project class gets an instance whose fields
+// are filled the same way.
 // A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, or of a scene object, as the editor does; "FriendsTab.tabType=Search" sets a
-// value the editor set, "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that
-// component of the prefab; "inactive" makes the part start switched off, as a template row does;
-// "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy). The parts
-// are made first and get their components deepest first, before the root's behaviour; a field is then
-// set to the listed part under its owner named like it (an array element: "<field>[<index>]") before
-// a new blank is made. These are the parts of the editor's prefab that the code finds by name or
-// reaches through a GameObject field, and a blank cannot guess.
+// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
+// enum or text field or property, "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to
+// that component of the prefab; the entry "inactive" makes the part start switched off, as a template
+// row does; "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy).
+// The parts are made first and get their components deepest first, before the root's behaviour; a
+// field is then set to the listed part under its owner named like it (an array or list element:
+// "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
+// code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
@@ -52,18 +54,13 @@ namespace UnityEngine
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                         if (c.GetString().Contains('=')) s_LayoutReferences.Add(new KeyValuePair<GameObject, string>(part.Key, c.GetString().Split('=')[0].Split('.')[1]));
-            // The deepest parts get their components first, the root's behaviour last, so that a field
-            // reaching a part finds the listed component there (also one of a subclass of its type).
+            // The listed components first, the deepest parts' first, so that a field set to a part finds
+            // its component there (also one of a subclass of its type); the wiring and values last, as
+            // they may name the root's behaviour.
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts.OrderByDescending(p => Depth(p.Key.m_Transform)))
                     foreach (JsonElement c in part.Value.EnumerateArray())
-                    {
-                        string comp = c.GetString().Split('.')[0];
-                        if (comp == PrefabMark || comp == Inactive) continue;
-                        Type ct = FindComponent(comp);
-                        if (ct == null) throw new ArgumentException("no component type " + comp + " for a part of " + name);
-                        if (part.Key.GetComponent(ct) == null) part.Key.AddComponent(ct);
-                    }
+                        if (c.GetString() != Inactive && c.GetString() != PrefabMark) PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
             if (t != null) go.AddComponent(t);
             if (parts != null)
@@ -75,14 +72,19 @@ namespace UnityEngine
                             part.Key.m_ActiveSelf = false;
                             continue;
                         }
+                        if (c.GetString() == PrefabMark)
+                        {
+                            continue;
+                        }
                         // "Component", "Component.event=Target.Method" (an editor-wired call) or
-                        // "Component.field=value" (a value the editor set).
+                        // "Component.field=value".
                         string[] wiring = c.GetString().Split('=');
-                        if (wiring.Length < 2) continue;
                         string[] comp = wiring[0].Split('.');
-                        Component added = part.Key.GetComponent(FindComponent(comp[0]));
-                        PropertyInfo p = added.GetType().GetProperty(comp[1]);
-                        FieldInfo f = p == null ? added.GetType().GetField(comp[1]) : null;
+                        Component added = PartComponent(part.Key, c.GetString(), name);
+                        Type ct = added.GetType();
+                        if (wiring.Length < 2) continue;
+                        PropertyInfo p = ct.GetProperty(comp[1]);
+                        FieldInfo f = p == null ? ct.GetField(comp[1]) : null;
                         Type mt = p != null ? p.PropertyType : f.FieldType;
                         if (typeof(Events.UnityEventBase).IsAssignableFrom(mt))
                         {
@@ -92,7 +94,7 @@ namespace UnityEngine
                             continue;
                         }
                         object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(go, wiring[1])
-                            : mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, System.Globalization.CultureInfo.InvariantCulture);
+                            : mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, CultureInfo.InvariantCulture);
                         if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
                     }
             // A part marked "Prefab" is a prefab asset that a field refers to, not a child.
@@ -105,6 +107,15 @@ namespace UnityEngine
                     }
             s_LayoutReferences.Clear();
             return go;
+        }
+
+        // The component an entry names, on the part (added if it is not there yet).
+        static Component PartComponent(GameObject part, string entry, string prefab)
+        {
+            string type = entry.Split('=')[0].Split('.')[0];
+            Type ct = FindComponent(type);
+            if (ct == null) throw new ArgumentException("no component type " + type + " for a part of " + prefab);
+            return part.GetComponent(ct) ?? part.AddComponent(ct);
         }
 
         internal static Object MakeAsset(Type type, string name, string layout = null)
@@ -191,9 +202,8 @@ namespace UnityEngine
                 object value = f.GetValue(target);
                 if (value == null)
                 {
-                    // As after Unity's deserialization, a serialized list is empty, not null; it holds the
-                    // listed parts named "<field>[<index>]" from index 0 on.
-                    if (ft.IsGenericType) { f.SetValue(target, FillList((System.Collections.IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
+                    // As after Unity's deserialization, a serialized list is empty, not null.
+                    if (ft.IsGenericType) { f.SetValue(target, FillList((IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
                         if (s_LayoutReferences.Exists(r => ReferenceEquals(r.Key, owner) && r.Value == f.Name)) continue;
@@ -235,10 +245,12 @@ namespace UnityEngine
             return depth;
         }
 
-        static System.Collections.IList FillList(System.Collections.IList list, Type et, string name, GameObject owner)
+        // A list of objects holds the listed parts "<field>[0]", "<field>[1]", ... under its owner, as far
+        // as they go.
+        static IList FillList(IList list, Type et, string name, GameObject owner)
         {
-            GameObject part;
-            while (typeof(Object).IsAssignableFrom(et) && (part = FindPart(owner.m_Transform, name + "[" + list.Count + "]")) != null)
+            if (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) return list;
+            for (GameObject part; (part = FindPart(owner.m_Transform, name + "[" + list.Count + "]")) != null; )
                 list.Add(et == typeof(GameObject) ? part : (object)(part.GetComponent(et) ?? part.AddComponent(et)));
             return list;
         }
