@@ -17,6 +17,17 @@ namespace GameServer
         /// </summary>
         public static JsonElement Row(string table, int id)
         {
+            return Table(table).GetProperty(id.ToString());
+        }
+
+        public static bool Has(string table, int id)
+        {
+            JsonElement row;
+            return Table(table).TryGetProperty(id.ToString(), out row);
+        }
+
+        private static JsonElement Table(string table)
+        {
             JsonElement rows;
             lock (tables)
             {
@@ -27,7 +38,7 @@ namespace GameServer
                     tables[table] = rows;
                 }
             }
-            return rows.GetProperty(id.ToString());
+            return rows;
         }
 
         public static int Int(string table, int id, string field)

@@ -158,6 +158,25 @@ namespace GameServer
             Send(105, new Writer().ULong(item.key));
         }
 
+        /// <summary>
+        /// A new item of the record (104), in the first empty bag slot (47); with the bag full it is
+        /// kept in storage.
+        /// </summary>
+        private Item Give(int itemId)
+        {
+            Item item = world.NewItem(record, itemId);
+            Writer w = new Writer();
+            WriteItem(w, item);
+            Send(104, w);
+            int location = record.FreeBagSlot();
+            if (location != 0)
+            {
+                record.bag[location] = item.key;
+                SendSlots(47, record.bag, location);
+            }
+            return item;
+        }
+
         private static void Put(SortedDictionary<int, ulong> slots, int slot, ulong key)
         {
             if (key == 0)

@@ -73,6 +73,7 @@ namespace GameServer
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
                 case 310: TaskInit(); break;
+                case 900: GmCommand(r.String(), r.IntList()); break;
                 case 40: Equip(r.Int(), r.Int()); break;
                 case 54: ReplaceWeapon(r.Int(), r.Int()); break;
                 case 39: Drop(false, r.Int()); break;
@@ -210,10 +211,18 @@ namespace GameServer
             Writer w = new Writer().Int(record.items.Count);
             foreach (Item item in record.items)
             {
-                w.ULong(item.key).Int(item.itemId).UShort(item.type).UShort(0).UShort(item.quality)
-                    .UShort(item.star).UShort(item.lv).UShort(0).UShort(item.energy);
+                WriteItem(w, item);
             }
             Send(101, w);
+        }
+
+        /// <summary>
+        /// MPsItemInfo: key, item id, type, stored flag, quality, star, level, a reserved field, energy.
+        /// </summary>
+        private static void WriteItem(Writer w, Item item)
+        {
+            w.ULong(item.key).Int(item.itemId).UShort(item.type).UShort(0).UShort(item.quality)
+                .UShort(item.star).UShort(item.lv).UShort(0).UShort(item.energy);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Part of the game-server stand-in: little-endian reading and writing of the client's wire format
 // (strings are a ushort byte count and UTF-8, lists an int count and the elements).
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -15,6 +16,17 @@ namespace GameServer
         }
 
         public int Int() { return r.ReadInt32(); }
+
+        public List<int> IntList()
+        {
+            int count = r.ReadInt32();
+            var list = new List<int>();
+            for (int i = 0; i < count; i++)
+            {
+                list.Add(r.ReadInt32());
+            }
+            return list;
+        }
         public ushort UShort() { return r.ReadUInt16(); }
         public ulong ULong() { return r.ReadUInt64(); }
         public bool Bool() { return r.ReadByte() != 0; }

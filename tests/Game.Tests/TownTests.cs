@@ -108,4 +108,20 @@ public class TownTests : HostTests
         Assert.True(MAudioManager.instance.isBgmOn);
         Assert.Equal(1, PlayerPrefs.GetInt("bgm", -1));
     }
+
+    [Fact]
+    public void TheGmTableAddsTheTypedItemsToTheBagAndAnEmptyFieldSendsNothing()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("drag moveJoystick 0 -1 1");
+        Open<GMWindow>();
+        Type("type input ", "tap btn", "wait 0.3");
+        Assert.Null(DataMgr.bagData.GetBagItem(2));
+        Type("type input 11002,x,12022", "tap btn");
+        WaitUntil(() => DataMgr.bagData.GetBagItem(3) != null);
+        Assert.Equal(11002, DataMgr.bagData.GetBagItem(2).cfgId);
+        Assert.Equal(12022, DataMgr.bagData.GetBagItem(3).cfgId);
+        Type("tap btnClose", "tap btnBag");
+        Assert.Equal(12022, Open<BagWindow>().nonEquipManager.itemArray[2].data.itemId);
+    }
 }
