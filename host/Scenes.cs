@@ -52,6 +52,7 @@ namespace Host
         //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
         //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
         //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
+        //  - MainWeaponManager: the weapons' live energy, read by the item details and the repair dock.
         static readonly Node StartScene = new Node("Managers",
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
@@ -61,6 +62,7 @@ namespace Host
             new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),
             new Node("BarrageManager", new[] { typeof(BarrageManager) }),
             new Node("BarrageItemWindow", new[] { typeof(BarrageItemWindow) }),
+            new Node("MainWeaponManager", new[] { typeof(MainWeaponManager) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
 
         // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.

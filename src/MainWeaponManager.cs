@@ -19,6 +19,11 @@ public class MainWeaponManager : MMonoBehaviour
 
     public int defaultWeaponID = 11000;
 
+    void Awake()
+    {
+        instance = this;
+    }
+
     public void Clear()
     {
         energyDic.Clear();

@@ -12,11 +12,12 @@ namespace GameServer
 
         /// <summary>
         /// 40: the equipment slot and the bag slot swap what they hold, either of them may be empty;
-        /// an item from the bag goes on only where it fits.
+        /// an item from the bag goes on only where it fits. Location 0 (the repair dock's move) takes
+        /// the worn item off into neither.
         /// </summary>
         private void Equip(int slot, int location)
         {
-            if (record == null || location < 1 || location > Record.BagSize)
+            if (record == null || location < 0 || location > Record.BagSize)
             {
                 return;
             }
@@ -28,8 +29,11 @@ namespace GameServer
                 return;
             }
             Put(record.equip, slot, carrying ? carried : 0);
-            Put(record.bag, location, wearing ? worn : 0);
-            SendSlots(47, record.bag, location);
+            if (location != 0)
+            {
+                Put(record.bag, location, wearing ? worn : 0);
+                SendSlots(47, record.bag, location);
+            }
             SendSlots(51, record.equip, slot);
             if (slot == WeaponSlot)
             {
@@ -124,15 +128,10 @@ namespace GameServer
         /// </summary>
         private void Unstore(ulong key)
         {
-            Item item = record != null ? record.Find(key) : null;
-            int location = item != null && record.InStorage(item) ? record.FreeBagSlot() : 0;
-            if (location == 0)
+            if (BagAdd(key))
             {
-                return;
+                Send(108, new Writer().ULong(key));
             }
-            record.bag[location] = key;
-            SendSlots(47, record.bag, location);
-            Send(108, new Writer().ULong(key));
         }
 
         /// <summary>

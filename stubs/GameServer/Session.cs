@@ -107,7 +107,13 @@ namespace GameServer
                 case 365: FriendAsk(r.Int()); break;
                 case 366: FriendSearch(r.Int()); break;
                 case 368: RecentMatchDelete(r.Int()); break;
-                case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
+                case 102: Enhance(r.ULong()); break;
+                case 103: Evolve(r.ULong()); break;
+                case 44: ChangeLocation(r.Int(), r.Int()); break;
+                case 121: Dock(r.ULong()); break;
+                case 122: Collect(r.ULong()); break;
+                case 123: BagAdd(r.ULong()); break;
+                case 997: Send(997, new Writer().UInt((uint)Now())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;
             }
@@ -168,8 +174,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The init messages (player, items, bag, equipment, currency, role high levels, best rank
-        /// dungeon level), then 161 with the town, which the client enters through
+        /// The init messages (player, items, bag, equipment, currency, repair dock, role high levels,
+        /// best rank dungeon level), then 161 with the town, which the client enters through
         /// MSceneManager.EnterDungeon.
         /// </summary>
         private void Start(Record started)
@@ -179,7 +185,8 @@ namespace GameServer
             SendItems();
             SendBagItems(46, record.bag);
             SendBagItems(51, record.equip);
-            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
+            SendCurrency();
+            SendDock();
             SendRoleUnlock();
             SendRankBest();
             Send(161, new Writer().Int(TownId).Int(TownId));

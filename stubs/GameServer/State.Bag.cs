@@ -1,5 +1,5 @@
 // Part of the game-server stand-in: the rules of a record's bag, equipment and storage. An item of
-// the record that neither a bag slot nor an equipment slot holds is in storage.
+// the record that neither a bag slot nor an equipment slot nor the repair dock holds is in storage.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -40,7 +40,7 @@ namespace GameServer
 
         public bool InStorage(Item item)
         {
-            return !bag.ContainsValue(item.key) && !equip.ContainsValue(item.key);
+            return !bag.ContainsValue(item.key) && !equip.ContainsValue(item.key) && !Docked(item);
         }
 
         /// <summary>

@@ -1,0 +1,84 @@
+using System;
+using System.Threading;
+using Xunit;
+
+/// <summary>
+/// The repair dock's weapon energy recovery (ref/jobs.md C 38), from the start. A new warrior's
+/// weapons are full (energy 100); the spare weapon 11000 evolved to star 1 holds up to 110 and
+/// recovers the 10 missing points in a second of the server's clock.
+/// </summary>
+public class DockTests : HostTests
+{
+    // The spare weapon, enhanced to its level cap and evolved by the smith's requests.
+    static ulong EvolvedSpare()
+    {
+        CreateRecord("roleObjects[0]");
+        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        for (int lv = 2; lv <= 10; lv++)
+        {
+            MPtItemEnhance.Send(spare);
+        }
+        MPtItemEvolve.Send(spare);
+        WaitUntil(() => DataMgr.itemData.items[spare].star == 1);
+        return spare;
+    }
+
+    // The server counts real seconds, which the frames of a test outrun.
+    static void WaitForServerTime(uint time)
+    {
+        while (DateTimeOffset.UtcNow.ToUnixTimeSeconds() < time)
+        {
+            Thread.Sleep(50);
+        }
+    }
+
+    [Fact]
+    public void ADockedWeaponCountsDownAndComesBackIntoTheBagWithFullEnergy()
+    {
+        ulong spare = EvolvedSpare();
+        WeaponRecoverSlot slot = WeaponRecoverSlotManager.instance.slots[0];
+        Type("tap slots[0]");
+        WeaponEnergyRecoverWindow window = Open<WeaponEnergyRecoverWindow>();
+        Assert.Equal("00:00:01", ((RecoverItem)window.eneryScrollView.itemList[0]).timeText.text);
+        Type("tap itemPrefab(Clone)");
+        WeaponEnergyRecoverConfirmWindow confirm = Open<WeaponEnergyRecoverConfirmWindow>();
+        Assert.Equal("100", confirm.txtEnergy.text);
+        Assert.Equal("110", confirm.txtEnergyMax.text);
+        Type("tap btnConfirm");
+        WaitUntil(() => slot.data.itemKey == spare);
+        Assert.Null(DataMgr.bagData.GetBagItem(1));
+        // Still recovering: a tap on its slot collects nothing.
+        Type("tap slots[0]", "wait 0.2");
+        Assert.Equal(spare, slot.data.itemKey);
+        WaitUntil(() => slot.isFinished);
+        WaitForServerTime(slot.data.endTime);
+        Type("tap slots[0]");
+        WaitUntil(() => DataMgr.bagData.GetItemLocation(spare) == 1);
+        Assert.Equal(110, DataMgr.itemData.items[spare].energy);
+        Assert.Equal(0ul, slot.data.itemKey);
+    }
+
+    [Fact]
+    public void TheServerDocksOnlyAWeaponShortOfEnergyAndReturnsItOnlyWhenItsTimeHasPassed()
+    {
+        ulong spare = EvolvedSpare();
+        ulong worn = DataMgr.bagData.GetEquipKey(EquipType.Weapon);
+        // The dock's manager shows a new or collected weapon in the slot last tapped.
+        Type("tap slots[0]", "tap btnClose");
+        // The worn weapon is full: off it comes, but it is not docked.
+        MPtEquip.Send(MProtocolManager.SendByteBuffer, (int)EquipType.Weapon, 0);
+        MPtEnergyRecoverNew.Send(MProtocolManager.SendByteBuffer, worn);
+        MPtChangeItemLocation.Send(MProtocolManager.SendByteBuffer, 1, 0);
+        MPtEnergyRecoverNew.Send(MProtocolManager.SendByteBuffer, spare);
+        WaitUntil(() => DataMgr.energyRecoverData.items.ContainsKey(spare));
+        Assert.False(DataMgr.energyRecoverData.items.ContainsKey(worn));
+        Assert.Equal(0ul, DataMgr.bagData.GetEquipKey(EquipType.Weapon));
+        // Asked at once, the dock keeps it.
+        MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, spare);
+        Type("wait 0.3");
+        Assert.True(DataMgr.energyRecoverData.items.ContainsKey(spare));
+        WaitForServerTime(DataMgr.energyRecoverData.items[spare].endTime);
+        MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, spare);
+        WaitUntil(() => !DataMgr.energyRecoverData.items.ContainsKey(spare));
+    }
+}
