@@ -215,6 +215,7 @@ public class Player : MCharactar
 			RegisterEvent(6, OnEnterDungeon);
 			RegisterEvent(5, Resurrection);
 			RegisterEvent(115, UpdateSkills);
+			RegisterMsg(1, OnPlayerInit);
 			RegisterMsg(55, OnTransport);
 			RegisterMsg(53, OnHpChange);
 			RegisterMsg(75, OnSummon);

@@ -41,6 +41,22 @@ namespace GameServer
             return rows;
         }
 
+        /// <summary>
+        /// The ids of the rows that match.
+        /// </summary>
+        public static List<int> Ids(string table, Func<JsonElement, bool> match)
+        {
+            List<int> ids = new List<int>();
+            foreach (JsonProperty row in Table(table).EnumerateObject())
+            {
+                if (match(row.Value))
+                {
+                    ids.Add(int.Parse(row.Name));
+                }
+            }
+            return ids;
+        }
+
         public static int Int(string table, int id, string field)
         {
             return Row(table, id).GetProperty(field).GetInt32();

@@ -82,6 +82,9 @@ namespace GameServer
                 case 106: case 109: case 110: Sell(r.ULong()); break;
                 case 107: Store(r.Bool(), r.UShort(), r.ULong()); break;
                 case 108: Unstore(r.ULong()); break;
+                case 410: MallBuy(r.Int()); break;
+                case 401: BlackMarketDraw(r.Int()); break;
+                case 80: WearCostumes(r.IntList()); break;
                 case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;
@@ -153,7 +156,7 @@ namespace GameServer
             SendItems();
             SendBagItems(46, record.bag);
             SendBagItems(51, record.equip);
-            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
+            SendPurse();
             SendRoleUnlock();
             Send(161, new Writer().Int(TownId).Int(TownId));
         }
@@ -183,8 +186,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), unlocked and
-        /// current costumes, name and the town.
+        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), worn and
+        /// unlocked costumes (Session.Costume.cs), name and the town.
         /// </summary>
         private void SendPlayerInit()
         {
@@ -192,7 +195,7 @@ namespace GameServer
                 .Int(record.lv).Int(record.exp).Int(record.roleId);
             WriteAttrs(w);
             WriteInts(w, record.costumes);
-            WriteInts(w, record.costumes);
+            WriteInts(w, record.unlocked);
             w.String(accountName).Int(TownId);
             Send(1, w);
         }

@@ -24,7 +24,7 @@ namespace GameServer
         public List<int> costumes = new List<int>();
         public int gold = 100;
         public int skillPage;
-        public int diamond;
+        public int diamond = 50;
         public int stone;
         public List<Item> items = new List<Item>();
         public SortedDictionary<int, ulong> bag = new SortedDictionary<int, ulong>();   // location -> item key

@@ -15,8 +15,10 @@
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number or
-// enum field; the entry "inactive" makes the part start switched off, as a template row does). The
+// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
+// enum or string field; "CostumeItem.tab=CostumeItemTab" points an object field at that component of the
+// part, else of the prefab; the entry "inactive" makes the part start switched off, as a template row
+// does; a root entry names the root's behaviour as a component when it sets its fields). The
 // parts and their components are made first; a field is then set to the listed part under its owner
 // named like it (an array or list element: "<field>[<index>]") before a new blank is made. These are the
 // parts of the editor's prefab that the code finds by name or reaches through a GameObject field, and a
@@ -48,7 +50,7 @@ namespace UnityEngine
                     foreach (JsonElement c in part.Value.EnumerateArray())
                         if (c.GetString() != "inactive") PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
-            if (t != null) go.AddComponent(t);
+            if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
@@ -66,14 +68,19 @@ namespace UnityEngine
                         Type ct = added.GetType();
                         if (wiring.Length < 2) continue;
                         FieldInfo value = ct.GetField(comp[1]);
-                        if (value != null && (value.FieldType.IsPrimitive || value.FieldType.IsEnum))
+                        if (value != null && (value.FieldType.IsPrimitive || value.FieldType.IsEnum || value.FieldType == typeof(string)))
                         {
                             value.SetValue(added, value.FieldType.IsEnum ? Enum.Parse(value.FieldType, wiring[1])
                                 : Convert.ChangeType(wiring[1], value.FieldType, CultureInfo.InvariantCulture));
                             continue;
                         }
                         string[] call = wiring[1].Split('.');
-                        Object target = FindIn(go, call[0]) ?? FindInScene(call[0]);
+                        Object target = FindIn(part.Key, call[0]) ?? FindIn(go, call[0]) ?? FindInScene(call[0]);
+                        if (call.Length == 1)
+                        {
+                            value.SetValue(added, target);
+                            continue;
+                        }
                         PropertyInfo p = ct.GetProperty(comp[1]);
                         var ev = (Events.UnityEventBase)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
                         ev.AddPersistentCall(target, call[1]);
