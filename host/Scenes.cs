@@ -50,6 +50,8 @@ namespace Host
         //    otherIndicatorManager also sets OtherPlayerIndicatorManager.instance (MMonsterManager.LeaveDungeon).
         //  - MatchManager, MMonsterManager, PrefabManager, Main Camera (MCamera): read by the dungeon
         //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
+        //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
+        //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
         static readonly Node StartScene = new Node("Managers",
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
@@ -58,6 +60,7 @@ namespace Host
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
             new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),
             new Node("BarrageManager", new[] { typeof(BarrageManager) }),
+            new Node("BarrageItemWindow", new[] { typeof(BarrageItemWindow) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
 
         // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.
@@ -88,6 +91,11 @@ namespace Host
         // A fight dungeon: MMagicCircle finds "Grid" by name and reads its MapGenerator.
         static readonly Node FightDungeon = new Node("Grid", new[] { typeof(Grid), typeof(MapGenerator) });
 
+        /// <summary>
+        /// The root object of each scene part built so far.
+        /// </summary>
+        public static readonly List<GameObject> Roots = new List<GameObject>();
+
         public static void Init()
         {
             Quit();
@@ -104,6 +112,7 @@ namespace Host
         public static void Quit()
         {
             SceneManager.BuildScenes.Clear();
+            Roots.Clear();
             SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
@@ -152,6 +161,7 @@ namespace Host
             // run on the whole tree, as on a scene load.
             GameObject go = Object.Instantiate(prefab);
             go.name = node.name;
+            Roots.Add(go);
             foreach (GameObject asset in assets)
             {
                 Resources.UnloadAsset(asset);

@@ -30,6 +30,10 @@ namespace GameServer
         public void Run()
         {
             stream = client.GetStream();
+            lock (world.sync)
+            {
+                world.sessions.Add(this);
+            }
             byte[] header = new byte[8];
             try
             {
@@ -53,6 +57,10 @@ namespace GameServer
                 {
                     Console.WriteLine("connection closed: " + e.Message);
                 }
+            }
+            lock (world.sync)
+            {
+                world.sessions.Remove(this);
             }
             client.Close();
         }
@@ -82,6 +90,23 @@ namespace GameServer
                 case 106: case 109: case 110: Sell(r.ULong()); break;
                 case 107: Store(r.Bool(), r.UShort(), r.ULong()); break;
                 case 108: Unstore(r.ULong()); break;
+                case 311: TaskUpdate(r.Int(), r.Int()); break;
+                case 312: TaskFinish(r.Int()); break;
+                case 313: TaskItemFinish(r); break;
+                case 330: chatOn = true; break;
+                case 331: chatOn = false; break;
+                case 332: ChatSend(r.Int()); break;
+                case 341: RankGet(r.Int()); break;
+                case 342: RankTime(r.Int(), r.Float()); break;
+                case 345: RankPairGet(); break;
+                case 346: RankPairTime(r); break;
+                case 360: FriendsInit(); break;
+                case 361: FriendDelete(r.Int()); break;
+                case 363: FriendAgree(r.Int()); break;
+                case 364: FriendDecline(r.Int()); break;
+                case 365: FriendAsk(r.Int()); break;
+                case 366: FriendSearch(r.Int()); break;
+                case 368: RecentMatchDelete(r.Int()); break;
                 case 410: MallBuy(r.Int()); break;
                 case 401: BlackMarketDraw(r.Int()); break;
                 case 80: WearCostumes(r.IntList()); break;
@@ -146,8 +171,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The init messages (player, items, bag, equipment, currency, role high levels), then
-        /// 161 with the town, which the client enters through MSceneManager.EnterDungeon.
+        /// The init messages (player, items, bag, equipment, currency, role high levels, best rank
+        /// dungeon level), then 161 with the town, which the client enters through
+        /// MSceneManager.EnterDungeon.
         /// </summary>
         private void Start(Record started)
         {
@@ -158,6 +184,7 @@ namespace GameServer
             SendBagItems(51, record.equip);
             SendPurse();
             SendRoleUnlock();
+            SendRankBest();
             Send(161, new Writer().Int(TownId).Int(TownId));
         }
 
@@ -250,31 +277,8 @@ namespace GameServer
             {
                 return;
             }
+            dungeonId = dungeon;
             Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
-        }
-
-        /// <summary>
-        /// 310: finished count, the three task ids, special id (none), isSpecial, then each task
-        /// with one progress entry (index, count, isSpecial).
-        /// </summary>
-        private void TaskInit()
-        {
-            if (record == null)
-            {
-                return;
-            }
-            List<int> ids = new List<int>(record.tasks.Keys);
-            Writer w = new Writer().UShort((ushort)record.finishedTasks);
-            for (int i = 0; i < 3; i++)
-            {
-                w.Int(i < ids.Count ? ids[i] : 0);
-            }
-            w.Int(0).UShort(0).Int(record.tasks.Count);
-            foreach (KeyValuePair<int, int> task in record.tasks)
-            {
-                w.Int(task.Key).Int(1).Int(0).Int(task.Value).UShort(0);
-            }
-            Send(310, w);
         }
     }
 }

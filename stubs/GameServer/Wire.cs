@@ -28,6 +28,7 @@ namespace GameServer
             return list;
         }
         public ushort UShort() { return r.ReadUInt16(); }
+        public float Float() { return r.ReadSingle(); }
         public ulong ULong() { return r.ReadUInt64(); }
         public bool Bool() { return r.ReadByte() != 0; }
 

@@ -5,7 +5,8 @@
 //  - an array the code sizes itself (a field initializer such as `new T[6]`) keeps its size; each null
 //    slot gets a blank of the element type (a Component or GameObject element: a child GameObject named
 //    "<field>[<index>]" carrying it);
-//  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
+//  - an array the code leaves null gets as many entries as the prefab's file lists parts
+//    "<field>[<index>]" for (below), else BlankArrayLength blank entries, as if the prefab had set that
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
 // Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
@@ -16,17 +17,19 @@
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
-// enum or string field; "CostumeItem.tab=CostumeItemTab" points an object field at that component of the
-// part, else of the prefab; the entry "inactive" makes the part start switched off, as a template row
-// does; a root entry names the root's behaviour as a component when it sets its fields). The
-// parts and their components are made first; a field is then set to the listed part under its owner
-// named like it (an array or list element: "<field>[<index>]") before a new blank is made. These are the
-// parts of the editor's prefab that the code finds by name or reaches through a GameObject field, and a
-// blank cannot guess.
+// enum or text field or property (of the root's behaviour too, listed under ""),
+// "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
+// else of the prefab; the entry "inactive" makes the part start switched off, as a template row does;
+// "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy).
+// The parts are made first and get their components deepest first, before the root's behaviour; a
+// field is then set to the listed part under its owner named like it (an array or list element:
+// "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
+// code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -36,28 +39,42 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         const int BlankArrayLength = 4;
+        const string PrefabMark = "Prefab";
+        const string Inactive = "inactive";
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
+        static readonly List<KeyValuePair<GameObject, string>> s_LayoutReferences = new List<KeyValuePair<GameObject, string>>();
 
         internal static GameObject MakePrefab(string name, string layout = null)
         {
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
-            // The listed components first, so that a field of the root set to a part finds its
-            // component there; the wiring and values last, as they may name the root's behaviour.
+            // An object reference the file sets gets no blank first.
+            s_LayoutReferences.Clear();
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
-                        if (c.GetString() != "inactive") PartComponent(part.Key, c.GetString(), name);
+                        if (c.GetString().Contains('=')) s_LayoutReferences.Add(new KeyValuePair<GameObject, string>(part.Key, c.GetString().Split('=')[0].Split('.')[1]));
+            // The listed components first, the deepest parts' first, so that a field set to a part finds
+            // its component there (also one of a subclass of its type); the wiring and values last, as
+            // they may name the root's behaviour.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts.OrderByDescending(p => Depth(p.Key.m_Transform)))
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                        if (c.GetString() != Inactive && c.GetString() != PrefabMark) PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
             if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
-                        if (c.GetString() == "inactive")
+                        if (c.GetString() == Inactive)
                         {
                             part.Key.m_ActiveSelf = false;
+                            continue;
+                        }
+                        if (c.GetString() == PrefabMark)
+                        {
                             continue;
                         }
                         // "Component", "Component.event=Target.Method" (an editor-wired call) or
@@ -67,24 +84,29 @@ namespace UnityEngine
                         Component added = PartComponent(part.Key, c.GetString(), name);
                         Type ct = added.GetType();
                         if (wiring.Length < 2) continue;
-                        FieldInfo value = ct.GetField(comp[1]);
-                        if (value != null && (value.FieldType.IsPrimitive || value.FieldType.IsEnum || value.FieldType == typeof(string)))
-                        {
-                            value.SetValue(added, value.FieldType.IsEnum ? Enum.Parse(value.FieldType, wiring[1])
-                                : Convert.ChangeType(wiring[1], value.FieldType, CultureInfo.InvariantCulture));
-                            continue;
-                        }
-                        string[] call = wiring[1].Split('.');
-                        Object target = FindIn(part.Key, call[0]) ?? FindIn(go, call[0]) ?? FindInScene(call[0]);
-                        if (call.Length == 1)
-                        {
-                            value.SetValue(added, target);
-                            continue;
-                        }
                         PropertyInfo p = ct.GetProperty(comp[1]);
-                        var ev = (Events.UnityEventBase)(p != null ? p.GetValue(added) : ct.GetField(comp[1]).GetValue(added));
-                        ev.AddPersistentCall(target, call[1]);
+                        FieldInfo f = p == null ? ct.GetField(comp[1]) : null;
+                        Type mt = p != null ? p.PropertyType : f.FieldType;
+                        if (typeof(Events.UnityEventBase).IsAssignableFrom(mt))
+                        {
+                            string[] call = wiring[1].Split('.');
+                            Object target = FindIn(go, call[0]) ?? FindInScene(call[0]);
+                            ((Events.UnityEventBase)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(target, call[1]);
+                            continue;
+                        }
+                        object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(part.Key, wiring[1]) ?? FindIn(go, wiring[1])
+                            : mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, CultureInfo.InvariantCulture);
+                        if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
                     }
+            // A part marked "Prefab" is a prefab asset that a field refers to, not a child.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    if (part.Value.EnumerateArray().Any(c => c.GetString() == PrefabMark))
+                    {
+                        part.Key.m_Asset = true;
+                        part.Key.m_Transform.SetParent(null, false);
+                    }
+            s_LayoutReferences.Clear();
             return go;
         }
 
@@ -185,6 +207,7 @@ namespace UnityEngine
                     if (ft.IsGenericType) { f.SetValue(target, FillList((IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
+                        if (s_LayoutReferences.Exists(r => ReferenceEquals(r.Key, owner) && r.Value == f.Name)) continue;
                         Object blank = MakeBlank(ft, f.Name, owner, depth);
                         if (blank != null) f.SetValue(target, blank);
                         continue;
@@ -200,7 +223,13 @@ namespace UnityEngine
 
         static Array FillArray(Array arr, Type et, string name, GameObject owner, int depth)
         {
-            if (arr == null) arr = Array.CreateInstance(et, BlankArrayLength);
+            if (arr == null)
+            {
+                // As many as the listed parts "<field>[<index>]", else BlankArrayLength.
+                int listed = 0;
+                while (FindPart(owner.m_Transform, name + "[" + listed + "]") != null) listed++;
+                arr = Array.CreateInstance(et, listed > 0 ? listed : BlankArrayLength);
+            }
             for (int i = 0; i < arr.Length; i++)
             {
                 if (arr.GetValue(i) != null) continue;
@@ -208,6 +237,13 @@ namespace UnityEngine
                 else if (typeof(Object).IsAssignableFrom(et)) arr.SetValue(MakeBlank(et, name + "[" + i + "]", owner, depth), i);
             }
             return arr;
+        }
+
+        static int Depth(Transform t)
+        {
+            int depth = 0;
+            for (; t.m_Parent != null; t = t.m_Parent) depth++;
+            return depth;
         }
 
         // A list of objects holds the listed parts "<field>[0]", "<field>[1]", ... under its owner, as far

@@ -21,7 +21,8 @@ namespace UnityEngine.Events
         }
 
         // A persistent call takes the event's argument when its method has a parameter (Unity's
-        // dynamic call), and none otherwise.
+        // dynamic call), and none otherwise; an event without one passes an empty GameObject argument
+        // (one the editor left empty) to a method that takes it.
         internal void InvokePersistent(object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
@@ -30,10 +31,11 @@ namespace UnityEngine.Events
                     continue;
                 foreach (MethodInfo m in call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
                 {
-                    int count = m.GetParameters().Length;
-                    if (m.Name == call.methodName && (count == 0 || count == args.Length))
+                    ParameterInfo[] ps = m.GetParameters();
+                    bool emptyObject = args.Length == 0 && ps.Length == 1 && ps[0].ParameterType == typeof(GameObject);
+                    if (m.Name == call.methodName && (ps.Length == 0 || ps.Length == args.Length || emptyObject))
                     {
-                        m.Invoke(call.target, count == 0 ? null : args);
+                        m.Invoke(call.target, ps.Length == 0 ? null : emptyObject ? new object[1] : args);
                         break;
                     }
                 }
