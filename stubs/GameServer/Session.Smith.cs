@@ -82,13 +82,8 @@ namespace GameServer
             record.gold -= gold;
             record.stone -= stone;
             record.skillPage -= pages;
-            SendCurrency();
+            SendPurse();
             return true;
-        }
-
-        private void SendCurrency()
-        {
-            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
         }
     }
 }

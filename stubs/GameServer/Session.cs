@@ -107,6 +107,9 @@ namespace GameServer
                 case 365: FriendAsk(r.Int()); break;
                 case 366: FriendSearch(r.Int()); break;
                 case 368: RecentMatchDelete(r.Int()); break;
+                case 410: MallBuy(r.Int()); break;
+                case 401: BlackMarketDraw(r.Int()); break;
+                case 80: WearCostumes(r.IntList()); break;
                 case 102: Enhance(r.ULong()); break;
                 case 103: Evolve(r.ULong()); break;
                 case 44: ChangeLocation(r.Int(), r.Int()); break;
@@ -185,7 +188,7 @@ namespace GameServer
             SendItems();
             SendBagItems(46, record.bag);
             SendBagItems(51, record.equip);
-            SendCurrency();
+            SendPurse();
             SendDock();
             SendRoleUnlock();
             SendRankBest();
@@ -217,8 +220,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), unlocked and
-        /// current costumes, name and the town.
+        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), worn and
+        /// unlocked costumes (Session.Costume.cs), name and the town.
         /// </summary>
         private void SendPlayerInit()
         {
@@ -226,7 +229,7 @@ namespace GameServer
                 .Int(record.lv).Int(record.exp).Int(record.roleId);
             WriteAttrs(w);
             WriteInts(w, record.costumes);
-            WriteInts(w, record.costumes);
+            WriteInts(w, record.unlocked);
             w.String(accountName).Int(TownId);
             Send(1, w);
         }

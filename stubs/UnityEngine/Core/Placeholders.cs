@@ -17,9 +17,10 @@
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
-// enum or text field or property, "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to
-// that component of the prefab; the entry "inactive" makes the part start switched off, as a template
-// row does; "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy).
+// enum or text field or property (of the root's behaviour too, listed under ""),
+// "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
+// else of the prefab; the entry "inactive" makes the part start switched off, as a template row does;
+// "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy).
 // The parts are made first and get their components deepest first, before the root's behaviour; a
 // field is then set to the listed part under its owner named like it (an array or list element:
 // "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
@@ -62,7 +63,7 @@ namespace UnityEngine
                     foreach (JsonElement c in part.Value.EnumerateArray())
                         if (c.GetString() != Inactive && c.GetString() != PrefabMark) PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
-            if (t != null) go.AddComponent(t);
+            if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
@@ -93,7 +94,7 @@ namespace UnityEngine
                             ((Events.UnityEventBase)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(target, call[1]);
                             continue;
                         }
-                        object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(go, wiring[1])
+                        object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(part.Key, wiring[1]) ?? FindIn(go, wiring[1])
                             : mt.IsEnum ? Enum.Parse(mt, wiring[1]) : Convert.ChangeType(wiring[1], mt, CultureInfo.InvariantCulture);
                         if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
                     }
