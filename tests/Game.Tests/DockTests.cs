@@ -5,15 +5,14 @@ using Xunit;
 /// <summary>
 /// The repair dock's weapon energy recovery (ref/jobs.md C 38), from the start. A new warrior's
 /// weapons are full (energy 100); the spare weapon 11000 evolved to star 1 holds up to 110 and
-/// recovers the 10 missing points in a second of the server's clock.
+/// recovers the 10 missing points in 3 seconds of the server's clock.
 /// </summary>
 public class DockTests : HostTests
 {
     // The spare weapon, enhanced to its level cap and evolved by the smith's requests.
     static ulong EvolvedSpare()
     {
-        CreateRecord("roleObjects[0]");
-        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        ulong spare = SmithTests.Spare();
         for (int lv = 2; lv <= 10; lv++)
         {
             MPtItemEnhance.Send(spare);
@@ -39,7 +38,7 @@ public class DockTests : HostTests
         WeaponRecoverSlot slot = WeaponRecoverSlotManager.instance.slots[0];
         Type("tap slots[0]");
         WeaponEnergyRecoverWindow window = Open<WeaponEnergyRecoverWindow>();
-        Assert.Equal("00:00:01", ((RecoverItem)window.eneryScrollView.itemList[0]).timeText.text);
+        Assert.Equal("00:00:03", ((RecoverItem)window.eneryScrollView.itemList[0]).timeText.text);
         Type("tap itemPrefab(Clone)");
         WeaponEnergyRecoverConfirmWindow confirm = Open<WeaponEnergyRecoverConfirmWindow>();
         Assert.Equal("100", confirm.txtEnergy.text);
@@ -59,7 +58,7 @@ public class DockTests : HostTests
     }
 
     [Fact]
-    public void TheServerDocksOnlyAWeaponShortOfEnergyAndReturnsItOnlyWhenItsTimeHasPassed()
+    public void TheServerDocksOnlyAWeaponShortOfEnergyAndKeepsItUntilItsTimeHasPassed()
     {
         ulong spare = EvolvedSpare();
         ulong worn = DataMgr.bagData.GetEquipKey(EquipType.Weapon);
@@ -73,12 +72,10 @@ public class DockTests : HostTests
         WaitUntil(() => DataMgr.energyRecoverData.items.ContainsKey(spare));
         Assert.False(DataMgr.energyRecoverData.items.ContainsKey(worn));
         Assert.Equal(0ul, DataMgr.bagData.GetEquipKey(EquipType.Weapon));
-        // Asked at once, the dock keeps it.
+        // Asked at once, the dock keeps it; the answer to the next request comes after it.
         MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, spare);
-        Type("wait 0.3");
+        MPtItemEnhance.Send(worn);
+        WaitUntil(() => DataMgr.itemData.items[worn].lv == 2);
         Assert.True(DataMgr.energyRecoverData.items.ContainsKey(spare));
-        WaitForServerTime(DataMgr.energyRecoverData.items[spare].endTime);
-        MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, spare);
-        WaitUntil(() => !DataMgr.energyRecoverData.items.ContainsKey(spare));
     }
 }

@@ -19,11 +19,17 @@ public class SmithTests : HostTests
         get { return DataMgr.currencyData.gold; }
     }
 
+    // A new warrior in the town; the key of its spare weapon.
+    public static ulong Spare()
+    {
+        CreateRecord("roleObjects[0]");
+        return DataMgr.bagData.GetBagItem(1).itemKey;
+    }
+
     [Fact]
     public void TheSmithEnhancesAWeaponToItsCapThenEvolvesItAndTooLittleGoldShowsTheCodesMessage()
     {
-        CreateRecord("roleObjects[0]");
-        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        ulong spare = Spare();
         Type("tap Forging");
         SmithWindow smith = Open<SmithWindow>();
         Type("tap itemPrefab(Clone)");
@@ -66,8 +72,7 @@ public class SmithTests : HostTests
     [Fact]
     public void TheServerTakesNoGoldForAnEvolveBeforeTheLevelCapOrAnEnhanceItCannotPay()
     {
-        CreateRecord("roleObjects[0]");
-        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        ulong spare = Spare();
         ulong skill = DataMgr.bagData.GetEquipKey(EquipType.Exclusive);
         // Each refused request has no answer; the answer to the one after it comes after it.
         MPtItemEvolve.Send(spare);
@@ -92,8 +97,7 @@ public class SmithTests : HostTests
     [Fact]
     public void TheAnvilsEquipmentManagementEnhancesAWeaponAndSellsABagItem()
     {
-        CreateRecord("roleObjects[0]");
-        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        ulong spare = Spare();
         Type("drag moveJoystick 1 0 1", "tap btnAction");
         Open<EquipManageWindow>();
         Type("tap itemPrefab(Clone)");
@@ -111,8 +115,7 @@ public class SmithTests : HostTests
     [Fact]
     public void TheWeaponEnhanceWindowEnhancesAWeaponAndSellsNoWornItem()
     {
-        CreateRecord("roleObjects[0]");
-        ulong spare = DataMgr.bagData.GetBagItem(1).itemKey;
+        ulong spare = Spare();
         Type("tap btnTalk");
         WeaponEnhanceWindow window = Open<WeaponEnhanceWindow>();
         Type("tap itemPrefab(Clone)", "tap btnEnhance");
