@@ -283,33 +283,48 @@ namespace Host
             return list;
         }
 
-        // The open windows: the active windows under the UI root, the last one drawn on top.
+        // The open windows: the active windows the scenes hold (nothing opens them), then those under the
+        // UI root, the last one drawn on top.
         static List<GameObject> Windows()
         {
             var list = new List<GameObject>();
-            GameObject root = UIMixedManager.s_UIManagerGo;
-            if (root == null)
+            var roots = new List<GameObject>(Scenes.Roots);
+            roots.Add(UIMixedManager.s_UIManagerGo);
+            foreach (GameObject root in roots)
             {
-                return list;
-            }
-            foreach (Transform t in root.transform)
-            {
-                if (t.gameObject.activeInHierarchy && t.GetComponent<UIWindowBase>() != null)
+                if (root == null)
                 {
-                    list.Add(t.gameObject);
+                    continue;
+                }
+                foreach (Transform t in root.transform)
+                {
+                    if (t.gameObject.activeInHierarchy && t.GetComponent<UIWindowBase>() != null)
+                    {
+                        list.Add(t.gameObject);
+                    }
                 }
             }
             return list;
         }
 
-        // By name or by a path ending ("a/b"): in the open windows from the top one down, then in the
-        // whole scene.
+        // By name or by a path ending ("a/b"), with "#n" after it the n-th such object (from 0, in the
+        // order show lists them): in the open windows from the top one down, then in the whole scene.
         static GameObject Find(string name)
         {
+            int skip;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out skip))
+            {
+                name = name.Substring(0, hash);
+            }
+            else
+            {
+                skip = 0;
+            }
             List<GameObject> windows = Windows();
             for (int i = windows.Count - 1; i >= 0; i--)
             {
-                GameObject found = FindUnder(windows[i].transform, name.Split('/'));
+                GameObject found = FindUnder(windows[i].transform, name.Split('/'), ref skip);
                 if (found != null)
                 {
                     return found;
@@ -318,19 +333,19 @@ namespace Host
             return GameObject.Find(name);
         }
 
-        static GameObject FindUnder(Transform t, string[] path)
+        static GameObject FindUnder(Transform t, string[] path, ref int skip)
         {
             if (!t.gameObject.activeInHierarchy)
             {
                 return null;
             }
-            if (PathEndsWith(t, path))
+            if (PathEndsWith(t, path) && skip-- == 0)
             {
                 return t.gameObject;
             }
             foreach (Transform child in t)
             {
-                GameObject found = FindUnder(child, path);
+                GameObject found = FindUnder(child, path, ref skip);
                 if (found != null)
                 {
                     return found;
@@ -406,8 +421,13 @@ namespace Host
                 string option = drop.value < drop.options.Count ? drop.options[drop.value].text : "";
                 s += " [dropdown " + drop.value + ": " + option + "]";
             }
+            Toggle toggle = go.GetComponent<Toggle>();
             Button button = go.GetComponent<Button>();
-            if (button != null)
+            if (toggle != null)
+            {
+                s += toggle.isOn ? " [toggle, on]" : " [toggle, off]";
+            }
+            else if (button != null)
             {
                 s += button.interactable ? " [button]" : " [button, off]";
             }

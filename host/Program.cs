@@ -20,7 +20,7 @@ namespace Host
 
         const string Help =
             "commands (one per line):\n" +
-            "  tap <name or path>       tap an active object (the topmost window first)\n" +
+            "  tap <name or path>[#n]   tap an active object (the topmost window first; #n: the n-th match)\n" +
             "  hold <name> <seconds>    press an active object for that long\n" +
             "  drag <name> <dx> <dy> <seconds>\n" +
             "                           drag from an object by (dx, dy) and let go after that long\n" +

@@ -52,6 +52,9 @@ namespace Host
         //    otherIndicatorManager also sets OtherPlayerIndicatorManager.instance (MMonsterManager.LeaveDungeon).
         //  - MatchManager, MMonsterManager, PrefabManager, Main Camera (MCamera): read by the dungeon
         //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
+        //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
+        //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
+        //  - MainWeaponManager: the weapons' live energy, read by the item details and the repair dock.
         static readonly Node StartScene = new Node("Managers",
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
@@ -59,6 +62,9 @@ namespace Host
             new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
             new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),
+            new Node("BarrageManager", new[] { typeof(BarrageManager) }),
+            new Node("BarrageItemWindow", new[] { typeof(BarrageItemWindow) }),
+            new Node("MainWeaponManager", new[] { typeof(MainWeaponManager) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
 
         // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.
@@ -99,6 +105,11 @@ namespace Host
         // Half the side of a dungeon area: areas are 8x8 cells, centred on their place.
         const float HalfArea = 4f;
 
+        /// <summary>
+        /// The root object of each scene part built so far.
+        /// </summary>
+        public static readonly List<GameObject> Roots = new List<GameObject>();
+
         public static void Init()
         {
             Quit();
@@ -115,6 +126,7 @@ namespace Host
         public static void Quit()
         {
             SceneManager.BuildScenes.Clear();
+            Roots.Clear();
             SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
@@ -167,6 +179,7 @@ namespace Host
             // run on the whole tree, as on a scene load.
             GameObject go = Object.Instantiate(prefab);
             go.name = node.name;
+            Roots.Add(go);
             foreach (GameObject asset in assets)
             {
                 Resources.UnloadAsset(asset);

@@ -340,6 +340,9 @@ public class MProtocolManager {
             case ProtoID.MSG_TASK_INIT:
                 returnValue = ParseProtocal<MPtTaskInit>(bb);
                 break;
+            case ProtoID.MSG_TASK_FINISH:
+                returnValue = ParseProtocal<MPtTaskFinish>(bb);
+                break;
             case ProtoID.MSG_RANK_GET:
                 returnValue = ParseProtocal<MPtRankGet>(bb);
                 break;
@@ -378,6 +381,9 @@ public class MProtocolManager {
                 break;
             case ProtoID.MSG_MATCH_FRIEND_ASK:
                 returnValue = ParseProtocal<MPtMatchFriendAsk>(bb);
+                break;
+            case ProtoID.MSG_FRIEND_DELETE:
+                returnValue = ParseProtocal<MPtFriendDelete>(bb);
                 break;
             case ProtoID.MSG_FRIEND_SEARCH:
                 returnValue = ParseProtocal<MPtFriendSearch>(bb);

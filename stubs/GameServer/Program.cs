@@ -11,7 +11,11 @@ namespace GameServer
     public static class Program
     {
         private static TcpListener listener;
-        private static World world;
+
+        /// <summary>
+        /// The state of the last Start.
+        /// </summary>
+        public static World World { get; private set; }
 
         public static void Main(string[] args)
         {
@@ -29,10 +33,9 @@ namespace GameServer
         {
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            world = new World();
+            World world = World = new World();
             world.StartTimer();
-            World started = world;
-            Thread accept = new Thread(() => Accept(listener, started));
+            Thread accept = new Thread(() => Accept(listener, world));
             accept.IsBackground = true;
             accept.Start();
         }
@@ -43,7 +46,7 @@ namespace GameServer
         public static void Stop()
         {
             listener.Stop();
-            world.StopTimer();
+            World.StopTimer();
         }
 
         private static void Accept(TcpListener from, World world)

@@ -40,13 +40,12 @@ namespace GameServer
         /// </summary>
         private void EnterLevel(int level)
         {
-            JsonElement row = Tables.Row("level", level);
-            if (record == null || row.ValueKind == JsonValueKind.Undefined || record.lv < row.Int("player_level"))
+            if (record == null || !Conf.Has("level", level) || record.lv < Conf.Int("level", level, "player_level"))
             {
                 Send(998, new Writer().String("等级不足"));
                 return;
             }
-            JsonElement dungeons = row.GetProperty("dungeon_id");
+            JsonElement dungeons = Conf.Row("level", level).GetProperty("dungeon_id");
             int dungeonId = dungeons[random.Next(dungeons.GetArrayLength())].GetInt32();
             DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
@@ -66,6 +65,7 @@ namespace GameServer
             LeaveRun();
             run = next;
             run.players.Add(this);
+            dungeonId = run.key;
             maxHp = Attr(1);
             hp = maxHp;
             X = 0;
@@ -208,6 +208,19 @@ namespace GameServer
             }
         }
 
+        private int Attr(int id)
+        {
+            int[,] attrs = Attrs();
+            for (int i = 0; i < attrs.GetLength(0); i++)
+            {
+                if (attrs[i, 0] == id)
+                {
+                    return attrs[i, 1];
+                }
+            }
+            return 0;
+        }
+
         /// <summary>
         /// 28 (the monsters around the player) and 21 (a monster that has the player in range): the
         /// monster takes the player as its target.
@@ -245,7 +258,7 @@ namespace GameServer
                 p.Post(p == this ? (ushort)24 : (ushort)23, new Writer().Int(m.key));
             }
             Broadcast(run, 450, new Writer().UShort(3).Float(m.x).Float(m.y));
-            GainExp(Tables.Row("new_monster", m.id).Int("exp"));
+            GainExp(Conf.Int("new_monster", m.id, "exp"));
             if (run.type == 1)
             {
                 Progress();
@@ -260,10 +273,9 @@ namespace GameServer
         {
             int levels = 0;
             record.exp += gain;
-            JsonElement row;
-            while ((row = Tables.Row("exp", record.lv + levels)).ValueKind != JsonValueKind.Undefined && record.exp >= row.Int("exp"))
+            while (Conf.Has("exp", record.lv + levels) && record.exp >= Conf.Int("exp", record.lv + levels, "exp"))
             {
-                record.exp -= row.Int("exp");
+                record.exp -= Conf.Int("exp", record.lv + levels, "exp");
                 levels++;
             }
             record.lv += levels;
@@ -274,9 +286,7 @@ namespace GameServer
             Send(31, new Writer().Int(record.exp).Int(gain).Int(levels));
             if (levels > 0)
             {
-                Writer w = new Writer();
-                WriteAttrs(w);
-                Send(36, w);
+                SendAttrs();
             }
         }
 
@@ -286,7 +296,7 @@ namespace GameServer
         /// </summary>
         private void Progress()
         {
-            int full = Tables.Row("constant", ProgressConstant).Int("value");
+            int full = Conf.Int("constant", ProgressConstant, "value");
             int value = run.killed * full / Math.Max(run.spawned, 1);
             Broadcast(run, 30, new Writer().Int(value));
             if (value >= full && run.boss == null)
@@ -302,8 +312,12 @@ namespace GameServer
         /// </summary>
         private void Hurt(int monsterId, int bulletIndex)
         {
-            JsonElement row = Tables.Row("new_monster", monsterId);
-            if (run == null || !Alive || row.ValueKind == JsonValueKind.Undefined || bulletIndex < 1 || bulletIndex > row.GetProperty("bullet_damage").GetArrayLength())
+            if (run == null || !Alive || !Conf.Has("new_monster", monsterId))
+            {
+                return;
+            }
+            JsonElement row = Conf.Row("new_monster", monsterId);
+            if (bulletIndex < 1 || bulletIndex > row.GetProperty("bullet_damage").GetArrayLength())
             {
                 return;
             }
@@ -312,9 +326,9 @@ namespace GameServer
             Send(53, new Writer().Int(-damage));
             foreach (JsonElement buff in row.GetProperty("bullet_buff")[bulletIndex - 1].EnumerateArray())
             {
-                if (random.Next(100) < buff.Int("pr"))
+                if (random.Next(100) < buff.GetProperty("pr").GetInt32())
                 {
-                    Send(58, new Writer().Int(account.key).Int(nextBuffIndex++).Int(buff.Int("prize_id")).Int(0));
+                    Send(58, new Writer().Int(account.key).Int(nextBuffIndex++).Int(buff.GetProperty("prize_id").GetInt32()).Int(0));
                 }
             }
             if (!Alive)

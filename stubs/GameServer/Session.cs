@@ -30,6 +30,10 @@ namespace GameServer
         public void Run()
         {
             stream = client.GetStream();
+            lock (world.sync)
+            {
+                world.sessions.Add(this);
+            }
             byte[] header = new byte[8];
             try
             {
@@ -56,6 +60,7 @@ namespace GameServer
             }
             lock (world.sync)
             {
+                world.sessions.Remove(this);
                 LeaveRun();
             }
             client.Close();
@@ -89,7 +94,42 @@ namespace GameServer
                 case 74: CircleTouched(r.Int(), r.Int(), r.Float(), r.Float()); break;
                 case 76: CircleState(r.Int()); break;
                 case 310: TaskInit(); break;
-                case 997: Send(997, new Writer().UInt((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds())); break;
+                case 900: GmCommand(r.String(), r.IntList()); break;
+                case 40: Equip(r.Int(), r.Int()); break;
+                case 54: ReplaceWeapon(r.Int(), r.Int()); break;
+                case 39: Drop(false, r.Int()); break;
+                case 42: Drop(true, r.Int()); break;
+                case 105: Delete(r.ULong()); break;
+                case 106: case 109: case 110: Sell(r.ULong()); break;
+                case 107: Store(r.Bool(), r.UShort(), r.ULong()); break;
+                case 108: Unstore(r.ULong()); break;
+                case 311: TaskUpdate(r.Int(), r.Int()); break;
+                case 312: TaskFinish(r.Int()); break;
+                case 313: TaskItemFinish(r); break;
+                case 330: chatOn = true; break;
+                case 331: chatOn = false; break;
+                case 332: ChatSend(r.Int()); break;
+                case 341: RankGet(r.Int()); break;
+                case 342: RankTime(r.Int(), r.Float()); break;
+                case 345: RankPairGet(); break;
+                case 346: RankPairTime(r); break;
+                case 360: FriendsInit(); break;
+                case 361: FriendDelete(r.Int()); break;
+                case 363: FriendAgree(r.Int()); break;
+                case 364: FriendDecline(r.Int()); break;
+                case 365: FriendAsk(r.Int()); break;
+                case 366: FriendSearch(r.Int()); break;
+                case 368: RecentMatchDelete(r.Int()); break;
+                case 410: MallBuy(r.Int()); break;
+                case 401: BlackMarketDraw(r.Int()); break;
+                case 80: WearCostumes(r.IntList()); break;
+                case 102: Enhance(r.ULong()); break;
+                case 103: Evolve(r.ULong()); break;
+                case 44: ChangeLocation(r.Int(), r.Int()); break;
+                case 121: Dock(r.ULong()); break;
+                case 122: Collect(r.ULong()); break;
+                case 123: BagAdd(r.ULong()); break;
+                case 997: Send(997, new Writer().UInt((uint)Now())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;
             }
@@ -150,8 +190,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The init messages (player, items, bag, equipment, currency, role high levels), then
-        /// 161 with the town, which the client enters through MSceneManager.EnterDungeon.
+        /// The init messages (player, items, bag, equipment, currency, repair dock, role high levels,
+        /// best rank dungeon level), then 161 with the town, which the client enters through
+        /// MSceneManager.EnterDungeon.
         /// </summary>
         private void Start(Record started)
         {
@@ -160,8 +201,10 @@ namespace GameServer
             SendItems();
             SendBagItems(46, record.bag);
             SendBagItems(51, record.equip);
-            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
+            SendPurse();
+            SendDock();
             SendRoleUnlock();
+            SendRankBest();
             Send(161, new Writer().Int(TownId).Int(TownId));
         }
 
@@ -190,54 +233,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Attributes by level as Resources/conf/attr.json rows 901.. give them, damage from the
-        /// role's weapon row. Keys are the client's HeroAttr numbers.
+        /// 1: key, HP, position, level, exp, role, the attributes (Session.Bag.cs), worn and
+        /// unlocked costumes (Session.Costume.cs), name and the town.
         /// </summary>
-        private int[,] Attrs()
-        {
-            int lv = record.lv;
-            return new int[,]
-            {
-                { 1, 100 + 10 * lv }, { 3, 10 + lv }, { 4, 10 + lv }, { 5, 10 + lv }, { 6, 10 + lv },
-                { 7, 10 + lv }, { 8, lv }, { 9, 5 }, { 10, 10 },
-            };
-        }
-
-        private int Attr(int id)
-        {
-            int[,] attrs = Attrs();
-            for (int i = 0; i < attrs.GetLength(0); i++)
-            {
-                if (attrs[i, 0] == id)
-                {
-                    return attrs[i, 1];
-                }
-            }
-            return 0;
-        }
-
         private void SendPlayerInit()
         {
-            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)Attr(1)).Short(0).Short(0)
+            Writer w = new Writer().UShort((ushort)account.key).UShort((ushort)Attrs()[0, 1]).Short(0).Short(0)
                 .Int(record.lv).Int(record.exp).Int(record.roleId);
             WriteAttrs(w);
             WriteInts(w, record.costumes);
-            WriteInts(w, record.costumes);
+            WriteInts(w, record.unlocked);
             w.String(accountName).Int(TownId);
             Send(1, w);
-        }
-
-        /// <summary>
-        /// The attribute list: count, then each key and value.
-        /// </summary>
-        private void WriteAttrs(Writer w)
-        {
-            int[,] attrs = Attrs();
-            w.Int(attrs.GetLength(0));
-            for (int i = 0; i < attrs.GetLength(0); i++)
-            {
-                w.Int(attrs[i, 0]).Int(attrs[i, 1]);
-            }
         }
 
         private static void WriteInts(Writer w, List<int> list)
@@ -254,10 +261,18 @@ namespace GameServer
             Writer w = new Writer().Int(record.items.Count);
             foreach (Item item in record.items)
             {
-                w.ULong(item.key).Int(item.itemId).UShort(item.type).UShort(0).UShort(item.quality)
-                    .UShort(item.star).UShort(item.lv).UShort(0).UShort(item.energy);
+                WriteItem(w, item);
             }
             Send(101, w);
+        }
+
+        /// <summary>
+        /// MPsItemInfo: key, item id, type, stored flag, quality, star, level, a reserved field, energy.
+        /// </summary>
+        private static void WriteItem(Writer w, Item item)
+        {
+            w.ULong(item.key).Int(item.itemId).UShort(item.type).UShort(0).UShort(item.quality)
+                .UShort(item.star).UShort(item.lv).UShort(0).UShort(item.energy);
         }
 
         /// <summary>
@@ -274,7 +289,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 20: key, id, type (0 town), level, position, seed. Only the town is reached from the start.
+        /// 20: key, id, type (0 town), level, position, seed. Another key is a dungeon run's
+        /// (Session.Dungeon.cs).
         /// </summary>
         private void ChangeDungeon(int dungeon)
         {
@@ -288,31 +304,8 @@ namespace GameServer
                 return;
             }
             LeaveRun();
+            dungeonId = dungeon;
             Send(20, new Writer().Int(dungeon).Int(dungeon).UShort(0).UShort(0).Float(0f).Float(0f).Int(random.Next()));
-        }
-
-        /// <summary>
-        /// 310: finished count, the three task ids, special id (none), isSpecial, then each task
-        /// with one progress entry (index, count, isSpecial).
-        /// </summary>
-        private void TaskInit()
-        {
-            if (record == null)
-            {
-                return;
-            }
-            List<int> ids = new List<int>(record.tasks.Keys);
-            Writer w = new Writer().UShort((ushort)record.finishedTasks);
-            for (int i = 0; i < 3; i++)
-            {
-                w.Int(i < ids.Count ? ids[i] : 0);
-            }
-            w.Int(0).UShort(0).Int(record.tasks.Count);
-            foreach (KeyValuePair<int, int> task in record.tasks)
-            {
-                w.Int(task.Key).Int(1).Int(0).Int(task.Value).UShort(0);
-            }
-            Send(310, w);
         }
     }
 }

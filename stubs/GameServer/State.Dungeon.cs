@@ -92,7 +92,7 @@ namespace GameServer
         /// </summary>
         public Monster Spawn(DungeonRun run, int id, float x, float y)
         {
-            int hp = Tables.Row("new_monster", id).Int("hp");
+            int hp = Conf.Int("new_monster", id, "hp");
             Monster monster = new Monster { key = nextMonsterKey++, id = id, hp = hp, maxHp = hp, x = x, y = y, reload = ReloadSeconds };
             run.monsters[monster.key] = monster;
             run.spawned++;
@@ -104,14 +104,7 @@ namespace GameServer
         /// </summary>
         public static int MonsterOfType(int type)
         {
-            foreach (var row in Tables.Rows("new_monster"))
-            {
-                if (row.Int("type") == type)
-                {
-                    return row.Int("monsterid");
-                }
-            }
-            return 0;
+            return Conf.Ids("new_monster", row => row.GetProperty("type").GetInt32() == type)[0];
         }
 
         public float Spread()

@@ -5,27 +5,34 @@
 //  - an array the code sizes itself (a field initializer such as `new T[6]`) keeps its size; each null
 //    slot gets a blank of the element type (a Component or GameObject element: a child GameObject named
 //    "<field>[<index>]" carrying it);
-//  - an array the code leaves null gets BlankArrayLength blank entries, as if the prefab had set that
+//  - an array the code leaves null gets as many entries as the prefab's file lists parts
+//    "<field>[<index>]" for (below), else BlankArrayLength blank entries, as if the prefab had set that
 //    many: blank objects for UnityEngine.Object elements, default values for structs and enums, ""
 //    for strings.
-// Lists are left empty, as Unity deserializes a list the prefab does not fill. A field of a
-// [Serializable] project class gets an instance whose fields are filled the same way.
+// Lists are left empty, as Unity deserializes a list the prefab does not fill, unless the prefab's file
+// lists parts for them (below). A field of a [Serializable] project class gets an instance whose fields
+// are filled the same way.
 // A prefab with a file at its path (Resources/<path>.json) is still a blank placeholder, plus the parts
 // the file lists: {"child/path": ["Component", ...], ...}, each path under the prefab's root ("" is the
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
-// component in the prefab, as the editor does; "Component.member=value" sets a value, an array as
-// comma-separated items, an object as the path of a part); "tag=T" and "layer=L" set the part's tag and
-// layer, "animationEnd=trigger:Method" the animation event at the end of the state that trigger starts
-// on the part's Animator, and "prefab" makes the part a prefab asset of its own that the field of its
-// name refers to (taken out of the hierarchy once the prefab is made, as a template the code
-// instantiates). The parts are made
-// first; a field is then set to the listed part under its owner named like it (an array element:
+// component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
+// enum or text field or property (of the root's behaviour too, listed under ""),
+// "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
+// else of the prefab, "MainWindow.circleAreaScenes=Dungeon2,Dungeon3" an array of comma-separated
+// items; the entry "inactive" makes the part start switched off, as a template row does; "Prefab" makes
+// the part a prefab asset that its fields refer to, outside the hierarchy; "tag=T" and "layer=L" set
+// the part's tag and layer; "animationEnd=trigger:Method" is the animation event at the end of the
+// state that trigger starts on the part's Animator).
+// The parts are made first and get their components deepest first, before the root's behaviour; a
+// field is then set to the listed part under its owner named like it (an array or list element:
 // "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
-// code finds by name or reaches through a GameObject field, and a blank cannot guess. The components of
-// deeper parts are added first.
+// code finds by name or reaches through a GameObject field, and a blank cannot guess.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -35,73 +42,114 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         const int BlankArrayLength = 4;
+        const string PrefabMark = "Prefab";
+        const string Inactive = "inactive";
+        static readonly string[] s_Settings = { "tag", "layer", "animationEnd" };
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
+        static readonly List<KeyValuePair<GameObject, string>> s_LayoutReferences = new List<KeyValuePair<GameObject, string>>();
 
         internal static GameObject MakePrefab(string name, string layout = null)
         {
             GameObject go = new GameObject(name, true);
             go.m_PlaceholderDepth = 0;
             List<KeyValuePair<GameObject, JsonElement>> parts = layout != null ? MakeParts(go, layout) : null;
+            // An object reference the file sets gets no blank first.
+            s_LayoutReferences.Clear();
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                        if (c.GetString().Contains('=') && !IsSetting(c.GetString())) s_LayoutReferences.Add(new KeyValuePair<GameObject, string>(part.Key, c.GetString().Split('=')[0].Split('.')[1]));
+            // The listed components first, the deepest parts' first, so that a field set to a part finds
+            // its component there (also one of a subclass of its type); the wiring and values last, as
+            // they may name the root's behaviour.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts.OrderByDescending(p => Depth(p.Key.m_Transform)))
+                    foreach (JsonElement c in part.Value.EnumerateArray())
+                        if (c.GetString() != Inactive && c.GetString() != PrefabMark && !IsSetting(c.GetString())) PartComponent(part.Key, c.GetString(), name);
             Type t = FindBehaviour(name);
-            if (t != null) go.AddComponent(t);
-            var templates = new List<GameObject>();
+            if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
             if (parts != null)
                 foreach (KeyValuePair<GameObject, JsonElement> part in parts)
                     foreach (JsonElement c in part.Value.EnumerateArray())
                     {
-                        // "Component" or "Component.event=Target.Method" (an editor-wired call).
+                        if (c.GetString() == Inactive)
+                        {
+                            part.Key.m_ActiveSelf = false;
+                            continue;
+                        }
+                        if (c.GetString() == PrefabMark)
+                        {
+                            continue;
+                        }
+                        // "Component", "Component.event=Target.Method" (an editor-wired call) or
+                        // "Component.field=value".
                         string[] wiring = c.GetString().Split('=');
-                        if (wiring[0] == "tag") { part.Key.tag = wiring[1]; continue; }
-                        if (wiring[0] == "layer") { part.Key.layer = LayerMask.NameToLayer(wiring[1]); continue; }
-                        if (wiring[0] == "prefab") { templates.Add(part.Key); continue; }
-                        if (wiring[0] == "animationEnd") { string[] end = wiring[1].Split(':'); part.Key.GetComponent<Animator>().m_EndEvents[end[0]] = end[1]; continue; }
+                        if (IsSetting(c.GetString()))
+                        {
+                            Set(part.Key, wiring[0], wiring[1]);
+                            continue;
+                        }
                         string[] comp = wiring[0].Split('.');
-                        Type ct = FindComponent(comp[0]);
-                        if (ct == null) throw new ArgumentException("no component type " + comp[0] + " for a part of " + name);
-                        Component added = part.Key.GetComponent(ct) ?? part.Key.AddComponent(ct);
+                        Component added = PartComponent(part.Key, c.GetString(), name);
+                        Type ct = added.GetType();
                         if (wiring.Length < 2) continue;
                         PropertyInfo p = ct.GetProperty(comp[1]);
                         FieldInfo f = p == null ? ct.GetField(comp[1]) : null;
                         Type mt = p != null ? p.PropertyType : f.FieldType;
-                        if (!typeof(Events.UnityEvent).IsAssignableFrom(mt))
+                        if (typeof(Events.UnityEventBase).IsAssignableFrom(mt))
                         {
-                            // "Component.member=value": a value the editor set; for an object, the
-                            // part at that path under the prefab's root (or its component).
-                            object v = typeof(Object).IsAssignableFrom(mt) ? Part(go, wiring[1], mt) : Value(mt, wiring[1]);
-                            if (p != null) p.SetValue(added, v); else f.SetValue(added, v);
+                            string[] call = wiring[1].Split('.');
+                            Object target = FindIn(go, call[0]) ?? FindInScene(call[0]);
+                            ((Events.UnityEventBase)(p != null ? p.GetValue(added) : f.GetValue(added))).AddPersistentCall(target, call[1]);
                             continue;
                         }
-                        string[] call = wiring[1].Split('.');
-                        Object target = FindIn(go, call[0]);
-                        var ev = (Events.UnityEvent)(p != null ? p.GetValue(added) : f.GetValue(added));
-                        ev.AddPersistentCall(target, call[1]);
+                        object value = typeof(Object).IsAssignableFrom(mt) ? FindIn(part.Key, wiring[1]) ?? FindIn(go, wiring[1]) : Value(mt, wiring[1]);
+                        if (p != null) p.SetValue(added, value); else f.SetValue(added, value);
                     }
-            foreach (GameObject template in templates)
-            {
-                template.m_Transform.SetParent(null, false);
-                template.SetAsset(true);
-            }
+            // A part marked "Prefab" is a prefab asset that a field refers to, not a child.
+            if (parts != null)
+                foreach (KeyValuePair<GameObject, JsonElement> part in parts)
+                    if (part.Value.EnumerateArray().Any(c => c.GetString() == PrefabMark))
+                    {
+                        part.Key.m_Asset = true;
+                        part.Key.m_Transform.SetParent(null, false);
+                    }
+            s_LayoutReferences.Clear();
             return go;
         }
 
-        static Object Part(GameObject root, string path, Type type)
+        static bool IsSetting(string entry)
         {
-            Transform t = path.Length > 0 ? root.m_Transform.Find(path) : root.m_Transform;
-            return type == typeof(GameObject) ? t.m_GameObject : (Object)t.m_GameObject.GetComponent(type);
+            return s_Settings.Contains(entry.Split('=')[0]);
         }
 
-        // A number, bool, enum or string as written, or a comma-separated array of them.
+        static void Set(GameObject part, string setting, string value)
+        {
+            if (setting == "tag") part.tag = value;
+            else if (setting == "layer") part.layer = LayerMask.NameToLayer(value);
+            else part.GetComponent<Animator>().m_EndEvents[value.Split(':')[0]] = value.Split(':')[1];
+        }
+
+        // A number, enum or text as written, or an array of comma-separated items.
         static object Value(Type type, string text)
         {
             if (type.IsArray)
             {
                 string[] items = text.Split(',');
-                Array arr = Array.CreateInstance(type.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) arr.SetValue(Value(type.GetElementType(), items[i]), i);
-                return arr;
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Value(type.GetElementType(), items[i]), i);
+                return array;
             }
-            if (type.IsEnum) return Enum.Parse(type, text);
-            return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+            return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        // The component an entry names, on the part (added if it is not there yet).
+        static Component PartComponent(GameObject part, string entry, string prefab)
+        {
+            string type = entry.Split('=')[0].Split('.')[0];
+            Type ct = FindComponent(type);
+            if (ct == null) throw new ArgumentException("no component type " + type + " for a part of " + prefab);
+            return part.GetComponent(ct) ?? part.AddComponent(ct);
         }
 
         internal static Object MakeAsset(Type type, string name, string layout = null)
@@ -138,16 +186,7 @@ namespace UnityEngine
                 }
                 parts.Add(new KeyValuePair<GameObject, JsonElement>(go, part.Value));
             }
-            // Deeper parts first, so that a part's own components (a UI graphic turns its Transform
-            // into a RectTransform) are there before a component above it refers to it.
-            var depths = new Dictionary<GameObject, int>();
-            foreach (KeyValuePair<GameObject, JsonElement> part in parts)
-            {
-                int depth = 0;
-                for (Transform t = part.Key.m_Transform; t != root.m_Transform; t = t.m_Parent) depth++;
-                depths[part.Key] = depth;
-            }
-            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderByDescending(parts, p => depths[p.Key]));
+            return parts;
         }
 
         // A project MonoBehaviour, else an engine component, of that class name.
@@ -198,9 +237,10 @@ namespace UnityEngine
                 if (value == null)
                 {
                     // As after Unity's deserialization, a serialized list is empty, not null.
-                    if (ft.IsGenericType) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                    if (ft.IsGenericType) { f.SetValue(target, FillList((IList)Activator.CreateInstance(ft), ft.GetGenericArguments()[0], f.Name, owner)); continue; }
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
+                        if (s_LayoutReferences.Exists(r => ReferenceEquals(r.Key, owner) && r.Value == f.Name)) continue;
                         Object blank = MakeBlank(ft, f.Name, owner, depth);
                         if (blank != null) f.SetValue(target, blank);
                         continue;
@@ -216,7 +256,13 @@ namespace UnityEngine
 
         static Array FillArray(Array arr, Type et, string name, GameObject owner, int depth)
         {
-            if (arr == null) arr = Array.CreateInstance(et, BlankArrayLength);
+            if (arr == null)
+            {
+                // As many as the listed parts "<field>[<index>]", else BlankArrayLength.
+                int listed = 0;
+                while (FindPart(owner.m_Transform, name + "[" + listed + "]") != null) listed++;
+                arr = Array.CreateInstance(et, listed > 0 ? listed : BlankArrayLength);
+            }
             for (int i = 0; i < arr.Length; i++)
             {
                 if (arr.GetValue(i) != null) continue;
@@ -224,6 +270,23 @@ namespace UnityEngine
                 else if (typeof(Object).IsAssignableFrom(et)) arr.SetValue(MakeBlank(et, name + "[" + i + "]", owner, depth), i);
             }
             return arr;
+        }
+
+        static int Depth(Transform t)
+        {
+            int depth = 0;
+            for (; t.m_Parent != null; t = t.m_Parent) depth++;
+            return depth;
+        }
+
+        // A list of objects holds the listed parts "<field>[0]", "<field>[1]", ... under its owner, as far
+        // as they go.
+        static IList FillList(IList list, Type et, string name, GameObject owner)
+        {
+            if (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) return list;
+            for (GameObject part; (part = FindPart(owner.m_Transform, name + "[" + list.Count + "]")) != null; )
+                list.Add(et == typeof(GameObject) ? part : (object)(part.GetComponent(et) ?? part.AddComponent(et)));
+            return list;
         }
 
         static Object MakeBlank(Type ft, string name, GameObject owner, int depth)
@@ -250,6 +313,15 @@ namespace UnityEngine
         }
 
         // The component of that class name on go or under it, active or not.
+        // A scene object's component of that class name (a manager the window's controls call).
+        static Component FindInScene(string typeName)
+        {
+            foreach (GameObject go in EngineLoop.SceneObjects())
+                foreach (Component c in go.m_Components)
+                    if (c.GetType().Name == typeName) return c;
+            return null;
+        }
+
         static Component FindIn(GameObject go, string typeName)
         {
             foreach (Component c in go.m_Components)
