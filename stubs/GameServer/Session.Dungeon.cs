@@ -1,13 +1,14 @@
-// Part of the game-server stand-in: the fight in a dungeon run (State.Dungeon.cs). 161 (a level) makes a
-// run and 20 with its key enters it; the client then asks for the map seed (18) and reports the areas it
-// generated from it (19), in which the server spawns monsters (26). Hits on monsters (4) lower their hp
-// and kill them for experience (31) and boss progress (30); the full progress summons the players to
-// the boss dungeon (75). Monsters that spotted a player (28, 21) chase and shoot at it (10, 25); their
-// hits (13) lower the player's hp (53) and apply the bullet's buffs (58), down to death (37). Magic
-// circles (74, 76) call a wave of monsters once.
+// Part of the game-server stand-in: the fight in a dungeon run (State.Dungeon.cs). 161 (a level) or 162
+// (a dungeon key) makes a run and 20 with its key enters it; the client then asks for the map seed (18)
+// and reports the areas it generated from it (19), in which the server spawns monsters (26). Hits on
+// monsters (4) lower their hp and kill them for experience (31) and boss progress (30); the full
+// progress summons the players to the boss dungeon (75). Monsters that spotted a player (28, 21) chase
+// and shoot at it (10, 25); their hits (13) lower the player's hp (53) and apply the bullet's buffs
+// (58), down to death (37). Magic circles (74, 76) call a wave of monsters once.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace GameServer
@@ -18,6 +19,7 @@ namespace GameServer
         // Fixed point of positions in sync messages (MPt*: short / 16).
         private const float Fixed = 16f;
         private const int ProgressConstant = 12;
+        private const int DungeonKeyType = 7;
         // Monsters in each area, and those a magic circle calls.
         private const int MonstersPerArea = 2;
         private const int WaveSize = 2;
@@ -47,6 +49,29 @@ namespace GameServer
             }
             JsonElement dungeons = Conf.Row("level", level).GetProperty("dungeon_id");
             int dungeonId = dungeons[random.Next(dungeons.GetArrayLength())].GetInt32();
+            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
+            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+        }
+
+        /// <summary>
+        /// 162: a dungeon key in the record's bag (an item of type 7 whose param is the dungeon and
+        /// the level) opens a run as 161 does, whatever the player's level; the client then throws
+        /// the key away (39).
+        /// </summary>
+        private void EnterWithKey(int dungeonId, int level)
+        {
+            bool hasKey = record != null && record.bag.Values.Any(key =>
+            {
+                JsonElement item = Conf.Row("item", record.Find(key).itemId);
+                JsonElement param = item.GetProperty("param");
+                return item.GetProperty("type").GetInt32() == DungeonKeyType && param.GetArrayLength() == 2
+                    && param[0].GetInt32() == dungeonId && param[1].GetInt32() == level;
+            });
+            if (!hasKey)
+            {
+                Send(998, new Writer().String("没有钥匙"));
+                return;
+            }
             DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }

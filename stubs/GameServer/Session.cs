@@ -82,6 +82,7 @@ namespace GameServer
                 case 34: StartRecord(r.Int()); break;
                 case 20: ChangeDungeon(r.Int()); break;
                 case 161: EnterLevel(r.Int()); break;
+                case 162: EnterWithKey(r.Int(), r.Int()); break;
                 case 18: SendDungeonInfo(); break;
                 case 19: Generated(r); break;
                 case 26: SendMonsters(); break;

@@ -214,4 +214,24 @@ public class FightTests : HostTests
         Type("wait 3", "tap btnBg");
         Assert.False(levelUp.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ADungeonKeyFromTheBagEntersItsDungeonOnceConfirmedAndIsUsedUp()
+    {
+        CreateRecord("roleObjects[0]");
+        // The GM table gives the key of dungeon 3, level 1 (item 13001); it lands in bag slot 2.
+        Type("drag moveJoystick 0 -1 1");
+        Open<GMWindow>();
+        Type("type input 13001", "tap btn");
+        WaitUntil(() => DataMgr.bagData.GetBagItem(2) != null);
+        Type("tap btnClose", "tap btnBag", "tap nonEquipManager/commonItemPrefab(Clone)#1", "tap btnEnterDungeon");
+        Open<ConfirmWindow>();
+        Type("tap btnCancel", "wait 0.3");
+        Assert.Equal("Town", SceneManager.GetActiveScene().name);
+        Assert.Equal(13001, DataMgr.bagData.GetBagItem(2).cfgId);
+
+        Type("tap btnEnterDungeon", "tap btnOK");
+        WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon3" && MSceneManager.instance.isInDungeon);
+        Assert.Null(DataMgr.bagData.GetBagItem(2));
+    }
 }
