@@ -1,10 +1,10 @@
 // Part of the game-server stand-in: the fight in a dungeon run (State.Dungeon.cs). 161 (a level) or 162
 // (a dungeon key) makes a run and 20 with its key enters it; the client then asks for the map seed (18)
 // and reports the areas it generated from it (19), in which the server spawns monsters (26). Hits on
-// monsters (4) lower their hp and kill them for experience (31) and boss progress (30); the full
-// progress summons the players to the boss dungeon (75). Monsters that spotted a player (28, 21) chase
-// and shoot at it (10, 25); their hits (13) lower the player's hp (53) and apply the bullet's buffs
-// (58), down to death (37). Magic circles (74, 76) call a wave of monsters once.
+// monsters (4) lower their hp and kill them for experience (31), which also fills the boss progress
+// (30); the full progress summons the players to the boss dungeon (75). Monsters that spotted a player
+// (28, 21) chase and shoot at it (10, 25); their hits (13) lower the player's hp (53) and apply the
+// bullet's buffs (58), down to death (37). Magic circles (74, 76) call a wave of monsters once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -277,16 +277,16 @@ namespace GameServer
                 return;
             }
             run.monsters.Remove(m.key);
-            run.killed++;
             foreach (Session p in run.players.ToArray())
             {
                 p.Post(p == this ? (ushort)24 : (ushort)23, new Writer().Int(m.key));
             }
             Broadcast(run, 450, new Writer().UShort(3).Float(m.x).Float(m.y));
-            GainExp(Conf.Int("new_monster", m.id, "exp"));
+            int exp = Conf.Int("new_monster", m.id, "exp");
+            GainExp(exp);
             if (run.type == 1)
             {
-                Progress();
+                Progress(exp);
             }
         }
 
@@ -316,15 +316,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 30: the share of the run's monsters killed, out of constant 12; when it is full the boss
-        /// dungeon is made and 75 summons the players to it.
+        /// 30: a kill's experience adds to the boss progress, up to constant 12; when it is full the
+        /// boss dungeon is made and 75 summons the players to it.
         /// </summary>
-        private void Progress()
+        private void Progress(int exp)
         {
             int full = Conf.Int("constant", ProgressConstant, "value");
-            int value = run.killed * full / Math.Max(run.spawned, 1);
-            Broadcast(run, 30, new Writer().Int(value));
-            if (value >= full && run.boss == null)
+            run.progress = Math.Min(run.progress + exp, full);
+            Broadcast(run, 30, new Writer().Int(run.progress));
+            if (run.progress >= full && run.boss == null)
             {
                 run.boss = world.NewRun(BossDungeonId, run.level, 2, run.mode);
                 Broadcast(run, 75, new Writer().Int(run.boss.key).Int(0));

@@ -39,8 +39,10 @@ namespace GameServer
         public readonly SortedDictionary<int, Monster> monsters = new SortedDictionary<int, Monster>();
         public bool generated;
         public readonly HashSet<int> circles = new HashSet<int>();
-        public int spawned;
-        public int killed;
+        /// <summary>
+        /// The experience of the monsters killed: the boss progress.
+        /// </summary>
+        public int progress;
         /// <summary>
         /// The boss dungeon the players are summoned to once the progress is full.
         /// </summary>
@@ -51,10 +53,10 @@ namespace GameServer
     {
         // Monster movement and fire, per second and per shot.
         public const float TickSeconds = 0.2f;
-        private const float MonsterSpeed = 2.5f;
+        private const float MonsterSpeed = 1.5f;
         private const float KeepDistance = 3f;
         private const float ShootRange = 6f;
-        private const float ReloadSeconds = 2f;
+        private const float ReloadSeconds = 3f;
 
         private readonly Dictionary<int, DungeonRun> runs = new Dictionary<int, DungeonRun>();
         private int nextRunKey = 1001;
@@ -64,7 +66,8 @@ namespace GameServer
 
         public DungeonRun NewRun(int dungeonId, int level, ushort type, int mode)
         {
-            DungeonRun run = new DungeonRun { key = nextRunKey++, dungeonId = dungeonId, level = level, type = type, mode = mode, seed = random.Next() };
+            // The map's seed is the run's key: the first run after a start always gets the same map.
+            DungeonRun run = new DungeonRun { key = nextRunKey, dungeonId = dungeonId, level = level, type = type, mode = mode, seed = nextRunKey++ };
             runs[run.key] = run;
             return run;
         }
@@ -95,7 +98,6 @@ namespace GameServer
             int hp = Conf.Int("new_monster", id, "hp");
             Monster monster = new Monster { key = nextMonsterKey++, id = id, hp = hp, maxHp = hp, x = x, y = y, reload = ReloadSeconds };
             run.monsters[monster.key] = monster;
-            run.spawned++;
             return monster;
         }
 

@@ -123,8 +123,8 @@ public class FightTests : HostTests
         int before = Hero.hp;
         AtHostPace(5f, () => Hero.hp < before);
         int hit = Hero.hp;
-        // One bullet's damage (new_monster: 5) and its buff (buff 2: blind for 1000 ms).
-        Assert.Equal(before - 5, hit);
+        // One bullet's damage (new_monster: 2) and its buff (buff 2: blind for 1000 ms).
+        Assert.Equal(before - 2, hit);
         AtHostPace(0.2f, () => blind.activeSelf);
         Assert.True(blind.activeSelf);
         // A volley as a shoot message (25) fires it reaches the hero within the second.
@@ -144,7 +144,7 @@ public class FightTests : HostTests
         }
     }
 
-    // Hits as the hero's bullets report them (4): ten kill a monster of hp 50 (damage 5 to 10).
+    // Hits as the hero's bullets report them (4): ten kill a monster of hp 30 (damage 5 to 10).
     static void Kill(IEnumerable<int> keys)
     {
         foreach (int key in keys.ToList())
@@ -179,11 +179,10 @@ public class FightTests : HostTests
         Dictionary<int, MMonster> monsters = EnterDungeon();
         MainWindow main = UIMixedManager.GetUI<MainWindow>();
         Slider progress = main.GetComponentInChildren<MProgressSystem>().progress;
-        int total = monsters.Count;
         Kill(monsters.Keys.Take(1));
-        // Out of constant 12 (100).
+        // A kill's experience (10) out of constant 12 (100).
         WaitUntil(() => progress.value > 0);
-        Assert.Equal(100 / total / 100f, progress.value, 3);
+        Assert.Equal(0.1f, progress.value, 3);
 
         Kill(monsters.Keys);
         WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon2");
@@ -199,8 +198,8 @@ public class FightTests : HostTests
         // Five monsters of 10 experience: level 2.
         Kill(monsters.Keys.Take(5));
         WaitUntil(() => DataMgr.playerData.lv == 2);
-        // Bullets of new_monster 1 (5 each) as the hero reports them (13), more than its hp.
-        for (int i = 0; i < 30; i++)
+        // Bullets of new_monster 1 (2 each) as the hero reports them (13), more than its hp.
+        for (int i = 0; i < 60; i++)
         {
             MPtBeHurtByMonster.Send(MProtocolManager.SendByteBuffer, 1, 1);
         }
