@@ -55,6 +55,7 @@ namespace Host
         //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
         //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
         //  - MainWeaponManager: the weapons' live energy, read by the item details and the repair dock.
+        //  - DropItemsManager: the notices of picked drops, one DropInfoWindow every 2 seconds.
         static readonly Node StartScene = new Node("Managers",
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
@@ -65,6 +66,7 @@ namespace Host
             new Node("BarrageManager", new[] { typeof(BarrageManager) }),
             new Node("BarrageItemWindow", new[] { typeof(BarrageItemWindow) }),
             new Node("MainWeaponManager", new[] { typeof(MainWeaponManager) }),
+            new Node("DropItemsManager", new[] { typeof(DropItemsManager) }),
             new Node("Main Camera", new[] { typeof(Camera), typeof(MCamera) }));
 
         // The town (dungeon 1). The player enters at (0, 0), inside walls around x -8..8, y -5..5.
@@ -252,7 +254,8 @@ namespace Host
 
         // The area prefabs: one open area for every set of two or more exits (bit d-1 of the mask is
         // exit direction d), and a normal and a big closed area for each single exit; the big one holds
-        // the magic circle. Each has the "MiniMap" child AreaObject shows on entry.
+        // the magic circle, an open one a treasure box of tier 1. Each has the "MiniMap" child AreaObject
+        // shows on entry.
         static void BuildGrid(GameObject go)
         {
             MapGenerator generator = go.GetComponent<MapGenerator>();
@@ -289,6 +292,12 @@ namespace Host
             area.localRightTop = new Vector2(HalfArea, HalfArea);
             area.cellHalfNumberWidth = area.cellHalfNumberHeight = HalfArea;
             Child(go, "MiniMap");
+            if (type == AREA_TYPE.OPEN_NORMAL)
+            {
+                GameObject box = Resources.Load<GameObject>("scene/TreasureBox");
+                Resources.UnloadAsset(box);
+                box.transform.SetParent(go.transform, false);
+            }
             if (type == AREA_TYPE.CLOSE_BIG)
             {
                 GameObject circle = Child(go, "MagicCircle", typeof(CircleCollider2D), typeof(MMagicCircle));

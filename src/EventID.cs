@@ -174,7 +174,6 @@ public static class EventID
     public const int UIFunctionRefresh = 166;
 
     public const int MainWindowFlyToCoin = 167;
-    public const int MainWindowFloatIcon = 168;
     public const int SetImageGuidanceState = 169;
     public const int CircleAreaCountUIHide = 170;
     public const int SkillIdentifierUnlock = 171;

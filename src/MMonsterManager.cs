@@ -184,7 +184,7 @@ public class MMonsterManager : MMonoBehaviour
     }
 
     /// <summary>
-    /// Dispatch by itemId: 2 gold, 3 energy, 6 a floating currency icon only, 1000 to 2000 a
+    /// Dispatch by itemId: 2 gold, 3 energy, 6 a skill stone icon only, 1000 to 2000 a
     /// treasure box, 2001 to 3000 loot with quality forced to 4, anything else plain loot.
     /// </summary>
     private void OnDropUpdate(object proto)
@@ -210,8 +210,8 @@ public class MMonsterManager : MMonoBehaviour
             else if (type == 6)
             {
                 Sprite icon = ResourceManager.LoadPngFromBundle("icon_currency", 6, null) as Sprite;
-                // Spawns no object; it only raises a floating icon at the drop's screen position.
-                EventManager.CallEvent(EventID.MainWindowFloatIcon, new object[] { icon, MCamera.instance.ca.WorldToScreenPoint(new Vector3(dropUpdate.list[index].x, dropUpdate.list[index].y)) });
+                // Spawns no object; the icon flies from the drop's screen position to the skill stones.
+                EventManager.CallEvent(EventID.MainWindowFlyToSkillStone, new object[] { icon, MCamera.instance.ca.WorldToScreenPoint(new Vector3(dropUpdate.list[index].x, dropUpdate.list[index].y)) });
             }
             else if (type >= 1000 && type <= 2000)
             {

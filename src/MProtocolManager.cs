@@ -192,6 +192,9 @@ public class MProtocolManager {
             case ProtoID.MSG_DROP_UPDATE:
                 returnValue = ParseProtocal<MPtDropUpdate>(bb);
                 break;
+            case ProtoID.MSG_DROP_INIT:
+                returnValue = bb;
+                break;
             case ProtoID.MSG_BAG_DELETE:
                 returnValue = ParseProtocal<MPtBagDelete>(bb);
                 break;

@@ -95,6 +95,7 @@ namespace GameServer
             hp = maxHp;
             X = 0;
             Y = 0;
+            Send(48, new Writer());
             Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort(run.type).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
         }
 
@@ -281,7 +282,7 @@ namespace GameServer
             {
                 p.Post(p == this ? (ushort)24 : (ushort)23, new Writer().Int(m.key));
             }
-            Broadcast(run, 450, new Writer().UShort(3).Float(m.x).Float(m.y));
+            DropLoot(m);
             int exp = Conf.Int("new_monster", m.id, "exp");
             GainExp(exp);
             if (run.type == 1)

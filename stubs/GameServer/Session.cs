@@ -94,6 +94,12 @@ namespace GameServer
                 case 28: for (int n = r.Int(); n > 0; n--) { Spotted(r.Int()); r.Float(); } break;
                 case 74: CircleTouched(r.Int(), r.Int(), r.Float(), r.Float()); break;
                 case 76: CircleState(r.Int()); break;
+                case 38: Pick(r.Int()); break;
+                case 50: UsePotion(r.Int()); break;
+                case 151: CollectCoins(); break;
+                case 91: ChargeWeapon(); break;
+                case 153: ClaimSkillStone(); break;
+                case 301: OpenTreasure(r.Int(), r.Float(), r.Float()); break;
                 case 310: TaskInit(); break;
                 case 900: GmCommand(r.String(), r.IntList()); break;
                 case 40: Equip(r.Int(), r.Int()); break;
@@ -203,6 +209,7 @@ namespace GameServer
             SendBagItems(46, record.bag);
             SendBagItems(51, record.equip);
             SendPurse();
+            SendPotions();
             SendDock();
             SendRoleUnlock();
             SendRankBest();

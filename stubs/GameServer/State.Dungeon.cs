@@ -21,7 +21,7 @@ namespace GameServer
         public float reload;
     }
 
-    public class DungeonRun
+    public partial class DungeonRun
     {
         public int key;
         public int dungeonId;

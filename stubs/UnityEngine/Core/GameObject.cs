@@ -208,6 +208,7 @@ namespace UnityEngine
         internal void DestroyNow()
         {
             if (m_Destroyed) return;
+            Physics2D.EndContacts(this);
             if (activeInHierarchy) Propagate(false);
             MarkDestroyed();
             Transform p = m_Transform.m_Parent;

@@ -116,6 +116,25 @@ namespace UnityEngine
 
         internal static void ResetContacts() { s_Contacts.Clear(); }
 
+        // A collider of the object (or under it) that is destroyed ends its contacts at once, while
+        // both objects still hold their components, as Unity's callbacks on disable do.
+        internal static void EndContacts(GameObject go)
+        {
+            foreach (var pair in new List<KeyValuePair<long, Tuple<Collider2D, Collider2D>>>(s_Contacts))
+                if (Under(pair.Value.Item1.transform, go.transform) || Under(pair.Value.Item2.transform, go.transform))
+                {
+                    s_Contacts.Remove(pair.Key);
+                    SendPair(pair.Value, "OnTriggerExit2D");
+                }
+        }
+
+        static bool Under(Transform t, Transform root)
+        {
+            for (; t != null; t = t.m_Parent)
+                if (t == root) return true;
+            return false;
+        }
+
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             var list = new List<Collider2D>();
