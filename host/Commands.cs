@@ -227,8 +227,8 @@ namespace Host
             });
         }
 
-        // Begins a drag on the object, moves the pointer by offset at once and ends the drag after
-        // the seconds.
+        // Presses the object, begins a drag on it, moves the pointer by offset at once and lets go
+        // after the seconds (pointer up, then the drag's end), as the EventSystem orders them.
         static int Drag(string name, Vector2 offset, float seconds, float frameTime)
         {
             GameObject target = Find(name);
@@ -239,11 +239,23 @@ namespace Host
                 return 0;
             }
             PointerEventData data = Pointer(target);
+            GameObject pressed = Handler<IPointerDownHandler>(target);
+            if (pressed != null)
+            {
+                Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
+            }
             data.pointerDrag = dragged;
             Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
             data.position += offset;
             Execute<IDragHandler>(dragged, h => h.OnDrag(data));
-            return Later(seconds, frameTime, () => Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data)));
+            return Later(seconds, frameTime, () =>
+            {
+                if (pressed != null)
+                {
+                    Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+                }
+                Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
+            });
         }
 
         // The first object from go up to the root with an enabled handler of T.

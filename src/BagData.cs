@@ -198,7 +198,7 @@ public class BagData : MObject, IMData
         }
         if (currentEquipSelectedExclusive)
         {
-            EventManager.CallEvent(EventID.BagExclusiveUpdate);
+            EventManager.CallEvent(EventID.UpdateSkills);
             EventManager.CallEvent(EventID.BagSelectStateUpdate);
         }
     }

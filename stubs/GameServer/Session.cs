@@ -100,6 +100,10 @@ namespace GameServer
                 case 91: ChargeWeapon(); break;
                 case 153: ClaimSkillStone(); break;
                 case 301: OpenTreasure(r.Int(), r.Float(), r.Float()); break;
+                case 70: SkillHit(r); break;
+                case 71: SkillBegin(71, r); break;
+                case 72: HurtMonster(r.Int()); break;
+                case 73: SkillBegin(73, r); break;
                 case 310: TaskInit(); break;
                 case 900: GmCommand(r.String(), r.IntList()); break;
                 case 40: Equip(r.Int(), r.Int()); break;

@@ -31,6 +31,7 @@ namespace GameServer
         public float Float() { return r.ReadSingle(); }
         public ulong ULong() { return r.ReadUInt64(); }
         public bool Bool() { return r.ReadByte() != 0; }
+        public int Left { get { return (int)(r.BaseStream.Length - r.BaseStream.Position); } }
 
         public string String()
         {

@@ -89,7 +89,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D x = all[i], y = all[j];
-                    if (x.m_GameObject == y.m_GameObject) continue;
+                    // Colliders of one object, or of one rigidbody (a child without its own), do not meet.
+                    if (x.m_GameObject == y.m_GameObject || Body(x) != null && Body(x) == Body(y)) continue;
                     bool hit = x is CircleCollider2D ? Overlaps((CircleCollider2D)x, y) : y is CircleCollider2D && Overlaps((CircleCollider2D)y, x);
                     if (hit) now[x.m_InstanceID < y.m_InstanceID ? ((long)x.m_InstanceID << 32) | (uint)y.m_InstanceID : ((long)y.m_InstanceID << 32) | (uint)x.m_InstanceID] = Tuple.Create(x, y);
                 }
@@ -126,6 +127,16 @@ namespace UnityEngine
                     s_Contacts.Remove(pair.Key);
                     SendPair(pair.Value, "OnTriggerExit2D");
                 }
+        }
+
+        static Rigidbody2D Body(Collider2D c)
+        {
+            for (Transform t = c.transform; t != null; t = t.m_Parent)
+            {
+                Rigidbody2D body = t.m_GameObject.GetComponent<Rigidbody2D>();
+                if (body != null) return body;
+            }
+            return null;
         }
 
         static bool Under(Transform t, Transform root)

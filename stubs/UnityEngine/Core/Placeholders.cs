@@ -17,7 +17,8 @@
 // root), with the listed components (project MonoBehaviours or engine components, by class name; an
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
-// enum or text field or property (of the root's behaviour too, listed under ""),
+// enum or text field (a private serialized one too) or property (of the root's behaviour too, listed
+// under ""),
 // "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
 // else of the prefab, "MainWindow.circleAreaScenes=Dungeon2,Dungeon3" an array of comma-separated
 // items; the entry "inactive" makes the part start switched off, as a template row does; "Prefab" makes
@@ -94,7 +95,7 @@ namespace UnityEngine
                         Type ct = added.GetType();
                         if (wiring.Length < 2) continue;
                         PropertyInfo p = ct.GetProperty(comp[1]);
-                        FieldInfo f = p == null ? ct.GetField(comp[1]) : null;
+                        FieldInfo f = p == null ? ct.GetField(comp[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
                         Type mt = p != null ? p.PropertyType : f.FieldType;
                         if (typeof(Events.UnityEventBase).IsAssignableFrom(mt))
                         {
