@@ -2,9 +2,10 @@
 // (a dungeon key) makes a run and 20 with its key enters it; the client then asks for the map seed (18)
 // and reports the areas it generated from it (19), in which the server spawns monsters (26). Hits on
 // monsters (4) lower their hp and kill them for experience (31), which also fills the boss progress
-// (30); the full progress summons the players to the boss dungeon (75). Monsters that spotted a player
-// (28, 21) chase and shoot at it (10, 25); their hits (13) lower the player's hp (53) and apply the
-// bullet's buffs (58), down to death (37). Magic circles (74, 76) call a wave of monsters once.
+// (30); the full progress summons the players to the boss dungeon (75). A player's shots go to the
+// other players (3, 11). Monsters that spotted a player (28, 21) chase and shoot at it (10, 25); their
+// hits (13) lower the player's hp (53) and apply the bullet's buffs (58), down to death (37). Magic
+// circles (74, 76) call a wave of monsters once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -244,6 +245,26 @@ namespace GameServer
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// 3: the direction of the player's shot (x, y in 1/16), which the other players of the run
+        /// see (11).
+        /// </summary>
+        private void Shot(short x, short y)
+        {
+            if (run == null)
+            {
+                return;
+            }
+            Writer w = new Writer().UShort((ushort)account.key).Short(x).Short(y);
+            foreach (Session p in run.players.ToArray())
+            {
+                if (p != this)
+                {
+                    p.Post(11, w);
+                }
+            }
         }
 
         /// <summary>

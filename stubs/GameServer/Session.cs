@@ -88,6 +88,7 @@ namespace GameServer
                 case 26: SendMonsters(); break;
                 case 27: SendPlayers(); break;
                 case 2: Moved(r.Float(), r.Float()); break;
+                case 3: Shot(r.Short(), r.Short()); break;
                 case 4: HurtMonster(r.Int()); break;
                 case 13: Hurt(r.Int(), r.UShort()); break;
                 case 21: Spotted(r.Int()); break;

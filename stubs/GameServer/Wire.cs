@@ -16,6 +16,7 @@ namespace GameServer
         }
 
         public int Int() { return r.ReadInt32(); }
+        public short Short() { return r.ReadInt16(); }
 
         public List<int> IntList()
         {
