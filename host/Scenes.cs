@@ -41,6 +41,7 @@ namespace Host
         const int TownScene = 1;
         const int MatchRoomScene = 19;
         const int BossDungeon = 2;
+        const int TutorialDungeon = 4;
 
         // The start scene: everything under "Managers". MGameManager keeps its root alive across
         // scene loads (DontDestroyOnLoad), so what later scenes read through X.instance hangs here.
@@ -104,6 +105,18 @@ namespace Host
             setup = go => go.transform.position = new Vector3(0f, -3f)
         };
 
+        // The tutorial's static dungeon (4), walked upward from the start: TutorialController finds its
+        // doors and the circle by name and tells the rows of its trigger tiles by where the player
+        // touches them: y 5 the first room (below 6), y 11 the second (below 12), y 21 on the left the
+        // circle (above 20). A treasure box in the second room; the exit (TutorialEntry) at the top.
+        static readonly Node Tutorial = new Node("Tutorial", new[] { typeof(TutorialController), typeof(Tilemap), typeof(TilemapCollider2D) },
+            new Node("room1", new Type[0]), new Node("room2", new Type[0]), new Node("circle", new Type[0]),
+            new Node("TreasureBox", new Type[0]) { setup = go => go.transform.position = new Vector3(0f, 15f) },
+            new Node("Exit", new[] { typeof(TutorialEntry), typeof(CircleCollider2D) }) { setup = go => go.transform.position = new Vector3(0f, 26f) })
+        {
+            setup = BuildTutorial
+        };
+
         // Half the side of a dungeon area: areas are 8x8 cells, centred on their place.
         const float HalfArea = 4f;
 
@@ -155,6 +168,10 @@ namespace Host
                 {
                     Build(node);
                 }
+            }
+            else if (scene.buildIndex == TutorialDungeon)
+            {
+                Build(Tutorial);
             }
             else if (scene.buildIndex != TownScene && scene.buildIndex != MatchRoomScene)
             {
@@ -316,6 +333,21 @@ namespace Host
                 go.AddComponent(t);
             }
             return go;
+        }
+
+        static void BuildTutorial(GameObject go)
+        {
+            Tilemap map = go.GetComponent<Tilemap>();
+            var tile = new TileBase();
+            for (int x = -3; x <= 3; x++)
+            {
+                map.SetTile(new Vector3Int(x, 5, 0), tile);
+                map.SetTile(new Vector3Int(x, 11, 0), tile);
+            }
+            for (int x = -4; x <= -1; x++)
+            {
+                map.SetTile(new Vector3Int(x, 21, 0), tile);
+            }
         }
 
         static void BuildWalls(GameObject go)

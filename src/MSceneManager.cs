@@ -132,7 +132,8 @@ public class MSceneManager : MonoSingleton<MSceneManager>
     /// <summary>
     /// The server moved the player. The dungeon is set before the load starts, so whatever reads
     /// it while the scene changes already sees the new dungeon; EnterDungeon is raised with
-    /// (dungeonId, type, level, x, y, seed) once the scene is there.
+    /// (dungeonId, type, level, x, y, seed) once the scene is there, then StaticDungeonGenerated outside the
+    /// town.
     /// </summary>
     void OnChangeDungeon(object proto)
     {
@@ -145,6 +146,11 @@ public class MSceneManager : MonoSingleton<MSceneManager>
         {
             isDungeonChanging = false;
             EventManager.CallEvent(EventID.EnterDungeon, pt.dungeonId, pt.dungeonType, pt.level, pt.x, pt.y, pt.seed);
+            // A dungeon's scene is there: the controller of a static one (the tutorial's) begins.
+            if (pt.dungeonId != MainDungeonId)
+            {
+                EventManager.CallEvent(EventID.StaticDungeonGenerated);
+            }
         });
     }
 

@@ -105,6 +105,7 @@ namespace GameServer
                 case 71: SkillBegin(71, r); break;
                 case 72: HurtMonster(r.Int()); break;
                 case 73: SkillBegin(73, r); break;
+                case 163: ExitSingleDungeon(); break;
                 case 310: TaskInit(); break;
                 case 900: GmCommand(r.String(), r.IntList()); break;
                 case 40: Equip(r.Int(), r.Int()); break;

@@ -90,7 +90,7 @@ namespace UnityEngine
                 {
                     Collider2D x = all[i], y = all[j];
                     // Colliders of one object, or of one rigidbody (a child without its own), do not meet.
-                    if (x.m_GameObject == y.m_GameObject || Body(x) != null && Body(x) == Body(y)) continue;
+                    if (x.m_GameObject == y.m_GameObject || Body(x) != null && Body(x) == Body(y) || !Meet(x.m_GameObject.layer, y.m_GameObject.layer)) continue;
                     bool hit = x is CircleCollider2D ? Overlaps((CircleCollider2D)x, y) : y is CircleCollider2D && Overlaps((CircleCollider2D)y, x);
                     if (hit) now[x.m_InstanceID < y.m_InstanceID ? ((long)x.m_InstanceID << 32) | (uint)y.m_InstanceID : ((long)y.m_InstanceID << 32) | (uint)x.m_InstanceID] = Tuple.Create(x, y);
                 }
@@ -127,6 +127,17 @@ namespace UnityEngine
                     s_Contacts.Remove(pair.Key);
                     SendPair(pair.Value, "OnTriggerExit2D");
                 }
+        }
+
+        // The project's layer collision matrix: the detection areas (Ignore Raycast) meet only the
+        // characters' layers, bullets nothing on the Default layer.
+        static bool Meet(int a, int b)
+        {
+            int detection = LayerMask.NameToLayer("Ignore Raycast");
+            int characters = LayerMask.GetMask("LocalPlayer", "OtherPlayer", "Monster");
+            int bullets = LayerMask.GetMask("Bullet", "MonsterBullet");
+            if (a == detection || b == detection) return (characters & (1 << (a == detection ? b : a))) != 0;
+            return !(a == 0 && (bullets & (1 << b)) != 0 || b == 0 && (bullets & (1 << a)) != 0);
         }
 
         static Rigidbody2D Body(Collider2D c)

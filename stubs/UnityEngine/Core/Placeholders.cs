@@ -22,8 +22,8 @@
 // "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
 // else of the prefab, "MainWindow.circleAreaScenes=Dungeon2,Dungeon3" an array of comma-separated
 // items; the entry "inactive" makes the part start switched off, as a template row does; "Prefab" makes
-// the part a prefab asset that its fields refer to, outside the hierarchy; "tag=T" and "layer=L" set
-// the part's tag and layer; "animationEnd=trigger:Method" is the animation event at the end of the
+// the part a prefab asset that its fields refer to, outside the hierarchy; "tag=T", "layer=L" and
+// "position=x,y" set the part's tag, layer and local place; "animationEnd=trigger:Method" is the animation event at the end of the
 // state that trigger starts on the part's Animator).
 // The parts are made first and get their components deepest first, before the root's behaviour; a
 // field is then set to the listed part under its owner named like it (an array or list element:
@@ -45,7 +45,7 @@ namespace UnityEngine
         const int BlankArrayLength = 4;
         const string PrefabMark = "Prefab";
         const string Inactive = "inactive";
-        static readonly string[] s_Settings = { "tag", "layer", "animationEnd" };
+        static readonly string[] s_Settings = { "tag", "layer", "position", "animationEnd" };
         static readonly Dictionary<string, Type> s_Behaviours = new Dictionary<string, Type>();
         static readonly List<KeyValuePair<GameObject, string>> s_LayoutReferences = new List<KeyValuePair<GameObject, string>>();
 
@@ -128,6 +128,11 @@ namespace UnityEngine
         {
             if (setting == "tag") part.tag = value;
             else if (setting == "layer") part.layer = LayerMask.NameToLayer(value);
+            else if (setting == "position")
+            {
+                float[] xy = (float[])Value(typeof(float[]), value);
+                part.m_Transform.localPosition = new Vector3(xy[0], xy[1], 0f);
+            }
             else part.GetComponent<Animator>().m_EndEvents[value.Split(':')[0]] = value.Split(':')[1];
         }
 
