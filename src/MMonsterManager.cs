@@ -310,7 +310,7 @@ public class MMonsterManager : MMonoBehaviour
         else
         {
             // A non-zero itemKey must exist in DataMgr.itemData.items, or the indexer throws.
-            EventManager.CallEvent(EventID.ShowMessage, new object[] { Singleton<LanguageHelper>.Instance.GetText(DataMgr.itemData.items[pick.itemKey].itemId), pick.itemKey, DataMgr.itemData.items[pick.itemKey].itemId });
+            EventManager.CallEvent(EventID.ShowMessage, new object[] { Singleton<LanguageHelper>.Instance.GetText(Config.item[DataMgr.itemData.items[pick.itemKey].itemId].name), pick.itemKey, DataMgr.itemData.items[pick.itemKey].itemId });
         }
     }
 

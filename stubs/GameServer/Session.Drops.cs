@@ -51,7 +51,7 @@ namespace GameServer
         private const int SkillStone = 6;
         private const int HpPotion = 100;
         // Coins a monster drops (450), coins the client reports at once (151).
-        private const int CoinsPerKill = 3;
+        private const int CoinsPerKill = 10;
         private const int CoinsPerReport = 20;
         // The client's ConstantID: the HP potion cap, the value of a coin or an orb.
         private const int HpPotionMax = 4;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Dungeon;
 using UnityEngine;
@@ -12,14 +11,6 @@ using Xunit;
 /// </summary>
 public class FightTests : HostTests
 {
-    // A new warrior walks from the town's start into the portal and opens the single dungeons.
-    static DungeonSelectionWindow SingleDungeons()
-    {
-        CreateRecord("roleObjects[0]");
-        Type("drag moveJoystick 0 50 1", "tap btnSingle");
-        return Open<DungeonSelectionWindow>();
-    }
-
     [Fact]
     public void AnOpenLevelsDungeonIsEnteredWhileALockedLevelsLockTakesTheTap()
     {
@@ -33,21 +24,6 @@ public class FightTests : HostTests
         WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon3" && MSceneManager.instance.isInDungeon);
         Assert.True(Open<MainWindow>().fightDungeonUI.activeSelf);
         Assert.False(selection.gameObject.activeSelf);
-    }
-
-    // Level 1 (dungeon 3) from the selection, up to the server's monsters.
-    static Dictionary<int, MMonster> EnterDungeon()
-    {
-        SingleDungeons();
-        Type("tap btnEntry");
-        Dictionary<int, MMonster> monsters = null;
-        WaitUntil(() => (monsters = MMonsterManager.instance.GetDicMonster()).Count > 0);
-        return monsters;
-    }
-
-    static Player Hero
-    {
-        get { return MPlayerManager.instance.localPlayer; }
     }
 
     // The monster nearest to the hero once it has come that near (the monsters that spotted the
@@ -132,28 +108,6 @@ public class FightTests : HostTests
         AtHostPace(0.9f);
         Assert.Equal(hit, Hero.hp);
         WaitUntil(() => !blind.activeSelf);
-    }
-
-    // The hero walks with the joystick toward the place until it is that near.
-    static void WalkTo(Vector3 place, float near)
-    {
-        for (int step = 0; step < 80 && Vector3.Distance(Hero.transform.position, place) > near; step++)
-        {
-            Vector3 d = place - Hero.transform.position;
-            Type(string.Format(CultureInfo.InvariantCulture, "drag moveJoystick {0} {1} 0.2", d.x, d.y));
-        }
-    }
-
-    // Hits as the hero's bullets report them (4): ten kill a monster of hp 30 (damage 5 to 10).
-    static void Kill(IEnumerable<int> keys)
-    {
-        foreach (int key in keys.ToList())
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, key);
-            }
-        }
     }
 
     [Fact]

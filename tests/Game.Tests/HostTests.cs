@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -39,8 +42,8 @@ public abstract class HostTests : IDisposable
 
     // host/'s start as in a new process: the config tables an earlier start in this process
     // registered (a static registry that throws on a second registration), the event callbacks
-    // of its objects (which are gone) and the assets ResourceManager keeps (destroyed with them)
-    // are forgotten first.
+    // of its objects (which are gone), the assets ResourceManager keeps (destroyed with them) and
+    // the drop notices DropItemsManager queues (its timer went with it) are forgotten first.
     static void Launch()
     {
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -51,6 +54,8 @@ public abstract class HostTests : IDisposable
         {
             ((IDictionary)typeof(ResourceManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
+        ((Queue<MessageWindowInfo>)typeof(DropItemsManager).GetField("s_DropItems", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        DropItemsManager.isCountDown = true;
         Host.Program.Start();
     }
 
@@ -125,6 +130,51 @@ public abstract class HostTests : IDisposable
             Thread.Sleep(2);
         }
         Assert.True(done());
+    }
+
+    // A new warrior walks from the town's start into the portal and opens the single dungeons.
+    protected static DungeonSelectionWindow SingleDungeons()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("drag moveJoystick 0 50 1", "tap btnSingle");
+        return Open<DungeonSelectionWindow>();
+    }
+
+    // Level 1 (dungeon 3) from the selection, up to the server's monsters.
+    protected static Dictionary<int, MMonster> EnterDungeon()
+    {
+        SingleDungeons();
+        Type("tap btnEntry");
+        Dictionary<int, MMonster> monsters = null;
+        WaitUntil(() => (monsters = MMonsterManager.instance.GetDicMonster()).Count > 0);
+        return monsters;
+    }
+
+    protected static Player Hero
+    {
+        get { return MPlayerManager.instance.localPlayer; }
+    }
+
+    // The hero walks with the joystick toward the place until it is that near.
+    protected static void WalkTo(Vector3 place, float near)
+    {
+        for (int step = 0; step < 80 && Vector3.Distance(Hero.transform.position, place) > near; step++)
+        {
+            Vector3 d = place - Hero.transform.position;
+            Type(string.Format(CultureInfo.InvariantCulture, "drag moveJoystick {0} {1} 0.2", d.x, d.y));
+        }
+    }
+
+    // Hits as the hero's bullets report them (4): ten kill a monster of hp 30 (damage 5 to 10).
+    protected static void Kill(IEnumerable<int> keys)
+    {
+        foreach (int key in keys.ToList())
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, key);
+            }
+        }
     }
 
     // A second player: a raw client of the server that logs in, plays a record of the role (1 warrior

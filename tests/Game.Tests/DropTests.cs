@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Drops and what the hero takes in a dungeon (ref/jobs.md C 29-33): a monster of new_monster 1 leaves
+/// 10 coins, an HP potion, an energy orb, a skill stone and the spare weapon 11000 where it dies; an
+/// open area, such as the start, holds a treasure box of tier 1 (prize 1: the spare weapon).
+/// </summary>
+public class DropTests : HostTests
+{
+    static MainWindow Main
+    {
+        get { return UIMixedManager.GetUI<MainWindow>(); }
+    }
+
+    // The drop of that item lying on the ground, once the kill's drops are there.
+    static DropItem Drop(int itemId)
+    {
+        DropItem drop = null;
+        WaitUntil(() => (drop = Drops().FirstOrDefault(d => d.info.itemId == itemId)) != null);
+        return drop;
+    }
+
+    static IEnumerable<DropItem> Drops()
+    {
+        return GameObject.FindGameObjectsWithTag(MTag.Drop).Select(g => g.GetComponent<DropItem>());
+    }
+
+    // The keys of the count monsters nearest to the hero.
+    static IEnumerable<int> Nearest(Dictionary<int, MMonster> monsters, int count)
+    {
+        return monsters.OrderBy(m => Vector3.Distance(m.Value.transform.position, Hero.transform.position)).Take(count).Select(m => m.Key);
+    }
+
+    // The hero stands on the drop, where btnPick takes the nearest one.
+    static void PickAt(DropItem drop)
+    {
+        WalkTo(drop.transform.position, 0.5f);
+        Type("tap btnPick", "wait 0.3");
+    }
+
+    static string Message()
+    {
+        return Open<MessageWindow>().GetComponentInChildren<Text>().text;
+    }
+
+    [Fact]
+    public void WalkingOntoAKillsDropsShowsPickWhoseTapsMoveThemIntoTheBagWithANotice()
+    {
+        Kill(Nearest(EnterDungeon(), 1));
+        Drop(11000);
+        Drop(100);
+        for (int round = 0; round < 3 && Drops().Any(); round++)
+        {
+            PickAt(Drops().First());
+        }
+        Assert.Empty(Drops());
+        WaitUntil(() => DataMgr.bagData.GetBagItem(2) != null && DataMgr.bagData.hpPotion == 1);
+        Assert.Equal(11000, DataMgr.bagData.GetBagItem(2).cfgId);
+        Assert.Equal("1", Main.transform.Find("btnHp/textNum").GetComponent<Text>().text);
+        // The notices of the two picks, one after the other.
+        Assert.Contains(Open<DropInfoWindow>().GetComponentInChildren<Text>().text, new[] { "获得物品", "木棍" });
+    }
+
+    // The hero stands on the first drop and taps btnPick, which takes the nearest drop, until the
+    // code refuses one; then on the other.
+    static string Refused(int first, int other)
+    {
+        foreach (int itemId in new[] { first, other, other })
+        {
+            PickAt(Drop(itemId));
+            MessageWindow window = UIMixedManager.GetUI<MessageWindow>();
+            if (window != null && window.gameObject.activeSelf)
+            {
+                return window.GetComponentInChildren<Text>().text;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void AnItemForAFullBagIsRefusedWithTheCodesMessageAndStays()
+    {
+        CreateRecord("roleObjects[0]");
+        // The GM table fills the bag's other 11 slots.
+        Type("drag moveJoystick 0 -1 1");
+        Open<GMWindow>();
+        Type("type input " + string.Join(",", Enumerable.Repeat("11000", 11)), "tap btn");
+        WaitUntil(() => !DataMgr.bagData.HasEmptyLocation());
+        Type("tap btnClose", "drag moveJoystick 0 50 2", "tap btnSingle", "tap btnEntry");
+        Dictionary<int, MMonster> monsters = null;
+        WaitUntil(() => (monsters = MMonsterManager.instance.GetDicMonster()).Count > 0);
+        Kill(Nearest(monsters, 1));
+        Assert.Equal("背包数量达到上限", Refused(100, 11000));
+        Assert.NotNull(Drop(11000));
+    }
+
+    [Fact]
+    public void APotionAboveTheCapOfConstant4IsRefusedWithTheCodesMessageAndStays()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        DataMgr.bagData.hpPotion = (int)MConstant.GetConstant(4);
+        Kill(Nearest(monsters, 1));
+        Assert.Equal("血瓶已满", Refused(11000, 100));
+        Assert.NotNull(Drop(100));
+    }
+
+    [Fact]
+    public void APotionHealsTheHurtHeroAndWithoutOneTheCodeSendsNothing()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        Type("tap btnHp");
+        Assert.Equal("血瓶数量不足", Message());
+        Kill(Nearest(monsters, 1));
+        // The nearest drop first: the weapon, unless the potion is as near.
+        PickAt(Drop(11000));
+        if (DataMgr.bagData.hpPotion == 0)
+        {
+            PickAt(Drop(100));
+        }
+        WaitUntil(() => DataMgr.bagData.hpPotion == 1);
+
+        // Five bullets of new_monster 1 (2 each) as the hero reports them (13); a potion heals 30.
+        for (int i = 0; i < 5; i++)
+        {
+            MPtBeHurtByMonster.Send(MProtocolManager.SendByteBuffer, 1, 1);
+        }
+        int hurt = 0;
+        WaitUntil(() => (hurt = Hero.hp) <= Hero.maxHp - 10);
+        Type("tap btnHp");
+        WaitUntil(() => DataMgr.bagData.hpPotion == 0 && Hero.hp > hurt);
+        Assert.Equal("0", Main.transform.Find("btnHp/textNum").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void CoinsTheHeroWalksOverAreCountedAndEveryTwentyAddToTheGold()
+    {
+        Kill(Nearest(EnterDungeon(), 2));
+        WaitUntil(() => GameObject.FindGameObjectsWithTag(MTag.Gold).Length == 20);
+        for (int round = 0; round < 20 && DataMgr.currencyData.gold == 100; round++)
+        {
+            GameObject coin = GameObject.FindGameObjectsWithTag(MTag.Gold).FirstOrDefault(g => g.GetComponent<DropGold>().col.enabled);
+            if (coin != null)
+            {
+                WalkTo(coin.transform.position, 0.5f);
+            }
+            Type("wait 0.7");
+        }
+        // 20 coins of constant 33 (1 gold each).
+        Assert.Equal(120, DataMgr.currencyData.gold);
+        Assert.Equal("120", Main.textGold.text);
+    }
+
+    [Fact]
+    public void TheTreasureBoxAtTheStartGivesItsTiersPrizeOnceAndOnlyAKnownTierOpens()
+    {
+        EnterDungeon();
+        Type("tap btnAction");
+        WaitUntil(() => DataMgr.bagData.GetBagItem(2) != null);
+        Assert.Equal(11000, DataMgr.bagData.GetBagItem(2).cfgId);
+        Assert.False(Main.btnAction.gameObject.activeInHierarchy);
+
+        // The same box again, and a tier the prize table does not have.
+        MPtTreasure.Send(MProtocolManager.SendByteBuffer, 1, Vector3.zero);
+        MPtTreasure.Send(MProtocolManager.SendByteBuffer, 9, Vector3.one);
+        Type("wait 0.5");
+        Assert.Null(DataMgr.bagData.GetBagItem(3));
+    }
+
+    [Fact]
+    public void AKillsSkillStoneFliesToTheCounterWhichTheServerRaisesOnlyForAStoneOfTheRun()
+    {
+        Kill(Nearest(EnterDungeon(), 1));
+        WaitUntil(() => DataMgr.currencyData.skill_page == 1);
+        Assert.Equal("1", Main.textSkillPage.text);
+        MProtocolManager.Send(ProtoID.MSG_CURRENCY_SKILL_PAGE_PICK);
+        Type("wait 0.5");
+        Assert.Equal(1, DataMgr.currencyData.skill_page);
+    }
+}

@@ -1,0 +1,80 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Skills (ref/jobs.md C 50). A warrior's slots hold its three skills (player_skill 1011 a whirlwind
+/// button, 1012 a charge aimed with the skill joystick, 1013 a wall placed with it) and the general
+/// skill 101 (the frog); each costs 10 of the 100 skill power, and its cooldown counts 5 seconds.
+/// </summary>
+public class SkillTests : HostTests
+{
+    static Text Cooldown(string control)
+    {
+        return UIMixedManager.GetUI<MainWindow>().transform.Find(control + "/CDController").GetComponent<SkillCDController>().timeText;
+    }
+
+    [Fact]
+    public void ASkillButtonsTapAndAJoysticksDragRunTheirSkillsForPowerWithACooldown()
+    {
+        EnterDungeon();
+        Assert.IsType<MSkillAoeWhirlwind>(Hero.skillBase[0]);
+        Type("tap btnSkill[0]");
+        Assert.True(Hero.skillBase[0].gameObject.activeSelf);
+        Assert.Equal(90, DataMgr.playerData.skillPower);
+        Assert.Equal("5", Cooldown("btnSkill[0]").text);
+
+        // The charge dashes its 4 units (less 0.3) the way the stick is dragged.
+        Type("wait 2", "drag skillStick[1] 1 0 0.3", "wait 1");
+        Assert.InRange(Hero.transform.position.x, 3.5f, 3.8f);
+        Assert.True(Cooldown("skillStick[1]").enabled);
+    }
+
+    [Fact]
+    public void ARunningWhirlwindAndASkillBeyondThePowerLeftCostNothing()
+    {
+        EnterDungeon();
+        Type("tap btnSkill[0]", "tap btnSkill[0]");
+        Assert.Equal(90, DataMgr.playerData.skillPower);
+        // The frog until the power is below its cost; then a tap casts nothing.
+        for (int i = 0; i < 9; i++)
+        {
+            Type("tap btnSkill[3]");
+        }
+        int left = DataMgr.playerData.skillPower;
+        Assert.True(left < 10);
+        Type("tap btnSkill[3]");
+        Assert.Equal(left, DataMgr.playerData.skillPower);
+    }
+
+    [Fact]
+    public void ASkillsStartGoesToTheOtherPlayersOfTheRun()
+    {
+        EnterDungeon();
+        using (var other = new OtherPlayer("bob"))
+        {
+            other.Send(20, new GameServer.Writer().Int(DataMgr.dungeonData.seed));
+            other.Read(20);
+            Type("tap btnSkill[0]");
+            var begin = other.Read(71);
+            Assert.Equal(Hero.key, begin.ReadInt32());
+            Assert.Equal(1011, begin.ReadInt32());
+        }
+    }
+
+    [Fact]
+    public void ASkillEvolvedAtTheAnvilIsTheHerosSkillAnew()
+    {
+        CreateRecord("roleObjects[0]");
+        MSkillBase before = Hero.skillBase[0];
+        Type("drag moveJoystick 1 0 1", "tap btnAction");
+        Open<EquipManageWindow>();
+        // The list holds the two weapons, then the three skills; the first skill's evolve costs 20 gold.
+        ulong skill = DataMgr.bagData.GetEquipKey(EquipType.Exclusive);
+        Type("tap itemPrefab(Clone)#2", "tap btnStar");
+        WaitUntil(() => DataMgr.itemData.items[skill].star == 1);
+        Assert.NotSame(before, Hero.skillBase[0]);
+        Assert.IsType<MSkillAoeWhirlwind>(Hero.skillBase[0]);
+    }
+}
