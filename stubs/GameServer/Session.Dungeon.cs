@@ -24,6 +24,7 @@ namespace GameServer
         // Monsters in each area, and those a magic circle calls.
         private const int MonstersPerArea = 2;
         private const int WaveSize = 2;
+        private const ushort GoldCoins = 3;
         // How near the player's last place must be for a circle it touched, and for a monster that
         // spotted it (any collider may set off the client's triggers).
         private const float CircleReach = 2.5f;
@@ -49,7 +50,14 @@ namespace GameServer
                 return;
             }
             JsonElement dungeons = Conf.Row("level", level).GetProperty("dungeon_id");
-            int dungeonId = dungeons[random.Next(dungeons.GetArrayLength())].GetInt32();
+            OpenRun(dungeons[random.Next(dungeons.GetArrayLength())].GetInt32(), level);
+        }
+
+        /// <summary>
+        /// A single-player run of the dungeon at that level; 161 with its key and the dungeon.
+        /// </summary>
+        private void OpenRun(int dungeonId, int level)
+        {
             DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }
@@ -73,8 +81,7 @@ namespace GameServer
                 Send(998, new Writer().String("没有钥匙"));
                 return;
             }
-            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
-            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+            OpenRun(dungeonId, level);
         }
 
         /// <summary>
@@ -193,22 +200,20 @@ namespace GameServer
             {
                 w.UShort((ushort)p.account.key).UShort((ushort)p.hp).UShort((ushort)p.maxHp).UShort((ushort)p.record.lv)
                     .Short(Pack(p.X)).Short(Pack(p.Y)).Short((short)p.record.roleId).String(p.accountName);
-                foreach (int slot in new[] { 1, 2, 7, 8 })
+                // The weapon, then the three skills with their stars (EquipType slots).
+                foreach (int slot in new[] { WeaponSlot, 2, 7, 8 })
                 {
                     ulong itemKey;
                     p.record.equip.TryGetValue(slot, out itemKey);
                     Item item = p.record.Find(itemKey);
                     w.ULong(itemKey).Int(item != null ? item.itemId : 0);
-                    if (slot != 1)
+                    if (slot != WeaponSlot)
                     {
                         w.UShort(item != null ? item.star : (ushort)0);
                     }
                 }
-                w.Int(run.key).Int(p.record.costumes.Count);
-                foreach (int c in p.record.costumes)
-                {
-                    w.Int(c);
-                }
+                w.Int(run.key);
+                WriteInts(w, p.record.costumes);
             }
             Send(27, w);
         }
@@ -224,14 +229,7 @@ namespace GameServer
             {
                 return;
             }
-            Writer w = new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0));
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(2, w);
-                }
-            }
+            ToOthers(2, new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0)));
         }
 
         private int Attr(int id)
@@ -257,14 +255,7 @@ namespace GameServer
             {
                 return;
             }
-            Writer w = new Writer().UShort((ushort)account.key).Short(x).Short(y);
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(11, w);
-                }
-            }
+            ToOthers(11, new Writer().UShort((ushort)account.key).Short(x).Short(y));
         }
 
         /// <summary>
@@ -282,6 +273,8 @@ namespace GameServer
 
         /// <summary>
         /// 4: a bullet of this player hit the monster for damage between the player's min and max.
+        /// A kill goes to this player as 24 (MMonsterManager raises its monster-dead callback) and to
+        /// the others as 23, and drops gold coins (450).
         /// </summary>
         private void HurtMonster(int monsterKey)
         {
@@ -302,7 +295,7 @@ namespace GameServer
             {
                 p.Post(p == this ? (ushort)24 : (ushort)23, new Writer().Int(m.key));
             }
-            Broadcast(run, 450, new Writer().UShort(3).Float(m.x).Float(m.y));
+            Broadcast(run, 450, new Writer().UShort(GoldCoins).Float(m.x).Float(m.y));
             int exp = Conf.Int("new_monster", m.id, "exp");
             GainExp(exp);
             if (run.type == 1)
@@ -354,7 +347,8 @@ namespace GameServer
 
         /// <summary>
         /// 13: a bullet of that monster (config id, 1-based bullet) hit the player: 53 with the
-        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run when the hp is gone.
+        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run
+        /// when the hp is gone.
         /// </summary>
         private void Hurt(int monsterId, int bulletIndex)
         {
@@ -440,6 +434,17 @@ namespace GameServer
             Writer w = new Writer().Int(1).Int(m.key).Short(Pack(m.x)).Short(Pack(m.y)).Int(m.hp)
                 .Short(Pack(m.target.X)).Short(Pack(m.target.Y)).Byte(1);
             Broadcast(run, 25, w);
+        }
+
+        private void ToOthers(ushort id, Writer body)
+        {
+            foreach (Session p in run.players.ToArray())
+            {
+                if (p != this)
+                {
+                    p.Post(id, body);
+                }
+            }
         }
 
         private static void Broadcast(DungeonRun run, ushort id, Writer body)
