@@ -51,7 +51,7 @@ namespace GameServer
         private const int SkillStone = 6;
         private const int HpPotion = 100;
         // Coins a monster drops (450), coins the client reports at once (151).
-        private const int CoinsPerKill = 10;
+        private const ushort GoldCoins = 10;
         private const int CoinsPerReport = 20;
         // The client's ConstantID: the HP potion cap, the value of a coin or an orb.
         private const int HpPotionMax = 4;
@@ -62,8 +62,8 @@ namespace GameServer
         /// </summary>
         private void DropLoot(Monster m)
         {
-            Broadcast(run, 450, new Writer().UShort(CoinsPerKill).Float(m.x).Float(m.y));
-            run.coins += CoinsPerKill;
+            Broadcast(run, 450, new Writer().UShort(GoldCoins).Float(m.x).Float(m.y));
+            run.coins += GoldCoins;
             JsonElement drops;
             if (!Conf.Row("new_monster", m.id).TryGetProperty("drop", out drops))
             {

@@ -49,7 +49,14 @@ namespace GameServer
                 return;
             }
             JsonElement dungeons = Conf.Row("level", level).GetProperty("dungeon_id");
-            int dungeonId = dungeons[random.Next(dungeons.GetArrayLength())].GetInt32();
+            OpenRun(dungeons[random.Next(dungeons.GetArrayLength())].GetInt32(), level);
+        }
+
+        /// <summary>
+        /// A single-player run of the dungeon at that level; 161 with its key and the dungeon.
+        /// </summary>
+        private void OpenRun(int dungeonId, int level)
+        {
             DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }
@@ -73,8 +80,7 @@ namespace GameServer
                 Send(998, new Writer().String("没有钥匙"));
                 return;
             }
-            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
-            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+            OpenRun(dungeonId, level);
         }
 
         /// <summary>
@@ -194,22 +200,20 @@ namespace GameServer
             {
                 w.UShort((ushort)p.account.key).UShort((ushort)p.hp).UShort((ushort)p.maxHp).UShort((ushort)p.record.lv)
                     .Short(Pack(p.X)).Short(Pack(p.Y)).Short((short)p.record.roleId).String(p.accountName);
-                foreach (int slot in new[] { 1, 2, 7, 8 })
+                // The weapon, then the three skills with their stars (EquipType slots).
+                foreach (int slot in new[] { WeaponSlot, 2, 7, 8 })
                 {
                     ulong itemKey;
                     p.record.equip.TryGetValue(slot, out itemKey);
                     Item item = p.record.Find(itemKey);
                     w.ULong(itemKey).Int(item != null ? item.itemId : 0);
-                    if (slot != 1)
+                    if (slot != WeaponSlot)
                     {
                         w.UShort(item != null ? item.star : (ushort)0);
                     }
                 }
-                w.Int(run.key).Int(p.record.costumes.Count);
-                foreach (int c in p.record.costumes)
-                {
-                    w.Int(c);
-                }
+                w.Int(run.key);
+                WriteInts(w, p.record.costumes);
             }
             Send(27, w);
         }
@@ -225,14 +229,7 @@ namespace GameServer
             {
                 return;
             }
-            Writer w = new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0));
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(2, w);
-                }
-            }
+            ToOthers(2, new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0)));
         }
 
         private int Attr(int id)
@@ -258,14 +255,7 @@ namespace GameServer
             {
                 return;
             }
-            Writer w = new Writer().UShort((ushort)account.key).Short(x).Short(y);
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(11, w);
-                }
-            }
+            ToOthers(11, new Writer().UShort((ushort)account.key).Short(x).Short(y));
         }
 
         /// <summary>
@@ -283,6 +273,8 @@ namespace GameServer
 
         /// <summary>
         /// 4: a bullet of this player hit the monster for damage between the player's min and max.
+        /// A kill goes to this player as 24 (MMonsterManager raises its monster-dead callback) and to
+        /// the others as 23, and leaves the monster's drops (Session.Drops.cs).
         /// </summary>
         private void HurtMonster(int monsterKey)
         {
@@ -355,7 +347,8 @@ namespace GameServer
 
         /// <summary>
         /// 13: a bullet of that monster (config id, 1-based bullet) hit the player: 53 with the
-        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run when the hp is gone.
+        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run
+        /// when the hp is gone.
         /// </summary>
         private void Hurt(int monsterId, int bulletIndex)
         {
@@ -441,6 +434,17 @@ namespace GameServer
             Writer w = new Writer().Int(1).Int(m.key).Short(Pack(m.x)).Short(Pack(m.y)).Int(m.hp)
                 .Short(Pack(m.target.X)).Short(Pack(m.target.Y)).Byte(1);
             Broadcast(run, 25, w);
+        }
+
+        private void ToOthers(ushort id, Writer body)
+        {
+            foreach (Session p in run.players.ToArray())
+            {
+                if (p != this)
+                {
+                    p.Post(id, body);
+                }
+            }
         }
 
         private static void Broadcast(DungeonRun run, ushort id, Writer body)

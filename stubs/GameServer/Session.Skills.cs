@@ -53,14 +53,7 @@ namespace GameServer
             {
                 w.UShort(r.UShort());
             }
-            w.Float(r.Float()).Float(r.Float());
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(id, w);
-                }
-            }
+            ToOthers(id, w.Float(r.Float()).Float(r.Float()));
         }
     }
 }
