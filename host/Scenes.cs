@@ -52,6 +52,8 @@ namespace Host
         //    otherIndicatorManager also sets OtherPlayerIndicatorManager.instance (MMonsterManager.LeaveDungeon).
         //  - MatchManager, MMonsterManager, PrefabManager, Main Camera (MCamera): read by the dungeon
         //    change into the town (MSceneManager.LeaveFight, Player.OnEnterDungeon).
+        //  - RankingDungeonManager: opens the rank dungeon's count-down window (RankDungeonWindow reads
+        //    its instance).
         //  - BarrageManager and BarrageItemWindow (a window the scene holds, which nothing opens):
         //    the barrage chat, switched on and off on each dungeon change, shown over every scene.
         //  - MainWeaponManager: the weapons' live energy, read by the item details and the repair dock.
@@ -59,6 +61,7 @@ namespace Host
             new[] { typeof(MGameManager), typeof(UnityMainThreadDispatcher), typeof(TaskManager) },
             new Node("MPlayerManager", new[] { typeof(MPlayerManager) }),
             new Node("MatchManager", new[] { typeof(MatchManager) }),
+            new Node("RankingDungeonManager", new[] { typeof(RankingDungeonManager) }),
             new Node("MMonsterManager", new[] { typeof(MMonsterManager) }),
             new Node("PrefabManager", new[] { typeof(PrefabManager) }),
             new Node("MAudioManager", new[] { typeof(MAudioManager), typeof(AudioSource) }),

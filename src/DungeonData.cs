@@ -55,6 +55,7 @@ public class DungeonData : MObject, IMData
         level = m.level;
         isBoss = m.isBoss;
         EventManager.CallEvent(EventID.DungeonInfo);
+        EventManager.CallEvent(EventID.RankingDungeonInfoUpdate);
     }
 
     public void SetLocalPlayerDead(bool state) {

@@ -585,7 +585,10 @@ public class MMonster : MCharactar
                         EventManager.CallEvent(EventID.BossDoorOpen, true);
                     });
                     if (DataMgr.dungeonData.dungeonType == DungeonType.Rank || DataMgr.dungeonData.dungeonType == DungeonType.RankMul)
+                    {
                         EventManager.CallEvent(EventID.DungeonEnd);
+                        EventManager.CallEvent(EventID.RankDungeonSettleScores);
+                    }
 
                     MMonsterManager.instance.StopMonsters();
                     var others = GameObject.FindGameObjectsWithTag(MTag.Monster);

@@ -92,6 +92,7 @@ public class MPlayerManager : MMonoBehaviour
                 otherPlayers.Add(p.key, otherPlayer);
                 otherIndicatorManager.OnInitOtherPlayer(p.key, p.pos);
                 EventManager.CallEvent(134,p.roleId,p.lv,p.name,p.hpMax,p.hp);
+                EventManager.CallEvent(EventID.SetRankingButton, true);
             }
             else
             {

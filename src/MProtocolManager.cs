@@ -373,6 +373,15 @@ public class MProtocolManager {
             case ProtoID.MSG_MATCH_READY:
                 returnValue = ParseProtocal<MPtMatchReady>(bb);
                 break;
+            case ProtoID.MSG_MATCH_CANCEL:
+                returnValue = ParseProtocal<MPtMatchCancel>(bb);
+                break;
+            case ProtoID.MSG_MATCH_FRIEND_ASK_DISAGREE:
+                returnValue = ParseProtocal<MPtMatchFriendAskDisagree>(bb);
+                break;
+            case ProtoID.MSG_MATCH_ERROR:
+                returnValue = ParseProtocal<MPtMatchError>(bb);
+                break;
             case ProtoID.MSG_FRIENDS_INIT:
                 returnValue = ParseProtocal<MPtFriendsInit>(bb);
                 break;

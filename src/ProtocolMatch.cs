@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The same int matchKey goes out in the request and comes back in the reply.
 /// </summary>
-public class MPtMatchCancel
+public class MPtMatchCancel : MPtBase
 {
     public int matchKey;
     public void Parse(ByteBuffer bb)

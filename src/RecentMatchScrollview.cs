@@ -62,12 +62,12 @@ public class RecentMatchScrollview : ScrollView {
             if (protocolInfo.type != FriendType.RecentMatch)
                 return;   
             var item = itemList.Find((clickItem) => {
-                var ui = clickItem as FriendInfoUI;
+                var ui = clickItem as FriendInfoRecentMatchUI;
                 return ui.info.playerKey == protocolInfo.playerKey;
             });
 
             if (item != null) {
-                (item as FriendInfoUI).SetData(protocolInfo);
+                (item as FriendInfoRecentMatchUI).SetData(protocolInfo);
             }
             else {
                 GameObject newAppUI = Instantiate(recentMatchUIPrefab, contentRoot);

@@ -19,6 +19,7 @@ namespace GameServer
         // Fixed point of positions in sync messages (MPt*: short / 16).
         private const float Fixed = 16f;
         private const int ProgressConstant = 12;
+        private const int RankProgressConstant = 105;
         private const int DungeonKeyType = 7;
         // Monsters in each area, and those a magic circle calls.
         private const int MonstersPerArea = 2;
@@ -95,7 +96,7 @@ namespace GameServer
             hp = maxHp;
             X = 0;
             Y = 0;
-            Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort(run.type).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
+            Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort((ushort)run.mode).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
         }
 
         private void LeaveRun()
@@ -105,6 +106,7 @@ namespace GameServer
                 return;
             }
             run.players.Remove(this);
+            Broadcast(run, 22, new Writer().UShort((ushort)account.key).Int(run.key));
             world.Left(run);
             run = null;
         }
@@ -209,7 +211,7 @@ namespace GameServer
                     w.Int(c);
                 }
             }
-            Send(27, w);
+            Broadcast(run, 27, w);
         }
 
         /// <summary>
@@ -269,7 +271,9 @@ namespace GameServer
             {
                 return;
             }
-            m.hp -= random.Next(Attr(9), Attr(10) + 1);
+            int damage = random.Next(Attr(9), Attr(10) + 1);
+            m.hp -= damage;
+            run.Damage(account.key)[Conf.Int("new_monster", m.id, "type") == 2 ? 0 : 1] += damage;
             m.target = m.target ?? this;
             if (m.hp > 0)
             {
@@ -321,12 +325,13 @@ namespace GameServer
         /// </summary>
         private void Progress(int exp)
         {
-            int full = Conf.Int("constant", ProgressConstant, "value");
+            int full = Conf.Int("constant", run.mode >= 3 ? RankProgressConstant : ProgressConstant, "value");
             run.progress = Math.Min(run.progress + exp, full);
             Broadcast(run, 30, new Writer().Int(run.progress));
             if (run.progress >= full && run.boss == null)
             {
                 run.boss = world.NewRun(BossDungeonId, run.level, 2, run.mode);
+                run.boss.damage = run.damage;
                 Broadcast(run, 75, new Writer().Int(run.boss.key).Int(0));
             }
         }

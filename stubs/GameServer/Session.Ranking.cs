@@ -1,6 +1,6 @@
-// Part of the game-server stand-in: the rank dungeon boards (341-346). Each rank dungeon time a
-// player sends (342 alone, 346 for a pair) is kept when it beats that player's (or pair's) entry of
-// the class; the boards list the entries, the best first.
+// Part of the game-server stand-in: the rank dungeons (340) and their boards (341-346). Each rank
+// dungeon time a player sends (342 alone, 346 for a pair) is kept when it beats that player's (or
+// pair's) entry of the class; the boards list the entries, the best first.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,34 @@ namespace GameServer
 
     public partial class Session
     {
+        private const int RankUnlockConstant = 60;
+        private const int RankMode = 3;
+
+        /// <summary>
+        /// 340: a rank dungeon run of that level, for a player of the rank dungeons' level (constant
+        /// 60) who has reached the level before it; 161 with its key, as for a single level.
+        /// </summary>
+        private void RankEnter(int level)
+        {
+            if (record == null || record.lv < Conf.Int("constant", RankUnlockConstant, "value") || level < 1 || level > record.rankLevel + 1)
+            {
+                Send(998, new Writer().String("秘境等级未解锁"));
+                return;
+            }
+            DungeonRun created = world.NewRun(RankDungeon(), level, 1, RankMode);
+            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+        }
+
+        /// <summary>
+        /// A fight dungeon (not the boss dungeon) with rank monster areas (dungeon.json), at random.
+        /// </summary>
+        private int RankDungeon()
+        {
+            List<int> dungeons = Conf.Ids("dungeon", row => row.GetProperty("rank_monster_area_ids").GetArrayLength() > 0);
+            dungeons.Remove(BossDungeonId);
+            return dungeons[random.Next(dungeons.Count)];
+        }
+
         private void RankTime(int level, float time)
         {
             if (record == null)

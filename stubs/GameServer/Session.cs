@@ -62,6 +62,7 @@ namespace GameServer
             {
                 world.sessions.Remove(this);
                 LeaveRun();
+                LeaveRoom();
             }
             client.Close();
         }
@@ -89,7 +90,7 @@ namespace GameServer
                 case 27: SendPlayers(); break;
                 case 2: Moved(r.Float(), r.Float()); break;
                 case 4: HurtMonster(r.Int()); break;
-                case 13: Hurt(r.Int(), r.UShort()); break;
+                case 13: case 343: Hurt(r.Int(), r.UShort()); break;
                 case 21: Spotted(r.Int()); break;
                 case 28: for (int n = r.Int(); n > 0; n--) { Spotted(r.Int()); r.Float(); } break;
                 case 74: CircleTouched(r.Int(), r.Int(), r.Float(), r.Float()); break;
@@ -130,6 +131,16 @@ namespace GameServer
                 case 121: Dock(r.ULong()); break;
                 case 122: Collect(r.ULong()); break;
                 case 123: BagAdd(r.ULong()); break;
+                case 171: MatchStart(r.UShort()); break;
+                case 160: break; // the room's level again: its 160 goes out when all are ready
+                case 173: MatchReady(r.Int()); break;
+                case 174: MatchCancel(r); break;
+                case 176: FriendMatchAsk(r.Int(), r.Int(), r.Int()); break;
+                case 177: FriendMatchAgree(r.Int(), r.Int(), r.Int()); break;
+                case 178: FriendMatchDisagree(r.Int()); break;
+                case 3: Shot(r.Short(), r.Short()); break;
+                case 300: SendStatistic(); break;
+                case 340: RankEnter(r.Int()); break;
                 case 997: Send(997, new Writer().UInt((uint)Now())); break;
                 case 999: Send(999, new Writer()); break;
                 default: Console.WriteLine("no answer for message " + id); break;

@@ -21,7 +21,7 @@ namespace GameServer
         public float reload;
     }
 
-    public class DungeonRun
+    public partial class DungeonRun
     {
         public int key;
         public int dungeonId;
@@ -32,7 +32,7 @@ namespace GameServer
         /// </summary>
         public ushort type;
         /// <summary>
-        /// The client's DungeonType: 1 single.
+        /// The client's DungeonType: 1 single, 2 multiple, 3 rank, 4 rank multiple.
         /// </summary>
         public int mode;
         public readonly List<Session> players = new List<Session>();

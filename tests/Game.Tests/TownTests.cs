@@ -45,7 +45,7 @@ public class TownTests : HostTests
         CreateRecord("roleObjects[0]");
         Type("drag moveJoystick 0 1 1");
         DungeonSelectionMainWindow selection = Open<DungeonSelectionMainWindow>();
-        Assert.Equal("秘境副本(等级5解锁)", selection.txtLock.text);
+        Assert.Equal("秘境副本(等级2解锁)", selection.txtLock.text);
         Type("tap btnLock");
         Assert.Null(UIMixedManager.GetUI<RankDungeonSelectionWindow>());
         Type("tap btnSingle");
