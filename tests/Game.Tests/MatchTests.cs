@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Multiplayer matches (ref/jobs.md C 13-16): ann plays in host/, bob is a raw client.
+/// Multiplayer matches (ref/jobs.md C 13-16): ann plays in host/, bob and the others are raw clients.
 /// </summary>
 public class MatchTests : HostTests
 {
@@ -19,14 +23,30 @@ public class MatchTests : HostTests
         return w;
     }
 
+    static int Rooms()
+    {
+        lock (World.sync)
+        {
+            return World.rooms.Count;
+        }
+    }
+
     // ann, a new warrior, asks for a random match of level 1 from the portal's selection.
     static MainWindow RandomMatch()
     {
         CreateRecord("roleObjects[0]");
         Type("drag moveJoystick 0 50 1", "tap btnMulti", "tap btnEntry");
-        MainWindow main = Open<MainWindow>();
-        WaitUntil(() => { lock (World.sync) return World.rooms.Count == 1; });
-        return main;
+        WaitUntil(() => Rooms() == 1);
+        return UIMixedManager.GetUI<MainWindow>();
+    }
+
+    static void MakeFriends(int a, int b)
+    {
+        lock (World.sync)
+        {
+            World.FindAccount(a).friends.Add(b);
+            World.FindAccount(b).friends.Add(a);
+        }
     }
 
     [Fact]
@@ -38,11 +58,174 @@ public class MatchTests : HostTests
         {
             bob.Send(171, new GameServer.Writer().UShort(1));
             Assert.Equal(1, bob.Read(171).ReadUInt16());
-            JumpToMultipleWindow countDown = Open<JumpToMultipleWindow>();
+            int matchKey = bob.Read(175).ReadInt32();
+            Open<JumpToMultipleWindow>();
             Assert.True(main.imageMatchSucceed.gameObject.activeSelf);
-            Type("show", "tap btnAgree");
-            BinaryReader ready = bob.Read(173);
-            Assert.Equal(1, ready.ReadInt32());
+            Assert.Equal(World.rooms[0].key, matchKey);
         }
+    }
+
+    [Fact]
+    public void WhenBothAreReadyTheCountDownTakesThemIntoOneRunAndTheyBecomeRecentMatches()
+    {
+        RandomMatch();
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(171, new GameServer.Writer().UShort(1));
+            int matchKey = bob.Read(175).ReadInt32();
+            Open<JumpToMultipleWindow>();
+            Type("tap btnAgree");
+            Assert.Equal(1, bob.Read(173).ReadInt32());
+            bob.Send(173, Ints(matchKey));
+            BinaryReader level = bob.Read(160);
+            Assert.Equal(3, level.ReadInt32());
+            WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon3" && DataMgr.dungeonData.dungeonType == DungeonType.Mul);
+            // ann is in the run whose key bob got.
+            Assert.Single(World.FindRun(level.ReadInt32()).players);
+            Assert.Equal(new[] { 2 }, World.FindAccount(1).recentMatches);
+            Assert.Equal(new[] { 1 }, World.FindAccount(2).recentMatches);
+        }
+    }
+
+    [Fact]
+    public void TheMatchExitLeavesTheRoomAndTheOtherPlayerIsTold()
+    {
+        MainWindow main = RandomMatch();
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(171, new GameServer.Writer().UShort(1));
+            bob.Read(175);
+            Type("tap btnMatchExit");
+            Assert.False(main.matchUI.activeSelf);
+            Assert.Equal(1, bob.Read(172).ReadUInt16());
+            Assert.Equal(1, Rooms());
+        }
+    }
+
+    [Fact]
+    public void ALevelNotReachedIsRefusedAndAFullRoomTakesNoOneElse()
+    {
+        CreateRecord("roleObjects[0]");
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        using (OtherPlayer cid = new OtherPlayer("cid"))
+        using (OtherPlayer dan = new OtherPlayer("dan"))
+        {
+            // Level 2 is for players of level 5.
+            bob.Send(171, new GameServer.Writer().UShort(2));
+            Assert.Equal(1, bob.Read(179).ReadInt32());
+            Assert.Equal(0, Rooms());
+            bob.Send(171, new GameServer.Writer().UShort(1));
+            cid.Send(171, new GameServer.Writer().UShort(1));
+            Assert.Equal(bob.Read(175).ReadInt32(), cid.Read(175).ReadInt32());
+            dan.Send(171, new GameServer.Writer().UShort(1));
+            dan.Read(171);
+            Assert.Equal(2, Rooms());
+        }
+    }
+
+    [Fact]
+    public void InvitingAFriendFromTheFriendsListAsksThemForTheChosenLevel()
+    {
+        CreateRecord("roleObjects[0]");
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            MakeFriends(1, 2);
+            Type("tap btnFriends");
+            FriendsWindow friends = Open<FriendsWindow>();
+            WaitUntil(() => friends.friendsScrollView.itemList.Count == 1);
+            Type("tap btnMatchBattle");
+            Assert.Equal("多人关卡", Open<DungeonSelectionWindow>().txtTitle.text);
+            Type("tap btnEntry");
+            BinaryReader ask = bob.Read(176);
+            Assert.Equal(new[] { 1, (int)EDungeonType.NotRank, 1 }, new[] { ask.ReadInt32(), ask.ReadInt32(), ask.ReadInt32() });
+            Assert.Equal("难度1组队匹配中<color=#D8A03A>(1/2)</color>", UIMixedManager.GetUI<MainWindow>().textMatchStatus.text);
+
+            // A second invitation while this one waits is not sent.
+            Type("tap btnMatchBattle");
+            Assert.Equal("您已在队列中~", Open<MessageWindow>().GetComponentInChildren<Text>().text);
+            // The friend accepts: the room is full.
+            bob.Send(177, Ints(1, 1, (int)EDungeonType.NotRank));
+            Open<JumpToMultipleWindow>();
+        }
+    }
+
+    [Fact]
+    public void AnInvitationRefusedTellsTheInviterAndOneAcceptedUpdatesTheRecentMatchShown()
+    {
+        CreateRecord("roleObjects[0]");
+        new OtherPlayer("bob").Dispose();
+        lock (World.sync)
+        {
+            World.AddRecentMatch(World.FindAccount(1), World.FindAccount(2));
+        }
+        Type("tap btnFriends", "tap tabBaseList[3]/mButton");
+        FriendsWindow friends = Open<FriendsWindow>();
+        WaitUntil(() => friends.recentMatchScrollview.itemList.Count == 1);
+        var row = (FriendInfoRecentMatchUI)friends.recentMatchScrollview.itemList[0];
+        Assert.Equal("离线", row.txtState.text);
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(176, Ints(1, 1, (int)EDungeonType.NotRank));
+            TeamRequestWindow request = Open<TeamRequestWindow>();
+            Assert.Equal("好友邀请您加入队伍", request.textTitle.text);
+            Assert.Equal("难度1副本", request.textLevel.text);
+            Type("tap btnRefuse");
+            Assert.Equal(1, bob.Read(178).ReadInt32());
+
+            bob.Send(176, Ints(1, 1, (int)EDungeonType.NotRank));
+            Open<TeamRequestWindow>();
+            Type("tap btnAgree");
+            int matchKey = bob.Read(175).ReadInt32();
+            Open<JumpToMultipleWindow>();
+            Type("tap btnAgree");
+            bob.Send(173, Ints(matchKey));
+            WaitUntil(() => row.txtState.text == "在线");
+            WaitUntil(() => MSceneManager.instance.isInDungeon);
+        }
+    }
+
+    [Fact]
+    public void ATeammateShowsInTheTeamHudMovesShootsAndCountsInTheFightStatistics()
+    {
+        MainWindow main = RandomMatch();
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(171, new GameServer.Writer().UShort(1));
+            int matchKey = bob.Read(175).ReadInt32();
+            Open<JumpToMultipleWindow>();
+            Type("tap btnAgree");
+            bob.Send(173, Ints(matchKey));
+            BinaryReader level = bob.Read(160);
+            level.ReadInt32();
+            int runKey = level.ReadInt32();
+            bob.Send(20, Ints(runKey));
+            bob.Send(27, new GameServer.Writer());
+            WaitUntil(() => main.teamUI.activeSelf && main.textTeamName.text == "bob");
+            Assert.True(main.btnStatistic.gameObject.activeSelf);
+            Player teammate = MPlayerManager.instance.GetFirstOtherPlayer();
+
+            bob.Send(2, new GameServer.Writer().Float(3f).Float(1f));
+            WaitUntil(() => Vector3.Distance(teammate.transform.position, new Vector3(3f, 1f)) < 0.1f);
+            int bullets = GameObject.FindGameObjectsWithTag(MTag.Bullet).Length;
+            bob.Send(3, new GameServer.Writer().Short(16).Short(0));
+            WaitUntil(() => GameObject.FindGameObjectsWithTag(MTag.Bullet).Length > bullets);
+
+            Dictionary<int, MMonster> monsters = MMonsterManager.instance.GetDicMonster();
+            WaitUntil(() => monsters.Count > 0);
+            int monster = monsters.Keys.First();
+            MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, monster);
+            bob.Send(4, Ints(monster));
+            bob.Send(4, Ints(monster));
+            GameServer.DungeonRun run = World.FindRun(runKey);
+            WaitUntil(() => { lock (World.sync) return run.damage.Count == 2; });
+            Type("tap btnStatistic");
+            DungeonFightStatisticWindow statistic = Open<DungeonFightStatisticWindow>();
+            WaitUntil(() => statistic.items[1].gameObject.activeSelf);
+            // Each player's damage to normal monsters, as the server counted it.
+            Assert.Equal(new[] { "ann " + run.damage[1][1], "bob " + run.damage[2][1] },
+                statistic.items.Take(2).Select(i => i.txtName.text + " " + i.txtNormalDamage.text));
+        }
+        // bob leaves the run.
+        WaitUntil(() => !main.teamUI.activeSelf);
     }
 }
