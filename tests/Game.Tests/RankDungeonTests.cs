@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -66,5 +67,95 @@ public class RankDungeonTests : HostTests
         Assert.Equal(ScoreType.S, (ScoreType)DataMgr.RankingData.currentGrade);
         WaitUntil(() => DataMgr.RankingData.bestLevel == 1);
         Assert.Single(World.ranks, e => e.level == 1 && e.time < 60);
+    }
+
+    static GameServer.Writer Ints(params int[] values)
+    {
+        var w = new GameServer.Writer();
+        foreach (int v in values)
+        {
+            w.Int(v);
+        }
+        return w;
+    }
+
+    [Fact]
+    public void AFriendInvitedToARankDungeonEntersItWithThePlayerAndThePairsTimeIsRecordedOnce()
+    {
+        LevelTwoWarrior();
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            lock (World.sync)
+            {
+                World.FindAccount(1).friends.Add(2);
+                World.FindAccount(2).friends.Add(1);
+            }
+            Type("tap btnFriends");
+            FriendsWindow friends = Open<FriendsWindow>();
+            WaitUntil(() => friends.friendsScrollView.itemList.Count == 1);
+            Type("tap btnRankMatchBattle");
+            Open<RankDungeonSelectionWindow>();
+            Type("tap btnEntry");
+            BinaryReader ask = bob.Read(176);
+            Assert.Equal(new[] { 1, (int)EDungeonType.Rank, 1 }, new[] { ask.ReadInt32(), ask.ReadInt32(), ask.ReadInt32() });
+            bob.Send(177, Ints(1, 1, (int)EDungeonType.Rank));
+            int matchKey = bob.Read(175).ReadInt32();
+            Open<JumpToMultipleWindow>();
+            Type("tap btnAgree");
+            bob.Send(173, Ints(matchKey));
+            BinaryReader level = bob.Read(160);
+            level.ReadInt32();
+            bob.Send(20, Ints(level.ReadInt32()));
+            bob.Send(27, new GameServer.Writer());
+            Open<RankDungeonWindow>();
+            Assert.Equal(DungeonType.RankMul, DataMgr.dungeonData.dungeonType);
+            WaitUntil(() => MPlayerManager.instance.GetFirstOtherPlayer() != null);
+
+            Dictionary<int, MMonster> monsters = MMonsterManager.instance.GetDicMonster();
+            WaitUntil(() => monsters.Count > 0);
+            Kill(monsters.Keys);
+            // bob follows the summons to the boss dungeon.
+            bob.Read(75);
+            bob.Send(20, Ints(2));
+            WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon2" && monsters.Count == 1);
+            bob.Send(27, new GameServer.Writer());
+            WaitUntil(() => MPlayerManager.instance.GetFirstOtherPlayer() != null);
+            for (int i = 0; i < 8 && monsters.Count > 0; i++)
+            {
+                Kill(monsters.Keys);
+                Type("wait 0.2");
+            }
+            // ann, the lower key, sends the pair's time with bob's key, name and class.
+            WaitUntil(() => { lock (World.sync) return World.pairRanks.Count == 1; });
+            GameServer.RankEntry entry = World.pairRanks[0];
+            Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { (int)entry.a.key, (int)entry.b.key, entry.roleB, entry.level });
+            Assert.Empty(World.ranks);
+        }
+    }
+
+    [Fact]
+    public void TheGradeFollowsTheTimeLeftOfTheTenMinutes()
+    {
+        // Constants 106-109: 600 seconds; S with more than 80 % left, A 50 %, B 20 %.
+        Assert.Equal(new[] { ScoreType.S, ScoreType.A, ScoreType.B, ScoreType.C },
+            new[] { 481f, 480f, 300f, 100f }.Select(left => DataMgr.RankingData.GetGraded(left)));
+    }
+
+    [Fact]
+    public void ARankLevelPastTheOneAfterTheBestOrAPlayerBelowTheRankLevelIsRefused()
+    {
+        using (OtherPlayer bob = new OtherPlayer("bob"))
+        {
+            bob.Send(340, Ints(1));
+            bob.Read(998);
+            lock (World.sync)
+            {
+                World.FindAccount(1).records[1].lv = 2;
+            }
+            bob.Send(340, Ints(2));
+            bob.Read(998);
+            bob.Send(340, Ints(1));
+            bob.Read(161);
+        }
     }
 }
