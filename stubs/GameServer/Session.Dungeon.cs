@@ -2,9 +2,10 @@
 // (a dungeon key) makes a run and 20 with its key enters it; the client then asks for the map seed (18)
 // and reports the areas it generated from it (19), in which the server spawns monsters (26). Hits on
 // monsters (4) lower their hp and kill them for experience (31), which also fills the boss progress
-// (30); the full progress summons the players to the boss dungeon (75). Monsters that spotted a player
-// (28, 21) chase and shoot at it (10, 25); their hits (13) lower the player's hp (53) and apply the
-// bullet's buffs (58), down to death (37). Magic circles (74, 76) call a wave of monsters once.
+// (30); the full progress summons the players to the boss dungeon (75). A player's shots go to the
+// other players (3, 11). Monsters that spotted a player (28, 21) chase and shoot at it (10, 25); their
+// hits (13) lower the player's hp (53) and apply the bullet's buffs (58), down to death (37). Magic
+// circles (74, 76) call a wave of monsters once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,7 @@ namespace GameServer
         // Monsters in each area, and those a magic circle calls.
         private const int MonstersPerArea = 2;
         private const int WaveSize = 2;
+        private const ushort GoldCoins = 3;
         // How near the player's last place must be for a circle it touched, and for a monster that
         // spotted it (any collider may set off the client's triggers).
         private const float CircleReach = 2.5f;
@@ -49,7 +51,14 @@ namespace GameServer
                 return;
             }
             JsonElement dungeons = Conf.Row("level", level).GetProperty("dungeon_id");
-            int dungeonId = dungeons[random.Next(dungeons.GetArrayLength())].GetInt32();
+            OpenRun(dungeons[random.Next(dungeons.GetArrayLength())].GetInt32(), level);
+        }
+
+        /// <summary>
+        /// A single-player run of the dungeon at that level; 161 with its key and the dungeon.
+        /// </summary>
+        private void OpenRun(int dungeonId, int level)
+        {
             DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }
@@ -73,8 +82,7 @@ namespace GameServer
                 Send(998, new Writer().String("没有钥匙"));
                 return;
             }
-            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
-            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+            OpenRun(dungeonId, level);
         }
 
         /// <summary>
@@ -194,22 +202,20 @@ namespace GameServer
             {
                 w.UShort((ushort)p.account.key).UShort((ushort)p.hp).UShort((ushort)p.maxHp).UShort((ushort)p.record.lv)
                     .Short(Pack(p.X)).Short(Pack(p.Y)).Short((short)p.record.roleId).String(p.accountName);
-                foreach (int slot in new[] { 1, 2, 7, 8 })
+                // The weapon, then the three skills with their stars (EquipType slots).
+                foreach (int slot in new[] { WeaponSlot, 2, 7, 8 })
                 {
                     ulong itemKey;
                     p.record.equip.TryGetValue(slot, out itemKey);
                     Item item = p.record.Find(itemKey);
                     w.ULong(itemKey).Int(item != null ? item.itemId : 0);
-                    if (slot != 1)
+                    if (slot != WeaponSlot)
                     {
                         w.UShort(item != null ? item.star : (ushort)0);
                     }
                 }
-                w.Int(run.key).Int(p.record.costumes.Count);
-                foreach (int c in p.record.costumes)
-                {
-                    w.Int(c);
-                }
+                w.Int(run.key);
+                WriteInts(w, p.record.costumes);
             }
             Broadcast(run, 27, w);
         }
@@ -225,14 +231,7 @@ namespace GameServer
             {
                 return;
             }
-            Writer w = new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0));
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(2, w);
-                }
-            }
+            ToOthers(2, new Writer().Int(1).UShort((ushort)account.key).Short(Pack(x)).Short(Pack(y)).UShort((ushort)Math.Max(hp, 0)));
         }
 
         private int Attr(int id)
@@ -246,6 +245,19 @@ namespace GameServer
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// 3: the direction of the player's shot (x, y in 1/16), which the other players of the run
+        /// see (11).
+        /// </summary>
+        private void Shot(short x, short y)
+        {
+            if (run == null)
+            {
+                return;
+            }
+            ToOthers(11, new Writer().UShort((ushort)account.key).Short(x).Short(y));
         }
 
         /// <summary>
@@ -263,6 +275,8 @@ namespace GameServer
 
         /// <summary>
         /// 4: a bullet of this player hit the monster for damage between the player's min and max.
+        /// A kill goes to this player as 24 (MMonsterManager raises its monster-dead callback) and to
+        /// the others as 23, and drops gold coins (450).
         /// </summary>
         private void HurtMonster(int monsterKey)
         {
@@ -285,7 +299,7 @@ namespace GameServer
             {
                 p.Post(p == this ? (ushort)24 : (ushort)23, new Writer().Int(m.key));
             }
-            Broadcast(run, 450, new Writer().UShort(3).Float(m.x).Float(m.y));
+            Broadcast(run, 450, new Writer().UShort(GoldCoins).Float(m.x).Float(m.y));
             int exp = Conf.Int("new_monster", m.id, "exp");
             GainExp(exp);
             if (run.type == 1)
@@ -338,7 +352,8 @@ namespace GameServer
 
         /// <summary>
         /// 13: a bullet of that monster (config id, 1-based bullet) hit the player: 53 with the
-        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run when the hp is gone.
+        /// bullet's damage, 58 for each of its buffs that comes up (pr in percent), 37 to the run
+        /// when the hp is gone.
         /// </summary>
         private void Hurt(int monsterId, int bulletIndex)
         {
@@ -424,6 +439,17 @@ namespace GameServer
             Writer w = new Writer().Int(1).Int(m.key).Short(Pack(m.x)).Short(Pack(m.y)).Int(m.hp)
                 .Short(Pack(m.target.X)).Short(Pack(m.target.Y)).Byte(1);
             Broadcast(run, 25, w);
+        }
+
+        private void ToOthers(ushort id, Writer body)
+        {
+            foreach (Session p in run.players.ToArray())
+            {
+                if (p != this)
+                {
+                    p.Post(id, body);
+                }
+            }
         }
 
         private static void Broadcast(DungeonRun run, ushort id, Writer body)
