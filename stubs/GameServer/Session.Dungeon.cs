@@ -55,11 +55,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A single-player run of the dungeon at that level; 161 with its key and the dungeon.
+        /// A single-player run (or of another DungeonType) of the dungeon at that level; 161 with its
+        /// key and the dungeon.
         /// </summary>
-        private void OpenRun(int dungeonId, int level)
+        private void OpenRun(int dungeonId, int level, int mode = 1)
         {
-            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
+            DungeonRun created = world.NewRun(dungeonId, level, 1, mode);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }
 

@@ -260,25 +260,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 3: the player shot in that direction; the others of the run get it (11).
-        /// </summary>
-        private void Shot(short x, short y)
-        {
-            if (run == null)
-            {
-                return;
-            }
-            Writer w = new Writer().UShort((ushort)account.key).Short(x).Short(y);
-            foreach (Session p in run.players.ToArray())
-            {
-                if (p != this)
-                {
-                    p.Post(11, w);
-                }
-            }
-        }
-
-        /// <summary>
         /// 300: each player of the run with the damage it did to elite monsters and to the others.
         /// </summary>
         private void SendStatistic()

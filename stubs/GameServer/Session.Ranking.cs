@@ -50,8 +50,7 @@ namespace GameServer
                 Send(998, new Writer().String("秘境等级未解锁"));
                 return;
             }
-            DungeonRun created = world.NewRun(RankDungeon(), level, 1, RankMode);
-            Send(161, new Writer().Int(created.key).Int(created.dungeonId));
+            OpenRun(RankDungeon(), level, RankMode);
         }
 
         /// <summary>

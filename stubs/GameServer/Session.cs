@@ -139,7 +139,6 @@ namespace GameServer
                 case 176: FriendMatchAsk(r.Int(), r.Int(), r.Int()); break;
                 case 177: FriendMatchAgree(r.Int(), r.Int(), r.Int()); break;
                 case 178: FriendMatchDisagree(r.Int()); break;
-                case 3: Shot(r.Short(), r.Short()); break;
                 case 300: SendStatistic(); break;
                 case 340: RankEnter(r.Int()); break;
                 case 997: Send(997, new Writer().UInt((uint)Now())); break;

@@ -29,7 +29,6 @@ namespace GameServer
             return list;
         }
         public ushort UShort() { return r.ReadUInt16(); }
-        public short Short() { return r.ReadInt16(); }
         public bool AtEnd() { return r.BaseStream.Position == r.BaseStream.Length; }
         public float Float() { return r.ReadSingle(); }
         public ulong ULong() { return r.ReadUInt64(); }
