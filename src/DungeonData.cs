@@ -21,7 +21,7 @@ public class DungeonRate {
 
 /// <summary>
 /// State of the current dungeon; each DungeonInfo message overwrites it and raises DungeonInfo,
-/// which also clears BagData's drops.
+/// which also clears BagData's drops, and RankingDungeonInfoUpdate (the rank dungeon's window).
 /// </summary>
 public class DungeonData : MObject, IMData
 {

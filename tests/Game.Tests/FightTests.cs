@@ -145,7 +145,7 @@ public class FightTests : HostTests
     }
 
     // Hits as the hero's bullets report them (4): ten kill a monster of hp 30 (damage 5 to 10).
-    static void Kill(IEnumerable<int> keys)
+    internal static void Kill(IEnumerable<int> keys)
     {
         foreach (int key in keys.ToList())
         {

@@ -127,6 +127,33 @@ public abstract class HostTests : IDisposable
         Assert.True(done());
     }
 
+    // A client message's body of ints.
+    protected static GameServer.Writer Ints(params int[] values)
+    {
+        var w = new GameServer.Writer();
+        foreach (int v in values)
+        {
+            w.Int(v);
+        }
+        return w;
+    }
+
+    // A full room's count-down: ann is ready (host/), then the other player, who enters the run the
+    // server makes for them and asks for its players; the run's key.
+    protected static int BothReady(OtherPlayer other)
+    {
+        int matchKey = other.Read(175).ReadInt32();
+        Open<JumpToMultipleWindow>();
+        Type("tap btnAgree");
+        other.Send(173, Ints(matchKey));
+        BinaryReader level = other.Read(160);
+        level.ReadInt32();
+        int runKey = level.ReadInt32();
+        other.Send(20, Ints(runKey));
+        other.Send(27, new GameServer.Writer());
+        return runKey;
+    }
+
     // A second player: a raw client of the server that logs in, plays a record of the role (1 warrior
     // unless told) in the town with the barrage on, sends client frames and reads the server's.
     protected sealed class OtherPlayer : IDisposable

@@ -13,16 +13,6 @@ public class MatchTests : HostTests
 {
     static GameServer.World World { get { return GameServer.Program.World; } }
 
-    static GameServer.Writer Ints(params int[] values)
-    {
-        var w = new GameServer.Writer();
-        foreach (int v in values)
-        {
-            w.Int(v);
-        }
-        return w;
-    }
-
     static int Rooms()
     {
         lock (World.sync)
@@ -191,15 +181,7 @@ public class MatchTests : HostTests
         using (OtherPlayer bob = new OtherPlayer("bob"))
         {
             bob.Send(171, new GameServer.Writer().UShort(1));
-            int matchKey = bob.Read(175).ReadInt32();
-            Open<JumpToMultipleWindow>();
-            Type("tap btnAgree");
-            bob.Send(173, Ints(matchKey));
-            BinaryReader level = bob.Read(160);
-            level.ReadInt32();
-            int runKey = level.ReadInt32();
-            bob.Send(20, Ints(runKey));
-            bob.Send(27, new GameServer.Writer());
+            int runKey = BothReady(bob);
             WaitUntil(() => main.teamUI.activeSelf && main.textTeamName.text == "bob");
             Assert.True(main.btnStatistic.gameObject.activeSelf);
             Player teammate = MPlayerManager.instance.GetFirstOtherPlayer();

@@ -26,18 +26,6 @@ public class RankDungeonTests : HostTests
         Open<MainWindow>();
     }
 
-    // Hits as the hero's bullets report them (4) until the monsters are dead.
-    static void Kill(IEnumerable<int> keys)
-    {
-        foreach (int key in keys.ToList())
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, key);
-            }
-        }
-    }
-
     [Fact]
     public void ARankDungeonCountsDownAndItsBossesDeathGradesAndRecordsTheTime()
     {
@@ -55,28 +43,18 @@ public class RankDungeonTests : HostTests
 
         Dictionary<int, MMonster> monsters = MMonsterManager.instance.GetDicMonster();
         WaitUntil(() => monsters.Count > 0);
-        Kill(monsters.Keys);
+        FightTests.Kill(monsters.Keys);
         WaitUntil(() => SceneManager.GetActiveScene().name == "Dungeon2" && monsters.Count == 1);
         // The boss (hp 300) as the last one.
         for (int i = 0; i < 8 && monsters.Count > 0; i++)
         {
-            Kill(monsters.Keys);
+            FightTests.Kill(monsters.Keys);
             Type("wait 0.2");
         }
         WaitUntil(() => hud.settleScoresRoot.gameObject.activeSelf);
         Assert.Equal(ScoreType.S, (ScoreType)DataMgr.RankingData.currentGrade);
         WaitUntil(() => DataMgr.RankingData.bestLevel == 1);
         Assert.Single(World.ranks, e => e.level == 1 && e.time < 60);
-    }
-
-    static GameServer.Writer Ints(params int[] values)
-    {
-        var w = new GameServer.Writer();
-        foreach (int v in values)
-        {
-            w.Int(v);
-        }
-        return w;
     }
 
     [Fact]
@@ -99,21 +77,14 @@ public class RankDungeonTests : HostTests
             BinaryReader ask = bob.Read(176);
             Assert.Equal(new[] { 1, (int)EDungeonType.Rank, 1 }, new[] { ask.ReadInt32(), ask.ReadInt32(), ask.ReadInt32() });
             bob.Send(177, Ints(1, 1, (int)EDungeonType.Rank));
-            int matchKey = bob.Read(175).ReadInt32();
-            Open<JumpToMultipleWindow>();
-            Type("tap btnAgree");
-            bob.Send(173, Ints(matchKey));
-            BinaryReader level = bob.Read(160);
-            level.ReadInt32();
-            bob.Send(20, Ints(level.ReadInt32()));
-            bob.Send(27, new GameServer.Writer());
+            BothReady(bob);
             Open<RankDungeonWindow>();
             Assert.Equal(DungeonType.RankMul, DataMgr.dungeonData.dungeonType);
             WaitUntil(() => MPlayerManager.instance.GetFirstOtherPlayer() != null);
 
             Dictionary<int, MMonster> monsters = MMonsterManager.instance.GetDicMonster();
             WaitUntil(() => monsters.Count > 0);
-            Kill(monsters.Keys);
+            FightTests.Kill(monsters.Keys);
             // bob follows the summons to the boss dungeon.
             bob.Read(75);
             bob.Send(20, Ints(2));
@@ -122,7 +93,7 @@ public class RankDungeonTests : HostTests
             WaitUntil(() => MPlayerManager.instance.GetFirstOtherPlayer() != null);
             for (int i = 0; i < 8 && monsters.Count > 0; i++)
             {
-                Kill(monsters.Keys);
+                FightTests.Kill(monsters.Keys);
                 Type("wait 0.2");
             }
             // ann, the lower key, sends the pair's time with bob's key, name and class.
