@@ -88,7 +88,8 @@ namespace GameServer
 
         /// <summary>
         /// 20 with a run's key (or 2, the boss dungeon of the run the player is in): the player leaves
-        /// where it was and enters that run at full hp.
+        /// where it was and enters that run at full hp. The answer's type is the run's DungeonType,
+        /// which Player compares (its shots go out outside single runs, its hits in rank runs as 343).
         /// </summary>
         private void EnterRun(int key)
         {
@@ -108,6 +109,9 @@ namespace GameServer
             Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort((ushort)run.mode).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
         }
 
+        /// <summary>
+        /// The other players of the run learn that the player left it (22).
+        /// </summary>
         private void LeaveRun()
         {
             if (run == null)
@@ -340,7 +344,7 @@ namespace GameServer
         /// </summary>
         private void Progress(int exp)
         {
-            int full = Conf.Int("constant", run.mode >= 3 ? RankProgressConstant : ProgressConstant, "value");
+            int full = Conf.Int("constant", run.mode >= RankMode ? RankProgressConstant : ProgressConstant, "value");
             run.progress = Math.Min(run.progress + exp, full);
             Broadcast(run, 30, new Writer().Int(run.progress));
             if (run.progress >= full && run.boss == null)

@@ -4,8 +4,8 @@
 // accepts it (177: both make a room, 170, 175) or refuses it (178 to the inviter). The players of a
 // full room say they are ready (173, passed to the room); when all are, 160 takes them into one new
 // run of its level, and they become each other's recent matches. 174 leaves the room (172 to the
-// others). In a run, a player's shots (3) reach the others (11), and 300 lists the damage each
-// player of the run did to elite monsters and to the others.
+// others). In a run, 300 lists the damage each player of the run did to elite monsters and to the
+// others.
 using System.Text.Json;
 
 namespace GameServer
