@@ -186,8 +186,13 @@ public class MatchTests : HostTests
             Assert.True(main.btnStatistic.gameObject.activeSelf);
             Player teammate = MPlayerManager.instance.GetFirstOtherPlayer();
 
-            bob.Send(2, new GameServer.Writer().Float(3f).Float(1f));
-            WaitUntil(() => Vector3.Distance(teammate.transform.position, new Vector3(3f, 1f)) < 0.1f);
+            // Off the screen: the indicator points at him.
+            bob.Send(2, new GameServer.Writer().Float(30f).Float(1f));
+            WaitUntil(() => Vector3.Distance(teammate.transform.position, new Vector3(30f, 1f)) < 0.1f);
+            Image indicator = MPlayerManager.instance.otherIndicatorManager.GetComponentInChildren<OtherPlayerIndicator>().GetComponent<Image>();
+            Assert.True(indicator.enabled);
+            bob.Send(2, new GameServer.Writer().Float(1f).Float(1f));
+            WaitUntil(() => !indicator.enabled);
             int bullets = GameObject.FindGameObjectsWithTag(MTag.Bullet).Length;
             bob.Send(3, new GameServer.Writer().Short(16).Short(0));
             WaitUntil(() => GameObject.FindGameObjectsWithTag(MTag.Bullet).Length > bullets);
