@@ -40,9 +40,13 @@ public abstract class HostTests : IDisposable
     // host/'s start as in a new process: the config tables an earlier start in this process
     // registered (a static registry that throws on a second registration), the event callbacks
     // of its objects (which are gone) and the assets ResourceManager keeps (destroyed with them)
-    // are forgotten first.
+    // are forgotten first, and the camera's static scale (each camera's start multiplies it) is
+    // the first one's again.
+    static readonly float PixelToUnit = MCamera.pixelToUnit;
+
     static void Launch()
     {
+        MCamera.pixelToUnit = PixelToUnit;
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         tables.Clear();
         var events = (IDictionary)typeof(EventManager).GetField("dicEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
