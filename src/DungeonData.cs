@@ -21,7 +21,7 @@ public class DungeonRate {
 
 /// <summary>
 /// State of the current dungeon; each DungeonInfo message overwrites it and raises DungeonInfo,
-/// which also clears BagData's drops.
+/// which also clears BagData's drops, and RankingDungeonInfoUpdate (the rank dungeon's window).
 /// </summary>
 public class DungeonData : MObject, IMData
 {
@@ -55,6 +55,7 @@ public class DungeonData : MObject, IMData
         level = m.level;
         isBoss = m.isBoss;
         EventManager.CallEvent(EventID.DungeonInfo);
+        EventManager.CallEvent(EventID.RankingDungeonInfoUpdate);
     }
 
     public void SetLocalPlayerDead(bool state) {

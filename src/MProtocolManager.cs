@@ -192,9 +192,6 @@ public class MProtocolManager {
             case ProtoID.MSG_DROP_UPDATE:
                 returnValue = ParseProtocal<MPtDropUpdate>(bb);
                 break;
-            case ProtoID.MSG_DROP_INIT:
-                returnValue = bb;
-                break;
             case ProtoID.MSG_BAG_DELETE:
                 returnValue = ParseProtocal<MPtBagDelete>(bb);
                 break;
@@ -375,6 +372,15 @@ public class MProtocolManager {
                 break;
             case ProtoID.MSG_MATCH_READY:
                 returnValue = ParseProtocal<MPtMatchReady>(bb);
+                break;
+            case ProtoID.MSG_MATCH_CANCEL:
+                returnValue = ParseProtocal<MPtMatchCancel>(bb);
+                break;
+            case ProtoID.MSG_MATCH_FRIEND_ASK_DISAGREE:
+                returnValue = ParseProtocal<MPtMatchFriendAskDisagree>(bb);
+                break;
+            case ProtoID.MSG_MATCH_ERROR:
+                returnValue = ParseProtocal<MPtMatchError>(bb);
                 break;
             case ProtoID.MSG_FRIENDS_INIT:
                 returnValue = ParseProtocal<MPtFriendsInit>(bb);

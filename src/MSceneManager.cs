@@ -132,8 +132,8 @@ public class MSceneManager : MonoSingleton<MSceneManager>
     /// <summary>
     /// The server moved the player. The dungeon is set before the load starts, so whatever reads
     /// it while the scene changes already sees the new dungeon; EnterDungeon is raised with
-    /// (dungeonId, type, level, x, y, seed) once the scene is there, then StaticDungeonGenerated outside the
-    /// town.
+    /// (dungeonId, type, level, x, y, seed) once the scene is there, then StaticDungeonGenerated
+    /// outside the town.
     /// </summary>
     void OnChangeDungeon(object proto)
     {

@@ -20,6 +20,7 @@ namespace GameServer
         // Fixed point of positions in sync messages (MPt*: short / 16).
         private const float Fixed = 16f;
         private const int ProgressConstant = 12;
+        private const int RankProgressConstant = 105;
         private const int DungeonKeyType = 7;
         // Monsters in each area, and those a magic circle calls.
         private const int MonstersPerArea = 2;
@@ -53,11 +54,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A single-player run of the dungeon at that level; 161 with its key and the dungeon.
+        /// A single-player run (or of another DungeonType) of the dungeon at that level; 161 with its
+        /// key and the dungeon.
         /// </summary>
-        private void OpenRun(int dungeonId, int level)
+        private void OpenRun(int dungeonId, int level, int mode = 1)
         {
-            DungeonRun created = world.NewRun(dungeonId, level, 1, 1);
+            DungeonRun created = world.NewRun(dungeonId, level, 1, mode);
             Send(161, new Writer().Int(created.key).Int(created.dungeonId));
         }
 
@@ -85,7 +87,8 @@ namespace GameServer
 
         /// <summary>
         /// 20 with a run's key (or 2, the boss dungeon of the run the player is in): the player leaves
-        /// where it was and enters that run at full hp.
+        /// where it was and enters that run at full hp. The answer's type is the run's DungeonType,
+        /// which Player compares (its shots go out outside single runs, its hits in rank runs as 343).
         /// </summary>
         private void EnterRun(int key)
         {
@@ -102,10 +105,12 @@ namespace GameServer
             hp = maxHp;
             X = 0;
             Y = 0;
-            Send(48, new Writer());
-            Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort(run.type).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
+            Send(20, new Writer().Int(run.key).Int(run.dungeonId).UShort((ushort)run.mode).UShort((ushort)run.level).Float(X).Float(Y).Int(run.seed));
         }
 
+        /// <summary>
+        /// The other players of the run learn that the player left it (22).
+        /// </summary>
         private void LeaveRun()
         {
             if (run == null)
@@ -113,6 +118,7 @@ namespace GameServer
                 return;
             }
             run.players.Remove(this);
+            Broadcast(run, 22, new Writer().UShort((ushort)account.key).Int(run.key));
             world.Left(run);
             run = null;
         }
@@ -215,7 +221,7 @@ namespace GameServer
                 w.Int(run.key);
                 WriteInts(w, p.record.costumes);
             }
-            Send(27, w);
+            Broadcast(run, 27, w);
         }
 
         /// <summary>
@@ -283,7 +289,9 @@ namespace GameServer
             {
                 return;
             }
-            m.hp -= random.Next(Attr(9), Attr(10) + 1);
+            int damage = random.Next(Attr(9), Attr(10) + 1);
+            m.hp -= damage;
+            run.Damage(account.key)[Conf.Int("new_monster", m.id, "type") == 2 ? 0 : 1] += damage;
             m.target = m.target ?? this;
             if (m.hp > 0)
             {
@@ -335,12 +343,13 @@ namespace GameServer
         /// </summary>
         private void Progress(int exp)
         {
-            int full = Conf.Int("constant", ProgressConstant, "value");
+            int full = Conf.Int("constant", run.mode >= RankMode ? RankProgressConstant : ProgressConstant, "value");
             run.progress = Math.Min(run.progress + exp, full);
             Broadcast(run, 30, new Writer().Int(run.progress));
             if (run.progress >= full && run.boss == null)
             {
                 run.boss = world.NewRun(BossDungeonId, run.level, 2, run.mode);
+                run.boss.damage = run.damage;
                 Broadcast(run, 75, new Writer().Int(run.boss.key).Int(0));
             }
         }

@@ -41,15 +41,22 @@ public abstract class HostTests : IDisposable
     }
 
     // host/'s start as in a new process: the config tables an earlier start in this process
-    // registered (a static registry that throws on a second registration), the event callbacks
-    // of its objects (which are gone), the assets ResourceManager keeps (destroyed with them) and
-    // the drop notices DropItemsManager queues (its timer went with it) are forgotten first.
+    // registered (a static registry that throws on a second registration), the event and message
+    // callbacks of its objects and data (which are gone), the assets ResourceManager keeps
+    // (destroyed with them) and the drop notices DropItemsManager queues (its timer went with it)
+    // are forgotten first, and the camera's static scale (each camera's start multiplies it) is
+    // the first one's again.
+    static readonly float PixelToUnit = MCamera.pixelToUnit;
+
     static void Launch()
     {
+        MCamera.pixelToUnit = PixelToUnit;
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         tables.Clear();
-        var events = (IDictionary)typeof(EventManager).GetField("dicEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        events.Clear();
+        foreach (Type registry in new[] { typeof(EventManager), typeof(MProtocolManager) })
+        {
+            ((IDictionary)registry.GetField("dicEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        }
         foreach (string cache in new[] { "dicResource", "dicBundle", "dicBundleObject" })
         {
             ((IDictionary)typeof(ResourceManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
@@ -175,6 +182,33 @@ public abstract class HostTests : IDisposable
                 MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, key);
             }
         }
+    }
+
+    // A client message's body of ints.
+    protected static GameServer.Writer Ints(params int[] values)
+    {
+        var w = new GameServer.Writer();
+        foreach (int v in values)
+        {
+            w.Int(v);
+        }
+        return w;
+    }
+
+    // A full room's count-down: ann is ready (host/), then the other player, who enters the run the
+    // server makes for them and asks for its players; the run's key.
+    protected static int BothReady(OtherPlayer other)
+    {
+        int matchKey = other.Read(175).ReadInt32();
+        Open<JumpToMultipleWindow>();
+        Type("tap btnAgree");
+        other.Send(173, Ints(matchKey));
+        BinaryReader level = other.Read(160);
+        level.ReadInt32();
+        int runKey = level.ReadInt32();
+        other.Send(20, Ints(runKey));
+        other.Send(27, new GameServer.Writer());
+        return runKey;
     }
 
     // A second player: a raw client of the server that logs in, plays a record of the role (1 warrior
