@@ -130,14 +130,15 @@ namespace UnityEngine
         }
 
         // The project's layer collision matrix: the detection areas (Ignore Raycast) meet only the
-        // characters' layers, bullets nothing on the Default layer.
+        // characters' layers; monsters and bullets meet nothing on the Default layer (the triggers
+        // that wait for a player: circles, boxes, the tutorial's rooms).
         static bool Meet(int a, int b)
         {
             int detection = LayerMask.NameToLayer("Ignore Raycast");
             int characters = LayerMask.GetMask("LocalPlayer", "OtherPlayer", "Monster");
-            int bullets = LayerMask.GetMask("Bullet", "MonsterBullet");
+            int apart = LayerMask.GetMask("Monster", "Bullet", "MonsterBullet");
             if (a == detection || b == detection) return (characters & (1 << (a == detection ? b : a))) != 0;
-            return !(a == 0 && (bullets & (1 << b)) != 0 || b == 0 && (bullets & (1 << a)) != 0);
+            return !(a == 0 && (apart & (1 << b)) != 0 || b == 0 && (apart & (1 << a)) != 0);
         }
 
         static Rigidbody2D Body(Collider2D c)
