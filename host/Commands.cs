@@ -166,6 +166,17 @@ namespace Host
             return data;
         }
 
+        // Pointer down to the first object up from target that takes it; returns that object, or null.
+        static GameObject PointerDown(GameObject target, PointerEventData data)
+        {
+            GameObject pressed = Handler<IPointerDownHandler>(target);
+            if (pressed != null)
+            {
+                Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
+            }
+            return pressed;
+        }
+
         // A tap (seconds 0) or a press held for seconds; returns the frames it lasts.
         static int Press(string name, float seconds, float frameTime)
         {
@@ -176,15 +187,7 @@ namespace Host
                 return 0;
             }
             PointerEventData data = Pointer(target);
-            GameObject pressed = Handler<IPointerDownHandler>(target);
-            if (pressed != null)
-            {
-                Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
-            }
-            else
-            {
-                pressed = Handler<IPointerClickHandler>(target);
-            }
+            GameObject pressed = PointerDown(target, data) ?? Handler<IPointerClickHandler>(target);
             if (pressed == null)
             {
                 return PressOnScreen(target, seconds, frameTime);
@@ -239,11 +242,7 @@ namespace Host
                 return 0;
             }
             PointerEventData data = Pointer(target);
-            GameObject pressed = Handler<IPointerDownHandler>(target);
-            if (pressed != null)
-            {
-                Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
-            }
+            GameObject pressed = PointerDown(target, data);
             data.pointerDrag = dragged;
             Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
             data.position += offset;

@@ -35,11 +35,24 @@ public class DropTests : HostTests
         return monsters.OrderBy(m => Vector3.Distance(m.Value.transform.position, Hero.transform.position)).Take(count).Select(m => m.Key);
     }
 
-    // The hero stands on the drop, where btnPick takes the nearest one.
+    // The hero stands on the drop (put there where a wall keeps the walk from it: a monster may die
+    // by one), where btnPick takes the nearest one: the client refuses at once with its message, or
+    // the server's answer takes the drop off the ground.
     static void PickAt(DropItem drop)
     {
         WalkTo(drop.transform.position, 0.5f);
-        Type("tap btnPick", "wait 0.3");
+        if (Vector3.Distance(Hero.transform.position, drop.transform.position) > 0.5f)
+        {
+            Hero.InitPos(drop.transform.position);
+            Type("wait 0.1");
+        }
+        int lying = Drops().Count();
+        Type("tap btnPick");
+        MessageWindow refusal = UIMixedManager.GetUI<MessageWindow>();
+        if (refusal == null || !refusal.gameObject.activeSelf)
+        {
+            WaitUntil(() => Drops().Count() < lying);
+        }
     }
 
     static string Message()
@@ -114,10 +127,11 @@ public class DropTests : HostTests
         Dictionary<int, MMonster> monsters = EnterDungeon();
         Type("tap btnHp");
         Assert.Equal("血瓶数量不足", Message());
+        Type("wait 3.5");
         Kill(Nearest(monsters, 1));
         // The nearest drop first: the weapon, unless the potion is as near.
         PickAt(Drop(11000));
-        if (DataMgr.bagData.hpPotion == 0)
+        if (Drops().Any(d => d.info.itemId == 100))
         {
             PickAt(Drop(100));
         }

@@ -27,13 +27,13 @@ public class FightTests : HostTests
     }
 
     // The monster nearest to the hero once it has come that near (the monsters that spotted the
-    // hero walk up to it); 5 is the hero's aim.
+    // hero walk up to it at the server's real-time pace, from the next rooms); 5 is the hero's aim.
     static MMonster NearMonster(float distance = 5f)
     {
         MMonster near = null;
         WaitUntil(() => Vector3.Distance((near = MMonsterManager.instance.GetDicMonster().Values
             .OrderBy(m => Vector3.Distance(m.transform.position, Hero.transform.position)).First())
-            .transform.position, Hero.transform.position) < distance);
+            .transform.position, Hero.transform.position) < distance, 20);
         return near;
     }
 

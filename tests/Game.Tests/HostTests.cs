@@ -127,11 +127,11 @@ public abstract class HostTests : IDisposable
         Open<MainWindow>();
     }
 
-    // Runs frames until done() holds, for at most 5 seconds.
-    protected static void WaitUntil(Func<bool> done)
+    // Runs frames until done() holds, for at most 5 seconds (or the seconds given).
+    protected static void WaitUntil(Func<bool> done, int seconds = 5)
     {
         var clock = Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 5000)
+        while (!done() && clock.ElapsedMilliseconds < seconds * 1000)
         {
             EngineLoop.Step(Frame);
             Thread.Sleep(2);

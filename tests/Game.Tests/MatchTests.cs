@@ -144,6 +144,8 @@ public class MatchTests : HostTests
     {
         CreateRecord("roleObjects[0]");
         new OtherPlayer("bob").Dispose();
+        // Bob is offline once the server has let his connection go.
+        WaitUntil(() => { lock (World.sync) { return World.sessions.Count == 1; } });
         lock (World.sync)
         {
             World.AddRecentMatch(World.FindAccount(1), World.FindAccount(2));

@@ -39,9 +39,9 @@ public class ShopTests : HostTests
         Type("tap btnDiamondSwopGold");
         Open<MallWindow>();
         Type("tap btnMall#2");
-        WaitUntil(() => DataMgr.bagData.GetBagItem(2) != null);
+        // The server sends the bag before the purse.
+        WaitUntil(() => Purse.diamond == 45);
         Assert.Equal(11000, DataMgr.bagData.GetBagItem(2).cfgId);
-        Assert.Equal(45, Purse.diamond);
         Assert.Equal(100, Purse.gold);
     }
 
