@@ -84,21 +84,17 @@ public class BagTests : HostTests
     [Fact]
     public void DiscardingAsksFirstAndTheItemIsGoneAfterTheReply()
     {
-        OpenBag();
+        // The drop button shows outside the town only.
+        EnterDungeon();
+        Type("tap btnBag");
+        Open<BagWindow>();
         ulong weapon = Bag.GetBagItem(1).itemKey;
         ulong skill = Bag.GetEquipKey(EquipType.Exclusive);
-        Type("tap " + Cell);
-        // The drop button shows outside the town only; this is the call it makes.
-        ItemDetailsPanel details = Open<TipsWindow>().itemDetailsPanel;
-        details.OnDropClick(null);
-        Type("tap btnCancel", "wait 0.2");
+        Type("tap " + Cell, "tap btnDrop", "tap btnCancel", "wait 0.2");
         Assert.Equal(11000, Bag.GetBagItemId(1));
-        details.OnDropClick(null);
-        Type("tap btnOK");
+        Type("tap btnDrop", "tap btnOK");
         WaitUntil(() => Bag.GetBagItem(1) == null && !DataMgr.itemData.items.ContainsKey(weapon));
-        Type("tap " + Slot(1));
-        Open<TipsWindow>().itemDetailsPanel.OnDropClick(null);
-        Type("tap btnOK");
+        Type("tap " + Slot(1), "tap btnDrop", "tap btnOK");
         WaitUntil(() => Bag.GetEquipId(EquipType.Exclusive) == 0 && !DataMgr.itemData.items.ContainsKey(skill));
     }
 

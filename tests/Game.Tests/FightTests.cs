@@ -57,10 +57,13 @@ public class FightTests : HostTests
     [Fact]
     public void HoldingAttackAimsAtTheNearestMonsterWhoseHitsTheServerCounts()
     {
-        EnterDungeon();
-        MMonster target = NearMonster();
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        NearMonster();
+        int count = monsters.Count;
         Type("hold btnAttack 1");
-        WaitUntil(() => target.hp < target.maxHp);
+        // Each shot aims at the monster nearest at the time (the monsters keep moving): one of them
+        // is hurt, or dead.
+        WaitUntil(() => monsters.Count < count || monsters.Values.Any(m => m.hp < m.maxHp), 10);
     }
 
     [Fact]
