@@ -61,7 +61,7 @@ namespace Host
                         {
                             int space = rest.LastIndexOf(' ');
                             float seconds;
-                            if (space < 0 || !float.TryParse(rest.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                            if (space < 0 || !TryFloat(rest.Substring(space + 1), out seconds))
                             {
                                 Console.WriteLine("hold <name> <seconds>");
                                 break;
@@ -116,7 +116,7 @@ namespace Host
                     case "wait":
                         {
                             float seconds;
-                            if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                            if (!TryFloat(rest, out seconds))
                             {
                                 Console.WriteLine("wait <seconds>");
                                 break;

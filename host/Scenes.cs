@@ -176,7 +176,7 @@ namespace Host
             {
                 Build(Tutorial);
             }
-            else if (scene.buildIndex != TownScene && scene.buildIndex != MatchRoomScene)
+            else if (scene.buildIndex != MatchRoomScene)
             {
                 Build(FightDungeon);
                 if (scene.buildIndex == BossDungeon)

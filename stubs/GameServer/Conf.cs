@@ -20,6 +20,14 @@ namespace GameServer
             return Table(table).GetProperty(id.ToString());
         }
 
+        /// <summary>
+        /// The value of a row of the constant table (the client's ConstantID numbers).
+        /// </summary>
+        public static double Constant(int id)
+        {
+            return Row("constant", id).GetProperty("value").GetDouble();
+        }
+
         public static bool Has(string table, int id)
         {
             JsonElement row;

@@ -32,18 +32,13 @@ namespace GameServer
         private const int TimeWeaponStarZero = 49;
         private const int MaxEnergyAddWeaponStarOne = 54;
 
-        private static double Constant(int id)
-        {
-            return Conf.Row("constant", id).GetProperty("value").GetDouble();
-        }
-
         /// <summary>
         /// The weapon's energy row plus what its star adds.
         /// </summary>
         private static int MaxEnergy(Item item)
         {
             int energy = Conf.Int("item_weapon", item.itemId, "energy");
-            return item.star > 0 && item.star <= StarMax ? energy + (int)Constant(MaxEnergyAddWeaponStarOne + item.star - 1) : energy;
+            return item.star > 0 && item.star <= StarMax ? energy + (int)Conf.Constant(MaxEnergyAddWeaponStarOne + item.star - 1) : energy;
         }
 
         /// <summary>
@@ -83,7 +78,7 @@ namespace GameServer
                 return;
             }
             uint now = (uint)Now();
-            double seconds = (MaxEnergy(item) - item.energy) * Constant(TimeWeaponStarZero + item.star);
+            double seconds = (MaxEnergy(item) - item.energy) * Conf.Constant(TimeWeaponStarZero + item.star);
             Recovery d = new Recovery { key = key, begin = now, end = now + (uint)Math.Round(seconds) };
             record.dock.Add(d);
             Send(121, new Writer().ULong(d.key).UInt(d.begin).UInt(d.end));

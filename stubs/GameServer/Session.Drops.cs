@@ -123,7 +123,7 @@ namespace GameServer
             ulong key = 0;
             if (drop.itemId == HpPotion)
             {
-                if (record.hpPotion >= (int)Constant(HpPotionMax))
+                if (record.hpPotion >= (int)Conf.Constant(HpPotionMax))
                 {
                     return;
                 }
@@ -175,7 +175,7 @@ namespace GameServer
                 return;
             }
             run.coins -= coins;
-            record.gold += coins * (int)Constant(DropValue);
+            record.gold += coins * (int)Conf.Constant(DropValue);
             Send(152, new Writer().Int(record.gold));
         }
 
@@ -192,7 +192,7 @@ namespace GameServer
             }
             run.orbs--;
             Item weapon = record.Find(key);
-            int charge = Math.Min((int)Constant(DropValue), MaxEnergy(weapon) - weapon.energy);
+            int charge = Math.Min((int)Conf.Constant(DropValue), MaxEnergy(weapon) - weapon.energy);
             weapon.energy = (ushort)(weapon.energy + charge);
             Send(91, new Writer().Int(charge));
         }

@@ -343,7 +343,7 @@ namespace GameServer
         /// </summary>
         private void Progress(int exp)
         {
-            int full = Conf.Int("constant", run.mode >= RankMode ? RankProgressConstant : ProgressConstant, "value");
+            int full = (int)Conf.Constant(run.mode >= RankMode ? RankProgressConstant : ProgressConstant);
             run.progress = Math.Min(run.progress + exp, full);
             Broadcast(run, 30, new Writer().Int(run.progress));
             if (run.progress >= full && run.boss == null)

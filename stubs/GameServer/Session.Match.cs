@@ -88,7 +88,7 @@ namespace GameServer
         {
             if (mode == RankMultipleMode)
             {
-                return record.lv >= Conf.Int("constant", RankUnlockConstant, "value");
+                return record.lv >= (int)Conf.Constant(RankUnlockConstant);
             }
             return Conf.Has("level", level) && record.lv >= Conf.Int("level", level, "player_level");
         }

@@ -45,7 +45,7 @@ namespace GameServer
         /// </summary>
         private void RankEnter(int level)
         {
-            if (record == null || record.lv < Conf.Int("constant", RankUnlockConstant, "value") || level < 1 || level > record.rankLevel + 1)
+            if (record == null || record.lv < (int)Conf.Constant(RankUnlockConstant) || level < 1 || level > record.rankLevel + 1)
             {
                 Send(998, new Writer().String("秘境等级未解锁"));
                 return;

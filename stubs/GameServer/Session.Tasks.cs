@@ -124,7 +124,7 @@ namespace GameServer
             record.skillPage += Conf.Int("task", taskId, "skill_page");
             record.tasks.Remove(taskId);
             record.finishedTasks++;
-            Send(150, new Writer().Int(record.gold).Int(record.skillPage).Int(record.diamond).Int(record.stone));
+            SendPurse();
             Send(312, new Writer().Int(taskId));
         }
     }

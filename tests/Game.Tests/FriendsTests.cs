@@ -7,22 +7,11 @@ using Xunit;
 /// </summary>
 public class FriendsTests : HostTests
 {
-    static GameServer.World World { get { return GameServer.Program.World; } }
-
     // ann (key 1) in the town, with bob (key 2) online.
     static OtherPlayer AnnAndBob()
     {
         CreateRecord("roleObjects[2]");
         return new OtherPlayer("bob");
-    }
-
-    static void MakeFriends(int a, int b)
-    {
-        lock (World.sync)
-        {
-            World.FindAccount(a).friends.Add(b);
-            World.FindAccount(b).friends.Add(a);
-        }
     }
 
     static GameServer.Writer Key(int key)

@@ -127,6 +127,21 @@ public abstract class HostTests : IDisposable
         Open<MainWindow>();
     }
 
+    // The server stand-in's state, for what a test sets up on it.
+    protected static GameServer.World World
+    {
+        get { return GameServer.Program.World; }
+    }
+
+    protected static void MakeFriends(int a, int b)
+    {
+        lock (World.sync)
+        {
+            World.FindAccount(a).friends.Add(b);
+            World.FindAccount(b).friends.Add(a);
+        }
+    }
+
     // Runs frames until done() holds, for at most 5 seconds (or the seconds given).
     protected static void WaitUntil(Func<bool> done, int seconds = 5)
     {

@@ -11,8 +11,6 @@ using Xunit;
 /// </summary>
 public class MatchTests : HostTests
 {
-    static GameServer.World World { get { return GameServer.Program.World; } }
-
     static int Rooms()
     {
         lock (World.sync)
@@ -28,15 +26,6 @@ public class MatchTests : HostTests
         Type("drag moveJoystick 0 50 1", "tap btnMulti", "tap btnEntry");
         WaitUntil(() => Rooms() == 1);
         return UIMixedManager.GetUI<MainWindow>();
-    }
-
-    static void MakeFriends(int a, int b)
-    {
-        lock (World.sync)
-        {
-            World.FindAccount(a).friends.Add(b);
-            World.FindAccount(b).friends.Add(a);
-        }
     }
 
     [Fact]

@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class RankDungeonTests : HostTests
 {
-    static GameServer.World World { get { return GameServer.Program.World; } }
-
     static void LevelTwoWarrior()
     {
         CreateRecord("roleObjects[0]");

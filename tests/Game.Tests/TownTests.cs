@@ -6,20 +6,15 @@ using Xunit;
 /// </summary>
 public class TownTests : HostTests
 {
-    static Player LocalPlayer
-    {
-        get { return MPlayerManager.instance.localPlayer; }
-    }
-
     [Fact]
     public void TheJoystickWalksThePlayerUntilAWallStopsIt()
     {
         CreateRecord("roleObjects[0]");
         Type("drag moveJoystick 1 0 0.5");
-        Assert.InRange(LocalPlayer.transform.position.x, 1f, 2f);
+        Assert.InRange(Hero.transform.position.x, 1f, 2f);
         // The wall row starts at y 5; the upward ray reaches 0.24 from the player's centre.
         Type("drag moveJoystick 0 -1 4");
-        Assert.InRange(LocalPlayer.transform.position.y, -5f, -4.7f);
+        Assert.InRange(Hero.transform.position.y, -5f, -4.7f);
     }
 
     [Fact]
@@ -75,7 +70,7 @@ public class TownTests : HostTests
         Type("tap toggleBarrage");
         Assert.False(main.btnBarrage.gameObject.activeSelf);
         Type("tap btnHome");
-        WaitUntil(() => LocalPlayer.transform.position == Vector3.zero);
+        WaitUntil(() => Hero.transform.position == Vector3.zero);
     }
 
     [Fact]

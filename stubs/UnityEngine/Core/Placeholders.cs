@@ -18,13 +18,13 @@
 // entry "Button.onClick=ConfirmWindow.OK" also wires the event to that public method of the named
 // component in the prefab, or of a scene object, as the editor does; "MButton.param=2" sets a number,
 // enum or text field (a private serialized one too) or property (of the root's behaviour too, listed
-// under ""),
-// "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of the part,
-// else of the prefab, "MainWindow.circleAreaScenes=Dungeon2,Dungeon3" an array of comma-separated
-// items; the entry "inactive" makes the part start switched off, as a template row does; "Prefab" makes
-// the part a prefab asset that its fields refer to, outside the hierarchy; "tag=T", "layer=L" and
-// "position=x,y" set the part's tag, layer and local place; "animationEnd=trigger:Method" is the animation event at the end of the
-// state that trigger starts on the part's Animator).
+// under ""), "TaskItemChooseScrollView.window=TaskItemChooseWindow" a reference to that component of
+// the part, else of the prefab, "MainWindow.circleAreaScenes=Dungeon2,Dungeon3" an array of
+// comma-separated items; the entry "inactive" makes the part start switched off, as a template row
+// does; "Prefab" makes the part a prefab asset that its fields refer to, outside the hierarchy;
+// "tag=T", "layer=L" and "position=x,y" set the part's tag, layer and local place;
+// "animationEnd=trigger:Method" is the animation event at the end of the state that trigger starts on
+// the part's Animator).
 // The parts are made first and get their components deepest first, before the root's behaviour; a
 // field is then set to the listed part under its owner named like it (an array or list element:
 // "<field>[<index>]") before a new blank is made. These are the parts of the editor's prefab that the
@@ -318,7 +318,6 @@ namespace UnityEngine
             return child.GetComponent(ft) ?? child.AddComponent(ft);
         }
 
-        // The component of that class name on go or under it, active or not.
         // A scene object's component of that class name (a manager the window's controls call).
         static Component FindInScene(string typeName)
         {
@@ -328,6 +327,7 @@ namespace UnityEngine
             return null;
         }
 
+        // The component of that class name on go or under it, active or not.
         static Component FindIn(GameObject go, string typeName)
         {
             foreach (Component c in go.m_Components)
