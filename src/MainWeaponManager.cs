@@ -22,6 +22,15 @@ public class MainWeaponManager : MMonoBehaviour
     void Awake()
     {
         instance = this;
+        RegisterMsg(ProtoID.MSG_WEAPON_ENERGY_CHARGE, ChargeMainWeaponEnergy);
+        RegisterEvent(EventID.EnterDungeon, OnWeaponChanged);
+        RegisterEvent(EventID.BagWeaponUpdate, OnWeaponChanged);
+    }
+
+    // A dungeon's run begins or the worn weapon changed (equip, btnChangeWeapon): the manager holds the worn weapon.
+    void OnWeaponChanged(params object[] args)
+    {
+        Init();
     }
 
     public void Clear()

@@ -9,10 +9,9 @@ using Xunit;
 /// </summary>
 public class DockTests : HostTests
 {
-    // The spare weapon, enhanced to its level cap and evolved by the smith's requests.
-    static ulong EvolvedSpare()
+    // The weapon, enhanced to its level cap and evolved by the smith's requests.
+    public static ulong Evolved(ulong spare)
     {
-        ulong spare = SmithTests.Spare();
         for (int lv = 2; lv <= 10; lv++)
         {
             MPtItemEnhance.Send(spare);
@@ -34,10 +33,12 @@ public class DockTests : HostTests
     [Fact]
     public void ADockedWeaponCountsDownAndComesBackIntoTheBagWithFullEnergy()
     {
-        ulong spare = EvolvedSpare();
+        ulong spare = Evolved(SmithTests.Spare());
         WeaponRecoverSlot slot = WeaponRecoverSlotManager.instance.slots[0];
-        Type("tap slots[0]");
+        // Opened again, the list holds each weapon once.
+        Type("tap slots[0]", "tap btnClose", "tap slots[0]");
         WeaponEnergyRecoverWindow window = Open<WeaponEnergyRecoverWindow>();
+        Assert.Single(window.eneryScrollView.GetComponentsInChildren<RecoverItem>());
         Assert.Equal("00:00:03", ((RecoverItem)window.eneryScrollView.itemList[0]).timeText.text);
         Type("tap itemPrefab(Clone)");
         WeaponEnergyRecoverConfirmWindow confirm = Open<WeaponEnergyRecoverConfirmWindow>();
@@ -55,12 +56,15 @@ public class DockTests : HostTests
         WaitUntil(() => DataMgr.bagData.GetItemLocation(spare) == 1);
         Assert.Equal(110, DataMgr.itemData.items[spare].energy);
         Assert.Equal(0ul, slot.data.itemKey);
+        // Full again, it is not offered.
+        Type("tap slots[0]");
+        Assert.Empty(Open<WeaponEnergyRecoverWindow>().eneryScrollView.GetComponentsInChildren<RecoverItem>());
     }
 
     [Fact]
     public void TheServerDocksOnlyAWeaponShortOfEnergyAndKeepsItUntilItsTimeHasPassed()
     {
-        ulong spare = EvolvedSpare();
+        ulong spare = Evolved(SmithTests.Spare());
         ulong worn = DataMgr.bagData.GetEquipKey(EquipType.Weapon);
         // The dock's manager shows a new or collected weapon in the slot last tapped.
         Type("tap slots[0]", "tap btnClose");

@@ -169,6 +169,22 @@ public class DropTests : HostTests
     }
 
     [Fact]
+    public void AnOrbTheHeroWalksOverChargesTheWornWeaponShortOfItsFullEnergy()
+    {
+        Dictionary<int, MMonster> monsters = EnterDungeon();
+        // The spare weapon evolved holds up to 110 with its 100, and is worn through the bag.
+        ulong spare = DockTests.Evolved(DataMgr.bagData.GetBagItem(1).itemKey);
+        Type("tap btnBag", "tap nonEquipManager/commonItemPrefab(Clone)", "tap btnEquip", "tap weaponPanel/btnEquips[0]", "tap btnClose");
+        WaitUntil(() => DataMgr.bagData.GetEquipKey(EquipType.Weapon) == spare);
+        Kill(Nearest(monsters, 1));
+        GameObject orb = null;
+        WaitUntil(() => (orb = GameObject.FindGameObjectsWithTag(MTag.Energy).FirstOrDefault()) != null);
+        WalkTo(orb.transform.position, 0.3f);
+        WaitUntil(() => DataMgr.itemData.items[spare].energy == 101);
+        Assert.Equal("101", MainWeaponManager.instance.numberText.text);
+    }
+
+    [Fact]
     public void TheTreasureBoxAtTheStartGivesItsTiersPrizeOnceAndOnlyAKnownTierOpens()
     {
         EnterDungeon();
