@@ -124,7 +124,7 @@ namespace Host
                             return (int)Math.Round(seconds / frameTime);
                         }
                     case "show":
-                        Show();
+                        Show(rest);
                         break;
                     default:
                         Console.WriteLine("unknown command: " + line);
@@ -377,16 +377,18 @@ namespace Host
             return true;
         }
 
-        static void Show()
+        // The open windows, or the object of that name (one outside the windows too, as MGameManager's textPing).
+        static void Show(string name)
         {
-            List<GameObject> windows = Windows();
-            if (windows.Count == 0)
+            List<GameObject> windows = name.Length > 0 ? new List<GameObject> { Find(name) } : Windows();
+            if (windows.Count == 0 || windows[0] == null)
             {
-                Console.WriteLine("(no open window)");
+                Console.WriteLine(name.Length > 0 ? "no active object " + name : "(no open window)");
+                return;
             }
             foreach (GameObject w in windows)
             {
-                Console.WriteLine(w.name);
+                Console.WriteLine(w.name + Describe(w));
                 Dump(w.transform, 1);
             }
         }
@@ -431,6 +433,11 @@ namespace Host
             {
                 string option = drop.value < drop.options.Count ? drop.options[drop.value].text : "";
                 s += " [dropdown " + drop.value + ": " + option + "]";
+            }
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null)
+            {
+                s += audio.isPlaying ? " [playing]" : " [stopped]";
             }
             Toggle toggle = go.GetComponent<Toggle>();
             Button button = go.GetComponent<Button>();

@@ -48,6 +48,8 @@ public class MGameManager : MMonoBehaviour
         RegisterMsg(ProtoID.MSG_DUNGEON_LEVEL, new ProtocalHander(OnDungeonLevel));
         RegisterMsg(ProtoID.MSG_DUNGEON_SINGLE, new ProtocalHander(OnEnterDungeon));
         RegisterMsg(ProtoID.MSG_PLAYER_GAMEOVER, new ProtocalHander(OnAllGameOver));
+        RegisterMsg(ProtoID.MSG_LOGIN, new ProtocalHander(OnLogin));
+        RegisterMsg(ProtoID.MSG_PING, new ProtocalHander(OnPing));
         UIMixedManager.OpenUIWindow<LoginWindow>();
         if (!bShowPing)
         {

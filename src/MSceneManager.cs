@@ -146,6 +146,19 @@ public class MSceneManager : MonoSingleton<MSceneManager>
         {
             isDungeonChanging = false;
             EventManager.CallEvent(EventID.EnterDungeon, pt.dungeonId, pt.dungeonType, pt.level, pt.x, pt.y, pt.seed);
+            // The dungeon's track: the town's, the boss dungeon's, else a fight's.
+            if (isInMainDungeon)
+            {
+                MAudioManager.instance.PlayMainDungeonBgm();
+            }
+            else if (isInUndeadBossDungeon)
+            {
+                MAudioManager.instance.PlayBossFightBgm();
+            }
+            else
+            {
+                MAudioManager.instance.PlayCommonFightBgm();
+            }
             // A dungeon's scene is there: the controller of a static one (the tutorial's) begins.
             if (pt.dungeonId != MainDungeonId)
             {

@@ -27,6 +27,17 @@ public class StartTests : HostTests
     }
 
     [Fact]
+    public void AfterALoginThePingShowsTheRoundTripEverySecond()
+    {
+        CreateRecord("roleObjects[0]");
+        Type("wait 2.5");
+        Assert.Matches("^[0-9]+$", MGameManager.instance.textPing.text);
+        MGameManager.instance.textPing.text = "";
+        Type("wait 1.1");
+        Assert.Matches("^[0-9]+$", MGameManager.instance.textPing.text);
+    }
+
+    [Fact]
     public void FirstRunCreatesARecordOfAnUnlockedClassWhichIsChosenLaterToReachTheTown()
     {
         LogIn("ann", "pw");

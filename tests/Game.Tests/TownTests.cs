@@ -87,10 +87,14 @@ public class TownTests : HostTests
     }
 
     [Fact]
-    public void AudioSwitchesAreKeptInPlayerPrefsAcrossARestart()
+    public void AudioSwitchesAreKeptInPlayerPrefsAcrossARestartAndEachSceneStartsItsTrack()
     {
         CreateRecord("roleObjects[0]");
-        Type("tap btnHome", "tap btnEffectOff", "tap btnBgmOff", "tap btnRestart");
+        MAudioManager audio = MAudioManager.instance;
+        Assert.True(audio.mainDungeonBgm.isPlaying);
+        Type("tap btnHome", "tap btnEffectOff", "tap btnBgmOff");
+        Assert.False(audio.mainDungeonBgm.isPlaying);
+        Type("tap btnRestart");
         Open<LoginWindow>();
         Assert.Equal(-1, PlayerPrefs.GetInt("effect", 1));
         Assert.Equal(-1, PlayerPrefs.GetInt("bgm", 1));
@@ -99,9 +103,13 @@ public class TownTests : HostTests
         Open<RecordWindow>();
         Type("tap arrItems[0]/recordBg/play");
         Open<MainWindow>();
+        Assert.False(audio.mainDungeonBgm.isPlaying);
         Type("tap btnHome", "tap btnBgmOn");
         Assert.True(MAudioManager.instance.isBgmOn);
         Assert.Equal(1, PlayerPrefs.GetInt("bgm", -1));
+        Type("tap btnClose", "drag moveJoystick 0 50 1", "tap btnSingle", "tap btnEntry");
+        WaitUntil(() => audio.commonFightBgm.isPlaying);
+        Assert.False(audio.mainDungeonBgm.isPlaying);
     }
 
     [Fact]
