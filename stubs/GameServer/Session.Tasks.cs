@@ -1,6 +1,7 @@
 // Part of the game-server stand-in: the chapter tasks (310-313) from the client's task table
 // (Resources/conf/task.json, through Conf). A record keeps its open tasks with a count per
-// requirement; a claimed task pays its reward and is closed.
+// requirement; a claimed task pays its reward and is closed. Once the three chapter tasks are
+// claimed, the table's fourth task is offered as the special task.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -21,10 +22,12 @@ namespace GameServer
     public partial class Session
     {
         private const int TaskHandIn = 1;
+        private const int SpecialTask = 4;
 
         /// <summary>
-        /// 310: finished count, the first three open task ids (0: none), special id (none),
-        /// isSpecial, then each open task with its count per requirement (index, count, isSpecial).
+        /// 310: finished count, the first three open chapter task ids (0: none), the special task's
+        /// id and isSpecial while it is open, then each open task with its count per requirement
+        /// (index, count, isSpecial).
         /// </summary>
         private void TaskInit()
         {
@@ -32,19 +35,20 @@ namespace GameServer
             {
                 return;
             }
-            List<int> ids = new List<int>(record.tasks.Keys);
+            List<int> ids = record.tasks.Keys.Where(id => id != SpecialTask).ToList();
+            bool special = record.tasks.ContainsKey(SpecialTask);
             Writer w = new Writer().UShort((ushort)record.finishedTasks);
             for (int i = 0; i < 3; i++)
             {
                 w.Int(i < ids.Count ? ids[i] : 0);
             }
-            w.Int(0).UShort(0).Int(record.tasks.Count);
+            w.Int(special ? SpecialTask : 0).UShort((ushort)(special ? 1 : 0)).Int(record.tasks.Count);
             foreach (KeyValuePair<int, int[]> task in record.tasks)
             {
                 w.Int(task.Key).Int(task.Value.Length);
                 for (int i = 0; i < task.Value.Length; i++)
                 {
-                    w.Int(i).Int(task.Value[i]).UShort(0);
+                    w.Int(i).Int(task.Value[i]).UShort((ushort)(task.Key == SpecialTask ? 1 : 0));
                 }
             }
             Send(310, w);
@@ -115,7 +119,8 @@ namespace GameServer
             Reward(taskId);
         }
 
-        // The task's currency goes to the record (150 with the new amounts) and the task closes (312).
+        // The task's currency goes to the record (150 with the new amounts) and the task closes (312);
+        // the last chapter task's claim opens the special task.
         private void Reward(int taskId)
         {
             record.gold += Conf.Int("task", taskId, "gold");
@@ -123,6 +128,10 @@ namespace GameServer
             record.stone += Conf.Int("task", taskId, "stone");
             record.skillPage += Conf.Int("task", taskId, "skill_page");
             record.tasks.Remove(taskId);
+            if (taskId != SpecialTask && record.tasks.Count == 0)
+            {
+                record.tasks[SpecialTask] = new int[World.TaskItems(SpecialTask).Length];
+            }
             record.finishedTasks++;
             SendPurse();
             Send(312, new Writer().Int(taskId));

@@ -58,4 +58,38 @@ public class TaskTests : HostTests
         Assert.Equal(110, DataMgr.currencyData.gold);
         Assert.Equal(new[] { 2, 3 }, Record.tasks.Keys);
     }
+
+    [Fact]
+    public void OnceTheChapterTasksAreClaimedTheSpecialNpcOffersItsOwnTask()
+    {
+        InTown();
+        for (int kill = 0; kill < 9; kill++)
+        {
+            TaskManager.instance.HandleMonster(1);
+        }
+        WaitUntil(() => Record.tasks[3][0] == 9);
+        Type("wait 2.5", "tap NpcTask1(Clone)");
+        Open<TaskWindow>();
+        Type("tap finishBtn", "tap tabBaseList[2]/mButton", "tap finishBtn", "tap tabBaseList[1]/mButton",
+            "tap btnChoose", "tap itemPrefab(Clone)", "tap confirmBtn", "tap finishBtn");
+        WaitUntil(() => DataMgr.currencyData.gold == 160);
+        Assert.Null(GameObject.Find("NpcTaskSpecial(Clone)"));
+
+        // Its NPC stands in the town from the next entry, with only the special tab.
+        Type("tap btnHome", "tap btnHome");
+        WaitUntil(() => GameObject.Find("NpcTaskSpecial(Clone)") != null);
+        Assert.Null(GameObject.Find("NpcTask1(Clone)"));
+        for (int kill = 0; kill < 5; kill++)
+        {
+            TaskManager.instance.HandleMonster(1);
+        }
+        WaitUntil(() => Record.tasks[4][0] == 5);
+        Type("wait 2.5", "tap NpcTaskSpecial(Clone)");
+        TaskTabManager tabs = Open<TaskWindow>().tabManager;
+        Assert.False(tabs.tabBaseList[0].gameObject.activeSelf);
+        Assert.True(tabs.tabBaseList[3].gameObject.activeSelf);
+        Type("tap finishBtn");
+        WaitUntil(() => DataMgr.currencyData.gold == 210);
+        Assert.Empty(Record.tasks);
+    }
 }
