@@ -69,6 +69,7 @@ public class TeamRequestWindow : UIWindowBase
         else if (dungeonType == (int)DungeonType.RankMul)
         {
             MPtMatchFriendAskAgree.Send(friendKey, level, true);
+            DataMgr.RankingData.SetCurrentLevel(level);
         }
         Close();
     }

@@ -232,8 +232,10 @@ namespace GameServer
             };
         }
 
+        // 36 with the attributes; a run's maximum hp follows them (a level-up's).
         private void SendAttrs()
         {
+            maxHp = Attr(1);
             Writer w = new Writer();
             WriteAttrs(w);
             Send(36, w);

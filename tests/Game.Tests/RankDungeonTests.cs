@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -51,12 +50,13 @@ public class RankDungeonTests : HostTests
         }
         WaitUntil(() => hud.settleScoresRoot.gameObject.activeSelf);
         Assert.Equal(ScoreType.S, (ScoreType)DataMgr.RankingData.currentGrade);
+        Assert.Equal("1", hud.txtFinilyLv.text);
         WaitUntil(() => DataMgr.RankingData.bestLevel == 1);
         Assert.Single(World.ranks, e => e.level == 1 && e.time < 60);
     }
 
     [Fact]
-    public void AFriendInvitedToARankDungeonEntersItWithThePlayerAndThePairsTimeIsRecordedOnce()
+    public void APlayerInvitedToARankDungeonEntersItWithTheFriendSettlesItsLevelAndThePairsTimeIsRecordedOnce()
     {
         LevelTwoWarrior();
         using (OtherPlayer bob = new OtherPlayer("bob"))
@@ -65,18 +65,14 @@ public class RankDungeonTests : HostTests
             {
                 World.FindAccount(1).friends.Add(2);
                 World.FindAccount(2).friends.Add(1);
+                World.FindAccount(2).records[1].lv = 2;
             }
-            Type("tap btnFriends");
-            FriendsWindow friends = Open<FriendsWindow>();
-            WaitUntil(() => friends.friendsScrollView.itemList.Count == 1);
-            Type("tap btnRankMatchBattle");
-            Open<RankDungeonSelectionWindow>();
-            Type("tap btnEntry");
-            BinaryReader ask = bob.Read(176);
-            Assert.Equal(new[] { 1, (int)EDungeonType.Rank, 1 }, new[] { ask.ReadInt32(), ask.ReadInt32(), ask.ReadInt32() });
-            bob.Send(177, Ints(1, 1, (int)EDungeonType.Rank));
+            // bob asks ann to the rank dungeon of level 1.
+            bob.Send(176, Ints(1, 1, (int)EDungeonType.Rank));
+            Assert.Equal("秘境难度1副本", Open<TeamRequestWindow>().textLevel.text);
+            Type("tap btnAgree");
             BothReady(bob);
-            Open<RankDungeonWindow>();
+            RankDungeonWindow hud = Open<RankDungeonWindow>();
             Assert.Equal(DungeonType.RankMul, DataMgr.dungeonData.dungeonType);
             WaitUntil(() => MPlayerManager.instance.GetFirstOtherPlayer() != null);
 
@@ -99,6 +95,7 @@ public class RankDungeonTests : HostTests
             GameServer.RankEntry entry = World.pairRanks[0];
             Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { (int)entry.a.key, (int)entry.b.key, entry.roleB, entry.level });
             Assert.Empty(World.ranks);
+            Assert.Equal("1", hud.txtFinilyLv.text);
         }
     }
 

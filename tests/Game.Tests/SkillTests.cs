@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,17 +19,24 @@ public class SkillTests : HostTests
     [Fact]
     public void ASkillButtonsTapAndAJoysticksDragRunTheirSkillsForPowerWithACooldown()
     {
-        EnterDungeon();
+        // The charge dashes its 4 units (less 0.3) the way the stick is dragged, and hurts the
+        // monster it runs through (70): the hero is put 2 units from one.
+        MMonster near = EnterDungeon().Values.First();
+        Hero.InitPos(near.transform.position + new Vector3(-2f, 0f));
+        Type("wait 0.1");
+        Vector3 start = Hero.transform.position;
+        Vector3 way = near.transform.position - start;
+        Type(string.Format(CultureInfo.InvariantCulture, "drag skillStick[1] {0} {1} 0.3", way.x, way.y), "wait 1");
+        Assert.InRange(Vector3.Distance(Hero.transform.position, start), 3.5f, 3.8f);
+        Assert.True(Cooldown("skillStick[1]").enabled);
+        WaitUntil(() => near == null || near.hp < near.maxHp);
+
         Assert.IsType<MSkillAoeWhirlwind>(Hero.skillBase[0]);
+        int power = DataMgr.playerData.skillPower;
         Type("tap btnSkill[0]");
         Assert.True(Hero.skillBase[0].gameObject.activeSelf);
-        Assert.Equal(90, DataMgr.playerData.skillPower);
+        Assert.Equal(power - 10, DataMgr.playerData.skillPower);
         Assert.Equal("5", Cooldown("btnSkill[0]").text);
-
-        // The charge dashes its 4 units (less 0.3) the way the stick is dragged.
-        Type("wait 2", "drag skillStick[1] 1 0 0.3", "wait 1");
-        Assert.InRange(Hero.transform.position.x, 3.5f, 3.8f);
-        Assert.True(Cooldown("skillStick[1]").enabled);
     }
 
     [Fact]
