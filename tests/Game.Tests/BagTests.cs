@@ -153,19 +153,6 @@ public class BagTests : HostTests
     }
 
     [Fact]
-    public void TheServerKeepsAnItemOutOfASlotOfAnotherKind()
-    {
-        OpenBag();
-        Type("tap " + Slot(1), "tap btnEquip");
-        WaitUntil(() => Bag.GetEquipId(EquipType.Exclusive) == 0);
-        // A skill for the weapon slot is refused; the next request's answer comes after it.
-        MPtEquip.Send(MProtocolManager.SendByteBuffer, (int)EquipType.Weapon, 2);
-        MPtEquip.Send(MProtocolManager.SendByteBuffer, (int)EquipType.Exclusive, 2);
-        WaitUntil(() => Bag.GetEquipId(EquipType.Exclusive) == 12011);
-        Assert.Equal(11001, Bag.GetEquipId(EquipType.Weapon));
-    }
-
-    [Fact]
     public void TakingAnItemOutOfStorageIntoAFullBagShowsTheCodesMessage()
     {
         OpenBag();

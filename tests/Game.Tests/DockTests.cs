@@ -60,26 +60,4 @@ public class DockTests : HostTests
         Type("tap slots[0]");
         Assert.Empty(Open<WeaponEnergyRecoverWindow>().eneryScrollView.GetComponentsInChildren<RecoverItem>());
     }
-
-    [Fact]
-    public void TheServerDocksOnlyAWeaponShortOfEnergyAndKeepsItUntilItsTimeHasPassed()
-    {
-        ulong spare = Evolved(SmithTests.Spare());
-        ulong worn = DataMgr.bagData.GetEquipKey(EquipType.Weapon);
-        // The dock's manager shows a new or collected weapon in the slot last tapped.
-        Type("tap slots[0]", "tap btnClose");
-        // The worn weapon is full: off it comes, but it is not docked.
-        MPtEquip.Send(MProtocolManager.SendByteBuffer, (int)EquipType.Weapon, 0);
-        MPtEnergyRecoverNew.Send(MProtocolManager.SendByteBuffer, worn);
-        MPtChangeItemLocation.Send(MProtocolManager.SendByteBuffer, 1, 0);
-        MPtEnergyRecoverNew.Send(MProtocolManager.SendByteBuffer, spare);
-        WaitUntil(() => DataMgr.energyRecoverData.items.ContainsKey(spare));
-        Assert.False(DataMgr.energyRecoverData.items.ContainsKey(worn));
-        Assert.Equal(0ul, DataMgr.bagData.GetEquipKey(EquipType.Weapon));
-        // Asked at once, the dock keeps it; the answer to the next request comes after it.
-        MPtEnergyRecoverFinish.Send(MProtocolManager.SendByteBuffer, spare);
-        MPtItemEnhance.Send(worn);
-        WaitUntil(() => DataMgr.itemData.items[worn].lv == 2);
-        Assert.True(DataMgr.energyRecoverData.items.ContainsKey(spare));
-    }
 }

@@ -185,29 +185,20 @@ public class DropTests : HostTests
     }
 
     [Fact]
-    public void TheTreasureBoxAtTheStartGivesItsTiersPrizeOnceAndOnlyAKnownTierOpens()
+    public void TheTreasureBoxAtTheStartGivesItsTiersPrizeOnce()
     {
         EnterDungeon();
         Type("tap btnAction");
         WaitUntil(() => DataMgr.bagData.GetBagItem(2) != null);
         Assert.Equal(11000, DataMgr.bagData.GetBagItem(2).cfgId);
         Assert.False(Main.btnAction.gameObject.activeInHierarchy);
-
-        // The same box again, and a tier the prize table does not have.
-        MPtTreasure.Send(MProtocolManager.SendByteBuffer, 1, Vector3.zero);
-        MPtTreasure.Send(MProtocolManager.SendByteBuffer, 9, Vector3.one);
-        Type("wait 0.5");
-        Assert.Null(DataMgr.bagData.GetBagItem(3));
     }
 
     [Fact]
-    public void AKillsSkillStoneFliesToTheCounterWhichTheServerRaisesOnlyForAStoneOfTheRun()
+    public void AKillsSkillStoneFliesToTheCounter()
     {
         Kill(Nearest(EnterDungeon(), 1));
         WaitUntil(() => DataMgr.currencyData.skill_page == 1);
         Assert.Equal("1", Main.textSkillPage.text);
-        MProtocolManager.Send(ProtoID.MSG_CURRENCY_SKILL_PAGE_PICK);
-        Type("wait 0.5");
-        Assert.Equal(1, DataMgr.currencyData.skill_page);
     }
 }

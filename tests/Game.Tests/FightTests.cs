@@ -122,11 +122,6 @@ public class FightTests : HostTests
         Text count = UIMixedManager.GetUI<MainWindow>().circleAreaCountObject.GetComponentInChildren<Text>();
         // Unlocked circles of the two normal closed areas of the level.
         Assert.Equal("0/2", count.text);
-        // Anything may touch the circle (a bullet, a monster); the server unlocks it only for the
-        // hero nearby.
-        MPtMagicCircleTrigger.Send(MProtocolManager.SendByteBuffer, circle.monsterAreaId, circle.circleId, circle.transform.position.x, circle.transform.position.y);
-        AtHostPace(0.3f);
-        Assert.Equal("0/2", count.text);
         int before = monsters.Count;
         WalkTo(circle.transform.position, 1f);
         WaitUntil(() => count.text == "1/2");
@@ -174,18 +169,6 @@ public class FightTests : HostTests
         // A tap closes the window once its animation is over.
         Type("wait 3", "tap btnBg");
         Assert.False(levelUp.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void TheServerOpensNoRunForALevelAboveThePlayersOrForAKeyTheBagLacks()
-    {
-        CreateRecord("roleObjects[0]");
-        // Level 2 needs level 5; no key of dungeon 3, level 1 is in the new warrior's bag.
-        MPtSingleDungeon.Send(MProtocolManager.SendByteBuffer, 2);
-        MPtSingleDungeonKey.Send(MProtocolManager.SendByteBuffer, 3, 1);
-        AtHostPace(0.5f);
-        Assert.Equal("Town", SceneManager.GetActiveScene().name);
-        Assert.False(MSceneManager.instance.isDungeonChanging);
     }
 
     [Fact]

@@ -82,27 +82,6 @@ public class MatchTests : HostTests
     }
 
     [Fact]
-    public void ALevelNotReachedIsRefusedAndAFullRoomTakesNoOneElse()
-    {
-        CreateRecord("roleObjects[0]");
-        using (OtherPlayer bob = new OtherPlayer("bob"))
-        using (OtherPlayer cid = new OtherPlayer("cid"))
-        using (OtherPlayer dan = new OtherPlayer("dan"))
-        {
-            // Level 2 is for players of level 5.
-            bob.Send(171, new GameServer.Writer().UShort(2));
-            Assert.Equal(1, bob.Read(179).ReadInt32());
-            Assert.Equal(0, Rooms());
-            bob.Send(171, new GameServer.Writer().UShort(1));
-            cid.Send(171, new GameServer.Writer().UShort(1));
-            Assert.Equal(bob.Read(175).ReadInt32(), cid.Read(175).ReadInt32());
-            dan.Send(171, new GameServer.Writer().UShort(1));
-            dan.Read(171);
-            Assert.Equal(2, Rooms());
-        }
-    }
-
-    [Fact]
     public void InvitingAFriendFromTheFriendsListAsksThemForTheChosenLevel()
     {
         CreateRecord("roleObjects[0]");

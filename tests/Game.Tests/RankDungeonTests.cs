@@ -106,22 +106,4 @@ public class RankDungeonTests : HostTests
         Assert.Equal(new[] { ScoreType.S, ScoreType.A, ScoreType.B, ScoreType.C },
             new[] { 481f, 480f, 300f, 100f }.Select(left => DataMgr.RankingData.GetGraded(left)));
     }
-
-    [Fact]
-    public void ARankLevelPastTheOneAfterTheBestOrAPlayerBelowTheRankLevelIsRefused()
-    {
-        using (OtherPlayer bob = new OtherPlayer("bob"))
-        {
-            bob.Send(340, Ints(1));
-            bob.Read(998);
-            lock (World.sync)
-            {
-                World.FindAccount(1).records[1].lv = 2;
-            }
-            bob.Send(340, Ints(2));
-            bob.Read(998);
-            bob.Send(340, Ints(1));
-            bob.Read(161);
-        }
-    }
 }

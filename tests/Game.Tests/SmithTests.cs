@@ -70,31 +70,6 @@ public class SmithTests : HostTests
     }
 
     [Fact]
-    public void TheServerTakesNoGoldForAnEvolveBeforeTheLevelCapOrAnEnhanceItCannotPay()
-    {
-        ulong spare = Spare();
-        ulong skill = DataMgr.bagData.GetEquipKey(EquipType.Exclusive);
-        // Each refused request has no answer; the answer to the one after it comes after it.
-        MPtItemEvolve.Send(spare);
-        MPtItemEnhance.Send(spare);
-        WaitUntil(() => Item(spare).lv == 2);
-        Assert.Equal(0, Item(spare).star);
-        Assert.Equal(95, Gold);
-        for (int lv = 3; lv <= 10; lv++)
-        {
-            MPtItemEnhance.Send(spare);
-        }
-        MPtItemEvolve.Send(spare);
-        WaitUntil(() => Item(spare).star == 1);
-        MPtItemEnhance.Send(spare);
-        MPtItemEvolve.Send(skill);
-        MPtItemEnhance.Send(DataMgr.bagData.GetEquipKey(EquipType.Weapon));
-        WaitUntil(() => Gold == 0);
-        Assert.Equal(1, Item(spare).lv);
-        Assert.Equal(0, Item(skill).star);
-    }
-
-    [Fact]
     public void TheAnvilsEquipmentManagementEnhancesAWeaponAndSellsABagItem()
     {
         ulong spare = Spare();

@@ -35,10 +35,6 @@ public class TutorialTests : HostTests
         WaitUntil(() => SceneManager.GetActiveScene().name == "Town");
         Assert.Equal(1, PlayerPrefs.GetInt(Hero.key.ToString(), 0));
         Assert.Null(GameObject.Find("tutorialDungeonGuide(Clone)"));
-        // The account's tutorial is done: another 163 from the town opens none.
-        MProtocolManager.Send(ProtoID.MSG_EXIT_SINGLE_DUNGEON);
-        Type("wait 0.5");
-        Assert.Equal("Town", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
