@@ -10,15 +10,15 @@ using Xunit;
 public class DockTests : HostTests
 {
     // The weapon, enhanced to its level cap and evolved by the smith's requests.
-    public static ulong Evolved(ulong spare)
+    public static ulong Evolved(ulong weapon)
     {
         for (int lv = 2; lv <= 10; lv++)
         {
-            MPtItemEnhance.Send(spare);
+            MPtItemEnhance.Send(weapon);
         }
-        MPtItemEvolve.Send(spare);
-        WaitUntil(() => DataMgr.itemData.items[spare].star == 1);
-        return spare;
+        MPtItemEvolve.Send(weapon);
+        WaitUntil(() => DataMgr.itemData.items[weapon].star == 1);
+        return weapon;
     }
 
     // The server counts real seconds, which the frames of a test outrun.
