@@ -77,11 +77,10 @@ public class CostumePartPreviewManager : MonoBehaviour
         foreach (int id in costumeIDs)
         {
             MConfig.conf_costume costumeData = MConfig.Config.costume[id];
-            // The whole loop stops at the first weapon id, so ids after a weapon are never shown;
-            // the order of costumeIDs matters.
+            // Weapon ids have no preview slot, so they are skipped.
             if (costumeData.part == (int)COSTUME_PART_TYPE.WEAPON)
             {
-                return;
+                continue;
             }
 
             // Casts the part value straight to a preview type, so the two enums must share numeric
