@@ -246,7 +246,7 @@ public class CostumeScrollView : ScrollView
     }
 
     /// <summary>
-    /// If no item in that category is marked, Find returns null and the SetSelect call throws.
+    /// If no item in that category is marked, Find returns null and nothing is cleared.
     /// </summary>
     void OnPartClear(params object[] args)
     {
@@ -256,7 +256,10 @@ public class CostumeScrollView : ScrollView
             CostumeIconBase _part = _item as CostumeIconBase;
             return _part.info.previewType == part && _part.GetSelectState();
         });
-        (item as CostumeIconBase).SetSelect(false);
+        if (item != null)
+        {
+            (item as CostumeIconBase).SetSelect(false);
+        }
     }
 
     /// <summary>
