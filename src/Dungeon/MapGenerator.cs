@@ -708,7 +708,7 @@ namespace Dungeon {
                         // indexing the empty list throws.
                         var _closeAreaList = openPrefabAreaObjectList.FindAll(area =>
                         {
-                            return area.jointDataList.All(joint =>
+                            return area.jointDataList.Any(joint => joint.direction == jointFlag) && area.jointDataList.All(joint =>
                             {
                                 return _passSideList1.Any(passSide => {
                                     return passSide == joint.direction;
