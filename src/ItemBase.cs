@@ -31,17 +31,16 @@ public class ItemBase : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                 if (canClick)
                 {
                     OnClick();
-                    // The single click callback is invoked without a null check, so a listener
-                    // must be attached before clicks are allowed.
-                    onSingleClickCallback(this.gameObject);
+                    // The single click callback is invoked only when a listener is attached.
+                    onSingleClickCallback?.Invoke(this.gameObject);
                 }
             }
             else if (eventData.clickCount == 2)
             {
                 if (canDoubleClick)
                 {
-                    // The double click callback is likewise invoked without a null check.
-                    onDoubleClickCallback(this.gameObject);
+                    // The double click callback is likewise invoked only when a listener is attached.
+                    onDoubleClickCallback?.Invoke(this.gameObject);
                 }
             }
         }
