@@ -311,6 +311,7 @@ public class ItemDetailsPanel : MonoBehaviour
 
         weaponInfo.root.SetActive(false);
         armorInfo.root.SetActive(false);
+        descriptionInfo.root.SetActive(false);
         skillInfo.root.SetActive(true);
 
         MConfig.conf_item itemCfg = MConfig.Config.item[itemID];
