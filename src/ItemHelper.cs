@@ -457,17 +457,16 @@ public static class ItemHelper
         int itemLv = MConfig.Config.item[cfgID].lv;
         MPsItemInfo serverData = DataMgr.itemData.Find(itemKey);
 
-        // Level 1 armour makes lvCount 0, and the integer division then throws
-        // DivideByZeroException.
-        int lvCount = 29 * (itemLv - 1);
+        // Stats blend linearly from the first array value at level 1 to the second at level 30.
+        float lvCount = (itemLv - 1) / 29f;
         int hp;
         if (hpArray.Count > 1)
-            hp = Mathf.CeilToInt((hpArray[0] + (hpArray[1] - hpArray[0]) / lvCount));
+            hp = Mathf.CeilToInt((hpArray[0] + (hpArray[1] - hpArray[0]) * lvCount));
         else
             hp = hpArray[0];
         int def;
         if (defArray.Count > 1)
-            def = Mathf.CeilToInt((defArray[0] + (defArray[1] - defArray[0]) / lvCount));
+            def = Mathf.CeilToInt((defArray[0] + (defArray[1] - defArray[0]) * lvCount));
         else
             def = defArray[0];
         Dictionary<HeroAttr, int> attr = new Dictionary<HeroAttr, int>();
@@ -485,7 +484,7 @@ public static class ItemHelper
                     List<int> attArray = MConfig.Config.attr[cfgID].att;
                     int realAtt;
                     if (attArray.Count > 1)
-                        realAtt = Mathf.CeilToInt((attArray[0] + (attArray[1] - attArray[0]) / lvCount));
+                        realAtt = Mathf.CeilToInt((attArray[0] + (attArray[1] - attArray[0]) * lvCount));
                     else
                         realAtt = attArray[0];
                     // Add throws if a sub-attribute repeats in the list; the mapping lists each at
@@ -496,7 +495,7 @@ public static class ItemHelper
                     List<int> dexArray = MConfig.Config.attr[cfgID].dex;
                     int realDex;
                     if (dexArray.Count > 1)
-                        realDex = Mathf.CeilToInt((dexArray[0] + (dexArray[1] - dexArray[0]) / lvCount));
+                        realDex = Mathf.CeilToInt((dexArray[0] + (dexArray[1] - dexArray[0]) * lvCount));
                     else
                         realDex = dexArray[0];
                     attr.Add(HeroAttr.ATTR_DEX, realDex);
@@ -505,7 +504,7 @@ public static class ItemHelper
                     List<int> spdArray = MConfig.Config.attr[cfgID].spd;
                     int realSpd;
                     if (spdArray.Count > 1)
-                        realSpd = Mathf.CeilToInt((spdArray[0] + (spdArray[1] - spdArray[0]) / lvCount));
+                        realSpd = Mathf.CeilToInt((spdArray[0] + (spdArray[1] - spdArray[0]) * lvCount));
                     else
                         realSpd = spdArray[0];
                     attr.Add(HeroAttr.ATTR_SPD, realSpd);
@@ -514,7 +513,7 @@ public static class ItemHelper
                     List<int> vitArray = MConfig.Config.attr[cfgID].vit;
                     int realVit;
                     if (vitArray.Count > 1)
-                        realVit = Mathf.CeilToInt((vitArray[0] + (vitArray[1] - vitArray[0]) / lvCount));
+                        realVit = Mathf.CeilToInt((vitArray[0] + (vitArray[1] - vitArray[0]) * lvCount));
                     else
                         realVit = vitArray[0];
                     attr.Add(HeroAttr.ATTR_VIT, realVit);
@@ -523,7 +522,7 @@ public static class ItemHelper
                     List<int> criArray = MConfig.Config.attr[cfgID].cri;
                     int realCri;
                     if (criArray.Count > 1)
-                        realCri = Mathf.CeilToInt((criArray[0] + (criArray[1] - criArray[0]) / lvCount));
+                        realCri = Mathf.CeilToInt((criArray[0] + (criArray[1] - criArray[0]) * lvCount));
                     else
                         realCri = criArray[0];
                     attr.Add(HeroAttr.ATTR_CRI, realCri);
