@@ -8,6 +8,7 @@ public class MCamera : MonoBehaviour
 {
     public Vector2 nativeResolution = new Vector2(640, 360);
     public static float pixelToUnit = 100;
+    private static readonly float basePixelToUnit = pixelToUnit;
     public static float scale = 1.0f;
 
     public static MCamera instance;
@@ -42,9 +43,9 @@ public class MCamera : MonoBehaviour
         // Scales against a 360-pixel-high design; a 1080-pixel screen gives scale 3, so
         // pixelToUnit becomes 300 and orthographicSize 1080/2/300 = 1.8.
         scale = Screen.height / nativeResolution.y;
-        // pixelToUnit is static, so this multiplies again for every camera that starts,
-        // compounding the scale.
-        pixelToUnit *= scale;
+        // pixelToUnit is static, so it is derived from the unscaled base each time a camera
+        // starts.
+        pixelToUnit = basePixelToUnit * scale;
         ca.orthographicSize = Screen.height / 2 / pixelToUnit;
         // Requires an object tagged LocalPlayer to exist when the camera starts, or this throws.
         player = GameObject.FindWithTag("LocalPlayer").transform;

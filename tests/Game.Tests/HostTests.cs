@@ -44,13 +44,9 @@ public abstract class HostTests : IDisposable
     // registered (a static registry that throws on a second registration), the event and message
     // callbacks of its objects and data (which are gone), the assets ResourceManager keeps
     // (destroyed with them) and the drop notices DropItemsManager queues (its timer went with it)
-    // are forgotten first, and the camera's static scale (each camera's start multiplies it) is
-    // the first one's again.
-    static readonly float PixelToUnit = MCamera.pixelToUnit;
-
+    // are forgotten first.
     static void Launch()
     {
-        MCamera.pixelToUnit = PixelToUnit;
         var tables = (IDictionary)typeof(ConfigBase).GetField("_dic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         tables.Clear();
         foreach (Type registry in new[] { typeof(EventManager), typeof(MProtocolManager) })
