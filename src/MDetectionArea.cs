@@ -6,6 +6,7 @@ public class MDetectionArea : MonoBehaviour
 
     private MMonster monster;
     private float distance;
+    private int targetCount;
     private FlatBufferBuilder builder;
     
 	void Start ()
@@ -23,8 +24,9 @@ public class MDetectionArea : MonoBehaviour
     void OnTriggerEnter2D(Collider2D col)
     {
         distance = (transform.position - col.transform.position).sqrMagnitude;
-        // Sends immediately, then every 2 to 3.5 seconds; the interval is picked once per entry.
-        InvokeRepeating("SendTargetDistance", 0, 2 + Random.Range(0f,1.5f));
+        // Sends immediately, then every 2 to 3.5 seconds; the interval is picked when the first target enters.
+        if (targetCount++ == 0)
+            InvokeRepeating("SendTargetDistance", 0, 2 + Random.Range(0f,1.5f));
     }
 
     void OnTriggerStay2D(Collider2D col)
@@ -35,8 +37,11 @@ public class MDetectionArea : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D col)
     {
-        // CancelInvoke stops every pending invoke on this component, not just the one from this
-        // entry.
-        CancelInvoke();
+        // Reporting stops once the last target has left.
+        if (--targetCount <= 0)
+        {
+            targetCount = 0;
+            CancelInvoke();
+        }
     }
 }
