@@ -17,7 +17,7 @@ public class MMonsterAiDetection : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(SendMonsterDistance());
+        if (ca == null) ca = StartCoroutine(SendMonsterDistance());
     }
 
     /// <summary>
