@@ -321,8 +321,9 @@ public class MMonsterManager : MMonoBehaviour
             item.Value.DestroyDropItem(false);
         }
         drops.Clear();
-        // Pooled coins are returned in bulk; the loop above handles the instantiated loot.
+        // Pooled coins and energy are returned in bulk; the loop above handles the instantiated loot.
         PoolManager.Pools[stringGold].DespawnAll();
+        PoolManager.Pools[stringEnergy].DespawnAll();
     }
 
     private void OnMonsterBuff(object proto)
