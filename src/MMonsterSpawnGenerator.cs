@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -23,13 +24,13 @@ public class MMonsterSpawnGenerator:MonoBehaviour
                 {
                     // Braces are doubled to print literal braces. For example, x 1.5, y 2 and area
                     // 3 give "{1.5,2,3}".
-                    writeData = string.Format("\t\t{{{0},{1},{2}}}", allMonsterSpawn[i].transform.position.x, allMonsterSpawn[i].transform.position.y, allMonsterSpawn[i].areaId);
+                    writeData = string.Format(CultureInfo.InvariantCulture, "\t\t{{{0},{1},{2}}}", allMonsterSpawn[i].transform.position.x, allMonsterSpawn[i].transform.position.y, allMonsterSpawn[i].areaId);
                 }
                 else
                 {
                     // Every entry after the first starts with a comma, so entries come out comma
                     // separated with none at the end.
-                    writeData = string.Format("\t\t,{{{0},{1},{2}}}", allMonsterSpawn[i].transform.position.x, allMonsterSpawn[i].transform.position.y, allMonsterSpawn[i].areaId);
+                    writeData = string.Format(CultureInfo.InvariantCulture, "\t\t,{{{0},{1},{2}}}", allMonsterSpawn[i].transform.position.x, allMonsterSpawn[i].transform.position.y, allMonsterSpawn[i].areaId);
                 }
                 sw.WriteLine(writeData);
             }
