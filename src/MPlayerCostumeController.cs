@@ -83,7 +83,7 @@ public class MPlayerCostumeController : MonoBehaviour
         // One index drives the right weapon idle, the right weapon attack and the effect clip so
         // the three stay matched. Each of those arrays must be at least as long as the range drawn
         // from.
-        int index = Random.Range(0, capAnimationClips.Length);
+        int index = Random.Range(0, rightWeaponAnimationClips.Length);
         rightWeaponClipOverrides["idle"] = rightWeaponAnimationClips[index];
         rightWeaponClipOverrides["attack"] = rightWeaponAttackAnimationClips[index];
         rightWeaponOverrideController.ApplyOverrides(rightWeaponClipOverrides);
