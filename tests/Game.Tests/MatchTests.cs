@@ -170,6 +170,13 @@ public class MatchTests : HostTests
             Dictionary<int, MMonster> monsters = MMonsterManager.instance.GetDicMonster();
             WaitUntil(() => monsters.Count > 0);
             int monster = monsters.Keys.First();
+            // His charge (1012) through a monster is his client's to report: this one reports no hit.
+            Vector3 from = monsters[monster].transform.position + new Vector3(-2f, 0f);
+            bob.Send(2, new GameServer.Writer().Float(from.x).Float(from.y));
+            WaitUntil(() => Vector3.Distance(teammate.transform.position, from) < 0.1f);
+            bob.Send(71, new GameServer.Writer().Int(1012).Float(1f).Float(0f));
+            Type("wait 1");
+            Assert.Equal(monsters[monster].maxHp, monsters[monster].hp);
             MPtHurtMonster.Send(MProtocolManager.SendByteBuffer, monster);
             bob.Send(4, Ints(monster));
             bob.Send(4, Ints(monster));
