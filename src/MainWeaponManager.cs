@@ -152,6 +152,10 @@ public class MainWeaponManager : MMonoBehaviour
             energyDic[itemKey] = maxEnergy;
             DataMgr.itemData.items[itemKey].energy = (ushort)maxEnergy;
 
+            if (itemKey == currentKey)
+            {
+                ChangeMainWeapon(itemKey, itemInfo.itemId);
+            }
         }
     }
 }
