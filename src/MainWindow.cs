@@ -230,7 +230,7 @@ public class MainWindow : UIWindowBase
 
     void OnShowMyAttr(object[] args)
     {
-        textAttr.gameObject.SetActive(false);
+        textAttr.gameObject.SetActive(true);
         UpdateAttr();
     }
 
@@ -241,8 +241,8 @@ public class MainWindow : UIWindowBase
 
     void UpdateAttr()
     {
-        // Nothing is built while the text is inactive. Since OnShowMyAttr deactivates the text
-        // before calling this, it leaves the text unchanged.
+        // Nothing is built while the text is inactive. OnShowMyAttr activates the text before
+        // calling this, so the text is then built.
         if (!textAttr.gameObject.activeInHierarchy)
         {
             return;
