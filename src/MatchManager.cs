@@ -81,10 +81,11 @@ public class MatchManager : MMonoBehaviour
         var msg = p as MPtMatchRoomPlayerInfos;
         foreach (var info in msg.infos)
         {
-            // Skips self and players already in otherPlayers. Other players only raise the count
-            // and are not stored here.
+            // Skips self and players already in otherPlayers. Other players raise the count
+            // and are recorded by key only, without a Player object.
             if (info.playerKey == (ushort)localPlayer.key || otherPlayers.ContainsKey(info.playerKey))
                 continue;
+            otherPlayers[info.playerKey] = null;
             playerCount++;
             EventManager.CallEvent(EventID.SetTeamCount, playerCount);
         }
@@ -100,7 +101,8 @@ public class MatchManager : MMonoBehaviour
             if (msg.playerKey != localPlayer.key)
             {
                 otherPlayers.Remove(msg.playerKey);
-                Destroy(player.gameObject);
+                if (player != null)
+                    Destroy(player.gameObject);
             }
         }
     }
