@@ -64,6 +64,10 @@ public class MonsterMoveUpdateManager : MonoBehaviour {
 				// The most recently finished slot is reused first.
 				currentAvailableIndex = totalMoveFinished[totalFinishedCount - 1];
 				totalFinishedCount--;
+				if (currentAvailableIndex >= maxMoveSearchCount)
+				{
+					maxMoveSearchCount = currentAvailableIndex + 1;
+				}
 			}
 			
 			moves [currentAvailableIndex].SetData (transform, position, callback);
