@@ -41,6 +41,13 @@ public class OtherPlayerIndicatorManager : MMonoBehaviour
 
     public void Clear()
     {
+        foreach (var value in otherPlayerIndicatorDic.Values)
+        {
+            if (value != null)
+            {
+                Destroy(value.gameObject);
+            }
+        }
         otherPlayerIndicatorDic.Clear();
         TreasureGuidReset();
     }
