@@ -32,7 +32,9 @@ public class PicNumber : MonoBehaviour
         for (int i = 0; i < numberCountMax; i++)
         {
             GameObject imageObj = new GameObject("number" + i, typeof(Image));
+            GameObject template = imageObj;
             imageObj = Instantiate(imageObj, transform);
+            Destroy(template);
             numberImageArray[i] = imageObj.GetComponent<Image>();
         }
     }
@@ -52,7 +54,9 @@ public class PicNumber : MonoBehaviour
         for (int i = 0; i < numberCountMax; i++)
         {
             GameObject imageObj = new GameObject("number" + i, typeof(Image));
+            GameObject template = imageObj;
             imageObj = Instantiate(imageObj, transform);
+            Destroy(template);
             numberImageArray[i] = imageObj.GetComponent<Image>();
         }
     }
