@@ -314,8 +314,8 @@ public class Player : MCharactar
 		nameMesh.text = name;
 		base.transform.position = pos;
 		Debug.Log(pos);
-		SetWeapon(weaponId);
 		InitCostume(costumeIDList);
+		SetWeapon(weaponId);
 	}
 
 	public void InitWeaponAndSkillPower()
@@ -613,13 +613,14 @@ public class Player : MCharactar
 	public void ClearBuff()
 	{
 		dicBuff.Clear();
+		localBuffEffectIndexSet.Clear();
 		UpdateBuff();
 	}
 
 	public void AddBuff(MPsBuffInfo buff)
 	{
-		// Buff index 0 is ignored. Re-adding an existing index replaces the stored entry, but the
-		// earlier expiry coroutine still runs and can remove the new buff early.
+		// Buff index 0 is ignored. Re-adding an existing index replaces the stored entry; the
+		// earlier expiry coroutine then finds a different entry and leaves it in place.
 		if (buff.buffIndex != 0)
 		{
 			dicBuff[buff.buffIndex] = new BuffInfo(buff);
@@ -732,9 +733,9 @@ public class Player : MCharactar
 		}
 		else if (!isFrog)
 		{
-			// This sets canSkill to true whenever no frog is present, which overrides a false from
-			// silence, dizzy or freeze computed just before.
-			canSkill = true;
+			// This recomputes canSkill from the buffs whenever no frog is present, so silence,
+			// dizzy or freeze still block skills.
+			canSkill = CanSkill();
 			if (buffFrogRef != null)
 			{
 				Object.Destroy(buffFrogRef.gameObject);
@@ -791,10 +792,13 @@ public class Player : MCharactar
 	private IEnumerator BuffCoroutine(BuffInfo buff)
 	{
 		yield return new WaitForSeconds(buff.endTime);
-		// The buff is removed by index, so if a newer buff took this index the newer one is
-		// removed too.
-		DelBuff(buff.info.buffIndex);
-		UpdateBuff();
+		// The buff is removed by index only if this index still holds the same buff entry.
+		BuffInfo current;
+		if (dicBuff.TryGetValue(buff.info.buffIndex, out current) && current == buff)
+		{
+			DelBuff(buff.info.buffIndex);
+			UpdateBuff();
+		}
 		yield return null;
 	}
 
@@ -877,15 +881,14 @@ public class Player : MCharactar
 		foreach (KeyValuePair<int, BuffInfo> item in dicBuff)
 		{
 			// Each buff index is counted at most once across all calls, until DelBuff clears it
-			// from localBuffEffectIndexSet. A second call for the same buff adds nothing, even for
-			// a different attribute, and a buff seen while checking one type is also marked used
-			// for every other type.
+			// from localBuffEffectIndexSet. A second call for the same buff adds nothing; only
+			// buffs of the checked type are marked used.
 			if (!localBuffEffectIndexSet.Contains(item.Key))
 			{
-				localBuffEffectIndexSet.Add(item.Key);
 				MConfig.conf_buff conf_buff = MConfig.Config.buff[item.Value.info.buffId];
 				if (conf_buff.buff_type == type)
 				{
+					localBuffEffectIndexSet.Add(item.Key);
 					// With several matching buffs, the last one visited replaces the result rather
 					// than adding to it. Example: param = [50, 2000] with val 4 gives 50 + 4 *
 					// 2000 / 10000 = 50.8.
@@ -948,7 +951,7 @@ public class Player : MCharactar
 				bullet.isDestroying = false;
 			}
 		}
-		else if (other.transform.CompareTag(MTag.Drop))
+		else if (isLocal && other.transform.CompareTag(MTag.Drop))
 		{
 			DropItem dropItem = other.GetComponent<DropItem>();
 			// Drops are keyed by item index, so entering the same drop again overwrites its entry
@@ -975,7 +978,7 @@ public class Player : MCharactar
 
 	public void OnTriggerExit2D(Collider2D other)
 	{
-		if (other.transform.CompareTag(MTag.Drop))
+		if (isLocal && other.transform.CompareTag(MTag.Drop))
 		{
 			MPsDropInfo info = other.GetComponent<DropItem>().info;
 			if (dicDrop.ContainsKey(info.itemIndex))
