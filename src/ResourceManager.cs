@@ -197,10 +197,11 @@ public class ResourceManager : MonoSingleton<ResourceManager>
     /// <returns></returns>
     public static Object LoadFileFromBundle(string bundleName, string file, string directory = null)
     {
+        string key = directory == null ? file : directory + "/" + file;
         //如果包中存在资源，直接返回
-        if (dicBundleObject.ContainsKey(bundleName) && dicBundleObject[bundleName].ContainsKey(file))
+        if (dicBundleObject.ContainsKey(bundleName) && dicBundleObject[bundleName].ContainsKey(key))
         {
-            return dicBundleObject[bundleName][file];
+            return dicBundleObject[bundleName][key];
         }
 
         bundleBuilder.Length = 0;
@@ -215,24 +216,26 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         else
         {
             // With a directory, the file is streamingAssetsPath/bundleName/directory and is cached
-            // in dicBundle under the directory string alone.
+            // in dicBundle under that full path.
             bundleBuilder.AppendFormat("{0}/{1}/{2}", Application.streamingAssetsPath, bundleName, directory);
-            bundle = LoadBundle(directory, bundleBuilder.ToString());
+            string path = bundleBuilder.ToString();
+            bundle = LoadBundle(path, path);
         }
 
         // Whatever LoadAsset returns, including null, is cached.
         Object obj = bundle.LoadAsset(file);
 
-        AddBundleObject(bundleName, file, obj);
+        AddBundleObject(bundleName, key, obj);
         return obj;
     }
 
     public static Object LoadFileFromBundle(string bundleName, string file, Type type, string directory = null)
     {
+        string key = directory == null ? file : directory + "/" + file;
         //如果包中存在资源，直接返回
-        if (dicBundleObject.ContainsKey(bundleName) && dicBundleObject[bundleName].ContainsKey(file))
+        if (dicBundleObject.ContainsKey(bundleName) && dicBundleObject[bundleName].ContainsKey(key))
         {
-            return dicBundleObject[bundleName][file];
+            return dicBundleObject[bundleName][key];
         }
 
         bundleBuilder.Length = 0;
@@ -244,7 +247,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         }
         else
         {
-            // Unlike the untyped overload, this branch caches the bundle under its full path.
+            // Like the untyped overload, this branch caches the bundle under its full path.
             bundleBuilder.AppendFormat("{0}/{1}/{2}", Application.streamingAssetsPath, bundleName, directory);
             string path = bundleBuilder.ToString();
             bundle = LoadBundle(path, path);
@@ -254,7 +257,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         // than a Sprite.
         Object obj = bundle.LoadAsset(file, type);
 
-        AddBundleObject(bundleName, file, obj);
+        AddBundleObject(bundleName, key, obj);
         return obj;
     }
 
@@ -302,9 +305,11 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         }
         else
         {
-            // The state passed in is ignored; the inner callback always reports CompleteState.
+            // Progress frames are skipped; the inner callback always reports CompleteState.
             LoadBundleAsync(bundleName, delegate (LoadState state, AssetBundle bundle)
             {
+                if (!state.isDone)
+                    return;
                 Object obj = bundle.LoadAsset(name);
                 AddBundleObject(bundleName, name, obj);
                 callback(LoadState.CompleteState, obj);
@@ -329,7 +334,8 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             // This inner callback also fires for each progress frame, with a null bundle.
             StartCoroutine(MonoLoadByAssetsBundleAsync(path, delegate (LoadState state, AssetBundle bundle)
             {
-                dicBundle[path] = bundle;
+                if (state.isDone)
+                    dicBundle[path] = bundle;
                 callback(state, bundle);
             }));
         }
