@@ -51,15 +51,17 @@ public class SkillBulletFixedPos : MSkillBase
             // beyond it.
             Vector3 dir = (pos - bulletPosition.position);
             dir.Normalize();
-            // Only the local copy applies bulletOffset; remote copies fire from the received point
-            // without it.
+            // Both local and remote copies apply bulletOffset to the chosen point.
             shot.transform.position = pos + bulletOffset;
             shot.m_targetPosition = pos + dir;
             shot.Shot();
         }
         else
         {
-            shot.transform.position = pos;
+            Vector3 dir = (pos - bulletPosition.position);
+            dir.Normalize();
+            shot.transform.position = pos + bulletOffset;
+            shot.m_targetPosition = pos + dir;
             shot.Shot();
         }
 
