@@ -35,6 +35,7 @@ public class SkillButton : MButton, IPointerExitHandler{
         switch (buttonType) {
             case SKILL_BUTTON_TYPE.BUTTON:
             case SKILL_BUTTON_TYPE.BUTTON_CHARGE:
+                onClickDown += OnDown;
                 onClickUp += OnUp;
                 break;
             default:
