@@ -78,7 +78,7 @@ public class SkillMove : MSkillBase
     void OnTriggerEnter2D(Collider2D col)
     {
         MMonster m = col.GetComponent<MMonster>();
-        if (m != null)
+        if (m != null && isLocal)
         {
             MPtSkill.Send(MProtocolManager.SendByteBuffer, skillId, skillType, m.key);
         }
