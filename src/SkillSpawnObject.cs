@@ -43,7 +43,11 @@ public class SkillSpawnObject : MMonoBehaviour
                     {
                         // The target is read again before every volley, so aim follows whichever
                         // monster is closest at that moment.
-                        shots[i].m_targetPosition = GetClosestMonster().position;
+                        Transform target = GetClosestMonster();
+                        if (target != null)
+                        {
+                            shots[i].m_targetPosition = target.position;
+                        }
                     }
                     shots[i].Shot();
                 }
