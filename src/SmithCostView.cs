@@ -62,7 +62,7 @@ public class SmithCostView : MonoBehaviour
             case SmithCostViewType.Weapon:
                 // Weapons at star 5 or above, or level 30 or above, are treated as maxed and the
                 // click does nothing.
-                if (weaponView.selectedItem.data.star <= 4 && weaponView.selectedItem.data.lv < 30)
+                if (weaponView.selectedItem.data != null && weaponView.selectedItem.data.star <= 4 && weaponView.selectedItem.data.lv < 30)
                 {
                     // Level cap grows with stars: star 0 caps at 10, star 4 at 30.
                     int maxLevel = (weaponView.selectedItem.data.star + 2) * 5;
@@ -157,9 +157,8 @@ public class SmithCostView : MonoBehaviour
         switch (_type)
         {
             case SmithCostViewType.Weapon:
-                // Checks the selected item itself, while SetType checks its data; Refresh has no
-                // skill branch.
-                if (weaponView.selectedItem == null)
+                // Checks the selected item and its data; Refresh has no skill branch.
+                if (weaponView.selectedItem == null || weaponView.selectedItem.data == null)
                 {
                     ShowNoItemCost();
                 }
