@@ -196,9 +196,9 @@ public class Task
                 }
             }
 
-            // Each matching bag entry counts once, and the sum must equal the need exactly. For
-            // example, a need of 3 with 4 matching entries returns false.
-            if (sum != needItemCounts[i])
+            // Each matching bag entry counts once, and the sum must reach at least the need. For
+            // example, a need of 3 with 2 matching entries returns false.
+            if (sum < needItemCounts[i])
                 return false;
         }
         return true;
