@@ -50,7 +50,7 @@ public class TreasureBox : MMonoBehaviour
 
     void BoxGuideRepeat()
     {
-        OtherPlayerIndicatorManager.instance.OnLookAtTreasurePos(Vector3.zero);
+        OtherPlayerIndicatorManager.instance.OnLookAtTreasurePos(transform.position);
     }
 
 }
