@@ -91,7 +91,7 @@ public class UbhLaserBullet : UbhBullet {
     if (endTransform)
       positions[1] = startTransform.position + direction * laserLength;
     else 
-      positions[1] = startTransform.position + direction * laserLength;
+      positions[1] = startTransform.position + direction.normalized * laserLength;
     lr.SetPositions(positions);
   }
   public void Reflect(bool isVeritcalReflection) {
