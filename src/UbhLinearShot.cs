@@ -36,6 +36,10 @@ public class UbhLinearShot : UbhBaseShot {
 
       ShotBullet(bullet, m_bulletSpeed, m_angle);
       AutoReleaseBullet(bullet);
+
+      FiredShot();
     }
+
+    FinishedShot();
   }
 }
