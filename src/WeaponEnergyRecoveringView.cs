@@ -44,7 +44,7 @@ public class WeaponEnergyRecoveringView : MMonoBehaviour
         ResetItems();
         Dictionary<ulong, MPsEnergyRecoverItem> itemDic = DataMgr.energyRecoverData.items;
         int i = 0;
-        // itemCount is the next free slot used by OnEnergyItemNew.
+        // itemCount counts the slots filled since the last full refresh.
         this.itemCount = itemDic.Count;
         foreach (var data in itemDic)
         {
@@ -58,10 +58,12 @@ public class WeaponEnergyRecoveringView : MMonoBehaviour
     {
 
         MPsEnergyRecoverItem item = (MPsEnergyRecoverItem)param[0];
-        items[itemCount].gameObject.SetActive(true);
-        items[itemCount].data = item;
+        int slot = 0;
+        while (items[slot].gameObject.activeSelf) slot++;
+        items[slot].gameObject.SetActive(true);
+        items[slot].data = item;
         // Seeded with beginTime until the next tick uses the server clock.
-        items[itemCount].SetTime(item.beginTime);
+        items[slot].SetTime(item.beginTime);
         itemCount++;
     }
 
