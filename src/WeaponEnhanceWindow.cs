@@ -62,10 +62,7 @@ public class WeaponEnhanceWindow : UIWindowBase
 		selectedItem.data = newSelectedItem.data;
 		selectedItem.Refresh();
 
-		if (newSelectedItem.isWeapon)
-		{
-			ShowAttrGrowth();
-		}
+		ShowAttrGrowth();
 		ShowCost();
         ShowSellPrice();
 	}
@@ -187,7 +184,13 @@ public class WeaponEnhanceWindow : UIWindowBase
 	void ShowAttrGrowth()
 	{
         if (!ItemHelper.IsWeapon(selectedItem.data.itemId))
+		{
+			for (int i = 0; i < attrItems.Length; i++)
+			{
+				attrItems[i].gameObject.SetActive(false);
+			}
 			return;
+		}
 
 		// Growth is shown only below level 30, the star-4 cap. Otherwise every row is hidden.
 		if(selectedItem.data.star <= 4 && selectedItem.data.lv < 30)
