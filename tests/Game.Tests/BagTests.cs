@@ -2,8 +2,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The bag, item details, equipment, discard, sale, storage and the weapon cycle (ref/jobs.md C 22-28,
-/// 34), from the start. A new warrior wears its weapon 11001 and skills 12011-12013 and carries the
+/// The bag, item details, equipment, discard, sale, storage and the weapon cycle, from the start.
+/// A new warrior wears its weapon 11001 and skills 12011-12013 and carries the
 /// spare weapon 11000 in bag slot 1.
 /// </summary>
 public class BagTests : HostTests

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The barrage chat (ref/jobs.md C 46): ann plays in host/, bob is a raw client in the town.
+/// The barrage chat: ann plays in host/, bob is a raw client in the town.
 /// </summary>
 public class BarrageTests : HostTests
 {

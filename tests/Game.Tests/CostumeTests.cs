@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The costume wardrobe (ref/jobs.md C 41), from the start. A new record has unlocked the hair 2001,
+/// The costume wardrobe, from the start. A new record has unlocked the hair 2001,
 /// the eyes 3001, the hat 5001 and the cloth 7001 and wears nothing; the hats list 5001, then the
 /// locked 5002 and 5003.
 /// </summary>

@@ -3,7 +3,7 @@ using System.Threading;
 using Xunit;
 
 /// <summary>
-/// The repair dock's weapon energy recovery (ref/jobs.md C 38), from the start. A new warrior's
+/// The repair dock's weapon energy recovery, from the start. A new warrior's
 /// weapons are full (energy 100); the spare weapon 11000 evolved to star 1 holds up to 110 and
 /// recovers the 10 missing points in 3 seconds of the server's clock.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Drops and what the hero takes in a dungeon (ref/jobs.md C 29-33): a monster of new_monster 1 leaves
+/// Drops and what the hero takes in a dungeon: a monster of new_monster 1 leaves
 /// 10 coins, an HP potion, an energy orb, a skill stone and the spare weapon 11000 where it dies; an
 /// open area, such as the start, holds a treasure box of tier 1 (prize 1: the spare weapon).
 /// </summary>

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The single-player dungeon and the fight (ref/jobs.md C 12, 21, 49, 51-56).
+/// The single-player dungeon and the fight.
 /// </summary>
 public class FightTests : HostTests
 {

@@ -3,7 +3,7 @@ using System.Text;
 using Xunit;
 
 /// <summary>
-/// The friends jobs (ref/jobs.md C 42-45): ann plays in host/, bob and cid are raw clients.
+/// The friends jobs: ann plays in host/, bob and cid are raw clients.
 /// </summary>
 public class FriendsTests : HostTests
 {

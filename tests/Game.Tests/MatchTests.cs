@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Multiplayer matches (ref/jobs.md C 13-16): ann plays in host/, bob and the others are raw clients.
+/// Multiplayer matches: ann plays in host/, bob and the others are raw clients.
 /// </summary>
 public class MatchTests : HostTests
 {

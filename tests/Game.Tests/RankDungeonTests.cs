@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The rank dungeons (ref/jobs.md C 17-19): ann plays in host/, a warrior of level 2 (constant 60),
+/// The rank dungeons: ann plays in host/, a warrior of level 2 (constant 60),
 /// as the server keeps the record.
 /// </summary>
 public class RankDungeonTests : HostTests

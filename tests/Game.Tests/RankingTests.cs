@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The rank dungeon boards (ref/jobs.md C 20): ann plays in host/; the others are raw clients whose
+/// The rank dungeon boards: ann plays in host/; the others are raw clients whose
 /// rank dungeon times (342, 346) the server has recorded.
 /// </summary>
 public class RankingTests : HostTests

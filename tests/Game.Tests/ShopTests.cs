@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The mall and the black market draw (ref/jobs.md C 39, 40), from the start. A new record's purse
+/// The mall and the black market draw, from the start. A new record's purse
 /// holds 100 gold and 50 diamonds. Mall entries: 1 (200 gold for 10 diamonds), 2 (2000 gold for 80),
 /// 3 (the spare weapon 11000 for 5); boxes: NORMAL (50 gold: a weapon and a costume), GOOD (20
 /// diamonds) and GREAT (100 diamonds).

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Skills (ref/jobs.md C 50). A warrior's slots hold its three skills (player_skill 1011 a whirlwind
+/// Skills. A warrior's slots hold its three skills (player_skill 1011 a whirlwind
 /// button, 1012 a charge aimed with the skill joystick, 1013 a wall placed with it) and the general
 /// skill 101 (the frog); each costs 10 of the 100 skill power, and its cooldown counts 5 seconds.
 /// </summary>

@@ -2,8 +2,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The smith, the equipment management of the anvil and the weapon enhance window (ref/jobs.md C
-/// 35-37), from the start. A new warrior has 100 gold, no stones or skill pages, wears weapon 11001
+/// The smith, the equipment management of the anvil and the weapon enhance window, from the start.
+/// A new warrior has 100 gold, no stones or skill pages, wears weapon 11001
 /// and skills 12011-12013 and carries the spare weapon 11000 in bag slot 1; a weapon level of star 0
 /// costs 5 gold, its evolve at level 10 50 gold, a skill's first evolve 20 gold.
 /// </summary>

@@ -2,7 +2,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The jobs from the start (ref/jobs.md C 1-6).
+/// The jobs from the start.
 /// </summary>
 public class StartTests : HostTests
 {

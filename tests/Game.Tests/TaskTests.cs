@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The chapter tasks of the town's NPCs (ref/jobs.md C 47): task 1 kills three slimes (monster 1),
+/// The chapter tasks of the town's NPCs: task 1 kills three slimes (monster 1),
 /// task 2 hands in a wooden stick, which a new record carries in its bag.
 /// </summary>
 public class TaskTests : HostTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The town (ref/jobs.md C 2, 8-11, 48 and the action objects), from the start.
+/// The town, from the start.
 /// </summary>
 public class TownTests : HostTests
 {

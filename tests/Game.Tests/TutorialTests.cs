@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The first-run tutorial (ref/jobs.md C 7). The first record of a new name finds the tutorial's guide
+/// The first-run tutorial. The first record of a new name finds the tutorial's guide
 /// by the town's start, its entry up and left of the start; the tutorial's dungeon is walked upward from
 /// its start to the exit at (0, 26).
 /// </summary>
