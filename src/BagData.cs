@@ -25,17 +25,17 @@ public class BagData : MObject, IMData
     public int defaultWeaponID = 11000; //玩家初始武器id
     public BagData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_BAG_INIT, OnBagInit);
-        RegisterMsg((ushort)ProtoID.MSG_BAG_UPDATE, OnBagUpdate);
-        RegisterMsg((ushort)ProtoID.MSG_PICK, OnPick);
-        RegisterMsg((ushort)ProtoID.MSG_DROP_INIT, OnDropInit);
-        RegisterMsg((ushort)ProtoID.MSG_DROP_UPDATE, OnDropUpdate);
-        RegisterMsg((ushort)ProtoID.MSG_EQUIP_UPDATE, OnEquipUpdate);
+        RegisterMsg(ProtoID.MSG_BAG_INIT, OnBagInit);
+        RegisterMsg(ProtoID.MSG_BAG_UPDATE, OnBagUpdate);
+        RegisterMsg(ProtoID.MSG_PICK, OnPick);
+        RegisterMsg(ProtoID.MSG_DROP_INIT, OnDropInit);
+        RegisterMsg(ProtoID.MSG_DROP_UPDATE, OnDropUpdate);
+        RegisterMsg(ProtoID.MSG_EQUIP_UPDATE, OnEquipUpdate);
 
-        RegisterMsg((ushort)ProtoID.MSG_POTION_UPDATE, OnPotionUpdate);
+        RegisterMsg(ProtoID.MSG_POTION_UPDATE, OnPotionUpdate);
 
 
-        RegisterMsg((ushort)ProtoID.MSG_OTHER_RECORD_ITEM, OnOtherRecordItem);
+        RegisterMsg(ProtoID.MSG_OTHER_RECORD_ITEM, OnOtherRecordItem);
         // Entering a dungeon reuses OnDropInit so drops from the previous map are cleared.
         RegisterEvent(EventID.DungeonInfo, OnDropInit);
     }

@@ -27,9 +27,9 @@ public class BagWindow : UIWindowBase
     public override void OnOpen(object[] objs)
     {
         // Messages and events registered here are all dropped together in OnClose.
-        RegisterMsg(47, nonEquipManager.OnItemUpdate);
-        RegisterMsg(51, equipManager.OnEquipUpdate);
-		RegisterEvent(8, OnAttrUpdate);
+        RegisterMsg(ProtoID.MSG_BAG_UPDATE, nonEquipManager.OnItemUpdate);
+        RegisterMsg(ProtoID.MSG_EQUIP_UPDATE, equipManager.OnEquipUpdate);
+		RegisterEvent(EventID.AttrUpdate, OnAttrUpdate);
         isOpened = true;
 
         equipManager.UpdateEquip();
@@ -49,7 +49,7 @@ public class BagWindow : UIWindowBase
         if (MGameManager.instance.isInTutorial)
         {
             int weaponLocation = nonEquipManager.GetFirstWeaponLocation();
-            EventManager.CallEvent(95, weaponLocation);
+            EventManager.CallEvent(EventID.TutorialBagOpen, weaponLocation);
         }
 
     }
@@ -60,7 +60,7 @@ public class BagWindow : UIWindowBase
         RemoveAllEventAndMsg();
         if (MGameManager.instance.isInTutorial)
         {
-            EventManager.CallEvent(97);
+            EventManager.CallEvent(EventID.TutorialBagClose);
         }
     }
 

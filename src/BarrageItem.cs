@@ -18,7 +18,7 @@ public class BarrageItem : UIWindowBase
         currentText.color = Color.white;
         RegistSceneChange();
 
-        EventManager.RegisterEvent(109, OnDestorySelf);
+        EventManager.RegisterEvent(EventID.DetoryBarrageItem, OnDestorySelf);
     }
 
     private void OnEnable()

@@ -83,15 +83,15 @@ public class BarrageManager : MMonoBehaviour {
         if (IsSwitchOpen)
         {
             ChatStatueOff();
-            EventManager.CallEvent(108, false);
-            EventManager.CallEvent(109);
+            EventManager.CallEvent(EventID.SetBtnBarrageActive, false);
+            EventManager.CallEvent(EventID.DetoryBarrageItem);
             // Flip only after the on or off calls have run.
             IsSwitchOpen = !IsSwitchOpen;
         }
         else
         {
             ChatStatueOn();
-            EventManager.CallEvent(108, true);
+            EventManager.CallEvent(EventID.SetBtnBarrageActive, true);
             IsSwitchOpen = !IsSwitchOpen;
         }
     }
@@ -99,18 +99,18 @@ public class BarrageManager : MMonoBehaviour {
     private void ChatStatueOn()
     {
         // Remove before register so repeated calls never leave two handlers for message 333.
-        RemoveMsg(333, OnChatRecive);
-        RegisterMsg(333, OnChatRecive);
-        EventManager.CallEvent(108, true);
+        RemoveMsg(ProtoID.MSG_CHAT_RECEIVE, OnChatRecive);
+        RegisterMsg(ProtoID.MSG_CHAT_RECEIVE, OnChatRecive);
+        EventManager.CallEvent(EventID.SetBtnBarrageActive, true);
         MProtocolManager.Send(330);
     }
 
     private void ChatStatueOff()
     {
         // Unsubscribing first means no late chat packet arrives after the view is cleared.
-        RemoveMsg(333, OnChatRecive);
-        EventManager.CallEvent(108, false);
-        EventManager.CallEvent(109);
+        RemoveMsg(ProtoID.MSG_CHAT_RECEIVE, OnChatRecive);
+        EventManager.CallEvent(EventID.SetBtnBarrageActive, false);
+        EventManager.CallEvent(EventID.DetoryBarrageItem);
         MProtocolManager.Send(331);
     }
 

@@ -51,11 +51,11 @@ public class BarrageWindow : UIWindowBase
         // relies on calls alternating.
         if (IsSwitchOpen)
         {
-            EventManager.CallEvent(108, false); 
+            EventManager.CallEvent(EventID.SetBtnBarrageActive, false); 
             IsSwitchOpen = !IsSwitchOpen;
         }
         else { 
-            EventManager.CallEvent(108, true);
+            EventManager.CallEvent(EventID.SetBtnBarrageActive, true);
             IsSwitchOpen = !IsSwitchOpen;
         }
     }

@@ -29,8 +29,8 @@ public class BlackMarketWindow : UIWindowBase
 	/// hidden.
 	/// </summary>
 	void Start () {
-		RegisterMsg(401, OnBlackMarketDrawBack);
-        RegisterEvent(21, OnGoldChange);
+		RegisterMsg(ProtoID.MSG_BLACK_MARKET_DRAW, OnBlackMarketDrawBack);
+        RegisterEvent(EventID.CurrencyChange, OnGoldChange);
         OnGoldChange();
     }
 
@@ -118,7 +118,7 @@ public class BlackMarketWindow : UIWindowBase
 	{
 		MPtBlackMarketDraw data = proto as MPtBlackMarketDraw;
 		// 通知时装模型界面刷新
-		EventManager.CallEvent(39, data.costumeIdList);
+		EventManager.CallEvent(EventID.CostumeUnlockedInsert, data.costumeIdList);
 		UIMixedManager.GetUI<BlackMarketWindow>().ShowDrawPage(data);
 		Debug.Log("Finish Parse MPtBlackMarketDraw");
     }

@@ -68,14 +68,14 @@ public class BossHP : MonoBehaviour
             .setOnStart(() =>
             {
                 isOnInit = true;
-                EventManager.CallEvent(80, true);
+                EventManager.CallEvent(EventID.Invincible, true);
                 ReduceIndicatorRectTrans.gameObject.SetActive(true);
             })
             .setOnUpdate(InitHpUpdate)
             .setOnComplete(()=> 
             {
                 isOnInit = false;
-                EventManager.CallEvent(80, false);
+                EventManager.CallEvent(EventID.Invincible, false);
                 ReduceIndicatorRectTrans.gameObject.SetActive(false);
                 onInitEnd();
             });

@@ -16,8 +16,8 @@ public class CostumeData : MObject, IMData
     public CostumeData()
     {
 
-        RegisterMsg((ushort)ProtoID.MSG_INIT_PLAYER, OnPlayerInit);
-        RegisterMsg((ushort)ProtoID.MSG_CURRENT_COSTUME_UPDATE, OnPlayerCostumeUpdate);
+        RegisterMsg(ProtoID.MSG_INIT_PLAYER, OnPlayerInit);
+        RegisterMsg(ProtoID.MSG_CURRENT_COSTUME_UPDATE, OnPlayerCostumeUpdate);
 
         EventManager.RegisterEvent(EventID.CostumeUnlockedRefresh, InitUnlockedList);
         EventManager.RegisterEvent(EventID.CostumeUnlockedInsert, InsertUnlockedList);

@@ -12,8 +12,8 @@ public class CurrencyData : MObject, IMData
     private int _stone;
     public CurrencyData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_CURRENCY_INIT, OnCurrencyGet);
-        RegisterMsg((ushort)ProtoID.MSG_CURRENCY_GOLD_UPDATE, OnGoldUpdate);
+        RegisterMsg(ProtoID.MSG_CURRENCY_INIT, OnCurrencyGet);
+        RegisterMsg(ProtoID.MSG_CURRENCY_GOLD_UPDATE, OnGoldUpdate);
     }
 
     public int gold

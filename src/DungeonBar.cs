@@ -58,11 +58,11 @@ public class DungeonBar : MonoBehaviour
                     // of 0 means no friend.
                     if (friendKey == 0)
                     {
-                        EventManager.CallEvent(90, new object[] { dungeonLv, friendKey });
+                        EventManager.CallEvent(EventID.RandomMatch, new object[] { dungeonLv, friendKey });
                     }
                     else
                     {
-                        EventManager.CallEvent(91, new object[] { dungeonLv, friendKey });
+                        EventManager.CallEvent(EventID.FriendMatch, new object[] { dungeonLv, friendKey });
                     }
                     CloseThisAndParent();
                     break;
@@ -76,7 +76,7 @@ public class DungeonBar : MonoBehaviour
                 {
                     MatchManager.instance.isMatching = true;
                     int friendKey = UIMixedManager.GetUI<DungeonSelectionWindow>().friendKey;
-                    EventManager.CallEvent(92, new object[] { dungeonLv, friendKey });
+                    EventManager.CallEvent(EventID.FriendRankMatch, new object[] { dungeonLv, friendKey });
                     CloseThisAndParent();
                     break;
                 }

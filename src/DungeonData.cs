@@ -35,7 +35,7 @@ public class DungeonData : MObject, IMData
     private bool isOtherPlayerDead;
     public DungeonData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_DUNGEON_INFO, OnDungeonInfo);
+        RegisterMsg(ProtoID.MSG_DUNGEON_INFO, OnDungeonInfo);
     }
 
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)

@@ -20,7 +20,7 @@ public class DungeonFightStatisticWindow : UIWindowBase
     private void Awake()
     {
         // Message 300 carries the statistic reply that OnOpen requests.
-        RegisterMsg(300, new ProtocalHander(OnDungeonStatistic));
+        RegisterMsg(ProtoID.MSG_DUNGEON_STATISTIC, new ProtocalHander(OnDungeonStatistic));
 
         btnClose.onClickUp += OnButtonClose;
         btnHome.onClickUp += OnHomeClick;

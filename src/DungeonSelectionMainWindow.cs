@@ -59,7 +59,7 @@ public class DungeonSelectionMainWindow : UIWindowBase
     void OnSingleClick(GameObject go)
     {
         UIMixedManager.OpenUIWindow<DungeonSelectionWindow>(null, new object[] { DungeonMode.Single });
-        EventManager.CallEvent(140, new object[] { false });//取消匹配灰色状态
+        EventManager.CallEvent(EventID.SetSelectMaskState, new object[] { false });//取消匹配灰色状态
     }
 
     void OnMultiClick(GameObject go)
@@ -69,11 +69,11 @@ public class DungeonSelectionMainWindow : UIWindowBase
         // state.
         if (MatchManager.instance.isMatching)
         {
-            EventManager.CallEvent(140, new object[] { true });
+            EventManager.CallEvent(EventID.SetSelectMaskState, new object[] { true });
         }
         else
         {
-            EventManager.CallEvent(140, new object[] { false });
+            EventManager.CallEvent(EventID.SetSelectMaskState, new object[] { false });
         }
     }
 

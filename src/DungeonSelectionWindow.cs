@@ -19,7 +19,7 @@ public class DungeonSelectionWindow : UIWindowBase
         btnClose.onClickUp += OnCloseBtnClick;
         btnCancelMatch.onClickUp += OnCancelMatch;
         // Event 140 toggles the matching mask; the handler expects a bool as the first argument.
-        EventManager.RegisterEvent(140, SetSelectMaskState);
+        EventManager.RegisterEvent(EventID.SetSelectMaskState, SetSelectMaskState);
     }
 
     public override void OnOpen(object[] args)
@@ -99,7 +99,7 @@ public class DungeonSelectionWindow : UIWindowBase
     {
         // Event 139 is raised with false before the match state is cleared and the cancel request
         // is sent.
-        EventManager.CallEvent(139, false);
+        EventManager.CallEvent(EventID.SetMatchUIState, false);
         MatchManager.instance.isMatching = false;
         // A friend match is declined with the local player's key; any other match is cancelled
         // with message 174.

@@ -161,9 +161,9 @@ public class FriendsData : MObject, IMData
         dicRecentMatched = new Dictionary<int, FriendInfo>();
         friendsNumber = 0;
         friendsMaxNumber = 30;
-        RegisterMsg((ushort)ProtoID.MSG_FRIENDS_INIT, OnInit);
-        RegisterMsg((ushort)ProtoID.MSG_FRIENDS_UPDATE, OnUpdate);
-        RegisterMsg((ushort)ProtoID.MSG_FRIEND_DELETE, OnDelete);
+        RegisterMsg(ProtoID.MSG_FRIENDS_INIT, OnInit);
+        RegisterMsg(ProtoID.MSG_FRIENDS_UPDATE, OnUpdate);
+        RegisterMsg(ProtoID.MSG_FRIEND_DELETE, OnDelete);
     }
 
     /// <summary> 清空数据(必须把所有数据清空 并且注销事件)

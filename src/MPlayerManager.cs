@@ -43,7 +43,7 @@ public class MPlayerManager : MMonoBehaviour
                     DungeonTimer.instance.StopTimer();
                 }
                     
-                EventManager.CallEvent(136, null, 1, (ushort)0, null);
+                EventManager.CallEvent(EventID.TeamUIInfoUpdate, null, 1, (ushort)0, null);
                 DataMgr.dungeonData.SetOtherPlayerDead(true);
             }
         }
@@ -57,7 +57,7 @@ public class MPlayerManager : MMonoBehaviour
             localPlayer.SetPlayerCtrlState(false);
             localPlayer.HideUI();
             localPlayer.SetPlayerColliderState(false);
-            EventManager.CallEvent(137);
+            EventManager.CallEvent(EventID.LocalSkillButtonDisable);
             DataMgr.dungeonData.SetLocalPlayerDead(true);
             // Only outside the undead boss dungeon is the player offered to continue; cancelling
             // the window calls ExitGame.
@@ -91,7 +91,7 @@ public class MPlayerManager : MMonoBehaviour
                     p.skillStar1, p.skillId2, p.skillStar2, p.dungeonKey,p.costumeIDList);
                 otherPlayers.Add(p.key, otherPlayer);
                 otherIndicatorManager.OnInitOtherPlayer(p.key, p.pos);
-                EventManager.CallEvent(134,p.roleId,p.lv,p.name,p.hpMax,p.hp);
+                EventManager.CallEvent(EventID.TeamUIShow,p.roleId,p.lv,p.name,p.hpMax,p.hp);
                 EventManager.CallEvent(EventID.SetRankingButton, true);
             }
             else
@@ -109,7 +109,7 @@ public class MPlayerManager : MMonoBehaviour
                         player.InitOther(p.key, p.pos, p.hp, p.hpMax, p.roleId, p.name,p.weaponId,  p.skillId,   p.skillStar, p.skillId1,
                             p.skillStar1, p.skillId2, p.skillStar2, p.dungeonKey,p.costumeIDList);
                         otherIndicatorManager.OnInitOtherPlayer(p.key, p.pos);
-                        EventManager.CallEvent(134,p.roleId,p.lv,p.name,p.hpMax,p.hp);
+                        EventManager.CallEvent(EventID.TeamUIShow,p.roleId,p.lv,p.name,p.hpMax,p.hp);
                     }
                 }
             }
@@ -168,7 +168,7 @@ public class MPlayerManager : MMonoBehaviour
                     value.SetNewHp(player.hp);
                     value.GoToPosition(player.position);
                     otherIndicatorManager.OnPosChanged(player.key, player.position);
-                    EventManager.CallEvent(136, null, value.maxHp, player.hp, null);
+                    EventManager.CallEvent(EventID.TeamUIInfoUpdate, null, value.maxHp, player.hp, null);
                 }
             }else if (player.key == localPlayer.key)
             {
@@ -194,7 +194,7 @@ public class MPlayerManager : MMonoBehaviour
                     value.SetNewHp(player.hp);
                     value.GoToPosition(player.position);
                     otherIndicatorManager.OnPosChanged(player.key, player.position);
-                    EventManager.CallEvent(136, null, value.maxHp, player.hp, null);
+                    EventManager.CallEvent(EventID.TeamUIInfoUpdate, null, value.maxHp, player.hp, null);
                 }
             }else if (player.key == localPlayer.key)
             {
@@ -263,7 +263,7 @@ public class MPlayerManager : MMonoBehaviour
             {
                 player.gameObject.SetActive(false);
                 UIMixedManager.OpenUIWindow<MessageWindow>(null, "队友离开");
-                EventManager.CallEvent(135);
+                EventManager.CallEvent(EventID.TeamUIHide);
             }
         }
     }
@@ -329,7 +329,7 @@ public class MPlayerManager : MMonoBehaviour
     {
         // The main dungeon only listens for costume updates, not the full set registered by
         // EnterDungeon.
-        RegisterMsg(80, UpdatePlayersCostume);
+        RegisterMsg(ProtoID.MSG_CURRENT_COSTUME_UPDATE, UpdatePlayersCostume);
     }
     
     /// <summary>
@@ -337,15 +337,15 @@ public class MPlayerManager : MMonoBehaviour
     /// </summary>
     public void EnterDungeon()
     {
-        RegisterMsg(27, HandlePlayerInfos);
-        RegisterMsg(2, SyncPosition);
-        RegisterMsg(22, DeletePlayer);
-        RegisterMsg(11, SyncBulletPosition);
-        RegisterMsg(56, OnPlayerInfoUpdate);
-        RegisterMsg(58, OnBuffUpdate);
-        RegisterMsg(71, OnPlayerSkillBegin);
-        RegisterMsg(73, OnPlayerSkillChargeBegin);
-        RegisterMsg(80, UpdatePlayersCostume);
+        RegisterMsg(ProtoID.MSG_PLAYER_INFO, HandlePlayerInfos);
+        RegisterMsg(ProtoID.MSG_SYNC_POSITION, SyncPosition);
+        RegisterMsg(ProtoID.MSG_DELETE_PLAYER, DeletePlayer);
+        RegisterMsg(ProtoID.MSG_SYNC_PLAYER_SHOOT, SyncBulletPosition);
+        RegisterMsg(ProtoID.MSG_PLAYER_INFO_UPDATE, OnPlayerInfoUpdate);
+        RegisterMsg(ProtoID.MSG_BUFF_UPDATE, OnBuffUpdate);
+        RegisterMsg(ProtoID.MSG_SKILL_BEGIN, OnPlayerSkillBegin);
+        RegisterMsg(ProtoID.MSG_SKILL_CHARGE_BEGIN, OnPlayerSkillChargeBegin);
+        RegisterMsg(ProtoID.MSG_CURRENT_COSTUME_UPDATE, UpdatePlayersCostume);
     }
 
     void OnBuffUpdate(System.Object proto)
@@ -358,7 +358,7 @@ public class MPlayerManager : MMonoBehaviour
         else if (otherPlayers.ContainsKey((ushort)msg.key))
         {
             otherPlayers[(ushort)msg.key].OnBuffUpdate(msg);
-            EventManager.CallEvent(136, null, null, null, msg.buff.buffId);
+            EventManager.CallEvent(EventID.TeamUIInfoUpdate, null, null, null, msg.buff.buffId);
         }
     }
 
@@ -401,6 +401,6 @@ public class MPlayerManager : MMonoBehaviour
         MSceneManager.instance.EnterDungeon(1);
         // Assumes a pool named "gold" exists; a missing key makes the lookup throw.
         PoolManager.Pools["gold"].DespawnAll();
-        EventManager.CallEvent(5);
+        EventManager.CallEvent(EventID.LeaveDungeon);
     }
 }

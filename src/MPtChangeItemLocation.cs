@@ -17,6 +17,6 @@ public class MPtChangeItemLocation : MPtBase
         builder.SimpleClear();
         builder.PutInt(location2);
         builder.PutInt(location1);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_CHANGE_ITEM_LOCATION, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_CHANGE_ITEM_LOCATION, builder);
     }
 }

@@ -15,6 +15,6 @@ public class MPtDrop : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(location);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_DROP, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_DROP, builder);
     }
 }

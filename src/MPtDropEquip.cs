@@ -11,6 +11,6 @@ class MPtDropEquip
     {
         builder.SimpleClear();
         builder.PutInt(equipType);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_DROP_EQUIP, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_DROP_EQUIP, builder);
     }
 }

@@ -12,6 +12,6 @@ class MPtEquip
         builder.SimpleClear();
         builder.PutInt(location);
         builder.PutInt(equipType);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_EQUIP, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_EQUIP, builder);
     }
 }

@@ -12,6 +12,6 @@ public class MPtEquipReplace
         builder.SimpleClear();
         builder.PutInt(location);
         builder.PutInt(equipType);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_EQUIP_REPLACE, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_EQUIP_REPLACE, builder);
     }
 }

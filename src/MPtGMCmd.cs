@@ -19,6 +19,6 @@ class MPtGMCmd : MPtBase
         builder.SimpleClear();
         builder.PutList<int>(listParam, builder.PutInt);
         builder.PutString(cmd);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_GM_CMD, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_GM_CMD, builder);
     }
 }

@@ -12,6 +12,6 @@ public class MPtItemEquipSell
         builder.SimpleClear();
         builder.PutInt(location);
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_EQUIP_SELL, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_ITEM_EQUIP_SELL, builder);
     }
 }

@@ -23,6 +23,6 @@ class MPtPick : MPtBase
     {
         builder.SimpleClear();
         builder.PutInt(itemId);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_PICK, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_PICK, builder);
     }
 }

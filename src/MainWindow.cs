@@ -352,13 +352,13 @@ public class MainWindow : UIWindowBase
 
         UpdateBtnPick();
 
-        RegisterMsg(38, OnDropUpdate);
-        RegisterMsg(45, OnDropUpdate);
-        RegisterMsg(48, OnDropUpdate);
+        RegisterMsg(ProtoID.MSG_PICK, OnDropUpdate);
+        RegisterMsg(ProtoID.MSG_DROP_UPDATE, OnDropUpdate);
+        RegisterMsg(ProtoID.MSG_DROP_INIT, OnDropUpdate);
 
-        RegisterMsg(1, OnInitPlayer);
-        RegisterMsg(52, OnPotionUpdate);
-        RegisterMsg(175, OnMatchSucceed);
+        RegisterMsg(ProtoID.MSG_INIT_PLAYER, OnInitPlayer);
+        RegisterMsg(ProtoID.MSG_POTION_UPDATE, OnPotionUpdate);
+        RegisterMsg(ProtoID.MSG_MATCH_SUCCEED, OnMatchSucceed);
         RegisterEvent(EventID.ExpChange, OnExpChange);
         RegisterEvent(EventID.PickChange, OnPickChange);
         RegisterEvent(EventID.SkillUI, OnChangeSkillUI);

@@ -209,17 +209,17 @@ public class Player : MCharactar
 			syncPositionBuilder = new FlatBufferBuilder(16);
 			shootDetection = GetComponentInChildren<MPlayerDetectionArea>();
 			monsterDetection = GetComponentInChildren<MMonsterAiDetection>();
-			RegisterEvent(2, OnExpChange);
-			RegisterEvent(8, OnAttrUpdate);
-			RegisterEvent(10, OnUpdateWeapon);
-			RegisterEvent(6, OnEnterDungeon);
-			RegisterEvent(5, Resurrection);
-			RegisterEvent(115, UpdateSkills);
-			RegisterMsg(1, OnPlayerInit);
-			RegisterMsg(55, OnTransport);
-			RegisterMsg(53, OnHpChange);
-			RegisterMsg(75, OnSummon);
-			RegisterEvent(13, SkillPowerUpdate);
+			RegisterEvent(EventID.ExpChange, OnExpChange);
+			RegisterEvent(EventID.AttrUpdate, OnAttrUpdate);
+			RegisterEvent(EventID.BagWeaponUpdate, OnUpdateWeapon);
+			RegisterEvent(EventID.EnterDungeon, OnEnterDungeon);
+			RegisterEvent(EventID.LeaveDungeon, Resurrection);
+			RegisterEvent(EventID.UpdateSkills, UpdateSkills);
+			RegisterMsg(ProtoID.MSG_INIT_PLAYER, OnPlayerInit);
+			RegisterMsg(ProtoID.MSG_TRANSPORT, OnTransport);
+			RegisterMsg(ProtoID.MSG_HP_CHANGE, OnHpChange);
+			RegisterMsg(ProtoID.MSG_SUMMON_TO_DUNGEON, OnSummon);
+			RegisterEvent(EventID.SkillPowerUpdate, SkillPowerUpdate);
 		}
 		SceneManager.activeSceneChanged += OnSceneChanged;
 	}
@@ -403,7 +403,7 @@ public class Player : MCharactar
 		}
 		if (lvUp > 0)
 		{
-			EventManager.CallEvent(70, base.transform, new Vector2(0f, 0.8f));
+			EventManager.CallEvent(EventID.LocalPlayerLevelUp, base.transform, new Vector2(0f, 0.8f));
 			HUDRoot.NewText(string.Format("Lv Up!{0}", DataMgr.playerData.lv), base.transform, bl_HUDText.Instance.lvUp, 50, 20f, 1f, 4.2f, bl_Guidance.RightUp);
 		}
 	}
@@ -484,8 +484,8 @@ public class Player : MCharactar
 		ShowUI();
 		SetPlayerColliderState(true);
 		hpBar.SetActive(true);
-		EventManager.CallEvent(138);
-		EventManager.CallEvent(134, roleId, null, null, null);
+		EventManager.CallEvent(EventID.LocalSkillButtonEnable);
+		EventManager.CallEvent(EventID.TeamUIShow, roleId, null, null, null);
 		DataMgr.dungeonData.SetOtherPlayerDead(false);
 	}
 
@@ -551,7 +551,7 @@ public class Player : MCharactar
 		{
 			skillCircleBase.gameObject.SetActive(false);
 		}
-		EventManager.CallEvent(107);
+		EventManager.CallEvent(EventID.ResetskillSticks);
 	}
 
 	public void HideAll()
@@ -960,7 +960,7 @@ public class Player : MCharactar
 			int nearestDropId = GetNearestDropId();
 			// Event 4 reports the nearest drop's key. It is 0 when none is left, which assumes 0
 			// is never a real key.
-			EventManager.CallEvent(4, nearestDropId);
+			EventManager.CallEvent(EventID.PickChange, nearestDropId);
 		}
 		else if (other.transform.CompareTag(MTag.Gold))
 		{
@@ -986,7 +986,7 @@ public class Player : MCharactar
 				dicDrop.Remove(info.itemIndex);
 			}
 			int nearestDropId = GetNearestDropId();
-			EventManager.CallEvent(4, nearestDropId);
+			EventManager.CallEvent(EventID.PickChange, nearestDropId);
 		}
 	}
 
@@ -1563,7 +1563,7 @@ public class Player : MCharactar
 		}
 		else if (isLocal)
 		{
-			EventManager.CallEvent(14, index);
+			EventManager.CallEvent(EventID.SkillUI, index);
 		}
 	}
 
@@ -1578,7 +1578,7 @@ public class Player : MCharactar
 		{
 			if (isLocal)
 			{
-				EventManager.CallEvent(14, index);
+				EventManager.CallEvent(EventID.SkillUI, index);
 			}
 			return;
 		}
@@ -1612,7 +1612,7 @@ public class Player : MCharactar
 				{
 					skillBase[index].gameObject.SetActive(true);
 				}
-				EventManager.CallEvent(14, buttonType[index], index, skillId);
+				EventManager.CallEvent(EventID.SkillUI, buttonType[index], index, skillId);
 			}
 		}
 		else
@@ -1655,7 +1655,7 @@ public class Player : MCharactar
 			{
 				skillBase[index].gameObject.SetActive(true);
 			}
-			EventManager.CallEvent(14, buttonType[index], index, skillId);
+			EventManager.CallEvent(EventID.SkillUI, buttonType[index], index, skillId);
 		}
 	}
 

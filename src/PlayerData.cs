@@ -167,13 +167,13 @@ public class PlayerData : MObject,IMData
 
     public PlayerData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_INIT_PLAYER, new ProtocalHander(OnPlayerInit));
-        RegisterMsg((ushort)ProtoID.MSG_EXP_CHANGE, new ProtocalHander(OnExpChange));
-        RegisterMsg((ushort)ProtoID.MSG_RECORD, new ProtocalHander(OnRecordList));
-        RegisterMsg((ushort)ProtoID.MSG_ATTR_UPDATE, new ProtocalHander(OnAttrUpdate));
-        RegisterMsg((ushort)ProtoID.MSG_ERROR, new ProtocalHander(OnError));
-        RegisterMsg((ushort)ProtoID.MSG_HP_CHANGE, new ProtocalHander(OnHpChange));
-        RegisterMsg((ushort)ProtoID.MSG_ROLE_UNLOCK, new ProtocalHander(OnRoleUnlock));
+        RegisterMsg(ProtoID.MSG_INIT_PLAYER, new ProtocalHander(OnPlayerInit));
+        RegisterMsg(ProtoID.MSG_EXP_CHANGE, new ProtocalHander(OnExpChange));
+        RegisterMsg(ProtoID.MSG_RECORD, new ProtocalHander(OnRecordList));
+        RegisterMsg(ProtoID.MSG_ATTR_UPDATE, new ProtocalHander(OnAttrUpdate));
+        RegisterMsg(ProtoID.MSG_ERROR, new ProtocalHander(OnError));
+        RegisterMsg(ProtoID.MSG_HP_CHANGE, new ProtocalHander(OnHpChange));
+        RegisterMsg(ProtoID.MSG_ROLE_UNLOCK, new ProtocalHander(OnRoleUnlock));
     }
 
     public void ClearData()

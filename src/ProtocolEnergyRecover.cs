@@ -14,7 +14,7 @@ public class MPtEnergyRecoverFinish : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((ushort)ProtoID.MSG_ENERGY_RECOVER_FINISH);
+        builder.PutInt(ProtoID.MSG_ENERGY_RECOVER_FINISH);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 
@@ -41,7 +41,7 @@ public class MPtEnergyRecoverNew : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((ushort)ProtoID.MSG_ENERGY_RECOVER_NEW);
+        builder.PutInt(ProtoID.MSG_ENERGY_RECOVER_NEW);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

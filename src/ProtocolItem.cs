@@ -62,7 +62,7 @@ public class MPtItemBagSell
 
         builder.PutInt(location);
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_BAG_SELL, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_ITEM_BAG_SELL, builder);
     }
 }
 public class MPtItemDelete : MPtBase
@@ -160,7 +160,7 @@ public class MPtItemSell
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_SELL, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_ITEM_SELL, builder);
     }
 }
 public class MPtItemStorage : MPtBase
@@ -182,7 +182,7 @@ public class MPtItemStorage : MPtBase
         builder.PutUlong(itemKey);
         builder.PutUshort((ushort)location);
         builder.PutBool(isBag);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_STORAGE, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_ITEM_STORAGE, builder);
     }
 }
 public class MPtItemUnstorage : MPtBase
@@ -201,6 +201,6 @@ public class MPtItemUnstorage : MPtBase
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        MTcpManager.instance.Send((ushort)ProtoID.MSG_ITEM_UNSTORAGE, builder);
+        MTcpManager.instance.Send(ProtoID.MSG_ITEM_UNSTORAGE, builder);
     }
 }

@@ -11,7 +11,7 @@ public class MPtBagAddItem
         builder.SimpleClear();
 
         builder.PutUlong(itemKey);
-        builder.PutInt((ushort)ProtoID.MSG_BAG_ADD_ITEM);
+        builder.PutInt(ProtoID.MSG_BAG_ADD_ITEM);
         builder.PutInt(builder.GetBufferSize());
         builder.SimpleFinish();
 

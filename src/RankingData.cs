@@ -10,9 +10,9 @@ public class RankingData : MObject , IMData
 {
     public RankingData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_RANK_GET,new ProtocalHander(OnRanking));
-        RegisterMsg((ushort)ProtoID.MSG_RANK_BEST_LEVEL, new ProtocalHander(OnBestLevel));
-        RegisterMsg((ushort)ProtoID.MSG_RANK_DOUBLE_GET, new ProtocalHander(OnRankDoubleGet));
+        RegisterMsg(ProtoID.MSG_RANK_GET,new ProtocalHander(OnRanking));
+        RegisterMsg(ProtoID.MSG_RANK_BEST_LEVEL, new ProtocalHander(OnBestLevel));
+        RegisterMsg(ProtoID.MSG_RANK_DOUBLE_GET, new ProtocalHander(OnRankDoubleGet));
         //初始化旋转时间
         countDownMax = MConfig.Config.constant.dic[(int)ConstantID.rankDungeonTimeMax].value;
         // Config holds each grade's cut as a fraction; storing 1 minus it makes it the fraction of

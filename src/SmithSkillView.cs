@@ -30,7 +30,7 @@ public class SmithSkillView : MMonoBehaviour
     public void Init()
     {
         // Event 18 carries the refreshed item as args[0]; see OnItemRefresh.
-        RegisterEvent(18, OnItemRefresh);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
     }
 
     public void Clear()

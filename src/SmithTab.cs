@@ -10,6 +10,6 @@ public class SmithTab:TabBase
 	/// </summary>
 	protected override void OnSelect()
 	{
-		EventManager.CallEvent(101, mButton.param, this);
+		EventManager.CallEvent(EventID.SmithTabSelected, mButton.param, this);
 	}
 }

@@ -11,8 +11,8 @@ public class SmithTabManager : TabManager
 		{
 			tabBaseList[i].selectedImage.enabled = false;
 		}
-        EventManager.RegisterEvent(101, OnSelected);
-        EventManager.CallEvent(101, 1, tabBaseList[0]);
+        EventManager.RegisterEvent(EventID.SmithTabSelected, OnSelected);
+        EventManager.CallEvent(EventID.SmithTabSelected, 1, tabBaseList[0]);
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class SmithWeaponView : MMonoBehaviour
 
 	public void Init()
 	{
-		RegisterEvent(18, OnItemRefresh);
+		RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
 	}
 
 	public void Clear()

@@ -19,8 +19,8 @@ public class SmithWindow : UIWindowBase
 	/// </summary>
 	public override void OnOpen(params object[] objs)
 	{
-		RegisterEvent(101, OnTabSeleted);
-		RegisterEvent(100, OnItemSelect);
+		RegisterEvent(EventID.SmithTabSelected, OnTabSeleted);
+		RegisterEvent(EventID.SmithItemSelect, OnItemSelect);
 		
 		//初始化
 		scrollView.Init();

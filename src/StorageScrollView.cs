@@ -20,8 +20,8 @@ public class StorageScrollView : ScrollView {
 
         // When the server confirms an unstorage, only that item's row is destroyed, with no full
         // refresh.
-        RegisterMsg(108, OnUnstorage);
-        RegisterEvent(20, OnItemDelete);
+        RegisterMsg(ProtoID.MSG_ITEM_UNSTORAGE, OnUnstorage);
+        RegisterEvent(EventID.ItemDelete, OnItemDelete);
     }
 
     public void SetItemType(StorageTabType type)

@@ -9,6 +9,6 @@ public class StorageTab : TabBase
     {
         // Event 65 is what StorageWindow listens to in order to switch the filter; param[1] must
         // be this tab.
-        EventManager.CallEvent(65, mButton.param, this);
+        EventManager.CallEvent(EventID.StorageTabSelected, mButton.param, this);
     }
 }

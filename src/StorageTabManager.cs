@@ -12,6 +12,6 @@ public class StorageTabManager : TabManager
         {
             tabBaseList[i].selectedImage.enabled = false;
         }
-        EventManager.RegisterEvent(65, OnSelected);
+        EventManager.RegisterEvent(EventID.StorageTabSelected, OnSelected);
     }
 }

@@ -16,7 +16,7 @@ public class StorageWindow : UIWindowBase {
     public override void OnOpen(params object[] objs) {
         // Registered on every open; OnClose removes all events and messages, which keeps repeated
         // opens from adding duplicate handlers.
-        EventManager.RegisterEvent(65, OnTabSeleted);
+        EventManager.RegisterEvent(EventID.StorageTabSelected, OnTabSeleted);
 
         // Init sets the filter back to All before the refresh, so each open starts on the All tab.
         scrollView.Init();

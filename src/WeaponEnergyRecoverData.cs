@@ -8,9 +8,9 @@ public class WeaponEnergyRecoverData : MObject, IMData
     public Dictionary<ulong, MPsEnergyRecoverItem> items = new Dictionary<ulong, MPsEnergyRecoverItem>();
     public WeaponEnergyRecoverData()
     {
-        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_ALL , new ProtocalHander(OnItemAll));
-        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_NEW , new ProtocalHander(OnItemNew));
-        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_FINISH , new ProtocalHander(OnItemFinishRecover));
+        RegisterMsg(ProtoID.MSG_ENERGY_RECOVER_ALL , new ProtocalHander(OnItemAll));
+        RegisterMsg(ProtoID.MSG_ENERGY_RECOVER_NEW , new ProtocalHander(OnItemNew));
+        RegisterMsg(ProtoID.MSG_ENERGY_RECOVER_FINISH , new ProtocalHander(OnItemFinishRecover));
     }
 
     /// <summary>

@@ -16,16 +16,16 @@ public class WeaponEnergyRecoveringView : MMonoBehaviour
         RegisterEvent(EventID.EnergyRecoveringAll, OnEnergyItemAll);
         RegisterEvent(EventID.EnergyRecoveringNew, OnEnergyItemNew);
 
-        RegisterMsg((ushort) ProtoID.MSG_TIME, OnTime);
+        RegisterMsg(ProtoID.MSG_TIME, OnTime);
 
-        RegisterMsg((ushort)ProtoID.MSG_ENERGY_RECOVER_FINISH, OnItemFinish);
+        RegisterMsg(ProtoID.MSG_ENERGY_RECOVER_FINISH, OnItemFinish);
         Refresh();
     }
 
     public void Refresh()
     {
         // Asks the server for its time; the countdown starts only when OnTime replies.
-        MProtocolManager.Send((ushort)ProtoID.MSG_TIME);
+        MProtocolManager.Send(ProtoID.MSG_TIME);
         OnEnergyItemAll(null);
     } 
 

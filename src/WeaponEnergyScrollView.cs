@@ -13,7 +13,7 @@ public class WeaponEnergyScrollView : ScrollView
 
     public override void Init()
     {
-        RegisterEvent(51, OnItemAdd);
+        RegisterEvent(EventID.EnergyRecoveringNew, OnItemAdd);
     }
 
     protected override void OnGetItems()

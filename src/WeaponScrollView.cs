@@ -20,9 +20,9 @@ public class WeaponScrollView : ScrollView
     /// </summary>
     public void InitView()
     {
-        RegisterEvent(18, OnItemRefresh);
-        RegisterEvent(19, OnItemAdd);
-        RegisterEvent(20, OnItemDelete);
+        RegisterEvent(EventID.ItemRefresh, OnItemRefresh);
+        RegisterEvent(EventID.ItemAdd, OnItemAdd);
+        RegisterEvent(EventID.ItemDelete, OnItemDelete);
         RefreshDisplay();
     }
 
@@ -105,7 +105,7 @@ public class WeaponScrollView : ScrollView
         weaponItem.ShowOutline();
         selectedItem = weaponItem;
         // Broadcasts the selection so other panels can show the clicked item.
-        EventManager.CallEvent(16, weaponItem);
+        EventManager.CallEvent(EventID.ItemSingleClicked, weaponItem);
     }
 
     /// <summary>
