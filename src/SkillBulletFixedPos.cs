@@ -47,23 +47,15 @@ public class SkillBulletFixedPos : MSkillBase
         if (isLocal)
         {
             base.Begin(pos, 0);
-            // Direction from player to the chosen point, normalized so the aim point lies one unit
-            // beyond it.
-            Vector3 dir = (pos - bulletPosition.position);
-            dir.Normalize();
-            // Both local and remote copies apply bulletOffset to the chosen point.
-            shot.transform.position = pos + bulletOffset;
-            shot.m_targetPosition = pos + dir;
-            shot.Shot();
         }
-        else
-        {
-            Vector3 dir = (pos - bulletPosition.position);
-            dir.Normalize();
-            shot.transform.position = pos + bulletOffset;
-            shot.m_targetPosition = pos + dir;
-            shot.Shot();
-        }
+        // Direction from player to the chosen point, normalized so the aim point lies one unit
+        // beyond it.
+        Vector3 dir = (pos - bulletPosition.position);
+        dir.Normalize();
+        // Both local and remote copies apply bulletOffset to the chosen point.
+        shot.transform.position = pos + bulletOffset;
+        shot.m_targetPosition = pos + dir;
+        shot.Shot();
 
     }
 }
