@@ -41,6 +41,7 @@ public class MSkillBlink : MSkillBase
             }
 
             localPlayer.StartSyncPosition();
+            CostSkillPower();
         }
         else
         {

@@ -40,13 +40,13 @@ public class MSkillBullet : MSkillBase
 
     public override void Begin(Vector3 v, int param = 0)
     {
-        base.Begin(v, 0);
         // A zero direction from the local player falls back to the move direction so the shot
         // always has a target offset.
         if (isLocal && v == Vector3.zero)
         {
             v = MPlayerManager.instance.localPlayer.moveDirection;
         }
+        base.Begin(v, 0);
         if (animator != null)
         {
             animator.SetTrigger("play");

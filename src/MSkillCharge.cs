@@ -10,7 +10,6 @@ public class MSkillCharge : MSkillBase
 
     public override void Begin(Vector3 v, int param = 0)
     {
-        base.Begin(v, 0);
         if (isLocal)
         {
             if (v == Vector3.zero)
@@ -23,6 +22,7 @@ public class MSkillCharge : MSkillBase
         {
             localPlayer.DisableUpdateSyncPosition();
         }
+        base.Begin(v, 0);
         gameObject.SetActive(true);
 
         float rotationAngle = 0;

@@ -5,17 +5,16 @@ using UnityEngine;
 public class SkillAoePosition : MSkillAoe
 {
     /// <summary>
-    /// Repeats MSkillAoe's guard and calls the base Begin, which also starts Repeat, so this adds a
-    /// second Repeat loop per cast.
+    /// Repeats MSkillAoe's guard; the base Begin starts the one Repeat loop of the cast.
     /// </summary>
     public override void Begin(Vector3 v, int param = 0)
     {
         if (isTakingEffect)
             return;
-        base.Begin(v, 0);
-        // The area is placed at the given point rather than at the caster.
+        // The area is placed at the given point rather than at the caster, before the first tick
+        // gathers what it holds.
         transform.position = v;
-        StartCoroutine(Repeat());
+        base.Begin(v, 0);
     }
 
     protected override void SkillTakeEffect()

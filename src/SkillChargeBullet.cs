@@ -54,8 +54,9 @@ public class SkillChargeBullet : MSkillBase
 
     void OnLevel(params object[] args)
     {
-        // The level comes from the second event argument.
-        level = (int)args[1];
+        // The level comes from the second event argument; one past the last pattern, such as the 5
+        // that the last of five gauge thresholds raises, keeps the last pattern.
+        level = Mathf.Min((int)args[1], maxLevel - 1);
     }
 
     public override void Begin(Vector3 v, int param = 0)

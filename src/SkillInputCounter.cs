@@ -54,8 +54,11 @@ public class SkillInputCounter : MonoBehaviour
 			return;
 		}
 		int level = (int)args [1];
-		// Level is used directly as an index, so level 0 enables gaugeImages[0] and level n needs
-		// gaugeImages to hold at least n+1 entries.
+		// Level is used directly as an index, so level 0 enables gaugeImages[0]; a level past the
+		// last image, such as the 5 that the last of five thresholds raises, has none to enable.
+		if (level >= gaugeImages.Length) {
+			return;
+		}
 		gaugeImages [level].enabled = true;
 	}
 

@@ -150,18 +150,19 @@ public abstract class HostTests : IDisposable
         Assert.True(done());
     }
 
-    // A new warrior walks from the town's start into the portal and opens the single dungeons.
-    protected static DungeonSelectionWindow SingleDungeons()
+    // A new hero (a warrior unless told) walks from the town's start into the portal and opens the
+    // single dungeons.
+    protected static DungeonSelectionWindow SingleDungeons(string role = "roleObjects[0]")
     {
-        CreateRecord("roleObjects[0]");
+        CreateRecord(role);
         Type("drag moveJoystick 0 50 1", "tap btnSingle");
         return Open<DungeonSelectionWindow>();
     }
 
     // Level 1 (dungeon 3) from the selection, up to the server's monsters.
-    protected static Dictionary<int, MMonster> EnterDungeon()
+    protected static Dictionary<int, MMonster> EnterDungeon(string role = "roleObjects[0]")
     {
-        SingleDungeons();
+        SingleDungeons(role);
         Type("tap btnEntry");
         Dictionary<int, MMonster> monsters = null;
         WaitUntil(() => (monsters = MMonsterManager.instance.GetDicMonster()).Count > 0);
