@@ -15,11 +15,12 @@ public class DropItemBase : MonoBehaviour
 	public Vector2 punchOffset = new Vector2(0f,0.1f);
 	public LeanTweenType tweenType = LeanTweenType.easeOutSine;
 	public LeanTweenType tweenType2 = LeanTweenType.punch;
+	const int maxTryTime = 20;
 
 	/// <summary>
 	/// Moves the drop a random distance in a direction whose ray hits nothing on hitLayer. The
-	/// first retry tries the opposite direction, later ones random directions, and the loop does
-	/// not end while every direction is blocked. action runs before the punch tween.
+	/// first retry tries the opposite direction, later ones random directions; where all of
+	/// maxTryTime tries are blocked the drop stays where it is. action runs before the punch tween.
 	/// </summary>
 	public void ShowMoving(System.Action action)
 	{
@@ -31,7 +32,7 @@ public class DropItemBase : MonoBehaviour
 		var hit = Physics2D.Raycast(transform.position,dir.normalized,len,hitLayer);
 
 		int tryTime = 0;
-		while(hit.collider != null)
+		while(hit.collider != null && tryTime < maxTryTime)
 		{
 			tryTime++;
 			if(tryTime == 1)
@@ -43,6 +44,10 @@ public class DropItemBase : MonoBehaviour
 				dir = Random.insideUnitCircle.normalized;
 			}
 			hit = Physics2D.Raycast(transform.position, dir.normalized, len, hitLayer);
+		}
+		if(hit.collider != null)
+		{
+			len = 0;
 		}
 
 		Vector2 offset = dir * len;

@@ -145,6 +145,7 @@ public static class ItemHelper
                 // Slot keys here are 1 weapon, 3 clothes, 4 hat, 5 ring, 6 mantle; an empty slot
                 // always counts as better.
                 if (!DataMgr.bagData.dicEquip.ContainsKey(1)) return true;//如果没有该武器
+                bagItem = DataMgr.bagData.GetEquipInfo(EquipType.Weapon);
                 break;
             case ItemType.ITEM_TYPE_HAT_1:
             case ItemType.ITEM_TYPE_HAT_2:
@@ -167,7 +168,6 @@ public static class ItemHelper
                 bagItem = DataMgr.bagData.GetEquipInfo(EquipType.Mantle);
                 break;
         }
-        // Weapons never set bagItem, so a weapon with its slot filled also returns true here.
         if (bagItem == null || bagItem.cfgId == 0)
         {
             return true;

@@ -64,8 +64,13 @@ public class DropTests : HostTests
     public void WalkingOntoAKillsDropsShowsPickWhoseTapsMoveThemIntoTheBagWithANotice()
     {
         Kill(Nearest(EnterDungeon(), 1));
-        Drop(11000);
         Drop(100);
+        // The spare weapon is no better than the worn one (both of level 1 and quality 1): its
+        // notice's arrow points down.
+        PickAt(Drop(11000));
+        DropInfoWindow notice = Open<DropInfoWindow>();
+        Assert.Equal("木棍", notice.GetComponentInChildren<Text>().text);
+        Assert.Same(notice.down, notice.upDownImage.sprite);
         for (int round = 0; round < 3 && Drops().Any(); round++)
         {
             PickAt(Drops().First());
