@@ -61,13 +61,16 @@ public class TaskWindow : UIWindowBase
         }
         else if(currentTask.type == 0 || currentTask.type == 2)
         {
-            // Here the event and possible close run before the send and the counter increment, the
-            // reverse of the item branch.
+            // As in the item branch, the send and the counter increment come before the event and
+            // the possible close, so listeners see the new total.
             if(currentTask.isFinished)
             {
                 currentTask.isRewarded = true;
                 ShowTask(currentTask);
                 finishBtn.gameObject.SetActive(false);
+                MPtTaskFinish.Send(MProtocolManager.SendByteBuffer, currentTask.taskId);
+
+                TaskManager.instance.totalFinishedCount++;
 
                 EventManager.CallEvent(EventID.TaskFinish, currentTask.taskId);
                 if (TaskManager.instance.isAllRewarded())
@@ -75,9 +78,6 @@ public class TaskWindow : UIWindowBase
                     UIMixedManager.CloseUIWindow(this);
                     UIMixedManager.OpenUIWindow<MainWindow>();
                 }
-                MPtTaskFinish.Send(MProtocolManager.SendByteBuffer, currentTask.taskId);
-
-                TaskManager.instance.totalFinishedCount++;
             }
         }
     }
