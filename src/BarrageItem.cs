@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using PathologicalGames;
@@ -11,6 +12,7 @@ public class BarrageItem : UIWindowBase
 {
     public float speed = 10f;
     private Text currentText;
+    private UnityAction<Scene, Scene> sceneChanged;
 
     private void Awake()
     {
@@ -18,7 +20,7 @@ public class BarrageItem : UIWindowBase
         currentText.color = Color.white;
         RegistSceneChange();
 
-        EventManager.RegisterEvent(EventID.DetoryBarrageItem, OnDestorySelf);
+        RegisterEvent(EventID.DetoryBarrageItem, OnDestorySelf);
     }
 
     private void OnEnable()
@@ -29,9 +31,8 @@ public class BarrageItem : UIWindowBase
     /// <summary> 切换场景销毁自身 </summary>
     private void RegistSceneChange()
     {
-        // The handler is never removed, so each Awake adds one more that stays for the life of the
-        // app.
-        SceneManager.activeSceneChanged +=
+        // Kept so that OnDestroyCallback removes it when the item itself is destroyed.
+        sceneChanged =
             ((Scene prev, Scene current) =>
             {
                 foreach (string scene in BarrageManager.instance.avialibleScenes)
@@ -40,6 +41,12 @@ public class BarrageItem : UIWindowBase
                 }
                 OnDestorySelf();
             });
+        SceneManager.activeSceneChanged += sceneChanged;
+    }
+
+    protected override void OnDestroyCallback()
+    {
+        SceneManager.activeSceneChanged -= sceneChanged;
     }
 
     private void FlyToScreenLeft()

@@ -22,7 +22,15 @@ public class DropItemsManager : MMonoBehaviour
         {
             instance = this;
         }
-        EventManager.RegisterEvent(EventID.ShowMessage, new EventCallback(ShowMessage));
+        RegisterEvent(EventID.ShowMessage, new EventCallback(ShowMessage));
+    }
+
+    /// <summary>
+    /// The repeat timer goes with this object, so the next instance may start its own.
+    /// </summary>
+    protected override void OnDestroyCallback()
+    {
+        isCountDown = true;
     }
     public void ShowDropItems()
     {
